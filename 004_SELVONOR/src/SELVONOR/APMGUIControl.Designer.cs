@@ -1,0 +1,93 @@
+namespace SELVONOR
+{
+    using Microsoft.VisualC;
+    using System;
+    using System.ComponentModel;
+    using System.Drawing;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using System.Windows.Forms;
+
+    public class APMGUIControl : System.Windows.Forms.UserControl
+    {
+        public unsafe sbyte* m_pProductID;
+        public unsafe sbyte* m_pUsrNam;
+        public unsafe HWND__* m_hWndParent;
+        public unsafe TLSUserConfig* m_pLSUserConfig;
+        public unsafe TLSErrHandler* m_pLSErrHandler;
+        public unsafe TLSOwner* m_pLSOwner;
+        public unsafe TLSSkin* m_pLSSkin;
+        public unsafe TLSFile* m_pLSFile;
+        private System.ComponentModel.Container components;
+
+        private unsafe void ReleaseNativeResources()
+        {
+            if (this.m_pProductID != null)
+            {
+                Module1.ags((void*) this.m_pProductID);
+            }
+            this.m_pProductID = null;
+            if (this.m_pUsrNam != null)
+            {
+                Module1.ags((void*) this.m_pUsrNam);
+            }
+            this.m_pUsrNam = null;
+            if (this.m_pLSFile != null)
+            {
+                Module1.agz(this.m_pLSFile);
+            }
+            this.m_pLSFile = null;
+            if (this.m_pLSUserConfig != null)
+            {
+                Module1.delete((void*) this.m_pLSUserConfig);
+            }
+            this.m_pLSUserConfig = null;
+            if (this.m_pLSSkin != null)
+            {
+                Module1.delete((void*) this.m_pLSSkin);
+            }
+            this.m_pLSSkin = null;
+            if (this.components != null)
+            {
+                System.IDisposable disposable = this.components;
+                if (disposable != null)
+                {
+                    disposable.Dispose();
+                }
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            System.Drawing.Size size;
+            this.SuspendLayout();
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Name = "APMGUIControl";
+            size = new Size(0x115, 0x1c);
+            this.Size = size;
+            this.ResumeLayout(false);
+        }
+
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposingg)
+        {
+
+            if (disposingg)
+            {
+                try
+                {
+                    this.ReleaseNativeResources();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                base.Dispose(false);
+            }
+
+        }
+    }
+}

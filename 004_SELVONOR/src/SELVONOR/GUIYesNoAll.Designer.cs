@@ -1,0 +1,318 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace SELVONOR
+{
+	public class GUIYesNoAll : Form
+	{
+		public unsafe sbyte* m_pProductID;
+
+		public unsafe sbyte* m_pUsrNam;
+
+		public unsafe sbyte* m_pTmpStr;
+
+		public bool m_bGlobalAbort;
+
+		public unsafe bool* m_pbAbort;
+
+		public int m_iDiffHeight;
+
+		public unsafe TLSErrorInf* m_pLSErrorInf;
+
+		public unsafe TLSFile* m_pLSFile;
+
+		public unsafe HWND__* m_hWndParent;
+
+		public unsafe TLSUserConfig* m_pLSUserConfig;
+
+		public unsafe TLSErrHandler* m_pLSErrHandler;
+
+		public unsafe TLSOwner* m_pLSOwner;
+
+		public unsafe TLSSkin* m_pLSSkin;
+
+		public tag_TLSEvent m_AskYesNoAll;
+
+		private Panel pnlText;
+
+		private RichTextBox redtMsg;
+
+		private Panel pnlInfoButton;
+
+		private CheckBox chkbShowNext;
+
+		private Button btnNein;
+
+		private Button btnAbbruch;
+
+		private Button btnJa;
+
+		private Button btnJaAlle;
+
+		private Panel pnlInfoHeader;
+
+		private Label lblInfo;
+
+		private Label lblHeader;
+
+		private PictureBox pictureBoxError;
+
+		private Button btnNeinAlle;
+
+		private Container components;
+
+		private unsafe void ReleaseResources()
+		{
+			if (m_pProductID != null)
+			{
+				NDebug.FreeBuffer((void*)m_pProductID);
+			}
+			m_pProductID = null;
+			if (m_pUsrNam != null)
+			{
+				NDebug.FreeBuffer((void*)m_pUsrNam);
+			}
+			m_pUsrNam = null;
+			if (m_pLSOwner != null)
+			{
+				NDebug.DestroyOwner(m_pLSOwner);
+			}
+			m_pLSOwner = null;
+			if (m_pLSFile != null)
+			{
+				NDebug.DestroyFile(m_pLSFile);
+			}
+			m_pLSFile = null;
+			if (m_pLSUserConfig != null)
+			{
+				NDebug.delete((void*)m_pLSUserConfig);
+			}
+			m_pLSUserConfig = null;
+			if (m_pLSSkin != null)
+			{
+				NDebug.delete((void*)m_pLSSkin);
+			}
+			m_pLSSkin = null;
+			if (components != null)
+			{
+				((IDisposable)components).Dispose();
+			}
+		}
+
+		private void InitializeComponent()
+		{
+			ComponentResourceManager resources = new ComponentResourceManager(typeof(GUIYesNoAll));
+			pnlText = new Panel();
+			redtMsg = new RichTextBox();
+			pnlInfoButton = new Panel();
+			btnNeinAlle = new Button();
+			chkbShowNext = new CheckBox();
+			btnNein = new Button();
+			btnAbbruch = new Button();
+			btnJa = new Button();
+			btnJaAlle = new Button();
+			pnlInfoHeader = new Panel();
+			lblInfo = new Label();
+			lblHeader = new Label();
+			pictureBoxError = new PictureBox();
+			pnlText.SuspendLayout();
+			pnlInfoButton.SuspendLayout();
+			pnlInfoHeader.SuspendLayout();
+			((ISupportInitialize)pictureBoxError).BeginInit();
+			SuspendLayout();
+			Color transparent = Color.Transparent;
+			pnlText.BackColor = transparent;
+			pnlText.Controls.Add(redtMsg);
+			resources.ApplyResources(pnlText, "pnlText");
+			pnlText.Name = "pnlText";
+			resources.ApplyResources(redtMsg, "redtMsg");
+			Color white = Color.White;
+			redtMsg.BackColor = white;
+			redtMsg.BorderStyle = BorderStyle.None;
+			redtMsg.Name = "redtMsg";
+			redtMsg.ReadOnly = true;
+			Color transparent2 = Color.Transparent;
+			pnlInfoButton.BackColor = transparent2;
+			resources.ApplyResources(pnlInfoButton, "pnlInfoButton");
+			pnlInfoButton.Controls.Add(btnNeinAlle);
+			pnlInfoButton.Controls.Add(chkbShowNext);
+			pnlInfoButton.Controls.Add(btnNein);
+			pnlInfoButton.Controls.Add(btnAbbruch);
+			pnlInfoButton.Controls.Add(btnJa);
+			pnlInfoButton.Controls.Add(btnJaAlle);
+			pnlInfoButton.Name = "pnlInfoButton";
+			resources.ApplyResources(btnNeinAlle, "btnNeinAlle");
+			btnNeinAlle.Name = "btnNeinAlle";
+			btnNeinAlle.UseVisualStyleBackColor = true;
+			btnNeinAlle.Click += new EventHandler(btnNeinAlle_Click);
+			resources.ApplyResources(chkbShowNext, "chkbShowNext");
+			Color transparent3 = Color.Transparent;
+			chkbShowNext.BackColor = transparent3;
+			chkbShowNext.Name = "chkbShowNext";
+			chkbShowNext.UseVisualStyleBackColor = false;
+			resources.ApplyResources(btnNein, "btnNein");
+			btnNein.Name = "btnNein";
+			btnNein.UseVisualStyleBackColor = true;
+			btnNein.Click += new EventHandler(btnNein_Click);
+			resources.ApplyResources(btnAbbruch, "btnAbbruch");
+			btnAbbruch.Name = "btnAbbruch";
+			btnAbbruch.UseVisualStyleBackColor = true;
+			btnAbbruch.Click += new EventHandler(btnAbbruch_Click);
+			resources.ApplyResources(btnJa, "btnJa");
+			btnJa.Name = "btnJa";
+			btnJa.UseVisualStyleBackColor = true;
+			btnJa.Click += new EventHandler(btnJa_Click);
+			resources.ApplyResources(btnJaAlle, "btnJaAlle");
+			btnJaAlle.Name = "btnJaAlle";
+			btnJaAlle.UseVisualStyleBackColor = true;
+			btnJaAlle.Click += new EventHandler(btnJaAlle_Click);
+			Color transparent4 = Color.Transparent;
+			pnlInfoHeader.BackColor = transparent4;
+			resources.ApplyResources(pnlInfoHeader, "pnlInfoHeader");
+			pnlInfoHeader.Controls.Add(lblInfo);
+			pnlInfoHeader.Controls.Add(lblHeader);
+			pnlInfoHeader.Controls.Add(pictureBoxError);
+			pnlInfoHeader.Name = "pnlInfoHeader";
+			resources.ApplyResources(lblInfo, "lblInfo");
+			Color transparent5 = Color.Transparent;
+			lblInfo.BackColor = transparent5;
+			lblInfo.Name = "lblInfo";
+			resources.ApplyResources(lblHeader, "lblHeader");
+			Color transparent6 = Color.Transparent;
+			lblHeader.BackColor = transparent6;
+			lblHeader.Name = "lblHeader";
+			Color transparent7 = Color.Transparent;
+			pictureBoxError.BackColor = transparent7;
+			resources.ApplyResources(pictureBoxError, "pictureBoxError");
+			pictureBoxError.Name = "pictureBoxError";
+			pictureBoxError.TabStop = false;
+			resources.ApplyResources(this, "$this");
+			AutoScaleMode = AutoScaleMode.Font;
+			Controls.Add(pnlText);
+			Controls.Add(pnlInfoButton);
+			Controls.Add(pnlInfoHeader);
+			FormBorderStyle = FormBorderStyle.Fixed3D;
+			MaximizeBox = false;
+			MinimizeBox = false;
+			Name = "GUIYesNoAll";
+			FormClosing += new FormClosingEventHandler(GUIYesNoAll_FormClosing);
+			pnlText.ResumeLayout(false);
+			pnlInfoButton.ResumeLayout(false);
+			pnlInfoButton.PerformLayout();
+			pnlInfoHeader.ResumeLayout(false);
+			pnlInfoHeader.PerformLayout();
+			((ISupportInitialize)pictureBoxError).EndInit();
+			ResumeLayout(false);
+		}
+
+		private unsafe void btnJa_Click(object sender, EventArgs e)
+		{
+			m_AskYesNoAll = tag_TLSEvent.Yes;
+			if (m_pLSErrorInf != null)
+			{
+				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+			}
+			if (m_pbAbort != null)
+			{
+				*m_pbAbort = false;
+			}
+			Close();
+		}
+
+		private unsafe void btnNein_Click(object sender, EventArgs e)
+		{
+			m_AskYesNoAll = tag_TLSEvent.No;
+			if (m_pLSErrorInf != null)
+			{
+				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+			}
+			if (m_pbAbort != null)
+			{
+				*m_pbAbort = false;
+			}
+			Close();
+		}
+
+		private unsafe void btnNeinAlle_Click(object sender, EventArgs e)
+		{
+			m_AskYesNoAll = tag_TLSEvent.NoToAll;
+			if (m_pLSErrorInf != null)
+			{
+				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+			}
+			if (m_pbAbort != null)
+			{
+				*m_pbAbort = false;
+			}
+			Close();
+		}
+
+		private unsafe void btnJaAlle_Click(object sender, EventArgs e)
+		{
+			m_AskYesNoAll = tag_TLSEvent.YesToAll;
+			if (m_pLSErrorInf != null)
+			{
+				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+			}
+			if (m_pbAbort != null)
+			{
+				*m_pbAbort = false;
+			}
+			Close();
+		}
+
+		private unsafe void btnAbbruch_Click(object sender, EventArgs e)
+		{
+			m_AskYesNoAll = tag_TLSEvent.Cancel;
+			if (m_pLSErrorInf != null)
+			{
+				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+			}
+			if (m_pbAbort != null)
+			{
+				*m_pbAbort = true;
+			}
+			Close();
+		}
+
+		private unsafe void GUIYesNoAll_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			if (m_pLSErrorInf != null && *(sbyte*)((IntPtr)m_pLSErrorInf + 529) != 0)
+			{
+				if (*(byte*)((IntPtr)m_pLSErrorInf + 1556) != 0)
+				{
+					NDebug.SaveShowNextSetting(m_pLSOwner, chkbShowNext.Checked, (sbyte*)((IntPtr)m_pLSErrorInf + 16), (sbyte*)((IntPtr)m_pLSErrorInf + 529), 2u, -2147483647);
+				}
+				else
+				{
+					*(sbyte*)((IntPtr)m_pLSErrorInf + 1556) = (sbyte)(chkbShowNext.Checked ? 0 : 1);
+				}
+			}
+			if (m_pLSOwner != null)
+			{
+				*(int*)((IntPtr)m_pLSOwner + 28) = (int)m_hWndParent;
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					ReleaseResources();
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				base.Dispose(false);
+			}
+		}
+	}
+}

@@ -1,0 +1,1134 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+
+unsafe partial class Module1
+{
+    
+    /// <summary>
+    /// Passes each top-level node to iou once, in tree order. Nodes below the top level are only
+    /// reached if iou walks them.
+    /// </summary>
+    internal static void FillListFromTreeView(TGUIProp* e, TreeView treeView, TLSList* pLSList, uint dwType, [MarshalAs(UnmanagedType.U1)] bool bOwnAlloc)
+    {
+        IEnumerator enumerator = null;
+        TreeNode node = null;
+        TreeNodeCollection nodes = null;
+        enumerator = null;
+        node = null;
+        nodes = (treeView.Nodes);
+        enumerator = ((IEnumerable)(nodes)).GetEnumerator();
+        try
+        {
+            while ( enumerator!=null && enumerator.MoveNext() )
+            {
+                node = (TreeNode)enumerator.Current;
+                iou(e, node, pLSList, dwType, bOwnAlloc);
+            }
+        }
+        finally
+        {
+        }
+    }
+
+    
+    /// <summary>
+    /// Walks this node and then its children depth-first. *pbResult must be true on entry, because
+    /// the child loop only runs while it is still 1. Once any node sets it false, no further
+    /// siblings or children are visited. *pbChecked is only ever set true here, never cleared, so
+    /// the caller must start it at false.
+    /// </summary>
+    internal static void CheckLogonAccountNode(TGUIProp* e, TreeNode treeNode, bool* pbResult, bool* pbChecked)
+    {
+        TABYLogonAccountsItem accountItem = null;
+        IEnumerator enumerator = null;
+        TAPMLogonAccounts* pAPMLogonAccounts;
+        int bValid;
+        TreeNode childNode = null;
+        if (treeNode != null && pbResult != null && pbChecked != null)
+        {
+            accountItem = null;
+            accountItem = ((TABYLogonAccountsItem)treeNode.Tag);
+            // Only a checked node with a valid account item is tested. Unchecked or invalid nodes
+            // still have their children scanned below.
+            if (treeNode.Checked && accountItem != null && accountItem.bValid)
+            {
+                pAPMLogonAccounts = accountItem.pAPMLogonAccounts;
+                if ((pAPMLogonAccounts != null))
+                {
+                    *pbChecked = true;
+                    // If bit 0 of this flag word is clear, the account fails at once. If it is
+                    // set, the result is the negation of jkg.
+                    if ((*(int*)((nint)pAPMLogonAccounts + 4068) & 1) != 0)
+                    {
+                        if (!jkg(*(int*)((nint)e + 6228), ((sbyte*)((nint)pAPMLogonAccounts + 2784))))
+                        { // true
+                            bValid = 1;
+                        }
+                        else
+                        { // false
+                            bValid = 0;
+                        }
+                        *pbResult = bValid != 0;
+                    }
+                    else
+                    {
+                        *pbResult = false;
+                    }
+                }
+            }
+            enumerator = (((IEnumerable)(treeNode.Nodes)).GetEnumerator());
+            try
+            {
+                // This compares the byte to 1, unlike the != 0 test in CheckLogonAccountTree. A
+                // bool written through *pbResult is 0 or 1, so both tests agree.
+                while ((*(byte*)pbResult == 1) && enumerator!=null && enumerator.MoveNext())
+                {
+                    childNode = (TreeNode)enumerator.Current;
+                    CheckLogonAccountNode(e, childNode, pbResult, pbChecked);
+                }
+            }
+            finally
+            {
+            }
+        }
+    }
+
+    
+    /// <summary>
+    /// Entry point for the check above. *pbResult must be set true and *pbChecked false before the
+    /// call. Otherwise no node is visited or a stale "checked" flag is reported.
+    /// </summary>
+    internal static void CheckLogonAccountTree(TGUIProp* e, TreeView treeView, bool* pbResult, bool* pbChecked)
+    {
+        IEnumerator enumerator = null;
+        TreeNode node = null;
+        TreeNodeCollection nodes = null;
+        enumerator = null;
+        node = null;
+        if ((treeView != null) && (pbResult != null) && (pbChecked != null))
+        {
+            nodes = (treeView.Nodes);
+            enumerator = ((IEnumerable)(nodes)).GetEnumerator();
+            try
+            {
+                while ((*(byte*)pbResult != 0) && enumerator!=null && enumerator.MoveNext())
+                {
+                    node = (TreeNode)enumerator.Current;
+                    CheckLogonAccountNode(e, node, pbResult, pbChecked);
+                }
+            }
+            finally
+            {
+            }
+        }
+    }
+
+    
+    /// <summary>
+    /// Returns null without searching when the view or item is null, or when dwType is 0.
+    /// </summary>
+    internal static TreeNode FindTreeNode(TGUIProp* e, TreeView ptv, void* pItem, uint dwType)
+    {
+        TreeNode e_foundNode = null;
+        e_foundNode = null;
+        if ((ptv != null) && 
+            (pItem != null) && (dwType != 0))
+        {
+            e_foundNode = FindTreeNodeInNodes(e, ptv, pItem, dwType);
+        }
+        return e_foundNode;
+    }
+
+    
+    /// <summary>
+    /// Returns the first match found in top-level order and stops there. ptv is not checked for
+    /// null here, so FindTreeNode is the guarded entry.
+    /// </summary>
+    internal static TreeNode FindTreeNodeInNodes(TGUIProp* e, TreeView ptv, void* pItem, uint dwType)
+    {
+        TreeNode resultNode = null;
+        IEnumerator enumerator = null;
+        TreeNode foundNode;
+        TreeNodeCollection nodes = null;
+        enumerator = null;
+        foundNode = null;
+        resultNode = null;
+        nodes = (ptv.Nodes);
+        enumerator = (((IEnumerable)(nodes)).GetEnumerator());
+        try
+        {
+            while (enumerator.MoveNext())
+            {
+                foundNode = (TreeNode)enumerator.Current;
+                resultNode = ipa(e, foundNode, pItem, dwType);
+                if ((resultNode != null))
+                {
+                    return resultNode;
+                }
+            }
+        }
+        finally
+        {
+        }
+        return null;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ClearOleTreeView(TGUIProp* e, TreeView ptv)
+    {
+        bool e_bRetVal = true;
+        if ((ptv != null))
+        {
+            e_bRetVal = true;
+        }
+        else
+        {
+            e_bRetVal = false;
+        }
+        if (e_bRetVal)
+        {
+            DisposeOleTreeItems(e, ptv);
+            ptv.Nodes.Clear();
+        }
+        return e_bRetVal;
+    }
+
+    
+    /// <summary>
+    /// Disposes this node's item first and then recurses into its children, so a parent is always
+    /// disposed before its descendants. A node with a null Tag is skipped, but its children are
+    /// still visited.
+    /// </summary>
+    internal static TreeNode DisposeOleNodeItems(TGUIProp* e, TreeNode treeNode)
+    {
+        TABYOLEItem childItem = null;
+        IEnumerator enumerator = null;
+        TABYOLEItem treeItem = null;
+        enumerator = null;
+        TreeNode foundNode;
+        IDisposable disposable;
+        TreeNode childNode = null;
+        TreeNode e_retNode = null;
+        foundNode = null;
+        childItem = null;
+        if ((treeNode != null))
+        {
+            treeItem = (TABYOLEItem)treeNode.Tag;
+            if ((treeItem != null))
+            {
+                disposable = treeItem;
+                if ((disposable != null))
+                {
+                    disposable.Dispose();
+                }
+            }
+            treeItem = null;
+            enumerator = (treeNode.Nodes.GetEnumerator());
+            try
+            {
+                while ((enumerator!=null && enumerator.MoveNext()))
+                {
+                    childNode = (TreeNode)enumerator.Current;
+                    foundNode = DisposeOleNodeItems(e, childNode);
+                    if (foundNode != null)
+                    {
+                        childItem = (TABYOLEItem)foundNode.Tag;
+                        if ((childItem != null))
+                        {
+                            disposable = childItem;
+                            if ((disposable != null))
+                            {
+                                disposable.Dispose();
+                            }
+                        }
+                        childItem = null;
+                    }
+                }
+            }
+            finally
+            {
+            }
+        }
+        return e_retNode;
+    }
+    
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool DisposeOleTreeItems(TGUIProp* e, TreeView treeView)
+    {
+        TABYOLEItem treeItem = null;
+        IEnumerator enumerator = null;
+        TreeNode resultNode = null;
+        IDisposable disposable;
+        TreeNode node = null;
+        TreeNodeCollection nodes = null;
+        enumerator = null;
+        node = null;
+        resultNode = null;
+        treeItem = null;
+        nodes = (treeView.Nodes);
+        enumerator = (nodes.GetEnumerator());
+        try
+        {
+            while ((enumerator!=null && enumerator.MoveNext()))
+            {
+                node = (TreeNode)enumerator.Current;
+                resultNode = DisposeOleNodeItems(e, node);
+                if ((resultNode != null))
+                {
+                    treeItem = (TABYOLEItem)resultNode.Tag;
+                    if ((treeItem != null))
+                    {
+                        disposable = treeItem;
+                        if ((disposable != null))
+                        {
+                            disposable.Dispose();
+                        }
+                    }
+                    treeItem = null;
+                }
+            }
+        }
+        finally
+        {
+        }
+        return true;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ClearWipeInternetTreeView(TGUIProp* e, TreeView ptv)
+    {
+        bool e_bRetVal = true;
+        if ((ptv != null))
+        {
+            e_bRetVal = true;
+        }
+        else
+        {
+            e_bRetVal = false;
+        }
+        if (e_bRetVal)
+        {
+            DisposeWipeInternetTreeItems(e, ptv);
+            ptv.Nodes.Clear();
+        }
+        return e_bRetVal;
+    }
+
+    
+    /// <summary>
+    /// Unlike the OLE variant, a node whose Tag is null is skipped together with its whole subtree.
+    /// Items below such a node are not disposed.
+    /// </summary>
+    internal static TreeNode DisposeWipeInternetNodeItems(TGUIProp* e, TreeNode treeNode)
+    {
+        TABYWipeInternetItem childItem = null;
+        IEnumerator enumerator = null;
+        TABYWipeInternetItem treeItem = null;
+        enumerator = null;
+        TreeNode foundNode;
+        IDisposable disposable;
+        TreeNode childNode = null;
+        TreeNode e_retNode = null;
+        foundNode = null;
+        childItem = null;
+        if ((treeNode != null) && ((treeNode.Tag) != null))
+        {
+            treeItem = (TABYWipeInternetItem)treeNode.Tag;
+            if ((treeItem != null))
+            {
+                disposable = treeItem;
+                if ((disposable != null))
+                {
+                    disposable.Dispose();
+                }
+            }
+            treeItem = null;
+            enumerator = (treeNode.Nodes.GetEnumerator());
+            try
+            {
+                while ((enumerator!=null && enumerator.MoveNext()))
+                {
+                    childNode = (TreeNode)enumerator.Current;
+                    foundNode = DisposeWipeInternetNodeItems(e, childNode);
+                    if (foundNode != null)
+                    {
+                        childItem = (TABYWipeInternetItem)foundNode.Tag;
+                        if ((childItem != null))
+                        {
+                            disposable = childItem;
+                            if ((disposable != null))
+                            {
+                                disposable.Dispose();
+                            }
+                        }
+                        childItem = null;
+                    }
+                }
+            }
+            finally
+            {
+            }
+        }
+        return e_retNode;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool DisposeWipeInternetTreeItems(TGUIProp* e, TreeView treeView)
+    {
+        TABYWipeInternetItem treeItem = null;
+        TreeNode resultNode = null;
+        IEnumerator enumerator = null;
+        IDisposable disposable;
+        TreeNode node = null;
+        TreeNodeCollection nodes = null;
+        enumerator = null;
+        node = null;
+        resultNode = null;
+        treeItem = null;
+        nodes = (treeView.Nodes);
+        enumerator = (nodes.GetEnumerator());
+        try
+        {
+            while ((enumerator!=null && enumerator.MoveNext()))
+            {
+                node = (TreeNode)enumerator.Current;
+                resultNode = DisposeWipeInternetNodeItems(e, node);
+                if ((resultNode != null) && ((resultNode.Tag) != null))
+                {
+                    treeItem = (TABYWipeInternetItem)resultNode.Tag;
+                    if ((treeItem != null))
+                    {
+                        disposable = treeItem;
+                        if ((disposable != null))
+                        {
+                            disposable.Dispose();
+                        }
+                    }
+                    treeItem = null;
+                }
+            }
+        }
+        finally
+        {
+        }
+        return true;
+    }
+
+    
+    /// <summary>
+    /// Returns the first non-null selected item, or null when the list is null or empty or nothing
+    /// is selected.
+    /// </summary>
+    internal static ListViewItem GetSelectedListViewItem(TGUIProp* e, ListView pLV)
+    {
+        ListViewItem lviSelectedItem = null;
+        IEnumerator enumItem = null;
+        bool bFound = false;
+        lviSelectedItem = null;
+        if (pLV != null && pLV.Items.Count > 0 && (pLV.SelectedItems != null) && 
+            (pLV.SelectedItems.Count > 0))
+        {
+            enumItem = (pLV.SelectedItems.GetEnumerator());
+            while (enumItem.MoveNext() && !bFound)
+            {
+                lviSelectedItem = (ListViewItem)enumItem.Current;
+                if ((lviSelectedItem != null))
+                {
+                    return lviSelectedItem;
+                }
+            }
+        }
+        return null;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool CheckTSServerType(TGUIProp* e)
+    {
+        bool bRetVal = false;
+        bRetVal = jmu(*(int*)((nint)e + 6228));
+        return bRetVal;
+    }
+    
+    /// <summary>
+    /// All eight output pointers are required. If any one is null, the call returns false and jpg
+    /// is never called, so no output is written.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool GetLogonJobSettings(TGUIProp* e, sbyte* pLogonJob, sbyte* pLogoffJob, bool* pbExecuteOnLogon, bool* pbExecuteOnUnlock, 
+                    bool* pbExecuteOnLogoff, bool* pbExecuteOnLock, bool* pbExecuteOnShutdown, uint* pdwExecuteDelay)
+    {
+        bool bRetVal = true;
+        if (((pLogonJob != null)) && ((pLogoffJob != null)) && ((pbExecuteOnLogon != null)) && ((pbExecuteOnUnlock != null)) && 
+            ((pbExecuteOnLogoff != null)) && ((pbExecuteOnLock != null)) && ((pbExecuteOnShutdown != null)) && ((pdwExecuteDelay != null)))
+        {
+            bRetVal = true;
+        }
+        else
+        {
+            bRetVal = false;
+        }
+        if (bRetVal)
+        {
+            bRetVal = jpg(*(int*)((nint)e + 6228), pLogonJob, pLogoffJob, pbExecuteOnLogon, pbExecuteOnUnlock, 
+                pbExecuteOnLogoff, pbExecuteOnLock, pbExecuteOnShutdown, pdwExecuteDelay);
+        }
+        return bRetVal;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool SetLogonJobSettings(TGUIProp* e, sbyte* pLogonJob, sbyte* pLogoffJob, 
+            [MarshalAs(UnmanagedType.U1)] bool bExecuteOnLogon, [MarshalAs(UnmanagedType.U1)] bool bExecuteOnUnlock, [MarshalAs(UnmanagedType.U1)] bool bExecuteOnLogoff, 
+            [MarshalAs(UnmanagedType.U1)] bool bExecuteOnLock, [MarshalAs(UnmanagedType.U1)] bool bExecuteOnShutdown, uint dwExecuteDelay)
+    {
+        bool e_bRet = true;
+        bool bLoadTS;
+        // When this byte is 0, nothing is stored, yet the method still returns true as long as
+        // both job strings are non-null.
+        bLoadTS = (*(byte*)((nint)e + 467) != 0);
+        if (((pLogonJob != null)) && ((pLogoffJob != null)))
+        {
+            e_bRet = true;
+        }
+        else
+        {
+            e_bRet = false;
+        }
+        if ((e_bRet) && (bLoadTS))
+        {
+            e_bRet = jph(*(int*)((nint)e + 6228), pLogonJob, pLogoffJob, bExecuteOnLogon, bExecuteOnUnlock, bExecuteOnLogoff, 
+                bExecuteOnLock, bExecuteOnShutdown, dwExecuteDelay);
+        }
+        return e_bRet;
+    }
+
+    
+    /// <summary>
+    /// The result may point into the item itself (type 2), into pDefUsr, or into the shared buffer
+    /// at e+1101. The shared buffer is overwritten by the next call, so copy the result before
+    /// calling again.
+    /// </summary>
+    internal static sbyte* GetNodeUserName(TGUIProp* e, TreeNode pNode, sbyte* pDefUsr)
+    {
+        sbyte* pLogonSAFE;
+        TAPMLogonSAFE* pAPMLogonSAFE;
+        TSSOSafeItem pItem = null;
+        *(sbyte*)((nint)e + 1101) = (sbyte)0;
+        if (pNode != null)
+        {
+            if ((GetNodeUserType(e, pNode)) == 2U)
+            {
+                if ((pNode.Tag != null))
+                {
+                    pAPMLogonSAFE = null;
+                    pItem = (TSSOSafeItem)pNode.Tag;
+                    if ((pItem != null) && (pItem.bValid))
+                    {
+                        pAPMLogonSAFE = pItem.pAPMLogonSAFE;
+                    }
+                    else
+                    {
+                        pAPMLogonSAFE = null;
+                    }
+                    if ((pAPMLogonSAFE != null))
+                    {
+                        // Type 2 returns a pointer into the native item, not a copy. pDefUsr is
+                        // left untouched on this path.
+                        pLogonSAFE = ((sbyte*)((nint)pAPMLogonSAFE + 1348/*1348=68+1280*/));
+                        return pLogonSAFE;
+                    }
+                }
+            }
+            else if ((GetNodeUserType(e, pNode)) == 1U)
+            {
+                // The node text goes through a temporary unmanaged ANSI buffer that is freed right
+                // after the copy. The destination, pDefUsr or the shared buffer, must be large
+                // enough for the whole name, because strcpy does not bound the copy.
+                pLogonSAFE = (sbyte*)Marshal.StringToHGlobalAnsi(pNode.Text.ToString());
+                if (pLogonSAFE != null)
+                {
+                    if ((pDefUsr != null))
+                    {
+                        strcpy(pDefUsr, pLogonSAFE);
+                    }
+                    else
+                    {
+                        strcpy((sbyte*)((nint)e + 1101), pLogonSAFE);
+                    }
+                }
+                Marshal.FreeHGlobal((IntPtr) (pLogonSAFE));
+                pLogonSAFE = null;
+            }
+        }
+        if ((pDefUsr != null))
+        {
+            return pDefUsr;
+        }
+        else
+        {
+            return ((sbyte*)((nint)e + 1101));
+        }
+    }
+    
+    /// <summary>
+    /// Returns 2 for a valid tagged item whose field at 4620 equals 2, and 1 for a node with no
+    /// Tag. Every other case returns 8, including a null node. A Tag of any type other than
+    /// TSSOSafeItem makes the cast throw.
+    /// </summary>
+    internal static uint GetNodeUserType(TGUIProp* e, TreeNode pNode)
+    {
+        TSSOSafeItem pItem = null;
+        TAPMLogonSAFE* pAPMLogonSAFE;
+        bool bUserOutput = false;
+        if (pNode != null && pNode.Tag != null)
+        {
+            pItem = (TSSOSafeItem)pNode.Tag;
+            if (pItem != null && pItem.bValid)
+            {
+                pAPMLogonSAFE = pItem.pAPMLogonSAFE;
+                if ((pAPMLogonSAFE != null) && (*(int*)((nint)pAPMLogonSAFE + 4620) == 2))
+                {
+                    bUserOutput = true;
+                }
+            }
+        }
+        if ((pNode != null) && (pNode.Tag != null) && (bUserOutput))
+        {
+            return 2U;
+        }
+        else if (((pNode != null)) && (((pNode.Tag) == null)))
+        {
+            return 1U;
+        }
+        else
+        {
+            return 8U;
+        }
+    }
+    
+    /// <summary>
+    /// pvParam carries the TGUIProp. If it is null, the call returns false without exporting
+    /// anything.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool DoExportSettingsXMLInt(sbyte* pXMLCtrlPad, sbyte* pUserName, 
+                [MarshalAs(UnmanagedType.U1)] bool bShowGauge, [MarshalAs(UnmanagedType.U1)] bool bDummy, void* pvParam)
+    {
+        bool bRet = true;
+        TGUIProp* e=(TGUIProp*)pvParam;
+        if ((e != null))
+        {
+            bRet = true;
+        }
+        else
+        {
+            bRet = false;
+        }
+        if (bRet)
+        {
+            bRet = iuk(e, pXMLCtrlPad, pUserName, bShowGauge, bDummy);
+        }
+        return bRet;
+    }
+
+    /// <summary>
+    /// pvParam carries the TGUIProp. If it is null, the call returns false, and ium is only reached
+    /// with a non-null e.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool DoImportSettingsXMLInt(sbyte* pXMLCtrlPad, void* pvParam)
+    {
+        bool bRet=false;
+        TGUIProp* e=(TGUIProp*)pvParam;
+        if ((e != null))
+        {
+            bRet = true;
+        }
+        else
+        {
+            bRet = false;
+        }
+        if (bRet)
+        {
+            bRet = ium(e, pXMLCtrlPad, false, true, 0, false, 0, 0);
+        }
+        return bRet;
+    }
+
+    
+    /// <summary>
+    /// Compares names without regard to case. Returns false for an empty list or a null argument,
+    /// and true on the first match.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool StringListContainsFile(TGUIProp* e, TLSStringList* pStringList, sbyte* pFileName)
+    {
+        bool e_bRetVal = true;
+        uint e_dwItem=0;
+        if ((pStringList != null) && 
+            (pFileName != null))
+        {
+            e_bRetVal = true;
+        }
+        else
+        {
+            e_bRetVal = false;
+        }
+        if (e_bRetVal)
+        {
+            e_bRetVal = false;
+            for (e_dwItem=0; e_dwItem < (jdu((TLSList*)(pStringList))) && !e_bRetVal; e_dwItem++)
+            {
+                if ((__stricmp((jgl(pStringList,(uint)(e_dwItem))), pFileName)) == 0)
+                {
+                    e_bRetVal = true;
+                    break;
+                }
+            }
+        }
+        return e_bRetVal;
+    }
+
+    /// <summary>
+    /// Each row releases its 832-byte native record before its managed wrapper is disposed. Nulling
+    /// the field means the disposed wrapper no longer holds the freed pointer. Rows are cleared
+    /// only after every tag has been handled.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ClearDeletedFileList(TGUIProp* e, ListView lvScanDrives)
+    {
+        TDeletedFileInfoItem pItem = null;
+        int iItem=0;
+        IDisposable disposable;
+        bool e_bRetVal = true;
+        if ((lvScanDrives != null))
+        {
+            for (iItem=0; 
+                iItem < lvScanDrives.Items.Count; 
+                iItem++)
+            {
+                pItem = (TDeletedFileInfoItem)(lvScanDrives.Items[iItem]).Tag;
+                if ((pItem != null))
+                {
+                    if ((pItem.pDeletedFileInfo) != null)
+                    {
+                        delete((void*)(pItem.pDeletedFileInfo), 832u);
+                    }
+                    pItem.pDeletedFileInfo = null;
+                    if ((pItem != null))
+                    {
+                        disposable = pItem;
+                        if ((disposable != null))
+                        {
+                            disposable.Dispose();
+                        }
+                    }
+                    pItem = null;
+                }
+            }
+            lvScanDrives.Items.Clear();
+        }
+        return e_bRetVal;
+    }
+
+    
+    /// <summary>
+    /// Passes each top-level node to iwl. Any errors are reported through *pbError.
+    /// </summary>
+    internal static void ReplaceClientInTreeView(TGUIProp* e, TreeView treeView, sbyte* pSrcClient, sbyte* pTrgClient, bool* pbError)
+    {
+        IEnumerator enumerator = null;
+        TreeNode node = null;
+        TreeNodeCollection nodes = null;
+        enumerator = null;
+        node = null;
+        if ((treeView != null))
+        {
+            nodes = (treeView.Nodes);
+            enumerator = (((IEnumerable)(nodes)).GetEnumerator());
+            try
+            {
+                while (enumerator!=null && enumerator.MoveNext() )
+                {
+                    node = (TreeNode)enumerator.Current;
+                    iwl(e, node, pSrcClient, pTrgClient, pbError);
+                }
+            }
+            finally
+            {
+            }
+        }
+    }
+
+    internal static TLSCryptAPI* InitCryptAPI(TLSCryptAPI* e)
+    {
+        *(int*)e = 0;
+        *(int*)((nint)e + 4) = 0;
+        *(int*)((nint)e + 8) = 0;
+        return e;
+    }
+
+    /// <summary>
+    /// InitRestoreDDriveInt only sets up the crypt block at offset 2436, which lies past every
+    /// field written here, so the order causes no overlap. The string fields sit 256 bytes apart
+    /// (8, 264, … 2056), and zeroing each first byte makes every one an empty C string.
+    /// </summary>
+    internal static TLSRestoreDDrive* InitRestoreDDrive(TLSRestoreDDrive* e)
+    {
+        InitRestoreDDriveInt((tag_TLSRestoreDDriveInt*)(e));
+        *(int*)e = 0;
+        *(sbyte*)((nint)e + 4) = 1;
+        *(sbyte*)((nint)e + 5) = 1;
+        *(sbyte*)((nint)e + 6) = 0;
+        *(sbyte*)((nint)e + 7) = 1;
+        *(sbyte*)((nint)e + 8) = (sbyte)0;
+        *(sbyte*)((nint)e + 264) = (sbyte)0;
+        *(sbyte*)((nint)e + 520) = (sbyte)0;
+        *(sbyte*)((nint)e + 776) = (sbyte)0;
+        *(sbyte*)((nint)e + 1032) = (sbyte)0;
+        *(sbyte*)((nint)e + 1288) = (sbyte)0;
+        *(sbyte*)((nint)e + 1544) = (sbyte)0;
+        *(sbyte*)((nint)e + 1800) = (sbyte)0;
+        *(sbyte*)((nint)e + 2056) = (sbyte)0;
+
+        *(int*)((nint)e + 2420) = 0;
+        *(int*)((nint)e + 2424) = 0;
+        *(int*)((nint)e + 2428) = 0;
+        *(int*)((nint)e + 2432) = 0;
+
+        return e;
+    }
+
+    internal static tag_TLSRestoreDDriveInt* InitRestoreDDriveInt(tag_TLSRestoreDDriveInt* e)
+    {
+        InitCryptAPI((TLSCryptAPI*)((nint)e + 2436));
+        return e;
+    } 
+
+    /// <summary>
+    /// The string fields start at 9, 265, 521, 777 and 1033, each 256 bytes apart. Writing a zero
+    /// byte at each start empties the string without clearing the rest of the buffer.
+    /// </summary>
+    internal static PDriveItem* InitDriveItem(PDriveItem* e)
+    {
+        *(int*)e = 0;
+        *(int*)((nint)e + 4) = 0;
+        *(sbyte*)((nint)e + 8) = 1;
+        *(sbyte*)((nint)e + 9) = (sbyte)0;
+        *(sbyte*)((nint)e + 265) = (sbyte)0;
+        *(sbyte*)((nint)e + 777) = (sbyte)0;
+        *(sbyte*)((nint)e + 521) = (sbyte)0;
+        *(sbyte*)((nint)e + 1033) = (sbyte)0;
+        *(sbyte*)((nint)e + 1544) = (sbyte)0;
+        *(int*)((nint)e + 1800) = 0;
+        *(int*)((nint)e + 1808) = 0;
+        *(int*)((nint)e + 1812) = 0;
+        return e;
+    }
+
+    internal static PAPMExplorerItem* InitExplorerItem(PAPMExplorerItem* e)
+    {
+        *(sbyte*)e = 1;
+        *(sbyte*)((nint)e + 1) = 0;
+        *(sbyte*)((nint)e + 2) = 0;
+        *(sbyte*)((nint)e + 3) = 0;
+        *(sbyte*)((nint)e + 259) = 0;
+        *(sbyte*)((nint)e + 515) = 0;
+        *(sbyte*)((nint)e + 771) = 0;
+        *(sbyte*)((nint)e + 1282) = 0;
+        *(sbyte*)((nint)e + 1538) = 0;
+        *(sbyte*)((nint)e + 1794) = 0;
+        *(sbyte*)((nint)e + 1859) = 0;
+        *(int*)((nint)e + 2116) = 0;
+        *(int*)((nint)e + 2120) = 0;
+        *(long*)((nint)e + 2128) = 0L;
+        *(int*)((nint)e + 2136) = 0;
+        *(int*)((nint)e + 2140) = 0;
+        return e;
+    }
+
+    /// <summary>
+    /// Each pointer is set to 0 after it is released, so calling this a second time releases
+    /// nothing twice.
+    /// </summary>
+    internal static void DestroySessionThread(TSharedDriveSessionThr* e)
+    {
+        if (*(int*)((nint)e + 16) != 0)
+        {
+            delete((void*)(*(int*)((nint)e + 16)), 2144u);
+        }
+        *(int*)((nint)e + 16) = 0;
+        if (*(int*)((nint)e + 56) != 0)
+        {
+            jdf((TLSStringList*)(*(int*)((nint)e + 56)));
+        }
+        *(int*)((nint)e + 56) = 0;
+        if (*(int*)((nint)e + 60) != 0)
+        {
+            jdf((TLSStringList*)(*(int*)((nint)e + 60)));
+        }
+        *(int*)((nint)e + 60) = 0;
+    }
+
+    internal static void DestroyGUIDesign(APMGUIDesign* e)
+    {
+        if (*(int*)e != 0)
+        {
+            jdl(*(int*)e);
+        }
+        return;
+    }
+
+    /// <summary>
+    /// Bit 0 of flags also frees the 580-byte object itself. Without that bit, only the owned
+    /// members are released and e stays usable as storage. The pointer is returned in both cases.
+    /// </summary>
+    internal static void* DeleteSessionThread(TSharedDriveSessionThr* e, uint flags)
+    {
+        DestroySessionThread(e);
+        if ((flags & 1U) != 0U)
+        {
+            delete((void*)e, 580u);
+        }
+        return (void*)e;
+    }
+
+    internal static TDDriveWatchThread* InitDriveWatchThread(TDDriveWatchThread* e)
+    {
+        *(int*)e = 0;
+        *(int*)((nint)e + 4) = 0;
+        *(int*)((nint)e + 8) = 0;
+        *(int*)((nint)e + 12) = 0;
+        *(int*)((nint)e + 16) = 0;
+        *(int*)((nint)e + 20) = 0;
+        *(int*)((nint)e + 24) = 0;
+        *(sbyte*)((nint)e + 28) = (sbyte)0;
+        *(sbyte*)((nint)e + 284) = (sbyte)0;
+        *(int*)((nint)e + 540) = 0;
+        *(int*)((nint)e + 544) = 0;
+        *(int*)((nint)e + 548) = 0;
+        *(int*)((nint)e + 552) = 0;
+        *(int*)((nint)e + 556) = 0;
+        *(sbyte*)((nint)e + 560) = (sbyte)0;
+        *(int*)((nint)e + 820) = 0;
+        *(int*)((nint)e + 824) = 0;
+        *(sbyte*)((nint)e + 828) = 0;
+        *(sbyte*)((nint)e + 829) = 0;
+        *(int*)((nint)e + 832) = 0;
+        *(sbyte*)((nint)e + 836) = 0;
+        *(int*)((nint)e + 840) = 0;
+        return e;
+    }
+
+    /// <summary>
+    /// The three pointers are stored as 32-bit ints, so this layout holds only in a 32-bit process.
+    /// pCurPath is copied whole and must fit the buffer at offset 20. A null pCurPath leaves that
+    /// buffer holding an empty string.
+    /// </summary>
+    internal static TSharedDriveModifyThr* InitModifyThread(TSharedDriveModifyThr* e, bool* pbThreadRunP, TLSOwner* pLSOwnerP, 
+                                                        TSharedDrive* pSharedDriveP, sbyte* pCurPath)
+    {
+        *(int*)e = 0;
+        *(sbyte*)((nint)e + 4) = 1;
+        *(int*)((nint)e + 8) = (int)pbThreadRunP;
+        *(int*)((nint)e + 12) = (int)pLSOwnerP;
+        *(int*)((nint)e + 16) = (int)pSharedDriveP;
+        if (pCurPath != null)
+        {
+            strcpy((sbyte*)((nint)e + 20), pCurPath);
+        }
+        else
+        {
+            *(sbyte*)((nint)e + 20) = (sbyte)0;
+        }
+        return e;
+    }
+
+    internal static void DestroyModifyThread(TSharedDriveModifyThr* e)
+    {
+    }
+
+    /// <summary>
+    /// A negative Index, once cast to uint, becomes larger than any count, so null is returned.
+    /// </summary>
+    internal static PAPMExplorerItem* GetExplorerItem(TSharedDriveDrag* e, TLSList* pList, int Index)
+    {
+        if ((pList == null) || 
+            jdu((TLSList*)(pList)) < (uint)(Index))
+        {
+            return null;
+        }
+        else
+        {
+            return ((PAPMExplorerItem*)jdt((TLSList*)(pList),(uint)(Index)));
+        }
+    }
+
+    /// <summary>
+    /// Same contract as DeleteSessionThread, except that the object size freed here is 532 bytes.
+    /// </summary>
+    internal static void* DeleteModifyThread(TSharedDriveModifyThr* e, uint flags)
+    {
+        DestroyModifyThread(e);
+        if ((flags & 1U) != 0U)
+        {
+            delete((void*)e, 532u);
+        }
+        return (void*)e;
+    }
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool QueryGUIState(TSharedDrive* e)
+    {
+        bool bRetVal = false;
+        bRetVal = jut(*(int*)((nint)e + 2584));
+        return bRetVal;
+    }
+
+    
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool StartGUI(TSharedDrive* e, [MarshalAs(UnmanagedType.U1)] bool bStart)
+    {
+        bool bRetVal = true;
+        bRetVal = jot(*(int*)((nint)e + 2584), bStart);
+        return bRetVal;
+    }
+
+    /// <summary>
+    /// The byte is written only when the value differs. The call returns false only for a null
+    /// session.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool SetSessionLocked(TSharedDrive* e, TDDSessionInfo* pSessionInfo, [MarshalAs(UnmanagedType.U1)] bool bLocked)
+    {
+        bool bRetVal = true;
+        if (pSessionInfo == null)
+        {
+            bRetVal = false;
+        }
+        else
+        {
+            if (*(byte*)((nint)pSessionInfo + 23) != ((bLocked) ? (byte)1 : (byte)0))
+            {
+                *(bool*)((nint)pSessionInfo + 23) = bLocked;
+            }
+            bRetVal = true;
+        }
+        return bRetVal;
+    }
+
+    /// <summary>
+    /// A null or empty user name is rejected. The comparison ignores case, so a name that differs
+    /// only in letter case is not written. The new name must fit the field at offset 1420.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool SetSessionLockedUser(TSharedDrive *e, TDDSessionInfo *pSessionInfo, sbyte *pUserLocked)
+    {
+        bool bRetVal = true;
+        if ((pSessionInfo == null) || 
+            (pUserLocked == null) ||
+            pUserLocked[0] == '\0')
+        {
+            bRetVal = false;
+        }
+        else
+        {
+            if ((_stricmp((sbyte *)((nint) pSessionInfo + (nint) 1420), pUserLocked)) != 0)
+            {
+                strcpy((sbyte *)((nint) pSessionInfo + (nint) 1420), pUserLocked);
+            }
+            bRetVal = true;
+        }
+        return bRetVal;
+    }
+
+    /// <summary>
+    /// Writes the flag only when it changes, and returns false only for a null session.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool SetSessionAction(TSharedDrive* e, TDDSessionInfo* pSessionInfo, [MarshalAs(UnmanagedType.U1)] bool bAction)
+    {
+        bool bRetVal = true;
+        if (pSessionInfo == null)
+        {
+            bRetVal = false;
+        }
+        else
+        {
+            if (*(byte*)((nint)pSessionInfo + 8) != ((bAction) ? (byte)1 : (byte)0))
+            {
+                *(bool*)((nint)pSessionInfo + 8) = bAction;
+            }
+            bRetVal = true;
+        }
+        return bRetVal;
+    }
+    
+    /// <summary>
+    /// Same contract as SetSessionAction, but for the byte at offset 7.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool SetSessionOnAction(TSharedDrive* e, TDDSessionInfo* pSessionInfo, [MarshalAs(UnmanagedType.U1)] bool bOnAction)
+    {
+        bool bRetVal = true;
+        if (pSessionInfo == null)
+        {
+            bRetVal = false;
+        }
+        else
+        {
+            if (*(byte*)((nint)pSessionInfo + 7) != ((bOnAction) ? (byte)1 : (byte)0))
+            {
+                *(bool*)((nint)pSessionInfo + 7) = bOnAction;
+            }
+            bRetVal = true;
+        }
+        return bRetVal;
+    }
+
+    /// <summary>
+    /// jao is called with false before the fields are wiped, so it still sees the old contents.
+    /// memset clears 89 bytes starting at 32, which covers offsets 32 to 120. The ints at 124 and
+    /// 128 are then cleared separately.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool ResetSessionInfo(TSharedDrive* e, TreeNode pThisNode)
+    {
+        TDDSessionInfo* pSessionInfo;
+        bool e_bRetVal = true;
+        pSessionInfo = izi(e, pThisNode);
+        if (pSessionInfo != null)
+        {
+            e_bRetVal = true;
+        }
+        else
+        {
+            e_bRetVal = false;
+        }
+        if (e_bRetVal)
+        {
+            jao(e, pSessionInfo, false);
+            memset((void*)((nint) pSessionInfo + (nint) 32), 0, 89u);
+            *(int*)((nint)pSessionInfo + 128) = 0;
+            *(int*)((nint)pSessionInfo + 124) = 0;
+        }
+        return e_bRetVal;
+    }
+
+    /// <summary>
+    /// The result of jsy is both stored at offset 136 and returned. A null session returns true
+    /// without calling jsy.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static bool UpdateSessionCryptState(TLSOwner* pLSOwner, TDDSessionInfo* pSessionInfo)
+    {
+        bool e_bUp = true;
+        if (pSessionInfo != null)
+        {
+            e_bUp = jsy(pLSOwner, ((sbyte*)((nint)pSessionInfo + 652)));
+            *(bool*)((nint)pSessionInfo + 136) = e_bUp;
+        }
+        return e_bUp;
+    }
+}

@@ -1,0 +1,984 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+
+using System.Security;
+using System.Security.Permissions;
+
+using System.Xml.Serialization;
+
+
+namespace SharedDrive
+{
+	public partial class TfrmSharedDrive : Form
+    {
+
+        //  SARAH Notification MESSAGE-FUNKTION
+        protected override void WndProc(ref Message m)
+        {
+            if (!OnMsgApp(m))
+            {
+                base.WndProc(ref m);
+            }
+        }
+
+        private void tmrStartUp_Tick(object sender, EventArgs e)
+        {
+            OnStartUpTimer();
+        }
+
+        private void TfrmSharedDrive_Shown(object sender, EventArgs e)
+        {
+            OnShowApp();
+        }
+
+
+        private void btnFacebook_Click(object sender, EventArgs e)
+        {
+            OnFacebook();
+        }
+
+        private void btnTwitter_Click(object sender, EventArgs e)
+        {
+            OnTwitter();
+        }
+
+        private void linkHomepage_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            OnHomepage();
+        }
+
+        private void btnReg_Click(object sender, EventArgs e)
+        {
+            OnReg();
+        }
+
+        private void btnAbout_Click(object sender, EventArgs e)
+        {
+            OnAbout();
+        }
+
+        private void btnHelp_Click(object sender, EventArgs e)
+        {
+            OnHelp();
+        }
+
+        private unsafe void btnUpdate_Click(object sender, EventArgs e)
+        {
+            DoLSUpdate();
+
+            NativeMethods.LSSleep(250);
+
+            DoSetEnable(true, true, NativeMethods.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode));
+
+        }
+
+        private void toolStripButtonClose_Click(object sender, EventArgs e)
+        {
+            OnCloseApp();
+        }
+
+        private void TfrmSharedDrive_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            OnClosedApp();
+        }
+
+        private void linkHomepage_Click(object sender, EventArgs e)
+        {
+            OnHomepage();
+        }
+
+        /// <summary>
+        /// Closing only goes through when the window is already minimized or the owner's
+        /// iCompilation is 16 or 32; otherwise the close is cancelled, and the minimize forced by
+        /// toolStripButtonClose2_Click leaves the window in the tray.
+        /// </summary>
+        private unsafe void TfrmSharedDrive_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            bool bShowNormalMode = false;
+
+            m_bNotifyTrayOK = false;
+
+            // This runs before the Cancel decision, so tray mode is saved and the window is
+            // minimized even when the close is later cancelled.
+            toolStripButtonClose2_Click(sender, e);
+
+            if (m_pLSOwner != null && (m_pLSOwner->iCompilation == 16 || m_pLSOwner->iCompilation == 32))
+            {
+                bShowNormalMode = true;
+            }
+        
+            if (WindowState == FormWindowState.Minimized)
+            {
+                e.Cancel = false;
+            }
+            else
+            {
+                if (!bShowNormalMode)
+                {
+                    e.Cancel = true;
+                }
+                else
+                {
+                    e.Cancel = false;
+                }
+            }
+
+            if (!e.Cancel)
+            {
+                // Every drive is locked before temp files are removed and the abort flags are
+                // raised, so nothing is left open once the form goes away.
+                toolStripButtonLockAll_Click(sender, null);  /*  Lock  */
+
+                if (m_pLSOwner != null && m_pLSOwner->bLSDebug != 0)
+                {
+                    m_pLSOwner->bLSDebug = 0;
+                }
+
+                if (m_pLSOwner != null)
+                {
+                    // bAbortAll is cleared here so DoRemoveTempFiles can run to the end, and is
+                    // set to 1 again right after it.
+                    m_pLSOwner->bAbortAll = 0;
+                }
+            
+                DoRemoveTempFiles(true);
+
+                m_bGlobalAbort = true;  /*  Global Abort  */
+
+                if (m_pLSOwner != null)
+                {
+                    m_pLSOwner->bAbortAll = 1;
+                }
+
+                if (m_pLSOwner != null && m_pLSOwner->bAbortAll == 0)
+                {
+                    m_pLSOwner->bAbortAll = 1;
+                }
+
+                if (m_pLSOwner != null)
+                {
+                    // Foreground ownership goes back to the window that held it before this form
+                    // took it in SharedDriveTray_MouseClick.
+                    m_pLSOwner->hWndForeground = m_hWndParent;
+                }
+                    
+            }
+        }
+
+        private void lvSharedDrive_MouseMove(object sender, MouseEventArgs e)
+        {
+            DoDragFiles(e);
+        }
+
+        private void lvSharedDrive_MouseDown(object sender, MouseEventArgs e)
+        {
+            m_xDown = e.X;
+            m_yDown = e.Y;
+            m_bMouseDown = true;
+        }
+
+        private void lvSharedDrive_MouseUp(object sender, MouseEventArgs e)
+        {
+            m_xDown = e.X;
+            m_yDown = e.Y;
+            m_bMouseDown = false;
+        }
+
+        private void lvSharedDrive_KeyDown(object sender, KeyEventArgs e)
+        {
+            // Ctrl+A selects all list items, and the key-code checks below still run for the same
+            // key.
+            if (e.Control && e.KeyValue == 'A')
+            {
+                e.Handled = true;
+                DoSelectAllLVItems();
+            }
+
+            /* VK_RETURN = 13, VK_ESCAPE = 27, VK_DELETE = 46, VK_F5 = 116 */
+            if (e.KeyValue == 13)
+            {
+                lvSharedDrive_DoubleClick(sender, e);
+                e.Handled = true;
+            }
+
+            else if (e.KeyValue == 27)
+            {
+                e.Handled = true;
+            }
+
+            else if (e.KeyValue == 46)
+            {
+                if (toolStripButtonRemoveLV.Enabled)
+                {
+                    toolStripButtonRemove_Click(sender, e);
+                }
+
+                e.Handled = true;
+            }
+
+            else if (e.KeyValue == 116)
+            {
+                // F5 refreshes the view.
+                DoLSUpdate();
+
+                e.Handled = true;
+            }
+        }
+
+        private void tvSharedDrive_AfterCollapse(object sender, TreeViewEventArgs e)
+        {
+            m_bExpanding = false;
+        }
+
+        private void toolStripButtonRemove_Click(object sender, EventArgs e)
+        {
+            DoRemoveFile(lvSharedDrive, true);
+        }
+
+        private void toolStripButtonRename_Click(object sender, EventArgs e)
+        {
+            ListViewItem pLVItem = null;
+
+            pLVItem = GetFirstSelcted(lvSharedDrive);
+
+            if (pLVItem != null)
+            {
+                pLVItem.BeginEdit();
+            }
+        }
+
+        private void toolStripButtonCopy_Click(object sender, EventArgs e)
+        {
+            DoCopyFile(lvSharedDrive, false, false);
+        }
+
+        private void toolStripButtonCut_Click(object sender, EventArgs e)
+        {
+            DoCopyFile(lvSharedDrive, true, false);
+        }
+
+        private void toolStripButtonPaste_Click(object sender, EventArgs e)
+        {
+            DoPasteFile(lvSharedDrive);
+        }
+
+        private void toolStripButtonAdd_Click(object sender, EventArgs e)
+        {
+            DoAddFile(lvSharedDrive);
+        }
+
+        private unsafe void toolStripButtonChgPass_Click(object sender, EventArgs e)
+        {
+            // The button is hidden while the dialog runs so it cannot be pressed again; it is
+            // shown again at the end on every path.
+            toolStripButtonChgPass.Visible = false;
+
+
+            TDDSessionInfo *k = NativeMethods.SDGetSessionInfo(m_pSharedDrive, tvSharedDrive.SelectedNode);
+
+
+            int kErr;
+
+            bool bOK = true;
+
+
+            // A null session info means no drive is open under the selected node, so the change is
+            // aborted.
+            if (k != null)
+            {
+                m_bGlobalAbort = false;
+            }
+            else
+            {
+                m_bGlobalAbort = true;
+            }
+
+
+            if (bOK && !m_bGlobalAbort)
+            {
+                bool bTrialOK;
+
+                bTrialOK = NativeMethods.XLS_IsTrialOK(m_pLSOwner, m_pProductID);
+
+                // For an unregistered trial the registration dialog is offered, and the change
+                // goes ahead only if the trial check passes afterwards.
+                if (!bTrialOK)
+                {
+                    NativeMethods.LSMessageBox(m_pLSOwner, 0, NativeMethods.XLS_TXT_JUSTFORREGVERSIONS(m_pLSOwner),
+                        (byte)0, (uint)0);
+
+                    btnReg_Click(null, null);
+
+                    if (!NativeMethods.XLS_IsTrialOK(m_pLSOwner, m_pProductID))
+                    {
+                        kErr = 1;
+                    }
+                    else
+                    {
+                        kErr = 0;
+                    }
+
+                    m_bGlobalAbort = (kErr != 0);
+                }
+            }
+
+
+
+            if (bOK && !m_bGlobalAbort && (k != null))
+            {
+                NativeMethods.LSSleep(100);
+
+                NativeMethods.LSChangePassword(m_pLSOwner, 2, k->szInfo, 0, 0);
+            }
+
+
+            toolStripButtonChgPass.Visible = true;
+        }
+
+        private void toolStripButtonNewFolder_Click(object sender, EventArgs e)
+        {
+            DoCreateFolder();
+        }
+
+        private void toolStripButtonNewFileLV_Click(object sender, EventArgs e)
+        {
+            DoCreateFile();
+        }
+
+        private unsafe void lvSharedDrive_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
+        {
+            bool bLVlSelected, bOnTV;
+            bool bUpdateLockAllTV;
+
+            bLVlSelected = false;
+
+            if (e != null)
+            {
+                bLVlSelected = e.IsSelected;
+            }
+
+
+            // A read-only drive disables every command that changes it, whatever the selection.
+            bUpdateLockAllTV = NativeMethods.SDIsNodeReadOnly(m_pSharedDrive, tvSharedDrive.SelectedNode);
+
+            bOnTV = NativeMethods.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode);
+
+            // Commands that create items need an empty selection, and commands that act on items
+            // need a selection, so the two groups are never enabled together.
+            toolStripButtonNewFolderLV.Enabled = (!bLVlSelected && bOnTV && !bUpdateLockAllTV);
+            toolStripButtonNewFileLV.Enabled = (!bLVlSelected && bOnTV && !bUpdateLockAllTV);
+            toolStripButtonAdd.Enabled = (!bLVlSelected && bOnTV && !bUpdateLockAllTV);
+            toolStripButtonRemoveLV.Enabled = (bLVlSelected && bOnTV && !bUpdateLockAllTV);
+            toolStripButtonRenameLV.Enabled = (bLVlSelected && bOnTV && !bUpdateLockAllTV);
+            toolStripButtonCopyLV.Enabled = (bLVlSelected && bOnTV && !bUpdateLockAllTV);
+            toolStripButtonCutLV.Enabled = (bLVlSelected && bOnTV && !bUpdateLockAllTV);
+            // Paste is enabled only; its visibility is not tied to its Enabled state like the
+            // other buttons.
+            toolStripButtonPasteLV.Enabled = (NativeMethods.ToolsCanPaste(m_pZenritorTools) && bOnTV && !bUpdateLockAllTV);
+
+            toolStripButtonNewFolderLV.Visible = toolStripButtonNewFolderLV.Enabled;
+            // This follows the New Folder button's state, which is always the same as New File's
+            // because both use the same condition.
+            toolStripButtonNewFileLV.Visible = toolStripButtonNewFolderLV.Enabled;
+            toolStripButtonAdd.Visible = toolStripButtonAdd.Enabled;
+            toolStripButtonRemoveLV.Visible = toolStripButtonRemoveLV.Enabled;
+            toolStripButtonRenameLV.Visible = toolStripButtonRenameLV.Enabled;
+            toolStripButtonCopyLV.Visible = toolStripButtonCopyLV.Enabled;
+            toolStripButtonCutLV.Visible = toolStripButtonCutLV.Enabled;
+        }
+
+        /// <summary>
+        /// The context menu copies its states from the list toolbar, so the two must be kept in
+        /// step when either changes.
+        /// </summary>
+        private void contextMenuStripSharedDrive_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            toolStripMenuItemNewFolder.Enabled = toolStripButtonNewFolderLV.Enabled;
+            toolStripMenuItemNewFile.Enabled = toolStripButtonNewFileLV.Enabled;
+            toolStripMenuItemDel.Enabled = toolStripButtonRemoveLV.Enabled;
+            toolStripMenuItemSelectAll.Enabled = (((lvSharedDrive.Items != null)
+                && (lvSharedDrive.Items.Count > 0)) ? (byte)1 : (byte)0) != 0;
+            toolStripMenuItemRename.Enabled = toolStripButtonRenameLV.Enabled;
+            toolStripMenuItemCopy.Enabled = toolStripButtonCopyLV.Enabled;
+            // Properties is enabled under the same condition as Copy.
+            toolStripMenuItemProperties.Enabled = toolStripButtonCopyLV.Enabled;
+            toolStripMenuItemFind.Enabled = ((toolStripButtonCopyLV.Enabled
+                || toolStripButtonNewFolderLV.Enabled) ? (byte)1 : (byte)0) != 0;
+            toolStripMenuItemCut.Enabled = toolStripButtonCutLV.Enabled;
+            toolStripMenuItemPaste.Enabled = toolStripButtonPasteLV.Enabled;
+        }
+
+        private void pictureBoxCurFolder_MouseHover(object sender, EventArgs e)
+        {
+            Cursor = Cursors.Hand;
+        }
+
+        private void pictureBoxCurFolder_MouseLeave(object sender, EventArgs e)
+        {
+            Cursor = Cursors.Default;
+        }
+
+        private void lblInfo_MouseHover(object sender, EventArgs e)
+        {
+            Cursor = Cursors.Hand;
+        }
+
+        private void lblInfo_MouseLeave(object sender, EventArgs e)
+        {
+            Cursor = Cursors.Default;
+        }
+
+        private unsafe void contextMenuStripTray_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            contextMenuStripTray.Close();
+
+            NativeMethods.LSSleep(100);
+
+            // Items are matched by their display text, so two items with the same localized text
+            // would both match.
+            if (e != null && e.ClickedItem != null && e.ClickedItem.Text == toolStripMenuItemClose.Text)
+            {
+                btnClose_Click(sender, null);
+            }
+
+            if (e != null && e.ClickedItem != null && e.ClickedItem.Text == toolStripMenuItemCloseAndReset.Text)
+            {
+                if (NativeMethods.LSIsServiceInstalled(m_pLSOwner))
+                {
+                    if (WindowState != FormWindowState.Normal)
+                    {
+                        DoShowNormal();
+                    }
+
+                    // The service is started before the reset; the fixed 50 and 70 steps only show
+                    // progress and are not measured.
+                    toolStripButtonService_Click(null, null);
+
+                    progressBar.Maximum = 100;
+                    progressBar.Minimum = 0;
+                    progressBar.Step = 10;
+                    progressBar.Value = 50;
+                    NativeMethods.LSSleep(1000);
+
+                    progressBar.Value = 70;
+                    NativeMethods.LSResetService(m_pLSOwner);
+                    progressBar.Value = progressBar.Maximum;
+                    NativeMethods.LSSleep(1000);
+
+                    progressBar.Value = 0;
+                }
+
+                btnClose_Click(sender, null);
+            }
+
+            else if (e != null && e.ClickedItem != null && e.ClickedItem.Text == toolStripMenuItemOpen.Text)
+            {
+                m_bValidAfterSelect = false;
+
+                // m_bValidAfterSelect is cleared so the tree selection restored on show is not
+                // treated as a user click.
+                m_bOnShowFromTray = true;
+                Show();
+
+                SharedDriveTray.Visible = false;
+                WindowState = FormWindowState.Normal;
+
+                m_bMinimized = false;
+
+                m_bTrayModeActive = false;
+
+                if (m_pLSOwner != null)
+                {
+                    // While the window is shown from the tray, it becomes the foreground window
+                    // for the owner.
+                    m_pLSOwner->hWndForeground = (HWND__*)Handle.ToPointer();
+                }
+            }
+        }
+
+        private void TfrmSharedDrive_Resize(object sender, EventArgs e)
+        {
+
+        }
+
+        private void tmrClose_Tick(object sender, EventArgs e)
+        {
+            tmrClose.Stop();
+
+            Close();
+        }
+
+        private unsafe void contextMenuStripTray_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            // This reads m_pSharedDrive without a null check, so the drive must exist before the
+            // tray menu can open.
+            toolStripMenuItemCloseAndReset.Enabled = ((m_pSharedDrive->bSharedDriveRec != 0
+                && NativeMethods.LSIsServiceInstalled(m_pLSOwner)) ? (byte)1 : (byte)0) != 0;
+        }
+
+        private unsafe void btnChkUpdate_Click(object sender, EventArgs e)
+        {
+            NativeMethods.SDCheckForUpdate(m_pSharedDrive, true);
+        }
+
+        private unsafe void tbbtnSupport_Click(object sender, EventArgs e)
+        {
+            NativeMethods.LSOpenLink(m_pLSOwner, NativeMethods.XLS_MAIL_Support(m_pLSOwner, 0), false);
+        }
+
+        private unsafe void toolStripButtonClose2_Click(object sender, EventArgs e)
+        {
+            NativeMethods.SDSaveTrayMode(m_pSharedDrive, m_bTrayModeActive);
+
+
+            // Close first minimizes the window, and OnCloseApp then sees Minimized and sets
+            // bAutoPaste to 1.
+            if (WindowState == FormWindowState.Normal || WindowState == FormWindowState.Maximized)
+            {
+                WindowState = FormWindowState.Minimized;
+            }
+
+
+            OnCloseApp();
+        }
+
+        private unsafe void tmrPaste_Tick(object sender, EventArgs e)
+        {
+            // The timer is stopped while it works and restarted at the end, so ticks never pile up
+            // if the native calls are slow.
+            tmrPaste.Enabled = false;
+
+            bool bUpdateLockAllTV;
+            bool bOnTV;
+
+            bUpdateLockAllTV = NativeMethods.SDIsNodeReadOnly(m_pSharedDrive, tvSharedDrive.SelectedNode);
+
+            bOnTV = NativeMethods.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode);
+
+            toolStripButtonPasteLV.Enabled = (NativeMethods.ToolsCanPaste(m_pZenritorTools) && bOnTV && !bUpdateLockAllTV);
+
+            tmrPaste.Enabled = true;
+        }
+
+        private unsafe void toolStripButtonLockAll_Click(object sender, EventArgs e)
+        {
+            toolStripButtonLockAllTV.Visible = false;
+            toolStripButtonLock.Visible = false;
+
+            DoSetEnable(false, true, false);
+
+            int i;
+
+            bool bOnTV = false;
+
+            // Every root node is locked, but only the first open node found is recorded; the tree
+            // is refreshed only if at least one node was open.
+            for (i = 0; i < tvSharedDrive.Nodes.Count; ++i)
+            {
+                if (bOnTV == false)
+                {
+                    bOnTV = NativeMethods.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.Nodes[i]);
+                }
+
+                NativeMethods.SDLockNode(m_pSharedDrive, tvSharedDrive.Nodes[i]);
+            }
+
+            if (bOnTV)  /* SetLockStat */
+            {
+                NativeMethods.SDUpdateTree(m_pSharedDrive, this, true);
+
+                // The selection is cleared after the refresh because the old node may no longer
+                // match a drive that is open.
+                tvSharedDrive.SelectedNode = null;
+
+                DoLSUpdate();
+            }
+
+         
+        }
+
+        private unsafe void toolStripButtonSettings_Click(object sender, EventArgs e)
+        {
+            toolStripButtonSettings.Enabled = false;
+
+            // The numbers 3016 and 8 are passed through to the settings dialog unchanged.
+            if (Convert.ToBoolean(NativeMethods.LSShowSettings(m_pLSOwner, 0, 3016, 8, 0, false, true)))
+            {
+                DoLSUpdate();
+            }
+
+            toolStripButtonSettings.Enabled = true;
+        }
+
+        private void toolStripButtonAddTV_Click(object sender, EventArgs e)
+        {
+            DoAddSharedDrive();
+        }
+
+        private void toolStripButtonRmvTV_Click(object sender, EventArgs e)
+        {
+            DoRemoveSharedDrive();
+        }
+
+        private void toolStripButtonImportTV_Click(object sender, EventArgs e)
+        {
+            DoImportSharedDrive();
+        }
+
+        private void tvSharedDrive_MouseClick(object sender, MouseEventArgs e)
+        {
+            bool bOK = false;
+
+            if (tvSharedDrive.SelectedNode != null)
+            {
+                bOK = true;
+            }
+            else
+            {
+                bOK = false;
+            }
+
+            toolStripButtonRmvTV.Enabled = bOK;
+        }
+
+        private void tmrChkButtons_Tick(object sender, EventArgs e)
+        {
+            tmrChkButtons.Enabled = false;
+
+            bool bOK = false;
+
+            if (tvSharedDrive.SelectedNode != null)
+            {
+                bOK = true;
+            }
+            else
+            {
+                bOK = false;
+            }
+
+            toolStripButtonRmvTV.Enabled = bOK;
+
+            tmrChkButtons.Enabled = true;
+        }
+
+        private void contextMenuStripSharedDrive_MouseLeave(object sender, EventArgs e)
+        {
+            contextMenuStripSharedDrive.Close();
+
+            NativeMethods.LSSleep(100);
+        }
+
+        private void contextMenuStripTray_MouseLeave(object sender, EventArgs e)
+        {
+            contextMenuStripTray.Close();
+
+            NativeMethods.LSSleep(100);
+        }
+
+        private void tmrOnNotify_Tick(object sender, EventArgs e)
+        {
+            tmrOnNotify.Enabled = false;
+
+            // The flag is set outside this form, and this timer turns it into a show on the UI
+            // thread.
+            if (NativeMethods.g_bDoShowNormal)
+            {
+                NativeMethods.g_bDoShowNormal = false;
+
+                DoShowNormal();
+            }
+
+            tmrOnNotify.Enabled = true;
+        }
+
+        private void lvSharedDrive_ColumnClick(object sender, ColumnClickEventArgs e)
+        {
+            // Sorting is skipped when the list is disabled, hidden, or has fewer than two items.
+            if ((!m_bEnable) || (!Visible) || (lvSharedDrive == null) || (lvSharedDrive.Items == null) || lvSharedDrive.Items.Count <= 1)
+                return;
+
+            {
+                uint dwType;
+
+                if (Convert.ToInt32(m_iCurColumn) < 0)
+                {
+                    int iTempA = 0;
+                    m_iCurColumn = iTempA;
+                }
+
+                if (e != null)
+                {
+                    m_iCurColumn = e.Column;
+                }
+                else
+                {
+                    int iTempA = 0;
+                    m_iCurColumn = iTempA;
+                }
+
+                // Each header click reverses the sort order, even when it is a different column
+                // than last time.
+                if (lvSharedDrive.Sorting == SortOrder.Ascending)
+                {
+                    lvSharedDrive.Sorting = SortOrder.Descending;
+                }
+                else
+                {
+                    lvSharedDrive.Sorting = SortOrder.Ascending;
+                }
+
+                dwType = 1;
+
+                // Column 1 sorts with type 3, column 3 with type 2, and every other column with
+                // type 1.
+                switch (Convert.ToInt32(m_iCurColumn))
+                {
+                    case 1:
+                        dwType = 3;
+                        break;
+
+                    case 3:
+                        dwType = 2;
+                        break;
+
+                    default:
+                        dwType = 1;
+                        break;
+                }
+
+                // This uses e.Column directly, so a null e would throw here even though the code
+                // above handles null.
+                lvSharedDrive.ListViewItemSorter = new ListViewItemComparer(e.Column, lvSharedDrive.Sorting, dwType);
+            }
+        }
+
+        private unsafe void btnNews_Click(object sender, EventArgs e)
+        {
+            NativeMethods.LSOpenLink(m_pLSOwner, NativeMethods.XLS_TXT_NEWSLETTERLINK(m_pLSOwner), false);
+
+            NativeMethods.LSSleep(100);
+        }
+
+        private void toolStrip_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e != null && e.Button == MouseButtons.Left)
+            {
+                m_LocPoint = e.Location;
+                m_bLocPointValid = true;
+            }
+        }
+
+        private void toolStrip_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (m_bLocPointValid && e != null && e.Button == MouseButtons.Left)
+            {
+                /*    Drag-Position berechnen    */
+                Left = Left + (e.Location.X - m_LocPoint.X);
+                Top = Top + (e.Location.Y - m_LocPoint.Y);
+            }
+        }
+
+        private void btnMinimize_Click(object sender, EventArgs e)
+        {
+            WindowState = FormWindowState.Minimized;
+            Hide();
+        }
+
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+
+        /*  Maximizes the form onDoubleclick on toolStrip  */
+        private void toolStrip_MouseDoubleClick(object sender, MouseEventArgs e)
+        {
+            btnMaximize_Click(this, e);
+        }
+
+        private void lblTitle_DoubleClick(object sender, EventArgs e)
+        {
+            btnMaximize_Click(this, e);
+        }
+
+        private unsafe void SharedDriveTray_MouseClick(object sender, MouseEventArgs e)
+        {
+            // A left click toggles between shown and hidden; other buttons act only on a shown
+            // window or open the tray menu.
+            if (m_bLeftPressed || (e != null && e.Button == MouseButtons.Left))
+            {
+                if (WindowState == FormWindowState.Minimized)
+                {
+                    Show();
+                    WindowState = FormWindowState.Normal;
+                }
+                else
+                {
+                    WindowState = FormWindowState.Minimized;
+                    Hide();
+                }
+            }
+
+            else if (WindowState == FormWindowState.Normal || WindowState == FormWindowState.Maximized)
+            {
+                NativeMethods.LSSetWindowStyle((HWND__*)Handle.ToPointer(), m_lOldStyle);
+
+                if (ShowInTaskbar == false)
+                {
+                    ShowInTaskbar = true;
+                }
+
+                // A short TopMost pulse brings the window to the front without keeping it above
+                // other windows.
+                TopMost = true;
+                NativeMethods.LSSleep(100);
+                TopMost = false;
+
+                if (m_pLSUserConfig != null && m_pLSUserConfig->bOnTop != 0 && m_pLSOwner != null)
+                {
+                    m_hWndOldAltGauge = m_pLSOwner->hWndGauge;
+                    m_pLSOwner->hWndGauge = (HWND__*)Handle.ToPointer();
+                    m_pLSOwner->hWndHwnd = m_pLSOwner->hWndGauge;
+                }
+
+                if (m_pLSOwner != null)
+                {
+                    m_hWndParent = m_pLSOwner->hWndForeground;
+                    m_pLSOwner->hWndForeground = (HWND__*)Handle.ToPointer();
+                }
+
+                // This flag makes the next VisibleChanged show the tray balloon once.
+                m_bNotifyTrayOK = true;  /* TfrmSharedDrive_VisibleChanged() */
+            }
+
+            else if (WindowState == FormWindowState.Minimized)
+            {
+                contextMenuStripTray.Show();
+            }
+        }
+
+        private void TfrmSharedDrive_Deactivate(object sender, EventArgs e)
+        {
+            // Dragging ends when the form loses focus, so a stale press point cannot move the
+            // window later.
+            m_bLocPointValid = false;
+        }
+
+        private unsafe void toolStripButtonLock_Click(object sender, EventArgs e)
+        {
+            toolStripButtonLockAllTV.Visible = false;
+            toolStripButtonLock.Visible = false;
+
+            progressBar.Maximum = 100;
+            progressBar.Minimum = 0;
+            progressBar.Step = 10;
+            progressBar.Value = 0;
+
+            DoSetEnable(false, true, false);
+
+            // The progress bar is reset here, but nothing advances it during the lock.
+            bool bLSvcup = NativeMethods.SDLockNode(m_pSharedDrive, tvSharedDrive.SelectedNode);
+
+            if (bLSvcup)
+            {
+                NativeMethods.SDUpdateTree(m_pSharedDrive, this, true);
+
+                tvSharedDrive.SelectedNode = null;
+
+                DoLSUpdate();
+            }
+        }
+
+        private void lvSharedDrive_DragOver(object sender, DragEventArgs e)
+        {
+
+        }
+
+        private void lvSharedDrive_DragDrop(object sender, DragEventArgs e)
+        {
+
+        }
+
+        private void lvSharedDrive_DragEnter(object sender, DragEventArgs e)
+        {
+
+        }
+
+        private void lvSharedDrive_DragLeave(object sender, EventArgs e)
+        {
+
+        }
+
+        private void lvSharedDrive_QueryContinueDrag(object sender, QueryContinueDragEventArgs e)
+        {
+
+        }
+
+        private void toolStripMenuItemAddFiles_Click(object sender, EventArgs e)
+        {
+            DoAddFile(lvSharedDrive);
+        }
+
+        private void toolStripMenuItemAddFolder_Click(object sender, EventArgs e)
+        {
+            DoAddFolder(lvSharedDrive);
+        }
+
+        private void tvSharedDrive_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            m_bValidAfterSelect = true;
+        }
+
+        private void toolStripMenuItemClose_Click(object sender, EventArgs e)
+        {
+            btnClose_Click(sender, e);
+        }
+
+        private unsafe void btnCancelProgress_Click(object sender, EventArgs e)
+        {
+            btnCancelProgress.Enabled = false;
+
+            // Both abort flags are set, then after a one-second pause the view is refreshed and
+            // the buttons are set up again.
+            m_bGlobalAbort = true;
+
+            if (m_pLSOwner != null)
+            {
+                m_pLSOwner->bAbortAll = 1;
+            }
+
+            NativeMethods.LSSleep(1000);
+
+            btnUpdate_Click(sender, e);
+
+            btnCancelProgress.Enabled = true;
+        }
+
+        private unsafe void TfrmSharedDrive_VisibleChanged(object sender, EventArgs e)
+        {
+            string strBalloonCaption;
+            string strBalloonText;
+
+            strBalloonCaption = null;
+            strBalloonText = null;
+
+            if (m_bNotifyTrayOK == true)
+            {
+                m_bNotifyTrayOK = false;
+
+                // The balloon shows for 3000 ms and the tray icon is made visible first so the
+                // balloon has something to attach to.
+                strBalloonCaption = new string(NativeMethods.XLS_TXT_BZN_SHAREDDRIVE(m_pLSOwner));
+                strBalloonText = new string(NativeMethods.XLS_TXT_BALLOONTIP_TEXT(m_pLSOwner));
+
+                SharedDriveTray.Visible = true;
+                SharedDriveTray.ShowBalloonTip(3000, strBalloonCaption, strBalloonText, ToolTipIcon.Info);
+
+                strBalloonCaption = null;
+                strBalloonText = null;
+            }
+        }
+    }
+}
