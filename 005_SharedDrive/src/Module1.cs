@@ -24,7 +24,7 @@ unsafe partial class Module1
             while ( enumerator!=null && enumerator.MoveNext() )
             {
                 node = (TreeNode)enumerator.Current;
-                iou(e, node, pLSList, dwType, bOwnAlloc);
+                SharedDrive.TfrmSharedDrive.SetRecursive(node, pLSList, dwType, bOwnAlloc);
             }
         }
         finally
@@ -162,7 +162,7 @@ unsafe partial class Module1
             while (enumerator.MoveNext())
             {
                 foundNode = (TreeNode)enumerator.Current;
-                resultNode = ipa(e, foundNode, pItem, dwType);
+                resultNode = SharedDrive.TfrmSharedDrive.SetFindRecursive(foundNode, pItem, dwType);
                 if ((resultNode != null))
                 {
                     return resultNode;
@@ -678,9 +678,9 @@ unsafe partial class Module1
         if (e_bRetVal)
         {
             e_bRetVal = false;
-            for (e_dwItem=0; e_dwItem < (jdu((TLSList*)(pStringList))) && !e_bRetVal; e_dwItem++)
+            for (e_dwItem=0; e_dwItem < (LSListCount((TLSList*)(pStringList))) && !e_bRetVal; e_dwItem++)
             {
-                if ((__stricmp((jgl(pStringList,(uint)(e_dwItem))), pFileName)) == 0)
+                if ((_stricmp((jgl(pStringList,(uint)(e_dwItem))), pFileName)) == 0)
                 {
                     e_bRetVal = true;
                     break;
@@ -861,12 +861,12 @@ unsafe partial class Module1
         *(int*)((nint)e + 16) = 0;
         if (*(int*)((nint)e + 56) != 0)
         {
-            jdf((TLSStringList*)(*(int*)((nint)e + 56)));
+            DestroyLSStringList((TLSStringList*)(*(int*)((nint)e + 56)));
         }
         *(int*)((nint)e + 56) = 0;
         if (*(int*)((nint)e + 60) != 0)
         {
-            jdf((TLSStringList*)(*(int*)((nint)e + 60)));
+            DestroyLSStringList((TLSStringList*)(*(int*)((nint)e + 60)));
         }
         *(int*)((nint)e + 60) = 0;
     }
@@ -955,13 +955,13 @@ unsafe partial class Module1
     internal static PAPMExplorerItem* GetExplorerItem(TSharedDriveDrag* e, TLSList* pList, int Index)
     {
         if ((pList == null) || 
-            jdu((TLSList*)(pList)) < (uint)(Index))
+            LSListCount((TLSList*)(pList)) < (uint)(Index))
         {
             return null;
         }
         else
         {
-            return ((PAPMExplorerItem*)jdt((TLSList*)(pList),(uint)(Index)));
+            return ((PAPMExplorerItem*)LSListItem((TLSList*)(pList),(uint)(Index)));
         }
     }
 
@@ -1097,7 +1097,7 @@ unsafe partial class Module1
     {
         TDDSessionInfo* pSessionInfo;
         bool e_bRetVal = true;
-        pSessionInfo = izi(e, pThisNode);
+        pSessionInfo = SDGetSessionInfo(e, pThisNode);
         if (pSessionInfo != null)
         {
             e_bRetVal = true;

@@ -1,3 +1,7 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
 namespace SharedDrive
 {
 	public partial class LSMessageFilter : System.Windows.Forms.IMessageFilter, System.IDisposable
@@ -6,20 +10,55 @@ namespace SharedDrive
 		private unsafe TLSStringList* m_pDropStringList;
 		private unsafe TLSOwner* m_pLSOwner;
 
+        public unsafe LSMessageFilter(TLSOwner* pLSOwner, TfrmSharedDrive aOwner)
+        {
+            m_pLSOwner = pLSOwner;
+            // A null owner is neither registered nor released.
+            if (m_pLSOwner != null)
+            {
+                Module1.soy((TLSOwner*)m_pLSOwner);
+            }
+
+            FOwner = aOwner;
+        }
+
+        private unsafe void ReleaseOwner()
+        {
+            if (m_pLSOwner != null)
+            {
+                Module1.soz((TLSOwner*)m_pLSOwner);
+            }
+
+            // Clearing the pointer makes a second Dispose skip soz, so each soy gets at most one
+            // soz.
+            m_pLSOwner = null;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual bool PreFilterMessage(ref Message m)
+        {
+            var b = false;
+            // Returning true consumes message 2035, so it never reaches a window; every other
+            // message passes through.
+            if (m.Msg == 2035)
+            {
+                b = true;
+                FOwner.DoShowNormal();
+            }
+
+            return b;
+        }
+
 		private unsafe void ReleaseNativeObjects()
 		{
 			if (m_pDropStringList != null)
 			{
-				Module1.kfr(m_pDropStringList);
+				Module1.DestroyLSStringList(m_pDropStringList);
 			}
 			// Cleared after freeing so that a second Dispose call never passes an already released
-			// pointer to kfr again.
+			// pointer to DestroyLSStringList again.
 			m_pDropStringList = null;
-			if (m_pLSOwner != null)
-			{
-				Module1.kfx(m_pLSOwner);
-			}
-			m_pLSOwner = null;
+			ReleaseOwner();
 		}
 
 		protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)

@@ -188,7 +188,7 @@ namespace ObsaVex {
 				return cStr;
 			// The buffer holds strlen plus one byte so the terminator is copied too; the cut
 			// writes into this copy, never into the caller's string.
-			sbyte* pBuf = (sbyte*)(void*)Module1.uk(Module1.strlen(pStr) + 1);
+			sbyte* pBuf = (sbyte*)(void*)Module1.LSAlloc(Module1.strlen(pStr) + 1);
 			if(pBuf != null)
 			{
 				Module1.strcpy(pBuf, pStr);
@@ -201,7 +201,7 @@ namespace ObsaVex {
 				cStr = new String(pBuf);
 				if(pBuf != null)
 				{
-					Module1.tz((void*)pBuf);
+					Module1.LSFree((void*)pBuf);
 				}
 				pBuf = null;
 			}
@@ -376,11 +376,11 @@ namespace ObsaVex {
 			// finish, then one more second before closing.
 			while((Module1.g_bWipeBackgroundDriveThrRun || Module1.g_bWipeBackGround) && dwZeit > 0)
 			{
-				Module1.vf(100);
+				Module1.LSSleep(100);
 				if(dwZeit > 0)
 					dwZeit = dwZeit-1;
 			}
-			Module1.vf(1000);
+			Module1.LSSleep(1000);
 			// Close is deferred to a timer tick so this call returns before the form is torn down.
 			tmrClose.Start();
 			return bResult;
@@ -389,7 +389,7 @@ namespace ObsaVex {
 		private void contextMenuStrip_ItemClicked(System.Object sender, System.Windows.Forms.ToolStripItemClickedEventArgs e)
 		{
 			this.contextMenuStrip.Close();
-			Module1.vf(100);
+			Module1.LSSleep(100);
 			// Items are matched by their display text, so two items with the same text would both
 			// route to the first branch. Close only raises the flag; it does not call DoWipeClose.
 			if(e!=null && e.ClickedItem != null && e.ClickedItem.Text == toolStripMenuItemPause.Text)
@@ -551,7 +551,7 @@ namespace ObsaVex {
 		private void contextMenuStrip_MouseLeave(System.Object sender, System.EventArgs e)
 		{
 			this.contextMenuStrip.Close();
-			Module1.vf(100);
+			Module1.LSSleep(100);
 		}
 
 		private void WipeTray_MouseClick(object sender, MouseEventArgs e)
@@ -651,7 +651,7 @@ namespace ObsaVex {
 			m_pLSOwner = pLSOwner;
 			if(m_pLSOwner != null)
 			{
-				Module1.ua(m_pLSOwner);
+				Module1.soy(m_pLSOwner);
 			}
 			m_pOwner = pOwner;
 		}
@@ -659,7 +659,7 @@ namespace ObsaVex {
 		private void ReleaseOwner() {
 			if(m_pLSOwner != null)
 			{
-				Module1.ub(m_pLSOwner);
+				Module1.soz(m_pLSOwner);
 			}
 			// Nulled after release so a repeated Dispose does not release twice.
 			m_pLSOwner = null;

@@ -24,17 +24,17 @@ namespace SELVONOR
         {
             if (this.m_pProductID != null)
             {
-                Module1.ags((void*) this.m_pProductID);
+                Module1.LSFree((void*) this.m_pProductID);
             }
             this.m_pProductID = null;
             if (this.m_pUsrNam != null)
             {
-                Module1.ags((void*) this.m_pUsrNam);
+                Module1.LSFree((void*) this.m_pUsrNam);
             }
             this.m_pUsrNam = null;
             if (this.m_pLSFile != null)
             {
-                Module1.agz(this.m_pLSFile);
+                Module1.DestroyFile(this.m_pLSFile);
             }
             this.m_pLSFile = null;
             if (this.m_pLSUserConfig != null)

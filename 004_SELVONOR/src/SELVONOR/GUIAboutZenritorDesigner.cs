@@ -49,23 +49,23 @@ namespace SELVONOR
 
             if (this.m_pProductID != null)
             {
-                Module1.ags((void*)this.m_pProductID);
+                Module1.LSFree((void*)this.m_pProductID);
             }
             this.m_pProductID = null;
             if (this.m_pUsrNam != null)
             {
-                Module1.ags((void*)this.m_pUsrNam);
+                Module1.LSFree((void*)this.m_pUsrNam);
             }
             this.m_pUsrNam = null;
             // The owner is released before the config and skin it was set up with.
             if (this.m_pLSOwner != null)
             {
-                Module1.ahe(this.m_pLSOwner);
+                Module1.FreeLSOwner(this.m_pLSOwner);
             }
             this.m_pLSOwner = null;
             if (this.m_pLSFile != null)
             {
-                Module1.agz(this.m_pLSFile);
+                Module1.DestroyFile(this.m_pLSFile);
             }
             this.m_pLSFile = null;
             if (this.m_pLSUserConfig != null)
@@ -247,18 +247,18 @@ namespace SELVONOR
             {
                 // Passing null with true lets the owner pick the homepage target itself, unlike
                 // the other buttons, which pass an explicit text.
-                Module1.ahg(this.m_pLSOwner, null, true);
+                Module1.LSOpenLink(this.m_pLSOwner, null, true);
             }
         }
 
         private unsafe void btnFacebook_Click(object sender, EventArgs e)
         {
-            Module1.ahg(this.m_pLSOwner, Module1.XLS_TXT_FACEBOOKLINK(this.m_pLSOwner), false);
+            Module1.LSOpenLink(this.m_pLSOwner, Module1.XLS_TXT_FACEBOOKLINK(this.m_pLSOwner), false);
         }
 
         private unsafe void btnTwitter_Click(object sender, EventArgs e)
         {
-            Module1.ahg(this.m_pLSOwner, Module1.XLS_TXT_TWITTERLINK(this.m_pLSOwner), false);
+            Module1.LSOpenLink(this.m_pLSOwner, Module1.XLS_TXT_TWITTERLINK(this.m_pLSOwner), false);
         }
 
         private void pictureBoxEMail_MouseLeave(object sender, EventArgs e)
@@ -269,19 +269,19 @@ namespace SELVONOR
 
         private unsafe void btnReg_Click(object sender, EventArgs e)
         {
-            Module1.ahf(this.m_pLSOwner, null, true, false);
+            Module1.LSShowRegDialog(this.m_pLSOwner, null, true, false);
         }
 
         private unsafe void btnSupport_Click(object sender, EventArgs e)
         {
             // The trailing 0 is passed through unchanged to the text lookup.
-            Module1.ahg(this.m_pLSOwner, Module1.XLS_MAIL_Support(this.m_pLSOwner, 0), false);
+            Module1.LSOpenLink(this.m_pLSOwner, Module1.XLS_MAIL_Support(this.m_pLSOwner, 0), false);
         }
 
         private unsafe void btnShop_Click(object sender, EventArgs e)
         {
             // The shop button opens the registration page text, not a separate shop link.
-            Module1.ahg(this.m_pLSOwner, Module1.XLS_TXT_REGISTRATIONSPAGE(this.m_pLSOwner, 0), false);
+            Module1.LSOpenLink(this.m_pLSOwner, Module1.XLS_TXT_REGISTRATIONSPAGE(this.m_pLSOwner, 0), false);
         }
 
         private void btnWeiter_Click(object sender, EventArgs e)

@@ -84,22 +84,22 @@ namespace SELVONOR
             this.DoClearListView();
             if (this.m_pProductID != null)
             {
-                Module1.ags((void*)this.m_pProductID);
+                Module1.LSFree((void*)this.m_pProductID);
             }
             this.m_pProductID = null;
             if (this.m_pUsrNam != null)
             {
-                Module1.ags((void*)this.m_pUsrNam);
+                Module1.LSFree((void*)this.m_pUsrNam);
             }
             this.m_pUsrNam = null;
             if (this.m_pLSOwner != null)
             {
-                Module1.ahe(this.m_pLSOwner);
+                Module1.FreeLSOwner(this.m_pLSOwner);
             }
             this.m_pLSOwner = null;
             if (this.m_pLSFile != null)
             {
-                Module1.agz(this.m_pLSFile);
+                Module1.DestroyFile(this.m_pLSFile);
             }
             this.m_pLSFile = null;
             if (this.m_pLSUserConfig != null)
@@ -240,7 +240,7 @@ namespace SELVONOR
                 {
                     // The show-next checkbox state goes to the owner with the text at offset 16
                     // and the text at offset 529.
-                    Module1.ahp(this.m_pLSOwner, this.chkbShowNext.Checked, (sbyte*)((byte*)this.m_pLSErrorInf + 16), (sbyte*)((byte*)this.m_pLSErrorInf + 529), 2, -2147483647);
+                    Module1.SaveShowNextSetting(this.m_pLSOwner, this.chkbShowNext.Checked, (sbyte*)((byte*)this.m_pLSErrorInf + 16), (sbyte*)((byte*)this.m_pLSErrorInf + 529), 2, -2147483647);
                 }
             }
         }

@@ -76,13 +76,13 @@ namespace SELVONOR
 		{
 			//Free memory
 			if(m_pszScramblePass != null)
-				Win32Move.FLS_Free(m_pszScramblePass);
+				Module1.LSFree(m_pszScramblePass);
 			m_pszScramblePass = null;
 			if(m_pProductID != null)
-				Win32Move.FLS_Free(m_pProductID);
+				Module1.LSFree(m_pProductID);
 			m_pProductID = null;
 			if(m_pUsrNam != null)
-				Win32Move.FLS_Free(m_pUsrNam);
+				Module1.LSFree(m_pUsrNam);
 			m_pUsrNam = null;
 			m_dwScrambleCode  = 0;
 			m_dwScrambleCount = 0;
@@ -92,14 +92,14 @@ namespace SELVONOR
 			if(m_pLSOwner != null)
 			{
 				*((HWND__**)&m_pLSOwner->hWindow) = m_hWndParent;
-				Win32Move.XFR_FreeLSOwner(m_pLSOwner);
+				Module1.FreeLSOwner(m_pLSOwner);
 				m_pLSOwner = null;
 			}
 			if(m_pLSUserConfig != null)
-				Win32Move.delete((void*)m_pLSUserConfig);
+				Module1.delete((void*)m_pLSUserConfig);
 			m_pLSUserConfig = null;
 			if(m_pLSSkin != null)
-				Win32Move.delete((void*)m_pLSSkin);
+				Module1.delete((void*)m_pLSSkin);
 			m_pLSSkin = null;
 			if(components != null)
 				((IDisposable)(components)).Dispose();
@@ -449,19 +449,19 @@ namespace SELVONOR
 					{
 						edtPassword.PasswordChar = '*';
 					}
-					text = new String(Win32Move.XLS_TXT_PW_IN_PLAIN(m_pLSOwner));
+					text = new String(Module1.XLS_TXT_PW_IN_PLAIN(m_pLSOwner));
 					toolTip.SetToolTip(this.btnPasswortSichtbar, text);
 					text = null;
 					break;
 				case '*':
 					edtPassword.PasswordChar = '\x0000';
-					text = new String(Win32Move.XLS_TXT_PW_HIDE(m_pLSOwner));
+					text = new String(Module1.XLS_TXT_PW_HIDE(m_pLSOwner));
 					toolTip.SetToolTip(this.btnPasswortSichtbar, text);
 					text = null;
 					break;
 				default:
 					edtPassword.PasswordChar = '\x0000';
-					text = new String(Win32Move.XLS_TXT_PW_HIDE(m_pLSOwner));
+					text = new String(Module1.XLS_TXT_PW_HIDE(m_pLSOwner));
 					toolTip.SetToolTip(btnPasswortSichtbar, text);
 					text = null;
 					break;
@@ -484,7 +484,7 @@ namespace SELVONOR
 				if(edtPassword.Focused)
 				{
 					// Generate new code for scramble
-					m_dwScrambleCode = (uint)(Win32Move.FLS_GetRandom(128));
+					m_dwScrambleCode = (uint)(Module1.FLS_GetRandom(128));
 					// Only a random code inside one of these three ranges is posted as a decoy;
 					// any other draw posts nothing, but the count is still reset and a new delay
 					// drawn below.
@@ -501,7 +501,7 @@ namespace SELVONOR
 						// 64-character one does not.
 						if(password != null 
 							&& m_bScrambler 
-							&& Win32Move.strlen(password) < edtPassword.MaxLength / 4)
+							&& Module1.strlen(password) < edtPassword.MaxLength / 4)
 						{
 							// Set before the post and cleared in edtPassword_KeyUp, so
 							// edtPassword_Leave can wait until the posted decoy keystroke has been
@@ -511,10 +511,10 @@ namespace SELVONOR
 							IntPtr tmp;
 							IntPtr ptr;
 							ptr = this.Handle;
-							if(Win32Move.GetActiveWindow() == ptr.ToPointer())
+							if(Module1.GetActiveWindow() == ptr.ToPointer())
 							{
 								tmp = this.edtPassword.Handle;
-								Win32Move.PostMessageEx((HWND__*)tmp.ToPointer(), (ushort)m_dwScrambleCode, true);
+								Module1.PostMessageEx((HWND__*)tmp.ToPointer(), (ushort)m_dwScrambleCode, true);
 							}
 						}
 						else if(m_bRestartTimer)
@@ -529,7 +529,7 @@ namespace SELVONOR
 					}
 					m_dwScrambleCount = 0;
 					// Generate new next code to change password
-					m_dwScrambleCode  = (uint)(Win32Move.FLS_GetRandom(5));
+					m_dwScrambleCode  = (uint)(Module1.FLS_GetRandom(5));
 				}
 			}
 			// The counter cycles through 0 to 5, so a delay drawn from FLS_GetRandom(5) is always
@@ -577,10 +577,10 @@ namespace SELVONOR
 					// Scrambler initialize
 					m_dwScrambleCount = 0;
 					m_dwPassScramble  = 0;
-					m_dwScrambleCode  = (uint)(Win32Move.FLS_GetRandom(5));
+					m_dwScrambleCode  = (uint)(Module1.FLS_GetRandom(5));
 					// Clears 257 bytes of the scramble buffer, so the buffer must be at least that
 					// large whenever the scrambler is switched on.
-					Win32Move.memset(m_pszScramblePass, 0, 257);
+					Module1.memset(m_pszScramblePass, 0, 257);
 				}
 				// '#' marks scrambler mode and '*' normal mode; btnPasswortSichtbar_Click reads
 				// PasswordChar to decide what to show next.
@@ -606,7 +606,7 @@ namespace SELVONOR
 			tmrScrambler.Enabled = false;
 			while(m_bMemScbler)
 			{
-				Win32Move.Sleeping(100);
+				Module1.LSSleep(100);
 			}
 		}
 
@@ -645,22 +645,22 @@ namespace SELVONOR
 
 			IntPtr tmp;
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x48, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x48, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x6A, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x6A, 0);
 			// The pauses between pairs give the field time to process each posted pair before the
 			// next one is sent.
-			Win32Move.Sleeping(100);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x21, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x21, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x20, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x20, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x39, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x39, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x2A, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x2A, 0);
+			Module1.LSSleep(100);
 			m_bScrambler = istScramblerAnUndAktiv;
 			// The timer restarts only when the scrambler was on before the click, the field still
 			// has focus, and edtPassword_Leave has armed m_bStartScrambler.
@@ -670,7 +670,7 @@ namespace SELVONOR
 				m_bStartScrambler = false;
 				tmrScrambler.Enabled = m_bScrambler;
 			}
-			Win32Move.Sleeping(100);
+			Module1.LSSleep(100);
 			imgPass1.Enabled = true;
 			imgPass2.Enabled = true;
 			imgPass3.Enabled = true;
@@ -707,20 +707,20 @@ namespace SELVONOR
 
 			IntPtr tmp;
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x62, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x62, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x49, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x49, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x40, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x40, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x72, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x72, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x29, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x29, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x2B, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x2B, 0);
+			Module1.LSSleep(100);
 			m_bScrambler = istScramblerAnUndAktiv;
 			if(m_bScrambler && edtPassword.Focused && m_bStartScrambler && !tmrScrambler.Enabled)
 			{
@@ -728,7 +728,7 @@ namespace SELVONOR
 				m_bStartScrambler = false;
 				tmrScrambler.Enabled = m_bScrambler;
 			}
-			Win32Move.Sleeping(100);
+			Module1.LSSleep(100);
 			imgPass1.Enabled = true;
 			imgPass2.Enabled = true;
 			imgPass3.Enabled = true;
@@ -764,20 +764,20 @@ namespace SELVONOR
 
 			IntPtr tmp;
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x68, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x68, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x6E, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x6E, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x64, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x64, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x28, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x28, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x2D, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x2D, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x24, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x24, 0);
+			Module1.LSSleep(100);
 			m_bScrambler = istScramblerAnUndAktiv;
 			if(m_bScrambler && edtPassword.Focused && m_bStartScrambler && !tmrScrambler.Enabled)
 			{
@@ -785,7 +785,7 @@ namespace SELVONOR
 				m_bStartScrambler = false;
 				tmrScrambler.Enabled = m_bScrambler;
 			}
-			Win32Move.Sleeping(100);
+			Module1.LSSleep(100);
 			imgPass1.Enabled = true;
 			imgPass2.Enabled = true;
 			imgPass3.Enabled = true;
@@ -821,20 +821,20 @@ namespace SELVONOR
 
 			IntPtr tmp;
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x57, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x57, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x64, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x64, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x3D, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x3D, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x33, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x33, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x3C, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x3C, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x34, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x34, 0);
+			Module1.LSSleep(100);
 			m_bScrambler = istScramblerAnUndAktiv;
 			if(m_bScrambler && edtPassword.Focused && m_bStartScrambler && !tmrScrambler.Enabled)
 			{
@@ -842,7 +842,7 @@ namespace SELVONOR
 				m_bStartScrambler = false;
 				tmrScrambler.Enabled = m_bScrambler;
 			}
-			Win32Move.Sleeping(100);
+			Module1.LSSleep(100);
 			imgPass1.Enabled = true;
 			imgPass2.Enabled = true;
 			imgPass3.Enabled = true;
@@ -879,20 +879,20 @@ namespace SELVONOR
 
 			IntPtr tmp;
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x78, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x78, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x67, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x67, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x21, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x21, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x61, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x61, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x7C, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x7C, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x79, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x79, 0);
+			Module1.LSSleep(100);
 			m_bScrambler = istScramblerAnUndAktiv;
 			if(m_bScrambler && edtPassword.Focused && m_bStartScrambler && !tmrScrambler.Enabled)
 			{
@@ -900,7 +900,7 @@ namespace SELVONOR
 				m_bStartScrambler = false;
 				tmrScrambler.Enabled = m_bScrambler;
 			}
-			Win32Move.Sleeping(100);
+			Module1.LSSleep(100);
 			imgPass1.Enabled = true;
 			imgPass2.Enabled = true;
 			imgPass3.Enabled = true;
@@ -937,20 +937,20 @@ namespace SELVONOR
 
 			IntPtr tmp;
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x3A, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x3A, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x6B, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x6B, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x3B, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x3B, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x61, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x61, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x31, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x31, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x76, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x76, 0);
+			Module1.LSSleep(100);
 			m_bScrambler = istScramblerAnUndAktiv;
 			if(m_bScrambler && edtPassword.Focused && m_bStartScrambler && !tmrScrambler.Enabled)
 			{
@@ -958,7 +958,7 @@ namespace SELVONOR
 				m_bStartScrambler = false;
 				tmrScrambler.Enabled = m_bScrambler;
 			}
-			Win32Move.Sleeping(100);
+			Module1.LSSleep(100);
 			imgPass1.Enabled = true;
 			imgPass2.Enabled = true;
 			imgPass3.Enabled = true;
@@ -994,20 +994,20 @@ namespace SELVONOR
 
 			IntPtr tmp;
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x49, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x49, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x5A, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x5A, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x3F, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x3F, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x61, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x61, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x60, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x60, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x6E, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x6E, 0);
+			Module1.LSSleep(100);
 			m_bScrambler = istScramblerAnUndAktiv;
 			if(m_bScrambler && edtPassword.Focused && m_bStartScrambler && !tmrScrambler.Enabled)
 			{
@@ -1015,7 +1015,7 @@ namespace SELVONOR
 				m_bStartScrambler = false;
 				tmrScrambler.Enabled = m_bScrambler;
 			}
-			Win32Move.Sleeping(100);
+			Module1.LSSleep(100);
 			imgPass1.Enabled = true;
 			imgPass2.Enabled = true;
 			imgPass3.Enabled = true;
@@ -1051,20 +1051,20 @@ namespace SELVONOR
 
 			IntPtr tmp;
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x43, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x43, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x72, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x72, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0xFFFFFFA7, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0xFFFFFFA7, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x20, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x20, 0);
+			Module1.LSSleep(100);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x28, 0);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYDOWN, 0x28, 0);
 			tmp = edtPassword.Handle;
-			Win32Move.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x50, 0);
-			Win32Move.Sleeping(100);
+			Module1.PostMessageW((HWND__*)tmp.ToPointer(), WM_KEYUP, 0x50, 0);
+			Module1.LSSleep(100);
 			m_bScrambler = istScramblerAnUndAktiv;
 			if(m_bScrambler && edtPassword.Focused && m_bStartScrambler && !tmrScrambler.Enabled)
 			{
@@ -1072,7 +1072,7 @@ namespace SELVONOR
 				m_bStartScrambler = false;
 				tmrScrambler.Enabled = m_bScrambler;
 			}
-			Win32Move.Sleeping(100);
+			Module1.LSSleep(100);
 			imgPass1.Enabled = true;
 			imgPass2.Enabled = true;
 			imgPass3.Enabled = true;

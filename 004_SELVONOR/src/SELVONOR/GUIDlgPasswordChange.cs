@@ -93,25 +93,25 @@ namespace SELVONOR
         {
             if (m_pszScramblePass1 != null)
             {
-                Module1.ags((void*)m_pszScramblePass1);
+                Module1.LSFree((void*)m_pszScramblePass1);
                 m_pszScramblePass1 = null;
             }
 
             if (m_pszScramblePass2 != null)
             {
-                Module1.ags((void*)m_pszScramblePass2);
+                Module1.LSFree((void*)m_pszScramblePass2);
                 m_pszScramblePass2 = null;
             }
 
             if (m_pProductID != null)
             {
-                Module1.ags((void*)m_pProductID);
+                Module1.LSFree((void*)m_pProductID);
                 m_pProductID = null;
             }
 
             if (m_pUsrNam != null)
             {
-                Module1.ags((void*)m_pUsrNam);
+                Module1.LSFree((void*)m_pUsrNam);
                 m_pUsrNam = null;
             }
 
@@ -127,7 +127,7 @@ namespace SELVONOR
             if (m_pLSOwner != null)
             {
                 *(int*)((nint)m_pLSOwner + 28) = (int)m_hWndParent;
-                Module1.ahe(m_pLSOwner);
+                Module1.FreeLSOwner(m_pLSOwner);
                 m_pLSOwner = null;
             }
 
@@ -588,7 +588,7 @@ namespace SELVONOR
             // checks, so that no injected key arrives after focus has moved or after a picture
             // button has started posting its own keys.
             while (m_bMemScbler1)
-                Module1.ahj(100);
+                Module1.LSSleep(100);
         }
 
         private void edtPassword2_Leave(object sender, EventArgs e)
@@ -599,7 +599,7 @@ namespace SELVONOR
             // This waits on the second field's pending flag, in the same way as
             // edtPassword1_Leave.
             while (m_bMemScbler2)
-                Module1.ahj(100);
+                Module1.LSSleep(100);
         }
 
         private unsafe void imgPass1_Click(object sender, EventArgs e)
@@ -650,13 +650,13 @@ namespace SELVONOR
             // one is sent.
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 72, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 106, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 33, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 32, 0);
-            Module1.ahj(100); 
+            Module1.LSSleep(100); 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 57, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 42, 0);
-            Module1.ahj(100); 
+            Module1.LSSleep(100); 
 
             // The scrambler state from before the click is restored. The timer is restarted only
             // if this handler's Leave call stopped it and it is not already running, so a timer
@@ -677,7 +677,7 @@ namespace SELVONOR
                 tmrScrambler2.Enabled = m_bScrambler;
             }
 
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             this.imgPass1.Enabled = true;
             this.imgPass2.Enabled = true;
             this.imgPass3.Enabled = true;
@@ -730,13 +730,13 @@ namespace SELVONOR
 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 98, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 73, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 64, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 114, 0);
-            Module1.ahj(100); 
+            Module1.LSSleep(100); 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 41, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 43, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
 
             m_bScrambler = bScramblerActiv;
             if (m_bScrambler && edtPassword1.Focused && m_bStartScrambler1 && !tmrScrambler1.Enabled)
@@ -753,7 +753,7 @@ namespace SELVONOR
                 tmrScrambler2.Enabled = m_bScrambler;
             }
 
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             this.imgPass1.Enabled = true;
             this.imgPass2.Enabled = true;
             this.imgPass3.Enabled = true;
@@ -802,13 +802,13 @@ namespace SELVONOR
 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 104, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 110, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 100, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 40, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 45, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 36, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
 
             m_bScrambler = bScramblerActiv;
             if (m_bScrambler && edtPassword1.Focused && m_bStartScrambler1 && !tmrScrambler1.Enabled)
@@ -825,7 +825,7 @@ namespace SELVONOR
                 tmrScrambler2.Enabled = m_bScrambler;
             }
 
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             this.imgPass1.Enabled = true;
             this.imgPass2.Enabled = true;
             this.imgPass3.Enabled = true;
@@ -874,13 +874,13 @@ namespace SELVONOR
 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 87, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 100, 0);
-            Module1.ahj(100); 
+            Module1.LSSleep(100); 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 61, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 51, 0);
-            Module1.ahj(100); 
+            Module1.LSSleep(100); 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 60, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 52, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
 
             m_bScrambler = bScramblerActiv;
             if (m_bScrambler && edtPassword1.Focused && m_bStartScrambler1 && !tmrScrambler1.Enabled)
@@ -897,7 +897,7 @@ namespace SELVONOR
                 tmrScrambler2.Enabled = m_bScrambler;
             }
 
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             this.imgPass1.Enabled = true;
             this.imgPass2.Enabled = true;
             this.imgPass3.Enabled = true;
@@ -947,13 +947,13 @@ namespace SELVONOR
 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 120, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 103, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 33, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 97, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 124, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 121, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
 
             m_bScrambler = bScramblerActiv;
             if (m_bScrambler && edtPassword1.Focused && m_bStartScrambler1 && !tmrScrambler1.Enabled)
@@ -970,7 +970,7 @@ namespace SELVONOR
                 tmrScrambler2.Enabled = m_bScrambler;
             }
 
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             this.imgPass1.Enabled = true;
             this.imgPass2.Enabled = true;
             this.imgPass3.Enabled = true;
@@ -1019,13 +1019,13 @@ namespace SELVONOR
 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 58, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 107, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 59, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 97, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 49, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 118, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
 
             m_bScrambler = bScramblerActiv;
             if (m_bScrambler && edtPassword1.Focused && m_bStartScrambler1 && !tmrScrambler1.Enabled)
@@ -1042,7 +1042,7 @@ namespace SELVONOR
                 tmrScrambler2.Enabled = m_bScrambler;
             }
 
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             this.imgPass1.Enabled = true;
             this.imgPass2.Enabled = true;
             this.imgPass3.Enabled = true;
@@ -1091,13 +1091,13 @@ namespace SELVONOR
 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 73, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 90, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 63, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 97, 0);
-            Module1.ahj(100); 
+            Module1.LSSleep(100); 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 96, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 110, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
 
             m_bScrambler = bScramblerActiv;
             if (m_bScrambler && edtPassword1.Focused && m_bStartScrambler1 && !tmrScrambler1.Enabled)
@@ -1114,7 +1114,7 @@ namespace SELVONOR
                 tmrScrambler2.Enabled = m_bScrambler;
             }
 
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             this.imgPass1.Enabled = true;
             this.imgPass2.Enabled = true;
             this.imgPass3.Enabled = true;
@@ -1163,13 +1163,13 @@ namespace SELVONOR
 
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 67, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 114, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 4294967207, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 32, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 256, 40, 0);
             Module1.PostMessageW((HWND__*)tbxTextBox.Handle.ToPointer(), 257, 80, 0);
-            Module1.ahj(100);
+            Module1.LSSleep(100);
 
             m_bScrambler = bScramblerActiv;
             if (m_bScrambler && edtPassword1.Focused && m_bStartScrambler1 && !tmrScrambler1.Enabled)
@@ -1186,7 +1186,7 @@ namespace SELVONOR
                 tmrScrambler2.Enabled = m_bScrambler;
             }
 
-            Module1.ahj(100);
+            Module1.LSSleep(100);
             this.imgPass1.Enabled = true;
             this.imgPass2.Enabled = true;
             this.imgPass3.Enabled = true;
@@ -1304,7 +1304,7 @@ namespace SELVONOR
                         // Keys are injected only while this dialog is the active window. This
                         // keeps them from reaching another application's window.
                         if (Module1.GetActiveWindow() == (HWND__*)this.Handle.ToPointer())
-                            Module1.ahs((HWND__*)tbxActivTBox.Handle.ToPointer(), (ushort)m_dwScrambleCode, true);
+                            Module1.PostMessageEx((HWND__*)tbxActivTBox.Handle.ToPointer(), (ushort)m_dwScrambleCode, true);
                     }
                     else if (m_bRestartTimer1)
                     {
@@ -1362,7 +1362,7 @@ namespace SELVONOR
                     {
                         m_bMemScbler2 = true;
                         if (Module1.GetActiveWindow() == (HWND__*)this.Handle.ToPointer())
-                            Module1.ahs((HWND__*)tbxActivTBox.Handle.ToPointer(), (ushort)m_dwScrambleCode, true);
+                            Module1.PostMessageEx((HWND__*)tbxActivTBox.Handle.ToPointer(), (ushort)m_dwScrambleCode, true);
                     }
                     else if (m_bRestartTimer2)
                     {

@@ -49,13 +49,13 @@ namespace SELVONOR
         /// after release, so a second call releases nothing twice.
         /// </summary>
         private void air() {
-            if (m_pProductID != null) Module1.ags((void*)m_pProductID);
+            if (m_pProductID != null) Module1.LSFree((void*)m_pProductID);
             m_pProductID = null;
-            if (m_pUsrNam != null) Module1.ags((void*)m_pUsrNam);
+            if (m_pUsrNam != null) Module1.LSFree((void*)m_pUsrNam);
             m_pUsrNam = null;
-            if (m_pLSOwner != null) Module1.ahe(m_pLSOwner);
+            if (m_pLSOwner != null) Module1.FreeLSOwner(m_pLSOwner);
             m_pLSOwner = null;
-            if (m_pLSFile != null) Module1.agz(m_pLSFile);
+            if (m_pLSFile != null) Module1.DestroyFile(m_pLSFile);
             m_pLSFile = null;
             if (m_pLSUserConfig != null) Module1.delete((void*)m_pLSUserConfig);
             m_pLSUserConfig = null;
@@ -282,7 +282,7 @@ namespace SELVONOR
                     // the choice is only kept in the structure.
                     if(m_pLSErrorInf[0].bShowDPBead != 0)
                     {
-                        Module1.ahp(m_pLSOwner, chkbShowNext.Checked, m_pLSErrorInf[0].m_pUser, m_pLSErrorInf[0].m_pErrID, tag_TLSEvent.EVT_DPCONFIG, -2147483647);
+                        Module1.SaveShowNextSetting(m_pLSOwner, chkbShowNext.Checked, m_pLSErrorInf[0].m_pUser, m_pLSErrorInf[0].m_pErrID, (uint)tag_TLSEvent.EVT_DPCONFIG, -2147483647);
                     }
                     else
                     {

@@ -49,13 +49,13 @@ namespace SELVONOR
         /// repeated call does nothing.
         /// </summary>
         private void ais() {
-            if (m_pProductID != null) Module1.ags((void*)m_pProductID);
+            if (m_pProductID != null) Module1.LSFree((void*)m_pProductID);
             m_pProductID = null;
-            if (m_pUsrNam != null) Module1.ags((void*)m_pUsrNam);
+            if (m_pUsrNam != null) Module1.LSFree((void*)m_pUsrNam);
             m_pUsrNam = null;
-            if (m_pLSOwner != null) Module1.ahe(m_pLSOwner);
+            if (m_pLSOwner != null) Module1.FreeLSOwner(m_pLSOwner);
             m_pLSOwner = null;
-            if (m_pLSFile != null) Module1.agz(m_pLSFile);
+            if (m_pLSFile != null) Module1.DestroyFile(m_pLSFile);
             m_pLSFile = null;
             if (m_pLSUserConfig != null) Module1.delete((void*)m_pLSUserConfig);
             m_pLSUserConfig = null;

@@ -67,32 +67,32 @@ namespace SELVONOR
 		{
 			if (m_pProductID != null)
 			{
-				NDebug.FreeBuffer((void*)m_pProductID);
+				Module1.LSFree((void*)m_pProductID);
 			}
 			m_pProductID = null;
 			if (m_pUsrNam != null)
 			{
-				NDebug.FreeBuffer((void*)m_pUsrNam);
+				Module1.LSFree((void*)m_pUsrNam);
 			}
 			m_pUsrNam = null;
 			if (m_pLSOwner != null)
 			{
-				NDebug.DestroyOwner(m_pLSOwner);
+				Module1.FreeLSOwner(m_pLSOwner);
 			}
 			m_pLSOwner = null;
 			if (m_pLSFile != null)
 			{
-				NDebug.DestroyFile(m_pLSFile);
+				Module1.DestroyFile(m_pLSFile);
 			}
 			m_pLSFile = null;
 			if (m_pLSUserConfig != null)
 			{
-				NDebug.delete((void*)m_pLSUserConfig);
+				Module1.delete((void*)m_pLSUserConfig);
 			}
 			m_pLSUserConfig = null;
 			if (m_pLSSkin != null)
 			{
-				NDebug.delete((void*)m_pLSSkin);
+				Module1.delete((void*)m_pLSSkin);
 			}
 			m_pLSSkin = null;
 			if (components != null)
@@ -283,7 +283,7 @@ namespace SELVONOR
 			{
 				if (*(byte*)((IntPtr)m_pLSErrorInf + 1556) != 0)
 				{
-					NDebug.SaveShowNextSetting(m_pLSOwner, chkbShowNext.Checked, (sbyte*)((IntPtr)m_pLSErrorInf + 16), (sbyte*)((IntPtr)m_pLSErrorInf + 529), 2u, -2147483647);
+					Module1.SaveShowNextSetting(m_pLSOwner, chkbShowNext.Checked, (sbyte*)((IntPtr)m_pLSErrorInf + 16), (sbyte*)((IntPtr)m_pLSErrorInf + 529), 2u, -2147483647);
 				}
 				else
 				{

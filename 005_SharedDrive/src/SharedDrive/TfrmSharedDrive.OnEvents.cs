@@ -68,9 +68,9 @@ namespace SharedDrive
         {
             DoLSUpdate();
 
-            NativeMethods.LSSleep(250);
+            Module1.LSSleep(250);
 
-            DoSetEnable(true, true, NativeMethods.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode));
+            DoSetEnable(true, true, Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode));
 
         }
 
@@ -276,7 +276,7 @@ namespace SharedDrive
             toolStripButtonChgPass.Visible = false;
 
 
-            TDDSessionInfo *k = NativeMethods.SDGetSessionInfo(m_pSharedDrive, tvSharedDrive.SelectedNode);
+            TDDSessionInfo *k = Module1.SDGetSessionInfo(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
 
             int kErr;
@@ -300,18 +300,18 @@ namespace SharedDrive
             {
                 bool bTrialOK;
 
-                bTrialOK = NativeMethods.XLS_IsTrialOK(m_pLSOwner, m_pProductID);
+                bTrialOK = Module1.XLS_IsTrialOK(m_pLSOwner, m_pProductID);
 
                 // For an unregistered trial the registration dialog is offered, and the change
                 // goes ahead only if the trial check passes afterwards.
                 if (!bTrialOK)
                 {
-                    NativeMethods.LSMessageBox(m_pLSOwner, 0, NativeMethods.XLS_TXT_JUSTFORREGVERSIONS(m_pLSOwner),
+                    Module1.LSMessageBox(m_pLSOwner, 0, Module1.XLS_TXT_JUSTFORREGVERSIONS(m_pLSOwner),
                         (byte)0, (uint)0);
 
                     btnReg_Click(null, null);
 
-                    if (!NativeMethods.XLS_IsTrialOK(m_pLSOwner, m_pProductID))
+                    if (!Module1.XLS_IsTrialOK(m_pLSOwner, m_pProductID))
                     {
                         kErr = 1;
                     }
@@ -328,9 +328,9 @@ namespace SharedDrive
 
             if (bOK && !m_bGlobalAbort && (k != null))
             {
-                NativeMethods.LSSleep(100);
+                Module1.LSSleep(100);
 
-                NativeMethods.LSChangePassword(m_pLSOwner, 2, k->szInfo, 0, 0);
+                Module1.LSChangePassword(m_pLSOwner, 2, k->szInfo, 0, 0);
             }
 
 
@@ -361,9 +361,9 @@ namespace SharedDrive
 
 
             // A read-only drive disables every command that changes it, whatever the selection.
-            bUpdateLockAllTV = NativeMethods.SDIsNodeReadOnly(m_pSharedDrive, tvSharedDrive.SelectedNode);
+            bUpdateLockAllTV = Module1.SDIsNodeReadOnly(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
-            bOnTV = NativeMethods.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode);
+            bOnTV = Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
             // Commands that create items need an empty selection, and commands that act on items
             // need a selection, so the two groups are never enabled together.
@@ -376,7 +376,7 @@ namespace SharedDrive
             toolStripButtonCutLV.Enabled = (bLVlSelected && bOnTV && !bUpdateLockAllTV);
             // Paste is enabled only; its visibility is not tied to its Enabled state like the
             // other buttons.
-            toolStripButtonPasteLV.Enabled = (NativeMethods.ToolsCanPaste(m_pZenritorTools) && bOnTV && !bUpdateLockAllTV);
+            toolStripButtonPasteLV.Enabled = (Module1.ToolsCanPaste(m_pZenritorTools) && bOnTV && !bUpdateLockAllTV);
 
             toolStripButtonNewFolderLV.Visible = toolStripButtonNewFolderLV.Enabled;
             // This follows the New Folder button's state, which is always the same as New File's
@@ -434,7 +434,7 @@ namespace SharedDrive
         {
             contextMenuStripTray.Close();
 
-            NativeMethods.LSSleep(100);
+            Module1.LSSleep(100);
 
             // Items are matched by their display text, so two items with the same localized text
             // would both match.
@@ -445,7 +445,7 @@ namespace SharedDrive
 
             if (e != null && e.ClickedItem != null && e.ClickedItem.Text == toolStripMenuItemCloseAndReset.Text)
             {
-                if (NativeMethods.LSIsServiceInstalled(m_pLSOwner))
+                if (Module1.LSIsServiceInstalled(m_pLSOwner))
                 {
                     if (WindowState != FormWindowState.Normal)
                     {
@@ -460,12 +460,12 @@ namespace SharedDrive
                     progressBar.Minimum = 0;
                     progressBar.Step = 10;
                     progressBar.Value = 50;
-                    NativeMethods.LSSleep(1000);
+                    Module1.LSSleep(1000);
 
                     progressBar.Value = 70;
-                    NativeMethods.LSResetService(m_pLSOwner);
+                    Module1.LSResetService(m_pLSOwner);
                     progressBar.Value = progressBar.Maximum;
-                    NativeMethods.LSSleep(1000);
+                    Module1.LSSleep(1000);
 
                     progressBar.Value = 0;
                 }
@@ -515,22 +515,22 @@ namespace SharedDrive
             // This reads m_pSharedDrive without a null check, so the drive must exist before the
             // tray menu can open.
             toolStripMenuItemCloseAndReset.Enabled = ((m_pSharedDrive->bSharedDriveRec != 0
-                && NativeMethods.LSIsServiceInstalled(m_pLSOwner)) ? (byte)1 : (byte)0) != 0;
+                && Module1.LSIsServiceInstalled(m_pLSOwner)) ? (byte)1 : (byte)0) != 0;
         }
 
         private unsafe void btnChkUpdate_Click(object sender, EventArgs e)
         {
-            NativeMethods.SDCheckForUpdate(m_pSharedDrive, true);
+            Module1.SDCheckForUpdate(m_pSharedDrive, true);
         }
 
         private unsafe void tbbtnSupport_Click(object sender, EventArgs e)
         {
-            NativeMethods.LSOpenLink(m_pLSOwner, NativeMethods.XLS_MAIL_Support(m_pLSOwner, 0), false);
+            Module1.LSOpenLink(m_pLSOwner, Module1.XLS_MAIL_Support(m_pLSOwner, 0), false);
         }
 
         private unsafe void toolStripButtonClose2_Click(object sender, EventArgs e)
         {
-            NativeMethods.SDSaveTrayMode(m_pSharedDrive, m_bTrayModeActive);
+            Module1.SDSaveTrayMode(m_pSharedDrive, m_bTrayModeActive);
 
 
             // Close first minimizes the window, and OnCloseApp then sees Minimized and sets
@@ -553,11 +553,11 @@ namespace SharedDrive
             bool bUpdateLockAllTV;
             bool bOnTV;
 
-            bUpdateLockAllTV = NativeMethods.SDIsNodeReadOnly(m_pSharedDrive, tvSharedDrive.SelectedNode);
+            bUpdateLockAllTV = Module1.SDIsNodeReadOnly(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
-            bOnTV = NativeMethods.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode);
+            bOnTV = Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
-            toolStripButtonPasteLV.Enabled = (NativeMethods.ToolsCanPaste(m_pZenritorTools) && bOnTV && !bUpdateLockAllTV);
+            toolStripButtonPasteLV.Enabled = (Module1.ToolsCanPaste(m_pZenritorTools) && bOnTV && !bUpdateLockAllTV);
 
             tmrPaste.Enabled = true;
         }
@@ -579,15 +579,15 @@ namespace SharedDrive
             {
                 if (bOnTV == false)
                 {
-                    bOnTV = NativeMethods.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.Nodes[i]);
+                    bOnTV = Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.Nodes[i]);
                 }
 
-                NativeMethods.SDLockNode(m_pSharedDrive, tvSharedDrive.Nodes[i]);
+                Module1.SDLockNode(m_pSharedDrive, tvSharedDrive.Nodes[i]);
             }
 
             if (bOnTV)  /* SetLockStat */
             {
-                NativeMethods.SDUpdateTree(m_pSharedDrive, this, true);
+                Module1.SDUpdateTree(m_pSharedDrive, this, true);
 
                 // The selection is cleared after the refresh because the old node may no longer
                 // match a drive that is open.
@@ -604,7 +604,7 @@ namespace SharedDrive
             toolStripButtonSettings.Enabled = false;
 
             // The numbers 3016 and 8 are passed through to the settings dialog unchanged.
-            if (Convert.ToBoolean(NativeMethods.LSShowSettings(m_pLSOwner, 0, 3016, 8, 0, false, true)))
+            if (Convert.ToBoolean(Module1.LSShowSettings(m_pLSOwner, 0, 3016, 8, 0, false, true)))
             {
                 DoLSUpdate();
             }
@@ -667,14 +667,14 @@ namespace SharedDrive
         {
             contextMenuStripSharedDrive.Close();
 
-            NativeMethods.LSSleep(100);
+            Module1.LSSleep(100);
         }
 
         private void contextMenuStripTray_MouseLeave(object sender, EventArgs e)
         {
             contextMenuStripTray.Close();
 
-            NativeMethods.LSSleep(100);
+            Module1.LSSleep(100);
         }
 
         private void tmrOnNotify_Tick(object sender, EventArgs e)
@@ -683,9 +683,9 @@ namespace SharedDrive
 
             // The flag is set outside this form, and this timer turns it into a show on the UI
             // thread.
-            if (NativeMethods.g_bDoShowNormal)
+            if (Module1.g_bDoShowNormal)
             {
-                NativeMethods.g_bDoShowNormal = false;
+                Module1.g_bDoShowNormal = false;
 
                 DoShowNormal();
             }
@@ -756,9 +756,9 @@ namespace SharedDrive
 
         private unsafe void btnNews_Click(object sender, EventArgs e)
         {
-            NativeMethods.LSOpenLink(m_pLSOwner, NativeMethods.XLS_TXT_NEWSLETTERLINK(m_pLSOwner), false);
+            Module1.LSOpenLink(m_pLSOwner, Module1.XLS_TXT_NEWSLETTERLINK(m_pLSOwner), false);
 
-            NativeMethods.LSSleep(100);
+            Module1.LSSleep(100);
         }
 
         private void toolStrip_MouseDown(object sender, MouseEventArgs e)
@@ -823,7 +823,7 @@ namespace SharedDrive
 
             else if (WindowState == FormWindowState.Normal || WindowState == FormWindowState.Maximized)
             {
-                NativeMethods.LSSetWindowStyle((HWND__*)Handle.ToPointer(), m_lOldStyle);
+                Module1.LSSetWindowStyle((HWND__*)Handle.ToPointer(), m_lOldStyle);
 
                 if (ShowInTaskbar == false)
                 {
@@ -833,7 +833,7 @@ namespace SharedDrive
                 // A short TopMost pulse brings the window to the front without keeping it above
                 // other windows.
                 TopMost = true;
-                NativeMethods.LSSleep(100);
+                Module1.LSSleep(100);
                 TopMost = false;
 
                 if (m_pLSUserConfig != null && m_pLSUserConfig->bOnTop != 0 && m_pLSOwner != null)
@@ -879,11 +879,11 @@ namespace SharedDrive
             DoSetEnable(false, true, false);
 
             // The progress bar is reset here, but nothing advances it during the lock.
-            bool bLSvcup = NativeMethods.SDLockNode(m_pSharedDrive, tvSharedDrive.SelectedNode);
+            bool bLSvcup = Module1.SDLockNode(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
             if (bLSvcup)
             {
-                NativeMethods.SDUpdateTree(m_pSharedDrive, this, true);
+                Module1.SDUpdateTree(m_pSharedDrive, this, true);
 
                 tvSharedDrive.SelectedNode = null;
 
@@ -949,7 +949,7 @@ namespace SharedDrive
                 m_pLSOwner->bAbortAll = 1;
             }
 
-            NativeMethods.LSSleep(1000);
+            Module1.LSSleep(1000);
 
             btnUpdate_Click(sender, e);
 
@@ -970,8 +970,8 @@ namespace SharedDrive
 
                 // The balloon shows for 3000 ms and the tray icon is made visible first so the
                 // balloon has something to attach to.
-                strBalloonCaption = new string(NativeMethods.XLS_TXT_BZN_SHAREDDRIVE(m_pLSOwner));
-                strBalloonText = new string(NativeMethods.XLS_TXT_BALLOONTIP_TEXT(m_pLSOwner));
+                strBalloonCaption = new string(Module1.XLS_TXT_BZN_SHAREDDRIVE(m_pLSOwner));
+                strBalloonText = new string(Module1.XLS_TXT_BALLOONTIP_TEXT(m_pLSOwner));
 
                 SharedDriveTray.Visible = true;
                 SharedDriveTray.ShowBalloonTip(3000, strBalloonCaption, strBalloonText, ToolTipIcon.Info);

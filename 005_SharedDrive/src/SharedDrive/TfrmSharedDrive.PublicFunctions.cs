@@ -31,15 +31,15 @@ namespace SharedDrive
 
             // A buffer of strlen plus one holds the terminator, so cutting is done on the copy and
             // the caller's string is left as it is.
-            pTemp = (sbyte*)NativeMethods.LSAlloc(NativeMethods.strlen(pStr) + 1);
+            pTemp = (sbyte*)Module1.LSAlloc(Module1.strlen(pStr) + 1);
 
             if (pTemp != null)
             {
-                NativeMethods.strcpy(pTemp, pStr);
+                Module1.strcpy(pTemp, pStr);
 
                 // For example, "abcdef" with iMaxLen 4 gets a terminator at offset 4 and becomes
                 // "abcd".
-                if ((int)NativeMethods.strlen(pTemp) > iMaxLen)
+                if ((int)Module1.strlen(pTemp) > iMaxLen)
                 {
                     *((sbyte*)pTemp + iMaxLen) = 0;
                 }
@@ -48,7 +48,7 @@ namespace SharedDrive
 
                 if (pTemp != null)
                 {
-                    NativeMethods.LSFree((void*)pTemp);
+                    Module1.LSFree((void*)pTemp);
                 }
 
                 pTemp = null;
@@ -76,7 +76,7 @@ namespace SharedDrive
 
             if (pTemp != null)
             {
-                if ((int)NativeMethods.strlen(pTemp) > iMaxLen)
+                if ((int)Module1.strlen(pTemp) > iMaxLen)
                 {
                     *((sbyte*)pTemp + iMaxLen) = 0;
                 }
@@ -119,14 +119,14 @@ namespace SharedDrive
 
             // This check lets Index equal the count through; GetDriveItem uses the strict check
             // instead.
-            if (pList == null || (NativeMethods.LSListCount(pList) < (uint)Index))
+            if (pList == null || (Module1.LSListCount(pList) < (uint)Index))
             {
                 pTempItem = null;
             }
 
             else
             {
-                pTempItem = (PAPMExplorerItem*)NativeMethods.LSListItem(pList, (uint)Index);
+                pTempItem = (PAPMExplorerItem*)Module1.LSListItem(pList, (uint)Index);
             }
 
             return pTempItem;
@@ -136,9 +136,9 @@ namespace SharedDrive
         {
             PDriveItem* pTVItem;
 
-            if (pTVFIDList != null && (uint)Index < NativeMethods.LSListCount(pTVFIDList))
+            if (pTVFIDList != null && (uint)Index < Module1.LSListCount(pTVFIDList))
             {
-                pTVItem = (PDriveItem*)NativeMethods.LSListItem(pTVFIDList, (uint)Index);
+                pTVItem = (PDriveItem*)Module1.LSListItem(pTVFIDList, (uint)Index);
             }
 
             else
@@ -224,7 +224,7 @@ namespace SharedDrive
 
             if (pidItem != null)
             {
-                NativeMethods.memcpy(pidItem, IDList, Convert.ToUInt32(iSize));
+                Module1.memcpy(pidItem, IDList, Convert.ToUInt32(iSize));
             }
 
             return pidItem;
@@ -260,10 +260,10 @@ namespace SharedDrive
             {
                 if (IDList1 != null)
                 {
-                    NativeMethods.memcpy(pidItem, IDList1, Convert.ToUInt32(iSize1));
+                    Module1.memcpy(pidItem, IDList1, Convert.ToUInt32(iSize1));
                 }
 
-                NativeMethods.memcpy((void *)((sbyte *)pidItem + iSize1), IDList2, Convert.ToUInt32(iSize2));
+                Module1.memcpy((void *)((sbyte *)pidItem + iSize1), IDList2, Convert.ToUInt32(iSize2));
             }
 
             return pidItem;
@@ -370,7 +370,7 @@ namespace SharedDrive
         /// This is a depth-first search: a node is checked before its children, and the first match
         /// is returned.
         /// </summary>
-        public unsafe TreeNode SetFindRecursive(TreeNode treeNode, void *pItem, uint dwType)
+        public static unsafe TreeNode SetFindRecursive(TreeNode treeNode, void *pItem, uint dwType)
         {
             bool bCheckOK;
 
@@ -400,7 +400,7 @@ namespace SharedDrive
                             // Drive items are compared case-insensitively by the string at byte
                             // offset 1033 in the item.
                             if ((pItemTag != null) && (pItemTag.pDriveItem != null)
-                                && NativeMethods._stricmp((sbyte*)pItemTag.pDriveItem + 1033, (sbyte*)pItemSearch + 1033) == 0)
+                                && Module1._stricmp((sbyte*)pItemTag.pDriveItem + 1033, (sbyte*)pItemSearch + 1033) == 0)
                             {
                                 bCheckOK = true;
                             }
@@ -496,9 +496,9 @@ namespace SharedDrive
         {
             bool bRetValue = true;
      
-            bRetValue = NativeMethods.LSOpenLink(m_pLSOwner, NativeMethods.XLS_TXT_FACEBOOKLINK(m_pLSOwner), false);
+            bRetValue = Module1.LSOpenLink(m_pLSOwner, Module1.XLS_TXT_FACEBOOKLINK(m_pLSOwner), false);
         
-            NativeMethods.LSSleep(100);
+            Module1.LSSleep(100);
 
             return bRetValue;
         }
@@ -507,9 +507,9 @@ namespace SharedDrive
         {
             bool bRetValue = true;
      
-            bRetValue = NativeMethods.LSOpenLink(m_pLSOwner, NativeMethods.XLS_TXT_TWITTERLINK(m_pLSOwner), false);
+            bRetValue = Module1.LSOpenLink(m_pLSOwner, Module1.XLS_TXT_TWITTERLINK(m_pLSOwner), false);
         
-            NativeMethods.LSSleep(100);
+            Module1.LSSleep(100);
 
             return bRetValue;
         }
@@ -522,7 +522,7 @@ namespace SharedDrive
             // nothing happens.
             if ((m_pLSUserConfig->pdwOpt & 1) == 1)
             {
-                bRetValue = NativeMethods.LSOpenLink(m_pLSOwner, null, true);
+                bRetValue = Module1.LSOpenLink(m_pLSOwner, null, true);
             }
         
             return bRetValue;
@@ -535,11 +535,11 @@ namespace SharedDrive
             byte kAdm;
             bool bRetValue = true;
                                                                           
-            bRetValue = NativeMethods.LSShowRegDialog(m_pLSOwner, 0, true);
+            bRetValue = Module1.LSShowRegDialog(m_pLSOwner, null, true);
 
             // Run-as-admin is offered only when bSharedDriveRec is 0 and run-as-user only when it
             // is not, so at most one of them shows.
-            if (Convert.ToUInt32(m_pSharedDrive->bSharedDriveRec) == 0 && NativeMethods.LSIsElevationAvailable(m_pLSOwner))
+            if (Convert.ToUInt32(m_pSharedDrive->bSharedDriveRec) == 0 && Module1.LSIsElevationAvailable(m_pLSOwner))
             {
                 kRes = 1;
             }
@@ -550,7 +550,7 @@ namespace SharedDrive
 
             tbbtnRunAsAdmin.Visible = (kRes != 0);
 
-            if (Convert.ToUInt32(m_pSharedDrive->bSharedDriveRec) != 0 && NativeMethods.LSIsElevationAvailable(m_pLSOwner))
+            if (Convert.ToUInt32(m_pSharedDrive->bSharedDriveRec) != 0 && Module1.LSIsElevationAvailable(m_pLSOwner))
             {
                 kAdm = 1;
             }
@@ -561,7 +561,7 @@ namespace SharedDrive
 
             tbbtnRunAsUser.Visible = (kAdm != 0);
 
-            btnReg.Visible = (!NativeMethods.XLS_IsRegOK(m_pLSOwner, m_pProductID, true));
+            btnReg.Visible = (!Module1.XLS_IsRegOK(m_pLSOwner, m_pProductID, true));
 
             if (m_pLSOwner != null)
             {
@@ -594,7 +594,7 @@ namespace SharedDrive
         {
             bool bRetValue = true;
 
-            bRetValue = NativeMethods.LSShowAbout(m_pLSOwner, null, NativeMethods.XLS_TXT_BZN_SHAREDDRIVE(m_pLSOwner), false);
+            bRetValue = Module1.LSShowAbout(m_pLSOwner, null, Module1.XLS_TXT_BZN_SHAREDDRIVE(m_pLSOwner), false);
 
             return bRetValue;
         }
@@ -603,7 +603,7 @@ namespace SharedDrive
         {
             bool bRetValue = true;
 
-            bRetValue = NativeMethods.LSOpenLink(m_pLSOwner, NativeMethods.XLS_PROGRAM_INFO_URL(m_pLSOwner, null), true);
+            bRetValue = Module1.LSOpenLink(m_pLSOwner, Module1.XLS_PROGRAM_INFO_URL(m_pLSOwner, null), true);
 
             return bRetValue;
         }
@@ -666,10 +666,10 @@ namespace SharedDrive
             tmrAutoClose.Stop();
 
             /***  Einstellungsänderungsereignis stoppen   */
-            NativeMethods.SDStopChangeEvent(m_pSharedDrive, 0);
+            Module1.SDStopChangeEvent(m_pSharedDrive, 0);
 
             /***  Datenträger schließen   */
-            NativeMethods.SDCloseVolume(m_pSharedDrive);
+            Module1.SDCloseVolume(m_pSharedDrive);
 
             // bClosed is set after the volume is closed and before the notify thread is shut down.
             m_pSharedDrive->bClosed = 1;
@@ -680,7 +680,7 @@ namespace SharedDrive
             }
 
             /***  Notification-Thread schließen  */
-            NativeMethods.DoCloseLSNotifyThread(m_pLSOwner, &(m_pSharedDrive->dwHandle));
+            Module1.DoCloseLSNotifyThread(m_pLSOwner, &(m_pSharedDrive->dwHandle));
 
             progressBar.Value = 60;
 
@@ -689,9 +689,9 @@ namespace SharedDrive
 
 
             /***  Arbeitsspeicher freigeben    */
-            NativeMethods.DoSymmCryptClose(m_pLSOwner, (uint)3, m_pSharedDrive->hCrypter);
+            Module1.DoSymmCryptClose(m_pLSOwner, (uint)3, m_pSharedDrive->hCrypter);
 
-            NativeMethods.DoSymmCryptClose(m_pLSOwner, (uint)4, m_pSharedDrive->hCrypter);
+            Module1.DoSymmCryptClose(m_pLSOwner, (uint)4, m_pSharedDrive->hCrypter);
 
             progressBar.Value = progressBar.Maximum;
 

@@ -1,0 +1,166 @@
+using System;
+using System.Runtime.InteropServices;
+
+// Native structs of the SharedDrive engine. Every offset that the files read raw is a named field.
+
+[StructLayout(LayoutKind.Explicit, Size = 2600)]
+public struct TSharedDrive
+{
+    [FieldOffset(0)] public byte bSharedDriveRec;
+    [FieldOffset(1)] public byte bAutoPaste;
+    [FieldOffset(2)] public byte bClosed;
+    [FieldOffset(4)] public uint dwHandle;
+    [FieldOffset(8)] public int hCrypter;
+    [FieldOffset(16)] public TLSUserConfig LSUserConfig;
+    [FieldOffset(2584)] public int hGUI;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 1680)]
+public unsafe struct TDDSessionInfo
+{
+    [FieldOffset(7)] public byte bOnAction;
+    [FieldOffset(8)] public byte bAction;
+    [FieldOffset(23)] public byte bLocked;
+    [FieldOffset(124)] public int iReserved1;
+    [FieldOffset(128)] public int iReserved2;
+    [FieldOffset(136)] public byte bCryptValid;
+    [FieldOffset(652)] public fixed sbyte szInfo[768];
+    [FieldOffset(1420)] public fixed sbyte szUserLocked[256];
+}
+
+/// <summary>Tree item of a drive (see InitDriveItem); the key string at 1033 is the container path.</summary>
+[StructLayout(LayoutKind.Explicit, Size = 1816)]
+public unsafe struct PDriveItem
+{
+    [FieldOffset(9)] public fixed sbyte szName[256];
+    [FieldOffset(1033)] public fixed sbyte szKey[256];
+}
+
+/// <summary>List item of a file or folder (see InitExplorerItem).</summary>
+[StructLayout(LayoutKind.Explicit, Size = 2144)]
+public struct PAPMExplorerItem
+{
+    [FieldOffset(0)] public byte bValid;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 12)]
+public struct TLSCryptAPI
+{
+    [FieldOffset(0)] public int hCrypt;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 2448)]
+public struct tag_TLSRestoreDDriveInt
+{
+    [FieldOffset(2436)] public TLSCryptAPI CryptAPI;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 2448)]
+public struct TLSRestoreDDrive
+{
+    [FieldOffset(0)] public tag_TLSRestoreDDriveInt Int;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 4624)]
+public struct TAPMLogonSAFE
+{
+    [FieldOffset(4620)] public int dwUserType;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 4072)]
+public struct TAPMLogonAccounts
+{
+    [FieldOffset(4068)] public int dwFlags;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 532)]
+public struct TSharedDriveModifyThr
+{
+    [FieldOffset(0)] public int iReserved;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 580)]
+public struct TSharedDriveSessionThr
+{
+    [FieldOffset(0)] public int iReserved;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 844)]
+public struct TDDriveWatchThread
+{
+    [FieldOffset(0)] public int iReserved;
+}
+
+public struct TSharedDriveDrag
+{
+    public int iReserved;
+}
+
+/// <summary>Copy/cut/paste state of the file tools.</summary>
+public struct TZenritorTools
+{
+    public int hClipboard;
+}
+
+public struct TShellAPI
+{
+    public int iReserved;
+}
+
+public struct _ITEMIDLIST
+{
+    public ushort cb;
+}
+
+public struct IShellFolder
+{
+    public int iReserved;
+}
+
+[StructLayout(LayoutKind.Explicit, Size = 520)]
+public unsafe struct tag_TLSLngFil
+{
+    [FieldOffset(0)] public fixed sbyte szName[520];
+}
+
+// Managed tags of the tree and list nodes.
+
+public unsafe class TSharedDriveItem
+{
+    public PDriveItem* pDriveItem;
+}
+
+public unsafe class TSSOSafeItem
+{
+    public bool bValid;
+    public TAPMLogonSAFE* pAPMLogonSAFE;
+}
+
+public unsafe class TABYLogonAccountsItem
+{
+    public bool bValid;
+    public TAPMLogonAccounts* pAPMLogonAccounts;
+}
+
+public class TABYOLEItem : IDisposable
+{
+    public void Dispose()
+    {
+    }
+}
+
+public class TABYWipeInternetItem : IDisposable
+{
+    public void Dispose()
+    {
+    }
+}
+
+public unsafe class TDeletedFileInfoItem : IDisposable
+{
+    public void* pDeletedFileInfo;
+
+    public void Dispose()
+    {
+    }
+}

@@ -1,0 +1,69 @@
+// Stand-in for user32: the window functions the LS library calls, on Mono's own message queue.
+// PostMessageW goes to Mono's internal XplatUI.PostMessage (reflection), so a posted WM_KEYDOWN is
+// translated and types into a TextBox as on Windows.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+
+internal unsafe partial class Module1
+{
+    private static MethodInfo s_miPostMessage;
+    private static readonly Dictionary<IntPtr, int> s_WindowStyles = new Dictionary<IntPtr, int>();
+
+    internal static bool PostMessageW(HWND__* hWnd, uint Msg, uint wParam, int lParam)
+    {
+        if (s_miPostMessage == null)
+        {
+            Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            if (xplat == null)
+            {
+                return false;
+            }
+            s_miPostMessage = xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+        }
+        Type msgType = s_miPostMessage.GetParameters()[1].ParameterType;
+        object result = s_miPostMessage.Invoke(null, new object[] { (IntPtr)hWnd, Enum.ToObject(msgType, (int)Msg), (IntPtr)(int)wParam, (IntPtr)lParam });
+        return result is bool && (bool)result;
+    }
+
+    /// <summary>Posts one key stroke (down and, with bKeyUp, up) of the virtual key wCode.</summary>
+    internal static bool PostMessageEx(HWND__* hWnd, ushort wCode, bool bKeyUp)
+    {
+        bool bResult = PostMessageW(hWnd, 0x0100, wCode, 0);
+        if (bKeyUp)
+        {
+            bResult = PostMessageW(hWnd, 0x0101, wCode, 0) && bResult;
+        }
+        return bResult;
+    }
+
+    internal static HWND__* GetActiveWindow()
+    {
+        Form pForm = Form.ActiveForm;
+        return pForm != null ? (HWND__*)pForm.Handle.ToPointer() : null;
+    }
+
+    /// <summary>Moves the focus to the control hWndNext of the dialog hWndDlg.</summary>
+    internal static bool aic(HWND__* hWndNext, HWND__* hWndDlg)
+    {
+        Control pNext = Control.FromHandle((IntPtr)hWndNext);
+        return pNext != null && pNext.Focus();
+    }
+
+    /// <summary>Dispatches the pending messages of this thread.</summary>
+    internal static bool ve(uint dwMin, uint dwMax, uint dwFlags)
+    {
+        Application.DoEvents();
+        return true;
+    }
+
+    internal static bool LSSetWindowStyle(HWND__* hWnd, int lStyle)
+    {
+        lock (s_WindowStyles)
+        {
+            s_WindowStyles[(IntPtr)hWnd] = lStyle;
+        }
+        return hWnd != null;
+    }
+}
