@@ -8,7 +8,7 @@ namespace SELVONOR
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
 
-    public class APMGUIControl : System.Windows.Forms.UserControl
+    public partial class APMGUIControl : System.Windows.Forms.UserControl
     {
         public unsafe sbyte* m_pProductID;
         public unsafe sbyte* m_pUsrNam;

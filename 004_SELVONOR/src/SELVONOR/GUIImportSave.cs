@@ -11,7 +11,7 @@ namespace SELVONOR
     /// Asks whether to import an existing template or create a new one. The answer is left in
     /// m_LSEvent, which the caller reads after the dialog closes.
     /// </summary>
-    unsafe public class GUIImportSave : System.Windows.Forms.Form
+    unsafe public partial class GUIImportSave : System.Windows.Forms.Form
     {
         public sbyte* m_pProductID;
         public sbyte* m_pUsrNam;

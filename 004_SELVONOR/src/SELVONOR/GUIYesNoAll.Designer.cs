@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace SELVONOR
 {
-	public class GUIYesNoAll : Form
+	public partial class GUIYesNoAll : Form
 	{
 		public unsafe sbyte* m_pProductID;
 
