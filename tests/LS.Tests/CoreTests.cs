@@ -1,12 +1,80 @@
+using System;
+using System.Windows.Forms;
 using Xunit;
 
+/// <summary>The LS core: C strings, lists, texts and settings.</summary>
 public unsafe class CoreTests
 {
     [Fact]
-    public void StrlenCountsUpToTheTerminator()
+    public void StringFunctionsWorkOnCStrings()
     {
-        sbyte* p = Module1.LSStrDup("abc");
-        Assert.Equal(3u, Module1.strlen(p));
-        Module1.LSFree(p);
+        sbyte* a = Module1.LSStrDup("Abc");
+        sbyte* b = (sbyte*)Module1.LSAlloc(8);
+        Assert.Equal(3u, Module1.strlen(a));
+        Module1.strcpy(b, a);
+        Assert.Equal("Abc", new string(b));
+        sbyte* c = Module1.LSStrDup("aBC");
+        Assert.Equal(0, Module1._stricmp(a, c));
+        sbyte* d = Module1.LSStrDup("abd");
+        Assert.True(Module1._stricmp(a, d) < 0);
+        Assert.True(Module1._stricmp(d, a) > 0);
+        Module1.LSFree(a); Module1.LSFree(b); Module1.LSFree(c); Module1.LSFree(d);
+    }
+
+    [Fact]
+    public void StringListFindsNamesWithoutRegardToCase()
+    {
+        TLSStringList* list = Module1.CreateLSStringList();
+        for (int i = 0; i < 20; i++)
+        {
+            Module1.LSStringListAdd(list, "file" + i + ".txt");
+        }
+        sbyte* name = Module1.LSStrDup("FILE17.TXT");
+        sbyte* other = Module1.LSStrDup("file20.txt");
+        Assert.Equal(20u, Module1.LSListCount((TLSList*)list));
+        Assert.Equal("file3.txt", new string(Module1.jgl(list, 3)));
+        Assert.True(Module1.LSListItem((TLSList*)list, 20) == null);
+        Assert.True(Module1.StringListContainsFile(null, list, name));
+        Assert.False(Module1.StringListContainsFile(null, list, other));
+        Module1.LSFree(name); Module1.LSFree(other);
+        Module1.DestroyLSStringList(list);
+    }
+
+    [Fact]
+    public void TextsComeFromTheTextsFileAndLinksFromTheSettings()
+    {
+        TLSOwner* owner = Module1.CreateLSOwner("CoreTest");
+        Assert.Equal("Pause", new string(Module1.XLS_BTN_PAUSE(owner)));
+        Module1.LSSetSetting(owner, "LINK_FACEBOOK", "https://localhost/x");
+        Assert.Equal("https://localhost/x", new string(Module1.XLS_TXT_FACEBOOKLINK(owner)));
+        Module1.FreeLSOwner(owner);
+    }
+
+    [Fact]
+    public void SettingsSurviveANewOwnerAndFillTheUserConfig()
+    {
+        TLSOwner* owner = Module1.CreateLSOwner("CoreTest2");
+        TLSUserConfig config = new TLSUserConfig();
+        config.bChkUpdate = 1;
+        config.pdwOpt = 0;
+        Module1.LSSaveUserConfig(owner, &config);
+        Module1.FreeLSOwner(owner);
+
+        owner = Module1.CreateLSOwner("CoreTest2");
+        TLSUserConfig loaded = new TLSUserConfig();
+        Module1.LSLoadUserConfig(owner, &loaded);
+        Assert.Equal(1, loaded.bChkUpdate);
+        Assert.Equal(0, loaded.pdwOpt);
+        Module1.FreeLSOwner(owner);
+    }
+
+    [Fact]
+    public void OwnerIsFreedWithItsLastReference()
+    {
+        TLSOwner* owner = Module1.CreateLSOwner("CoreTest3");
+        Module1.soy(owner);
+        Module1.FreeLSOwner(owner);
+        Assert.NotNull(Module1.GetOwnerData(owner));
+        Module1.soz(owner);
     }
 }
