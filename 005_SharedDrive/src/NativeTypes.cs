@@ -68,9 +68,17 @@ public struct TAPMLogonSAFE
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 4072)]
-public struct TAPMLogonAccounts
+public unsafe struct TAPMLogonAccounts
 {
+    public const int AccountSize = 1284;
+    [FieldOffset(2784)] public fixed sbyte szAccount[AccountSize];  // "client\user"
     [FieldOffset(4068)] public int dwFlags;
+}
+
+/// <summary>Record of a deleted file found by a drive scan.</summary>
+[StructLayout(LayoutKind.Explicit, Size = 832)]
+public struct TDeletedFileInfo
+{
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 532)]
@@ -142,6 +150,7 @@ public unsafe class TABYLogonAccountsItem
     public TAPMLogonAccounts* pAPMLogonAccounts;
 }
 
+/// <summary>Tag of an OLE tree node; it holds no native memory, so disposing it frees nothing.</summary>
 public class TABYOLEItem : IDisposable
 {
     public void Dispose()
@@ -149,6 +158,7 @@ public class TABYOLEItem : IDisposable
     }
 }
 
+/// <summary>Tag of a wipe-internet tree node; it holds no native memory, so disposing it frees nothing.</summary>
 public class TABYWipeInternetItem : IDisposable
 {
     public void Dispose()
@@ -156,11 +166,17 @@ public class TABYWipeInternetItem : IDisposable
     }
 }
 
+/// <summary>Tag of a deleted-file row: owns its 832-byte record until disposed.</summary>
 public unsafe class TDeletedFileInfoItem : IDisposable
 {
-    public void* pDeletedFileInfo;
+    public TDeletedFileInfo* pDeletedFileInfo;
 
     public void Dispose()
     {
+        if (pDeletedFileInfo != null)
+        {
+            Module1.delete(pDeletedFileInfo, 832u);
+        }
+        pDeletedFileInfo = null;
     }
 }

@@ -10,6 +10,8 @@ namespace NativeTypes
     [NativeCppClass, Microsoft.VisualC.DebugInfoInPDB, Microsoft.VisualC.MiscellaneousBits(0x40)]
     internal struct NativeNodeLinkA
     {
+        public unsafe NativeNodeLinkA* pNext;
+
         [SpecialName]
         public static unsafe void Join(NativeNodeLinkA* first, NativeNodeLinkA* second)
         {

@@ -10,6 +10,8 @@ namespace NativeTypes
     [NativeCppClass, Microsoft.VisualC.MiscellaneousBits(0x40), Microsoft.VisualC.DebugInfoInPDB]
     internal struct NativeNodeLinkB
     {
+        public unsafe NativeNodeLinkB* pNext;
+
         [SpecialName]
         public static unsafe void Detach(NativeNodeLinkB* first, NativeNodeLinkB* second)
         {
