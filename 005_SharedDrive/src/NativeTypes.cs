@@ -4,14 +4,17 @@ using System.Runtime.InteropServices;
 // Native structs of the SharedDrive engine. Every offset that the files read raw is a named field.
 
 [StructLayout(LayoutKind.Explicit, Size = 2600)]
-public struct TSharedDrive
+public unsafe struct TSharedDrive
 {
     [FieldOffset(0)] public byte bSharedDriveRec;
     [FieldOffset(1)] public byte bAutoPaste;
     [FieldOffset(2)] public byte bClosed;
+    [FieldOffset(3)] public byte bChangeEvent;      // 1: files of an open drive changed (set by the change event)
     [FieldOffset(4)] public uint dwHandle;
     [FieldOffset(8)] public int hCrypter;
     [FieldOffset(16)] public TLSUserConfig LSUserConfig;
+    [FieldOffset(144)] public TLSOwner* pLSOwner;   // bound by SDUpdateTree
+    [FieldOffset(152)] public TLSList* pTVFIDList;  // the form's drive items, bound by SDUpdateTree
     [FieldOffset(2584)] public int hGUI;
 }
 
@@ -21,7 +24,7 @@ public unsafe struct TDDSessionInfo
     [FieldOffset(7)] public byte bOnAction;
     [FieldOffset(8)] public byte bAction;
     [FieldOffset(23)] public byte bLocked;
-    [FieldOffset(124)] public int iReserved1;
+    [FieldOffset(124)] public int hChangeEvent;     // watcher of the working folder (handle)
     [FieldOffset(128)] public int iReserved2;
     [FieldOffset(136)] public byte bCryptValid;
     [FieldOffset(652)] public fixed sbyte szInfo[768];
@@ -34,13 +37,19 @@ public unsafe struct PDriveItem
 {
     [FieldOffset(9)] public fixed sbyte szName[256];
     [FieldOffset(1033)] public fixed sbyte szKey[256];
+    [FieldOffset(1296)] public TDDSessionInfo* pSessionInfo;
 }
 
 /// <summary>List item of a file or folder (see InitExplorerItem).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 2144)]
-public struct PAPMExplorerItem
+public unsafe struct PAPMExplorerItem
 {
     [FieldOffset(0)] public byte bValid;
+    [FieldOffset(1)] public byte bFolder;
+    [FieldOffset(3)] public fixed sbyte szName[256];
+    [FieldOffset(771)] public fixed sbyte szPath[511];
+    [FieldOffset(1794)] public fixed sbyte szModified[65];
+    [FieldOffset(2128)] public long qwSize;
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 12)]
@@ -56,9 +65,12 @@ public struct tag_TLSRestoreDDriveInt
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 2448)]
-public struct TLSRestoreDDrive
+public unsafe struct TLSRestoreDDrive
 {
     [FieldOffset(0)] public tag_TLSRestoreDDriveInt Int;
+    [FieldOffset(4)] public byte bKeepBackup;       // keep the current container as a backup first
+    [FieldOffset(8)] public fixed sbyte szContainer[256];
+    [FieldOffset(264)] public fixed sbyte szBackup[256];
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 4624)]
@@ -99,7 +111,8 @@ public struct TSharedDriveDrag
 /// <summary>Copy/cut/paste state of the file tools.</summary>
 public struct TZenritorTools
 {
-    public int hClipboard;
+    public int hClipboard;      // the copied or cut paths (handle)
+    public byte bCut;
 }
 
 public struct TShellAPI
