@@ -1,0 +1,234 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using SharedDrive;
+using Xunit;
+
+/// <summary>The SharedDrive window's own jobs, through its handlers on a real form.</summary>
+public unsafe class SharedDriveWindowTests
+{
+    private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+    private static T Ctl<T>(TfrmSharedDrive f, string name)
+    {
+        return (T)typeof(TfrmSharedDrive).GetField(name, Any).GetValue(f);
+    }
+
+    private static bool Call(TfrmSharedDrive f, string name, params object[] args)
+    {
+        return typeof(TfrmSharedDrive).GetMethod(name, Any).Invoke(f, args) as bool? ?? false;
+    }
+
+    /// <summary>A shown window; bTray starts it in tray mode, settings are set before it shows.</summary>
+    private static TfrmSharedDrive NewForm(bool bTray, params string[] settings)
+    {
+        TfrmSharedDrive f = new TfrmSharedDrive();
+        for (int i = 0; i + 1 < settings.Length; i += 2)
+        {
+            Module1.LSSetSetting(f.m_pLSOwner, settings[i], settings[i + 1]);
+        }
+        f.m_pSharedDrive->LSUserConfig.bTrayMode = (byte)(bTray ? 1 : 0);
+        f.Show();
+        Application.DoEvents();
+        return f;
+    }
+
+    private static string[] Order(ListView lv)
+    {
+        string[] a = new string[lv.Items.Count];
+        for (int i = 0; i < a.Length; i++)
+        {
+            a[i] = lv.Items[i].Text;
+        }
+        return a;
+    }
+
+    [Fact]
+    public void ColumnClickSortsBySizeDateOrNameAndEachClickReverses()
+    {
+        using (TfrmSharedDrive f = NewForm(false))
+        {
+            ListView lv = Ctl<ListView>(f, "lvSharedDrive");
+            lv.Items.Add(new ListViewItem(new[] { "beta.txt", "2 KB", "Text", new DateTime(2021, 5, 1).ToString() }));
+            lv.Items.Add(new ListViewItem(new[] { "Alpha.txt", "900", "Text", new DateTime(2023, 1, 2).ToString() }));
+            lv.Items.Add(new ListViewItem(new[] { "gamma.doc", "1 MB", "Doc", new DateTime(2019, 3, 4).ToString() }));
+
+            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(1));
+            Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, Order(lv));
+            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(1));
+            Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, Order(lv));
+
+            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(3));
+            Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, Order(lv));
+            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(3));
+            Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, Order(lv));
+
+            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(0));
+            Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, Order(lv));
+            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(0));
+            Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, Order(lv));
+        }
+    }
+
+    [Fact]
+    public void TrayStartStaysHiddenUntilShowNormalOrASecondStart()
+    {
+        using (TfrmSharedDrive f = NewForm(true))
+        using (LSMessageFilter filter = new LSMessageFilter(f.m_pLSOwner, f))
+        {
+            Assert.False(f.Visible);
+            Assert.True(f.m_bTrayModeActive);
+            Assert.True(Ctl<NotifyIcon>(f, "SharedDriveTray").Visible);
+
+            Message other = Message.Create(f.Handle, 0x0200, IntPtr.Zero, IntPtr.Zero);
+            Assert.False(filter.PreFilterMessage(ref other));
+            Assert.False(f.Visible);
+
+            Message show = Message.Create(f.Handle, 2035, IntPtr.Zero, IntPtr.Zero);
+            Assert.True(filter.PreFilterMessage(ref show));
+            Assert.True(f.Visible);
+            Assert.Equal(FormWindowState.Normal, f.WindowState);
+            Assert.False(f.m_bTrayModeActive);
+
+            // A second start sets the flag from the notify thread; tmrOnNotify shows the window.
+            Call(f, "btnMinimize_Click", null, EventArgs.Empty);
+            Assert.False(f.Visible);
+            Module1.g_bDoShowNormal = true;
+            Call(f, "tmrOnNotify_Tick", null, EventArgs.Empty);
+            Assert.False(Module1.g_bDoShowNormal);
+            Assert.True(f.Visible);
+            Assert.Equal(FormWindowState.Normal, f.WindowState);
+
+            // Without the filter the message reaches the window itself (OnMsgApp), which takes
+            // only the LS messages: show (2035) and refresh (2036).
+            Call(f, "btnMinimize_Click", null, EventArgs.Empty);
+            Assert.False(Call(f, "OnMsgApp", other));
+            Assert.False(f.Visible);
+            Assert.True(Call(f, "OnMsgApp", show));
+            Assert.True(f.Visible);
+            f.m_bOnMsgUpdate = false;
+            Assert.True(Call(f, "OnMsgApp", Message.Create(f.Handle, 2036, IntPtr.Zero, IntPtr.Zero)));
+            Assert.True(f.m_bOnMsgUpdate);
+        }
+    }
+
+    [Fact]
+    public void WindowGeometryIsSavedAndRestoredAtTheNextStart()
+    {
+        Rectangle rc = new Rectangle(40, 50, 640, 480);
+        using (TfrmSharedDrive f = NewForm(false))
+        {
+            f.Bounds = rc;
+            Application.DoEvents();
+            // Closing minimizes the window before the geometry is saved.
+            f.WindowState = FormWindowState.Minimized;
+            Application.DoEvents();
+            Call(f, "APMSaveWindowRect");
+        }
+        using (TfrmSharedDrive f = NewForm(false))
+        {
+            Assert.Equal(rc.Size, f.Size);
+            Assert.Equal(rc.Location, f.Location);
+        }
+    }
+
+    [Fact]
+    public void AutoCloseCountsDownAndActivationStartsItAgain()
+    {
+        using (TfrmSharedDrive f = NewForm(false, "AutoClose", "3"))
+        {
+            Module1.LSSetSetting(f.m_pLSOwner, "AutoClose", null);
+            Assert.Equal(3u, f.m_dwAutoCloseDefault);
+            Call(f, "tmrAutoClose_Tick", null, EventArgs.Empty);
+            Call(f, "tmrAutoClose_Tick", null, EventArgs.Empty);
+            Assert.Equal(1u, f.m_dwAutoClose);
+            Call(f, "TfrmSharedDrive_Activated", f, EventArgs.Empty);
+            Assert.Equal(3u, f.m_dwAutoClose);
+
+            // Without a setting it is off: the ticks change nothing.
+            f.m_dwAutoCloseDefault = 0;
+            f.m_dwAutoClose = 0;
+            Call(f, "tmrAutoClose_Tick", null, EventArgs.Empty);
+            Assert.Equal(0u, f.m_dwAutoClose);
+            Assert.True(f.Visible);
+        }
+    }
+
+    [Fact]
+    public void ServiceItemsShowByTheServiceStateAndStartStop()
+    {
+        using (TfrmSharedDrive f = NewForm(false, "HostServiceInstalled", "0", "HostServiceRunning", "0"))
+        {
+            ToolStripMenuItem start = Ctl<ToolStripMenuItem>(f, "toolStripButtonServiceStart");
+            ToolStripMenuItem stop = Ctl<ToolStripMenuItem>(f, "toolStripButtonServiceStop");
+            Assert.False(start.Available);
+            Assert.False(stop.Available);
+
+            Module1.LSSetSetting(f.m_pLSOwner, "HostServiceInstalled", "1");
+            Call(f, "DoShowServiceItems");
+            Assert.True(start.Available);
+            Assert.False(stop.Available);
+
+            start.PerformClick();
+            Assert.True(Module1.LSIsServiceRunning(f.m_pLSOwner));
+            Assert.False(start.Available);
+            Assert.True(stop.Available);
+
+            stop.PerformClick();
+            Assert.False(Module1.LSIsServiceRunning(f.m_pLSOwner));
+            Assert.True(start.Available);
+            Module1.LSSetSetting(f.m_pLSOwner, "HostServiceInstalled", null);
+        }
+    }
+
+    [Fact]
+    public void AutostartToggleIsKeptInTheUserConfig()
+    {
+        using (TfrmSharedDrive f = NewForm(false, "Autostart", "0"))
+        {
+            ToolStripMenuItem item = Ctl<ToolStripMenuItem>(f, "toolStripMenuItemAutostart");
+            Assert.False(item.Checked);
+            item.PerformClick();
+            Assert.True(item.Checked);
+            TLSUserConfig config;
+            Module1.LSLoadUserConfig(f.m_pLSOwner, &config);
+            Assert.Equal(1, config.bAutostart);
+            item.PerformClick();
+            Assert.False(item.Checked);
+            Assert.Equal(0, Module1.LSGetSettingInt(f.m_pLSOwner, "Autostart", -1));
+        }
+    }
+
+    [Fact]
+    public void TreeToListTakesTheDriveItemsOfEveryLevelOwnCopiesOnRequest()
+    {
+        using (TfrmSharedDrive f = new TfrmSharedDrive())
+        {
+            TreeView tv = new TreeView();
+            PDriveItem* a = (PDriveItem*)Module1.LSAlloc((uint)sizeof(PDriveItem));
+            PDriveItem* b = (PDriveItem*)Module1.LSAlloc((uint)sizeof(PDriveItem));
+            a->szKey[0] = (sbyte)'a';
+            b->szKey[0] = (sbyte)'b';
+            TreeNode root = tv.Nodes.Add("a");
+            root.Tag = new TSharedDriveItem { pDriveItem = a };
+            root.Nodes.Add("plain folder").Nodes.Add("b").Tag = new TSharedDriveItem { pDriveItem = b };
+
+            TLSList* pShared = Module1.CreateLSList();
+            Assert.True(f.DoConvertTreeView2List(tv, null, pShared, 1, false));
+            Assert.Equal(2u, Module1.LSListCount(pShared));
+            Assert.True(Module1.LSListItem(pShared, 0) == a && Module1.LSListItem(pShared, 1) == b);
+
+            TLSList* pOwn = Module1.CreateLSList();
+            Module1.FillListFromTreeView(null, tv, pOwn, 1, true);
+            PDriveItem* pCopy = (PDriveItem*)Module1.LSListItem(pOwn, 1);
+            Assert.True(pCopy != b);
+            Assert.Equal("b", new string(pCopy->szKey));
+
+            Module1.DestroyLSList(pOwn, true);
+            Module1.DestroyLSList(pShared, false);
+            Module1.LSFree(a);
+            Module1.LSFree(b);
+        }
+    }
+}
