@@ -392,7 +392,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Shows GUIDlgPassword (bNew: GUIDlgPasswordChange) until it is not reopened for the scrambler.</summary>
-    private static bool SDAskPassword(TLSOwner* pLSOwner, sbyte* pInfo, sbyte* pPassword, bool bNew)
+    internal static bool SDAskPassword(TLSOwner* pLSOwner, sbyte* pInfo, sbyte* pPassword, bool bNew)
     {
         bool bScrambler = false;
         bool bAgain = true;

@@ -9,24 +9,10 @@ namespace SharedDrive
     {
         private bool OnMsgApp(Message m) { return false; }
         private void OnShowApp() { }
-        private void OnStartUpTimer() { tmrStartUp.Enabled = false; }
         public bool DoShowNormal() { throw new NotImplementedException("issue 6"); }
         private void DoDestroy() { }
         private void APMSaveWindowRect() { throw new NotImplementedException("issue 6"); }
-        private void DoRemoveTempFiles(bool bAll) { throw new NotImplementedException("issue 6"); }
-        private void DoLSUpdate() { throw new NotImplementedException("issue 6"); }
         private void DoSetEnable(bool bTV, bool bLV, bool bOpen) { throw new NotImplementedException("issue 6"); }
-        private void DoAddSharedDrive() { throw new NotImplementedException("issue 6"); }
-        private void DoImportSharedDrive() { throw new NotImplementedException("issue 6"); }
-        private void DoRemoveSharedDrive() { throw new NotImplementedException("issue 6"); }
-        private void DoAddFile(ListView pLV) { throw new NotImplementedException("issue 6"); }
-        private void DoAddFolder(ListView pLV) { throw new NotImplementedException("issue 6"); }
-        private void DoCreateFolder() { throw new NotImplementedException("issue 6"); }
-        private void DoCreateFile() { throw new NotImplementedException("issue 6"); }
-        private void DoRemoveFile(ListView pLV, bool bAsk) { throw new NotImplementedException("issue 6"); }
-        private void DoCopyFile(ListView pLV, bool bCut, bool bDrag) { throw new NotImplementedException("issue 6"); }
-        private void DoPasteFile(ListView pLV) { throw new NotImplementedException("issue 6"); }
-        private void DoDragFiles(MouseEventArgs e) { }
         public unsafe _ITEMIDLIST* CreatePIDL(int iSize) { throw new NotImplementedException("issue 6"); }
         public static unsafe void SetRecursive(TreeNode treeNode, TLSList* pLSList, uint dwType, bool bOwnAlloc) { throw new NotImplementedException("issue 6"); }
         private void toolStripButtonService_Click(object sender, EventArgs e) { throw new NotImplementedException("issue 6"); }
@@ -34,17 +20,6 @@ namespace SharedDrive
         private void btnAdminCall_Click(object sender, EventArgs e) { throw new NotImplementedException("issue 6"); }
         private void tbbtnRunAsUser_Click(object sender, EventArgs e) { throw new NotImplementedException("issue 6"); }
         private void tbbtnDSGVO_Click(object sender, EventArgs e) { throw new NotImplementedException("issue 6"); }
-        private void pictureBoxCurFolder_Click(object sender, EventArgs e) { throw new NotImplementedException("issue 6"); }
-        private void tvSharedDrive_AfterSelect(object sender, TreeViewEventArgs e) { throw new NotImplementedException("issue 6"); }
-        private void tvSharedDrive_BeforeExpand(object sender, TreeViewCancelEventArgs e) { throw new NotImplementedException("issue 6"); }
-        private void tvSharedDrive_DoubleClick(object sender, EventArgs e) { throw new NotImplementedException("issue 6"); }
-        private void tvSharedDrive_KeyPress(object sender, KeyPressEventArgs e) { throw new NotImplementedException("issue 6"); }
-        private void toolStripButtonUnLock_Click(object sender, EventArgs e) { throw new NotImplementedException("issue 6"); }
-        private void tbSharedDriveRestore_Click(object sender, EventArgs e) { throw new NotImplementedException("issue 6"); }
-        private void tbSharedDriveReset_Click(object sender, EventArgs e) { throw new NotImplementedException("issue 6"); }
-        private void lvSharedDrive_DoubleClick(object sender, EventArgs e) { throw new NotImplementedException("issue 6"); }
-        private void lvSharedDrive_AfterLabelEdit(object sender, LabelEditEventArgs e) { throw new NotImplementedException("issue 6"); }
-        private void contextMenuStripSharedDrive_ItemClicked(object sender, ToolStripItemClickedEventArgs e) { throw new NotImplementedException("issue 6"); }
         private void btnMaximize_Click(object sender, EventArgs e) { throw new NotImplementedException("issue 6"); }
         private void TfrmSharedDrive_Activated(object sender, EventArgs e) { }
         private void SharedDriveTray_MouseDown(object sender, MouseEventArgs e) { throw new NotImplementedException("issue 6"); }
