@@ -101,15 +101,12 @@ public unsafe class SharedDriveWindowTests
             Assert.Equal(FormWindowState.Normal, f.WindowState);
 
             // Without the filter the message reaches the window itself (OnMsgApp), which takes
-            // only the LS messages: show (2035) and refresh (2036).
+            // only the LS message 2035.
             Call(f, "btnMinimize_Click", null, EventArgs.Empty);
             Assert.False(Call(f, "OnMsgApp", other));
             Assert.False(f.Visible);
             Assert.True(Call(f, "OnMsgApp", show));
             Assert.True(f.Visible);
-            f.m_bOnMsgUpdate = false;
-            Assert.True(Call(f, "OnMsgApp", Message.Create(f.Handle, 2036, IntPtr.Zero, IntPtr.Zero)));
-            Assert.True(f.m_bOnMsgUpdate);
         }
     }
 

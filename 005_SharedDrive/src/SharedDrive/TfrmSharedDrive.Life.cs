@@ -8,8 +8,7 @@ namespace SharedDrive
     {
         /// <summary>
         /// Only the LS messages posted to this window are handled here (true); every other message
-        /// goes on to the base window procedure. 2035 shows the window (a second start), 2036 asks
-        /// for a refresh of the view, which tmrUpdate carries out.
+        /// goes on to the base window procedure. 2035 shows the window (a second start).
         /// </summary>
         private bool OnMsgApp(Message m)
         {
@@ -19,11 +18,6 @@ namespace SharedDrive
             {
                 case 2035:  /*  LS: Fenster normal anzeigen  */
                     DoShowNormal();
-                    bRetValue = true;
-                    break;
-
-                case 2036:  /*  LS: Ansicht aktualisieren  */
-                    m_bOnMsgUpdate = true;
                     bRetValue = true;
                     break;
 
@@ -277,9 +271,12 @@ namespace SharedDrive
             // Stopped while it works, like tmrPaste, so a slow refresh never piles up ticks.
             tmrUpdate.Enabled = false;
 
-            if (m_bOnMsgUpdate)
+            // A refresh is due after a show from the tray or when the files of an open drive
+            // changed (the engine's watcher sets bChangeEvent).
+            if (m_bOnMsgUpdate || m_pSharedDrive->bChangeEvent != 0)
             {
                 m_bOnMsgUpdate = false;
+                m_pSharedDrive->bChangeEvent = 0;
 
                 DoLSUpdate();
 
