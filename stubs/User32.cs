@@ -20,7 +20,14 @@ internal unsafe partial class Module1
             {
                 return false;
             }
-            s_miPostMessage = xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            // XplatUI has two PostMessage overloads; the one taken is (hwnd, msg, wParam, lParam).
+            foreach (MethodInfo mi in xplat.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (mi.Name == "PostMessage" && mi.GetParameters().Length == 4)
+                {
+                    s_miPostMessage = mi;
+                }
+            }
         }
         Type msgType = s_miPostMessage.GetParameters()[1].ParameterType;
         object result = s_miPostMessage.Invoke(null, new object[] { (IntPtr)hWnd, Enum.ToObject(msgType, (int)Msg), (IntPtr)(int)wParam, (IntPtr)lParam });
@@ -41,6 +48,14 @@ internal unsafe partial class Module1
     internal static HWND__* GetActiveWindow()
     {
         Form pForm = Form.ActiveForm;
+        // Without a window manager Mono knows no active form; the form holding the focus is the one.
+        foreach (Form pOpen in Application.OpenForms)
+        {
+            if (pForm == null && pOpen.ContainsFocus)
+            {
+                pForm = pOpen;
+            }
+        }
         return pForm != null ? (HWND__*)pForm.Handle.ToPointer() : null;
     }
 
