@@ -1,14 +1,451 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Security.Cryptography;
+using System.Text;
+using System.Windows.Forms;
+using SELVONOR;
 
-/// <summary>LS entry points that show the SELVONOR dialogs (issue 4).</summary>
+/// <summary>LS entry points that show the SELVONOR dialogs, and what the dialogs share.</summary>
 internal unsafe partial class Module1
 {
-    internal static bool LSOpenLink(TLSOwner* pLSOwner, sbyte* pLink, bool bHomepage) { throw new NotImplementedException("issue 4"); }
-    internal static bool LSShowRegDialog(TLSOwner* pLSOwner, sbyte* pProductID, bool bShow, bool bTrial = false) { throw new NotImplementedException("issue 4"); }
-    internal static bool SaveShowNextSetting(TLSOwner* pLSOwner, bool bShowNext, sbyte* pUser, sbyte* pErrID, uint dwType, int iValue) { throw new NotImplementedException("issue 4"); }
-    internal static int LSMessageBox(TLSOwner* pLSOwner, uint dwType, sbyte* pText, byte bShowNext, uint dwTimeOut) { throw new NotImplementedException("issue 4"); }
-    internal static bool LSShowAbout(TLSOwner* pLSOwner, sbyte* pProductID, sbyte* pProductName, bool bSplash) { throw new NotImplementedException("issue 4"); }
-    internal static bool LSShowSettings(TLSOwner* pLSOwner, uint dwPage, uint dwID, uint dwOptions, uint dwFlags, bool bWipe, bool bShow) { throw new NotImplementedException("issue 4"); }
-    internal static bool XLS_IsRegOK(TLSOwner* pLSOwner, sbyte* pProductID, bool bCheck) { throw new NotImplementedException("issue 4"); }
-    internal static bool XLS_IsTrialOK(TLSOwner* pLSOwner, sbyte* pProductID) { throw new NotImplementedException("issue 4"); }
+    /*  LSMessageBox types: the buttons in the low four bits, the picture in the next four  */
+    internal const uint LS_MB_OK = 0x00;            // one close button, answer LST_OK
+    internal const uint LS_MB_YESNO = 0x04;         // yes and no, answer Yes or No
+    internal const uint LS_MB_ICONERROR = 0x10;     // error; the message can be saved
+    internal const uint LS_MB_ICONQUESTION = 0x20;  // default picture of yes/no
+    internal const uint LS_MB_ICONWARNING = 0x30;
+    internal const uint LS_MB_ICONINFO = 0x40;      // default picture of a close button
+
+    /// <summary>The ciphers for a drive: name for SymmetricAlgorithm.Create, then its key size.</summary>
+    private static readonly string[] g_aSymmSystems = { "AES", "256 bit", "Rijndael", "256 bit", "TripleDES", "192 bit" };
+
+    /*  Shared by the dialogs  */
+
+    /// <summary>The skin from the settings: "SkinFlags" is the flag word ApplyColors reads (0 keeps the colours).</summary>
+    internal static void LSLoadSkin(TLSOwner* pLSOwner, TLSSkin* pLSSkin)
+    {
+        pLSSkin->GUIDesign.dwFlags = LSGetSettingInt(pLSOwner, "SkinFlags", 0);
+    }
+
+    /// <summary>Applies the skin to the control and to every control it holds, each through its ApplyColors.</summary>
+    internal static void LSApplySkin(TLSSkin* pLSSkin, Control ctl)
+    {
+        APMGUIDesign* pDesign = &pLSSkin->GUIDesign;
+        if (ctl is Form) ApplyColors(pDesign, (Form)ctl, 0, Color.Empty);
+        else if (ctl is Panel) ApplyColors(pDesign, (Panel)ctl, 0, Color.Empty, false);
+        else if (ctl is GroupBox) ApplyColors(pDesign, (GroupBox)ctl, 0, Color.Empty);
+        else if (ctl is Button) ApplyColors(pDesign, (Button)ctl, 0, Color.Empty);
+        else if (ctl is LinkLabel) ApplyColors(pDesign, (LinkLabel)ctl, 0, Color.Empty);
+        else if (ctl is Label) ApplyColors(pDesign, (Label)ctl, 0, Color.Empty);
+        else if (ctl is CheckBox) ApplyColors(pDesign, (CheckBox)ctl, 0, Color.Empty);
+        else if (ctl is RadioButton) ApplyColors(pDesign, (RadioButton)ctl, 0, Color.Empty);
+        else if (ctl is TextBox) ApplyColors(pDesign, (TextBox)ctl, 0, Color.Empty);
+        else if (ctl is RichTextBox) ApplyColors(pDesign, (RichTextBox)ctl, 0, Color.Empty, false);
+        else if (ctl is ListView) ApplyColors(pDesign, (ListView)ctl, 0, Color.Empty);
+        else if (ctl is ComboBox) ApplyColors(pDesign, (ComboBox)ctl, 0, Color.Empty);
+        foreach (Control child in ctl.Controls)
+        {
+            LSApplySkin(pLSSkin, child);
+        }
+    }
+
+    /// <summary>The C string in the ANSI code of the library (LSStrDup).</summary>
+    internal static string LSAnsiString(sbyte* p)
+    {
+        return p == null ? "" : new string(p, 0, (int)strlen(p), Encoding.Default);
+    }
+
+    /// <summary>Copies s to the buffer of dwSize bytes as a C string, cut to fit.</summary>
+    internal static void LSCopyText(sbyte* pDst, string s, uint dwSize)
+    {
+        byte[] a = Encoding.Default.GetBytes(s ?? "");
+        int n = (int)Math.Min((uint)a.Length, dwSize - 1);
+        Marshal.Copy(a, 0, (IntPtr)pDst, n);
+        pDst[n] = 0;
+    }
+
+    /// <summary>
+    /// A real key of a scrambled password field: its character goes to the scramble buffer (257 bytes),
+    /// Backspace takes the last one back, other control characters are no part of a password.
+    /// Returns the length in bytes.
+    /// </summary>
+    internal static uint LSScrambleKey(sbyte* pszScramblePass, char cKey)
+    {
+        string sPass = LSAnsiString(pszScramblePass);
+        if (cKey == '\b')
+        {
+            sPass = sPass.Length > 0 ? sPass.Substring(0, sPass.Length - 1) : sPass;
+        }
+        else if (!char.IsControl(cKey))
+        {
+            sPass += cKey;
+        }
+        if (Encoding.Default.GetByteCount(sPass) <= 256)
+        {
+            memset(pszScramblePass, 0, 257);
+            LSCopyText(pszScramblePass, sPass, 257);
+        }
+        return strlen(pszScramblePass);
+    }
+
+    /// <summary>
+    /// Lets the user choose the cipher for drives among those the crypt API (System.Security.Cryptography)
+    /// offers; the choice is the setting "SymmSystem".
+    /// </summary>
+    internal static bool LSChooseSymmSystem(TLSOwner* pLSOwner, IWin32Window owner)
+    {
+        List<int> offered = new List<int>();
+        for (int i = 0; i < g_aSymmSystems.Length; i += 2)
+        {
+            using (SymmetricAlgorithm alg = SymmetricAlgorithm.Create(g_aSymmSystems[i]))
+            {
+                if (alg != null)
+                {
+                    offered.Add(i);
+                }
+            }
+        }
+        tag_TLSSelFil* pLSInList = (tag_TLSSelFil*)LSAlloc((uint)(offered.Count * sizeof(tag_TLSSelFil)));
+        for (int i = 0; i < offered.Count; i++)
+        {
+            LSCopyText(pLSInList[i].szName, g_aSymmSystems[offered[i]], 260);
+            LSCopyText(pLSInList[i].szInfo, g_aSymmSystems[offered[i] + 1], 260);
+        }
+        sbyte* pDefault = LSStrDup(LSGetSetting(pLSOwner, "SymmSystem", g_aSymmSystems[0]));
+        sbyte* pSelected = (sbyte*)LSAlloc(260);
+        bool bRetVal;
+        using (GUIDlgListview dlg = new GUIDlgListview(pLSOwner, XLS_Text(pLSOwner, "TXT_SYMM_INFO"), pLSInList, (uint)offered.Count, pDefault, pSelected, 0))
+        {
+            dlg.ShowDialog(owner);
+            bRetVal = !dlg.m_bGlobalAbort;
+        }
+        if (bRetVal)
+        {
+            LSSetSetting(pLSOwner, "SymmSystem", LSString(pSelected));
+        }
+        LSFree(pSelected);
+        LSFree(pDefault);
+        LSFree(pLSInList);
+        return bRetVal;
+    }
+
+    /*  Links and the licence  */
+
+    /// <summary>Opens the link through the host's opener; a null link with bHomepage opens the homepage.</summary>
+    internal static bool LSOpenLink(TLSOwner* pLSOwner, sbyte* pLink, bool bHomepage)
+    {
+        string sLink = pLink != null ? LSString(pLink) : (bHomepage ? LSString(XLS_Text(pLSOwner, "LINK_HOMEPAGE")) : null);
+        return sLink != null && LSShellOpen(pLSOwner, sLink);
+    }
+
+    private static string LSOwnerProductID(TLSOwner* pLSOwner, sbyte* pProductID)
+    {
+        TLSOwnerData data = GetOwnerData(pLSOwner);
+        return pProductID != null ? LSString(pProductID) : (data != null ? data.ProductID : "");
+    }
+
+    private static string LSOwnerUserName(TLSOwner* pLSOwner)
+    {
+        TLSOwnerData data = GetOwnerData(pLSOwner);
+        return data != null ? data.UserName : Environment.UserName;
+    }
+
+    /// <summary>
+    /// Asks the licence server to register (bTrial: to start the trial). On a refusal with bShow the
+    /// reason is shown and the registration page is offered. True only when the server grants it.
+    /// </summary>
+    internal static bool LSShowRegDialog(TLSOwner* pLSOwner, sbyte* pProductID, bool bShow, bool bTrial = false)
+    {
+        string sReason;
+        bool bRetVal = LSAskLicenceServer(LSOwnerProductID(pLSOwner, pProductID), LSOwnerUserName(pLSOwner), bTrial, out sReason);
+        if (!bRetVal && bShow)
+        {
+            sbyte* pText = LSStrDup(sReason + "\n\n" + LSGetText("TXT_REG_OPENPAGE"));
+            if (LSMessageBox(pLSOwner, LS_MB_YESNO | LS_MB_ICONWARNING, pText, 0, 0) == (int)tag_TLSEvent.Yes)
+            {
+                LSOpenLink(pLSOwner, XLS_TXT_REGISTRATIONSPAGE(pLSOwner, 0), false);
+            }
+            LSFree(pText);
+        }
+        return bRetVal;
+    }
+
+    /// <summary>Whether the product is registered; the licence server is asked every time (bCheck or not).</summary>
+    internal static bool XLS_IsRegOK(TLSOwner* pLSOwner, sbyte* pProductID, bool bCheck)
+    {
+        string sReason;
+        return LSAskLicenceServer(LSOwnerProductID(pLSOwner, pProductID), LSOwnerUserName(pLSOwner), false, out sReason);
+    }
+
+    /// <summary>Whether the trial period allows the use.</summary>
+    internal static bool XLS_IsTrialOK(TLSOwner* pLSOwner, sbyte* pProductID)
+    {
+        string sReason;
+        return LSAskLicenceServer(LSOwnerProductID(pLSOwner, pProductID), LSOwnerUserName(pLSOwner), true, out sReason);
+    }
+
+    /*  Messages  */
+
+    private static string LSShowNextKey(sbyte* pUser, sbyte* pErrID)
+    {
+        return "ShowNext." + LSAnsiString(pUser) + "." + LSAnsiString(pErrID);
+    }
+
+    /// <summary>
+    /// Keeps the "show next time" choice of the message pErrID for the user in the settings; iValue,
+    /// unless -2147483647 (none), is the answer given instead while the message is not shown.
+    /// </summary>
+    internal static bool SaveShowNextSetting(TLSOwner* pLSOwner, bool bShowNext, sbyte* pUser, sbyte* pErrID, uint dwType, int iValue)
+    {
+        string sKey = LSShowNextKey(pUser, pErrID);
+        LSSetSetting(pLSOwner, sKey, bShowNext ? "1" : "0");
+        if (iValue != -2147483647)
+        {
+            LSSetSetting(pLSOwner, sKey + ".Answer", iValue.ToString());
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Shows the message in a GUIErrorMsg; dwType (LS_MB_*) picks picture and buttons. With bShowNext
+    /// the user may turn the message off, which then answers as last time without showing. After
+    /// dwTimeOut seconds (0: never) the dialog closes unanswered. Returns the answer (tag_TLSEvent):
+    /// LST_OK, Yes, No, or LST_CANCEL when closed without one.
+    /// </summary>
+    internal static int LSMessageBox(TLSOwner* pLSOwner, uint dwType, sbyte* pText, byte bShowNext, uint dwTimeOut)
+    {
+        TLSErrorInf* pLSErrorInf = (TLSErrorInf*)LSAlloc((uint)sizeof(TLSErrorInf));
+        pLSErrorInf->dwType = dwType;
+        pLSErrorInf->iAnswer = (int)tag_TLSEvent.LST_CANCEL;
+        string sKey = null;
+        if (bShowNext != 0)
+        {
+            // The message is known by a hash of its text.
+            byte[] hash;
+            using (MD5 md5 = MD5.Create())
+            {
+                hash = md5.ComputeHash(Encoding.UTF8.GetBytes(LSAnsiString(pText)));
+            }
+            LSCopyText(pLSErrorInf->m_pUser, LSOwnerUserName(pLSOwner), 513);
+            LSCopyText(pLSErrorInf->m_pErrID, BitConverter.ToString(hash, 0, 8).Replace("-", ""), 1027);
+            pLSErrorInf->bShowDPBead = 1;
+            sKey = LSShowNextKey(pLSErrorInf->m_pUser, pLSErrorInf->m_pErrID);
+        }
+        if (sKey != null && LSGetSetting(pLSOwner, sKey, "1") == "0")
+        {
+            pLSErrorInf->iAnswer = LSGetSettingInt(pLSOwner, sKey + ".Answer", (int)tag_TLSEvent.LST_OK);
+        }
+        else
+        {
+            using (GUIErrorMsg dlg = new GUIErrorMsg(pLSOwner, pLSErrorInf, pText, dwType))
+            using (Timer tmrTimeOut = new Timer())
+            {
+                if (dwTimeOut != 0)
+                {
+                    tmrTimeOut.Interval = (int)dwTimeOut * 1000;
+                    tmrTimeOut.Tick += (sender, e) => { tmrTimeOut.Enabled = false; dlg.Close(); };
+                    tmrTimeOut.Enabled = true;
+                }
+                dlg.ShowDialog();
+            }
+            // Turned off now: the answer just given is the one for the next times.
+            if (sKey != null && LSGetSetting(pLSOwner, sKey, "1") == "0")
+            {
+                SaveShowNextSetting(pLSOwner, false, pLSErrorInf->m_pUser, pLSErrorInf->m_pErrID, (uint)tag_TLSEvent.EVT_DPCONFIG, pLSErrorInf->iAnswer);
+            }
+        }
+        int iAnswer = pLSErrorInf->iAnswer;
+        LSFree(pLSErrorInf);
+        return iAnswer;
+    }
+
+    /// <summary>Shows GUIAboutZenritor; as a splash (bSplash) it closes itself after three seconds.</summary>
+    internal static bool LSShowAbout(TLSOwner* pLSOwner, sbyte* pProductID, sbyte* pProductName, bool bSplash)
+    {
+        GUIAboutZenritor dlg = new GUIAboutZenritor(pLSOwner, pProductName);
+        if (!bSplash)
+        {
+            dlg.ShowDialog();
+            dlg.Dispose();
+            return true;
+        }
+        Timer tmrSplash = new Timer();
+        tmrSplash.Interval = 3000;
+        tmrSplash.Tick += (sender, e) => { tmrSplash.Dispose(); dlg.Close(); };
+        dlg.FormClosed += (sender, e) => dlg.Dispose();
+        dlg.Show();
+        tmrSplash.Enabled = true;
+        return true;
+    }
+
+    /*  Settings  */
+
+    private static CheckBox LSAddOption(Control pnl, string sName, string sTextKey)
+    {
+        CheckBox chk = new CheckBox();
+        chk.Name = sName;
+        chk.Text = LSGetText(sTextKey);
+        chk.AutoSize = true;
+        pnl.Controls.Add(chk);
+        return chk;
+    }
+
+    private static Button LSAddButton(Control pnl, string sName, string sTextKey, int iLeft, DialogResult result)
+    {
+        Button btn = new Button();
+        btn.Name = sName;
+        btn.Text = LSGetText(sTextKey);
+        btn.SetBounds(iLeft, 10, 110, 28);
+        btn.DialogResult = result;
+        pnl.Controls.Add(btn);
+        return btn;
+    }
+
+    /// <summary>
+    /// The settings the programs read (the user config; with bWipe also "WipePasses"), saved on OK.
+    /// The dialog has one page, so dwPage, dwID, dwOptions and dwFlags choose nothing; without bShow
+    /// nothing is shown and nothing saved. True when the settings were saved.
+    /// </summary>
+    internal static bool LSShowSettings(TLSOwner* pLSOwner, uint dwPage, uint dwID, uint dwOptions, uint dwFlags, bool bWipe, bool bShow)
+    {
+        bool bRetVal = false;
+        if (!bShow)
+        {
+            return false;
+        }
+        TLSUserConfig* pLSUserConfig = (TLSUserConfig*)LSAlloc((uint)sizeof(TLSUserConfig));
+        TLSSkin* pLSSkin = (TLSSkin*)LSAlloc((uint)sizeof(TLSSkin));
+        LSLoadSkin(pLSOwner, pLSSkin);
+        using (Form frmSettings = new Form())
+        {
+            frmSettings.Name = "frmSettings";
+            frmSettings.Text = LSGetText("TXT_SET_TITLE");
+            frmSettings.FormBorderStyle = FormBorderStyle.FixedDialog;
+            frmSettings.MaximizeBox = false;
+            frmSettings.MinimizeBox = false;
+            frmSettings.ShowInTaskbar = false;
+            frmSettings.StartPosition = FormStartPosition.CenterScreen;
+            frmSettings.ClientSize = new Size(380, bWipe ? 260 : 220);
+            FlowLayoutPanel pnlOptions = new FlowLayoutPanel();
+            pnlOptions.Dock = DockStyle.Fill;
+            pnlOptions.FlowDirection = FlowDirection.TopDown;
+            pnlOptions.Padding = new Padding(12);
+            CheckBox chkHomepage = LSAddOption(pnlOptions, "chkHomepage", "TXT_SET_HOMEPAGE");
+            CheckBox chkOnTop = LSAddOption(pnlOptions, "chkOnTop", "TXT_SET_ONTOP");
+            CheckBox chkCheckUpdate = LSAddOption(pnlOptions, "chkCheckUpdate", "TXT_SET_CHKUPDATE");
+            CheckBox chkTrayMode = LSAddOption(pnlOptions, "chkTrayMode", "TXT_SET_TRAYMODE");
+            CheckBox chkAutostart = LSAddOption(pnlOptions, "chkAutostart", "TXT_SET_AUTOSTART");
+            NumericUpDown nudWipePasses = new NumericUpDown();
+            nudWipePasses.Name = "nudWipePasses";
+            nudWipePasses.Minimum = 1;
+            nudWipePasses.Maximum = 35;
+            if (bWipe)
+            {
+                Label lblWipePasses = new Label();
+                lblWipePasses.Text = LSGetText("TXT_SET_WIPEPASSES");
+                lblWipePasses.AutoSize = true;
+                pnlOptions.Controls.Add(lblWipePasses);
+                pnlOptions.Controls.Add(nudWipePasses);
+            }
+            Panel pnlButtons = new Panel();
+            pnlButtons.Dock = DockStyle.Bottom;
+            pnlButtons.Height = 48;
+            Button btnTemplate = LSAddButton(pnlButtons, "btnTemplate", "BTN_TEMPLATE", 12, DialogResult.None);
+            Button btnOk = LSAddButton(pnlButtons, "btnOk", "BTN_OK", 140, DialogResult.OK);
+            Button btnCancel = LSAddButton(pnlButtons, "btnCancel", "BTN_CANCEL", 258, DialogResult.Cancel);
+            frmSettings.Controls.Add(pnlOptions);
+            frmSettings.Controls.Add(pnlButtons);
+            frmSettings.AcceptButton = btnOk;
+            frmSettings.CancelButton = btnCancel;
+
+            // Shown from the settings, at first and after a template was imported.
+            Action DoShowOptions = () =>
+            {
+                LSLoadUserConfig(pLSOwner, pLSUserConfig);
+                chkHomepage.Checked = (pLSUserConfig->pdwOpt & 1) != 0;
+                chkOnTop.Checked = pLSUserConfig->bOnTop != 0;
+                chkCheckUpdate.Checked = pLSUserConfig->bChkUpdate != 0;
+                chkTrayMode.Checked = pLSUserConfig->bTrayMode != 0;
+                chkAutostart.Checked = pLSUserConfig->bAutostart != 0;
+                nudWipePasses.Value = Math.Max(1, Math.Min(35, LSGetSettingInt(pLSOwner, "WipePasses", 1)));
+            };
+            DoShowOptions();
+            btnTemplate.Click += (sender, e) =>
+            {
+                if (LSSettingsTemplate(pLSOwner, frmSettings))
+                {
+                    DoShowOptions();
+                }
+            };
+            LSApplySkin(pLSSkin, frmSettings);
+            if (frmSettings.ShowDialog() == DialogResult.OK)
+            {
+                pLSUserConfig->pdwOpt = chkHomepage.Checked ? (pLSUserConfig->pdwOpt | 1) : (pLSUserConfig->pdwOpt & ~1);
+                pLSUserConfig->bOnTop = (byte)(chkOnTop.Checked ? 1 : 0);
+                pLSUserConfig->bChkUpdate = (byte)(chkCheckUpdate.Checked ? 1 : 0);
+                pLSUserConfig->bTrayMode = (byte)(chkTrayMode.Checked ? 1 : 0);
+                pLSUserConfig->bAutostart = (byte)(chkAutostart.Checked ? 1 : 0);
+                LSSaveUserConfig(pLSOwner, pLSUserConfig);
+                if (bWipe)
+                {
+                    LSSetSetting(pLSOwner, "WipePasses", ((int)nudWipePasses.Value).ToString());
+                }
+                bRetVal = true;
+            }
+        }
+        delete(pLSSkin);
+        delete(pLSUserConfig);
+        return bRetVal;
+    }
+
+    /// <summary>
+    /// GUIImportSave asks whether to import a settings template or to save the settings as one; the
+    /// file goes to DoImportSettingsXMLInt or DoExportSettingsXMLInt with a TGUIProp whose hSettings
+    /// is the handle of the owner's data (its settings). True when a template was imported.
+    /// </summary>
+    private static bool LSSettingsTemplate(TLSOwner* pLSOwner, IWin32Window owner)
+    {
+        tag_TLSEvent LSEvent;
+        using (GUIImportSave dlg = new GUIImportSave(pLSOwner, XLS_Text(pLSOwner, "TXT_TPL_IMPORT"), XLS_Text(pLSOwner, "TXT_TPL_SAVE")))
+        {
+            dlg.ShowDialog(owner);
+            LSEvent = dlg.m_LSEvent;
+        }
+        if (LSEvent != tag_TLSEvent.EVT_TEMPLATELOAD && LSEvent != tag_TLSEvent.EVT_TEMPLATESAVE)
+        {
+            return false;
+        }
+        bool bImported = false;
+        using (FileDialog dlgFile = LSEvent == tag_TLSEvent.EVT_TEMPLATELOAD ? (FileDialog)new OpenFileDialog() : new SaveFileDialog())
+        {
+            dlgFile.Filter = LSGetText("TXT_TPL_FILTER");
+            if (dlgFile.ShowDialog(owner) == DialogResult.OK)
+            {
+                TGUIProp* pGUIProp = (TGUIProp*)LSAlloc((uint)sizeof(TGUIProp));
+                pGUIProp->hSettings = pLSOwner->hData;
+                sbyte* pXMLCtrlPad = LSStrDup(dlgFile.FileName);
+                sbyte* pUserName = LSGetUserName(pLSOwner);
+                bool bOK;
+                if (LSEvent == tag_TLSEvent.EVT_TEMPLATELOAD)
+                {
+                    bOK = DoImportSettingsXMLInt(pXMLCtrlPad, pGUIProp);
+                    bImported = bOK;
+                }
+                else
+                {
+                    bOK = DoExportSettingsXMLInt(pXMLCtrlPad, pUserName, false, false, pGUIProp);
+                }
+                if (!bOK)
+                {
+                    LSMessageBox(pLSOwner, LS_MB_ICONERROR, XLS_Text(pLSOwner, "TXT_TPL_FAILED"), 0, 0);
+                }
+                LSFree(pUserName);
+                LSFree(pXMLCtrlPad);
+                LSFree(pGUIProp);
+            }
+        }
+        return bImported;
+    }
 }

@@ -515,6 +515,8 @@ namespace SELVONOR
 							{
 								tmp = this.edtPassword.Handle;
 								Module1.PostMessageEx((HWND__*)tmp.ToPointer(), (ushort)m_dwScrambleCode, true);
+								// Kept so that edtPassword_KeyDown tells the decoy from a picture key
+								m_DecoyKeys.Add(m_dwScrambleCode);
 							}
 						}
 						else if(m_bRestartTimer)
@@ -1081,6 +1083,165 @@ namespace SELVONOR
 			imgPass6.Enabled = true;
 			imgPass7.Enabled = true;
 			imgPass8.Enabled = true;
+		}
+
+		/// <summary>
+		/// Builds the dialog for the owner: pInfo stands above the field, and on OK the password typed
+		/// goes to pPassword (dwPasswordSize bytes). With bScrambler the scrambler mixes decoy keys into
+		/// the field while the real keys are kept apart in m_pszScramblePass.
+		/// </summary>
+		unsafe public GUIDlgPassword(TLSOwner* pLSOwner, sbyte* pInfo, sbyte* pPassword, uint dwPasswordSize, bool bScrambler)
+		{
+			InitializeComponent();
+			m_pLSOwner = pLSOwner;
+			if(m_pLSOwner != null)
+				Module1.soy(m_pLSOwner);
+			m_pProductID = Module1.LSGetProductID(m_pLSOwner);
+			m_pUsrNam = Module1.LSGetUserName(m_pLSOwner);
+			m_pLSUserConfig = (TLSUserConfig*)Module1.LSAlloc((uint)sizeof(TLSUserConfig));
+			Module1.LSLoadUserConfig(m_pLSOwner, m_pLSUserConfig);
+			m_pLSSkin = (TLSSkin*)Module1.LSAlloc((uint)sizeof(TLSSkin));
+			Module1.LSLoadSkin(m_pLSOwner, m_pLSSkin);
+			m_pPassword = pPassword;
+			m_dwPasswordSize = dwPasswordSize;
+			m_pszScramblePass = (sbyte*)Module1.LSAlloc(257);
+			m_bScrambler = bScrambler;
+			m_bNoScrambler = !bScrambler;
+			m_bScramblerActiv = bScrambler;
+			m_dwScrambleCode = Module1.FLS_GetRandom(5);
+			m_LSEvent = tag_TLSEvent.LST_CANCEL;
+
+			//Texts
+			this.Text = new String(Module1.XLS_Text(m_pLSOwner, "TXT_PW_TITLE"));
+			lblHeader.Text = new String(Module1.XLS_Text(m_pLSOwner, "TXT_PW_HEADER"));
+			lblInfo.Text = Module1.LSAnsiString(pInfo);
+			stPassword.Text = new String(Module1.XLS_Text(m_pLSOwner, "TXT_PW_LABEL"));
+			chkUseScrambler.Text = new String(Module1.XLS_Text(m_pLSOwner, "TXT_PW_SCRAMBLER"));
+			btnOk.Text = new String(Module1.XLS_Text(m_pLSOwner, "BTN_OK"));
+			btnCancel.Text = new String(Module1.XLS_Text(m_pLSOwner, "BTN_CANCEL"));
+			btnChangeSymmSystem.Text = new String(Module1.XLS_Text(m_pLSOwner, "BTN_CIPHER"));
+			toolTip.SetToolTip(btnPasswortSichtbar, new String(Module1.XLS_TXT_PW_IN_PLAIN(m_pLSOwner)));
+			toolTip.SetToolTip(btnExtKeybd, new String(Module1.XLS_Text(m_pLSOwner, "TXT_PW_KEYBOARD")));
+
+			chkUseScrambler.Checked = m_bScrambler;
+			btnExtKeybd.Visible = !m_bScrambler;
+			// 256 characters fit the scramble buffer; decoys stop at a quarter of it
+			edtPassword.MaxLength = 256;
+			if(m_bScrambler)
+				edtPassword.PasswordChar = '#';
+			else
+				edtPassword.PasswordChar = '*';
+			edtPassword.KeyPress += new KeyPressEventHandler(this.edtPassword_KeyPress);
+			Module1.LSApplySkin(m_pLSSkin, this);
+
+			// The scrambler ticks from the start; it posts only while the field has the focus
+			m_bRestartTimer = m_bScrambler;
+			tmrScrambler.Enabled = m_bScrambler;
+		}
+
+		/* Set by ProcessKeyPreview for the key message in hand: posted (parameter 0) or from the keyboard */
+		bool  m_bPostedKey = false;
+		/* The last posted key was the scrambler's decoy, not a picture key */
+		bool  m_bDecoyKey = false;
+		/* Codes of the decoys posted and not yet arrived */
+		System.Collections.Generic.List<uint> m_DecoyKeys = new System.Collections.Generic.List<uint>();
+
+		/// <summary>
+		/// Every key message of the field passes here before the field sees it. A key from the keyboard
+		/// carries its repeat count in the parameter; a posted one (decoy or picture key) carries 0.
+		/// </summary>
+		protected override bool ProcessKeyPreview(ref Message m)
+		{
+			m_bPostedKey = (m.LParam == IntPtr.Zero);
+			return base.ProcessKeyPreview(ref m);
+		}
+
+		/// <summary>
+		/// The LS message 2035 (show the program) brings the dialog to the front; every other message
+		/// goes on to the form.
+		/// </summary>
+		private bool OnMsgApp(Message m)
+		{
+			if(m.Msg == 2035)
+			{
+				this.WindowState = FormWindowState.Normal;
+				this.Activate();
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Enter confirms as OK does. A posted key is a decoy when the scrambler posted its code, else a
+		/// picture key; keys from the keyboard are always real, and the first one after the field was
+		/// left starts the scrambler again.
+		/// </summary>
+		private void edtPassword_KeyDown(object sender, KeyEventArgs e)
+		{
+			if(e.KeyCode == Keys.Return)
+			{
+				btnOk_Click(sender, e);
+				return;
+			}
+			if(m_bPostedKey)
+			{
+				m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyValue);
+			}
+			else if(m_bScrambler && m_bStartScrambler && !tmrScrambler.Enabled)
+			{
+				m_bRestartTimer   = true;
+				m_bStartScrambler = false;
+				tmrScrambler.Enabled = m_bScrambler;
+			}
+		}
+
+		/// <summary>
+		/// In scrambler mode the character of every real key is recorded in m_pszScramblePass; the
+		/// decoys' characters stay in the field only.
+		/// </summary>
+		unsafe private void edtPassword_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			if(!m_bNoScrambler && !(m_bPostedKey && m_bDecoyKey))
+			{
+				m_dwPassScramble = Module1.LSScrambleKey(m_pszScramblePass, e.KeyChar);
+			}
+		}
+
+		/// <summary>
+		/// The on-screen keyboard types into the field without key logger access to the keyboard.
+		/// </summary>
+		unsafe private void btnExtKeybd_Click(object sender, EventArgs e)
+		{
+			Module1.LSShellOpen(m_pLSOwner, "osk");
+			edtPassword.Focus();
+		}
+
+		unsafe private void btnChangeSymmSystem_Click(object sender, EventArgs e)
+		{
+			Module1.LSChooseSymmSystem(m_pLSOwner, this);
+			edtPassword.Focus();
+		}
+
+		/// <summary>
+		/// On OK the password typed (without decoys) goes to the caller's buffer and m_bRetVal is set;
+		/// the field and the scramble buffer are cleared on every way out.
+		/// </summary>
+		unsafe private void GUIDlgPassword_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			m_bRestartTimer = false;
+			tmrScrambler.Enabled = false;
+			m_bRetVal = (m_LSEvent == tag_TLSEvent.LST_OK) && !m_bReinitWithScrambler;
+			m_bGlobalAbort = !m_bRetVal && !m_bReinitWithScrambler;
+			if(m_bRetVal && m_pPassword != null)
+			{
+				if(m_bNoScrambler)
+					Module1.LSCopyText(m_pPassword, edtPassword.Text, m_dwPasswordSize);
+				else
+					Module1.LSCopyText(m_pPassword, Module1.LSAnsiString(m_pszScramblePass), m_dwPasswordSize);
+			}
+			edtPassword.Text = "";
+			Module1.memset(m_pszScramblePass, 0, 257);
+			m_dwPassScramble = 0;
 		}
 
 		/// <summary>

@@ -1304,7 +1304,11 @@ namespace SELVONOR
                         // Keys are injected only while this dialog is the active window. This
                         // keeps them from reaching another application's window.
                         if (Module1.GetActiveWindow() == (HWND__*)this.Handle.ToPointer())
+                        {
                             Module1.PostMessageEx((HWND__*)tbxActivTBox.Handle.ToPointer(), (ushort)m_dwScrambleCode, true);
+                            // Kept so that the KeyDown handlers tell the decoy from a picture key.
+                            m_DecoyKeys.Add(m_dwScrambleCode);
+                        }
                     }
                     else if (m_bRestartTimer1)
                     {
@@ -1362,7 +1366,11 @@ namespace SELVONOR
                     {
                         m_bMemScbler2 = true;
                         if (Module1.GetActiveWindow() == (HWND__*)this.Handle.ToPointer())
+                        {
                             Module1.PostMessageEx((HWND__*)tbxActivTBox.Handle.ToPointer(), (ushort)m_dwScrambleCode, true);
+                            // Kept so that the KeyDown handlers tell the decoy from a picture key.
+                            m_DecoyKeys.Add(m_dwScrambleCode);
+                        }
                     }
                     else if (m_bRestartTimer2)
                     {
@@ -1405,6 +1413,241 @@ namespace SELVONOR
             // on the first field's text is already current when the dialog first shows.
             this.edtPassword1_TextChanged(null, e);
             this.edtPassword1.Focus();
+        }
+
+        /// <summary>
+        /// Builds the dialog for the owner: the new password is typed twice, pInfo stands above, and
+        /// on OK the password goes to pPassword (dwPasswordSize bytes). With bScrambler the scrambler
+        /// mixes decoy keys into the fields while the real keys are kept in m_pszScramblePass1/2.
+        /// </summary>
+        public unsafe GUIDlgPasswordChange(TLSOwner* pLSOwner, sbyte* pInfo, sbyte* pPassword, uint dwPasswordSize, bool bScrambler)
+        {
+            InitializeComponent();
+            m_pLSOwner = pLSOwner;
+            if (m_pLSOwner != null)
+                Module1.soy(m_pLSOwner);
+            m_pProductID = Module1.LSGetProductID(m_pLSOwner);
+            m_pUsrNam = Module1.LSGetUserName(m_pLSOwner);
+            m_pLSUserConfig = (TLSUserConfig*)Module1.LSAlloc((uint)sizeof(TLSUserConfig));
+            Module1.LSLoadUserConfig(m_pLSOwner, m_pLSUserConfig);
+            m_pLSSkin = (TLSSkin*)Module1.LSAlloc((uint)sizeof(TLSSkin));
+            Module1.LSLoadSkin(m_pLSOwner, m_pLSSkin);
+            m_pPassword = pPassword;
+            m_dwPasswordSize = dwPasswordSize;
+            m_pszScramblePass1 = (sbyte*)Module1.LSAlloc(257);
+            m_pszScramblePass2 = (sbyte*)Module1.LSAlloc(257);
+            m_bScrambler = bScrambler;
+            m_bNoScrambler = !bScrambler;
+            m_bScramblerActiv = bScrambler;
+            m_dwScrambleCode = Module1.FLS_GetRandom(5);
+            m_bStartScrambler2 = true;
+            m_LSEvent = tag_TLSEvent.evntCancel;
+
+            // Texts
+            this.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_PWC_TITLE"));
+            lblHeader.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_PWC_HEADER"));
+            lblInfo.Text = Module1.LSAnsiString(pInfo);
+            stPassword.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_PWC_LABEL"));
+            chkUseScrambler.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_PW_SCRAMBLER"));
+            btnOk.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_OK"));
+            btnCancel.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_CANCEL"));
+            btnChangeSymmSystem.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_CIPHER"));
+            toolTip.SetToolTip(btnPasswortSichtbar, new string(Module1.XLS_TXT_PW_IN_PLAIN(m_pLSOwner)));
+            toolTip.SetToolTip(btnExtKeybd, new string(Module1.XLS_Text(m_pLSOwner, "TXT_PW_KEYBOARD")));
+
+            chkUseScrambler.Checked = m_bScrambler;
+            btnExtKeybd.Visible = !m_bScrambler;
+            // 256 characters fit each scramble buffer; decoys stop at a quarter of it.
+            edtPassword1.MaxLength = 256;
+            edtPassword2.MaxLength = 256;
+            edtPassword1.PasswordChar = m_bScrambler ? '#' : '*';
+            edtPassword2.PasswordChar = edtPassword1.PasswordChar;
+            edtPassword1.KeyPress += new KeyPressEventHandler(this.edtPassword1_KeyPress);
+            edtPassword2.KeyPress += new KeyPressEventHandler(this.edtPassword2_KeyPress);
+            // The match of both entries decides OK, so the second field updates the display as well.
+            edtPassword2.TextChanged += new EventHandler(this.edtPassword1_TextChanged);
+            pbQuali.Minimum = 0;
+            pbQuali.Maximum = 100;
+            Module1.LSApplySkin(m_pLSSkin, this);
+
+            // The scrambler of the first field ticks from the start; it posts only into a focused field.
+            m_bRestartTimer1 = m_bScrambler;
+            tmrScrambler1.Enabled = m_bScrambler;
+        }
+
+        // Set by ProcessKeyPreview for the key message in hand: posted (parameter 0) or from the keyboard.
+        bool m_bPostedKey;
+        // The last posted key was a scrambler decoy, not a picture key.
+        bool m_bDecoyKey;
+        // Codes of the decoys posted and not yet arrived.
+        System.Collections.Generic.List<uint> m_DecoyKeys = new System.Collections.Generic.List<uint>();
+
+        /// <summary>
+        /// Every key message of the fields passes here before a field sees it. A key from the keyboard
+        /// carries its repeat count in the parameter; a posted one (decoy or picture key) carries 0.
+        /// </summary>
+        protected override bool ProcessKeyPreview(ref Message m)
+        {
+            m_bPostedKey = (m.LParam == IntPtr.Zero);
+            return base.ProcessKeyPreview(ref m);
+        }
+
+        /// <summary>
+        /// The LS message 2035 (show the program) brings the dialog to the front; every other message
+        /// goes on to the form.
+        /// </summary>
+        private bool OnMsgApp(Message m)
+        {
+            if (m.Msg == 2035)
+            {
+                this.WindowState = FormWindowState.Normal;
+                this.Activate();
+                return true;
+            }
+            return false;
+        }
+
+        private unsafe string GetPassword1()
+        {
+            return m_bNoScrambler ? edtPassword1.Text : Module1.LSAnsiString(m_pszScramblePass1);
+        }
+
+        private unsafe string GetPassword2()
+        {
+            return m_bNoScrambler ? edtPassword2.Text : Module1.LSAnsiString(m_pszScramblePass2);
+        }
+
+        /// <summary>
+        /// The quality of the first entry: its length (12 characters make the full share) times the
+        /// share of the four kinds of characters it uses (small, capital, digit, other). OK is enabled
+        /// only while both entries match and are not empty.
+        /// </summary>
+        private unsafe void edtPassword1_TextChanged(object sender, EventArgs e)
+        {
+            string sPassword1 = GetPassword1();
+            string sPassword2 = GetPassword2();
+            int iKinds = 0;
+            if (sPassword1.IndexOfAny("abcdefghijklmnopqrstuvwxyz".ToCharArray()) >= 0) iKinds++;
+            if (sPassword1.IndexOfAny("ABCDEFGHIJKLMNOPQRSTUVWXYZ".ToCharArray()) >= 0) iKinds++;
+            if (sPassword1.IndexOfAny("0123456789".ToCharArray()) >= 0) iKinds++;
+            foreach (char c in sPassword1)
+            {
+                if (!char.IsLetterOrDigit(c) || c > 127)
+                {
+                    iKinds++;
+                    break;
+                }
+            }
+            int iQuali = Math.Min(100, sPassword1.Length * 100 / 12) * iKinds / 4;
+            pbQuali.Value = iQuali;
+            lblQualiProzent.Text = string.Format(new string(Module1.XLS_Text(m_pLSOwner, "TXT_PW_QUALITY")), iQuali);
+            if (iQuali < 50)
+                lblQualiProzent.ForeColor = System.Drawing.Color.Red;
+            else if (iQuali < 75)
+                lblQualiProzent.ForeColor = System.Drawing.Color.DarkOrange;
+            else
+                lblQualiProzent.ForeColor = System.Drawing.Color.Green;
+            btnOk.Enabled = (sPassword1.Length > 0) && (sPassword1 == sPassword2);
+        }
+
+        /// <summary>
+        /// A posted key is a decoy when the scrambler posted its code, else a picture key; keys from the
+        /// keyboard are always real, and the first one after the field was left starts the scrambler
+        /// again. m_bValidKey1 lets the key-up of this key act.
+        /// </summary>
+        private void edtPassword1_KeyDown(object sender, KeyEventArgs e)
+        {
+            m_bValidKey1 = true;
+            if (m_bPostedKey)
+            {
+                m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyValue);
+            }
+            else if (m_bScrambler && m_bStartScrambler1 && !tmrScrambler1.Enabled)
+            {
+                m_bRestartTimer1 = true;
+                m_bStartScrambler1 = false;
+                tmrScrambler1.Enabled = m_bScrambler;
+            }
+        }
+
+        private void edtPassword2_KeyDown(object sender, KeyEventArgs e)
+        {
+            m_bValidKey2 = true;
+            if (m_bPostedKey)
+            {
+                m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyValue);
+            }
+            else if (m_bScrambler && m_bStartScrambler2 && !tmrScrambler2.Enabled)
+            {
+                m_bRestartTimer2 = true;
+                m_bStartScrambler2 = false;
+                tmrScrambler2.Enabled = m_bScrambler;
+            }
+        }
+
+        /// <summary>
+        /// In scrambler mode the character of every real key is recorded in the field's scramble
+        /// buffer; the decoys' characters stay in the field only.
+        /// </summary>
+        private unsafe void edtPassword1_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (!m_bNoScrambler && !(m_bPostedKey && m_bDecoyKey))
+                m_dwPassScramble = Module1.LSScrambleKey(m_pszScramblePass1, e.KeyChar);
+        }
+
+        private unsafe void edtPassword2_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (!m_bNoScrambler && !(m_bPostedKey && m_bDecoyKey))
+                m_dwPassScramble = Module1.LSScrambleKey(m_pszScramblePass2, e.KeyChar);
+        }
+
+        /// <summary>
+        /// The on-screen keyboard types into the field without key logger access to the keyboard.
+        /// </summary>
+        private unsafe void btnExtKeybd_Click(object sender, EventArgs e)
+        {
+            Module1.LSShellOpen(m_pLSOwner, "osk");
+            edtPassword1.Focus();
+        }
+
+        private unsafe void btnChangeSymmSystem_Click(object sender, EventArgs e)
+        {
+            Module1.LSChooseSymmSystem(m_pLSOwner, this);
+            edtPassword1.Focus();
+        }
+
+        /// <summary>
+        /// On OK with both entries equal and not empty the password goes to the caller's buffer and
+        /// m_bRetVal is set. OK without such entries (Enter in the second field) sets m_bLoopAgain, so
+        /// the caller asks again. Fields and scramble buffers are cleared on every way out.
+        /// </summary>
+        private unsafe void GUIDlgPasswordChange_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            string sPassword1 = GetPassword1();
+            m_bRestartTimer1 = false;
+            m_bRestartTimer2 = false;
+            tmrScrambler1.Enabled = false;
+            tmrScrambler2.Enabled = false;
+            m_bRetVal = false;
+            if (m_LSEvent == tag_TLSEvent.evntContinue && !m_bReinitWithScrambler)
+            {
+                if (sPassword1.Length > 0 && sPassword1 == GetPassword2())
+                {
+                    if (m_pPassword != null)
+                        Module1.LSCopyText(m_pPassword, sPassword1, m_dwPasswordSize);
+                    m_bRetVal = true;
+                }
+                else
+                {
+                    m_bLoopAgain = true;
+                }
+            }
+            m_bGlobalAbort = !m_bRetVal && !m_bLoopAgain && !m_bReinitWithScrambler;
+            Module1.memset(m_pszScramblePass1, 0, 257);
+            Module1.memset(m_pszScramblePass2, 0, 257);
+            m_dwPassScramble = 0;
+            edtPassword1.Text = "";
+            edtPassword2.Text = "";
         }
 
         protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -237,6 +237,88 @@ namespace SELVONOR
         }
         #endregion
         /// <summary>
+        /// Builds the message dialog: pText is the message, dwType (Module1.LS_MB_*) picks the picture
+        /// and the buttons. The answer goes to pLSErrorInf; with an error ID there the "show next time"
+        /// choice is offered.
+        /// </summary>
+        public GUIErrorMsg(TLSOwner* pLSOwner, TLSErrorInf* pLSErrorInf, sbyte* pText, uint dwType)
+        {
+            InitializeComponent();
+            m_pLSOwner = pLSOwner;
+            if (m_pLSOwner != null) Module1.soy(m_pLSOwner);
+            m_pProductID = Module1.LSGetProductID(m_pLSOwner);
+            m_pUsrNam = Module1.LSGetUserName(m_pLSOwner);
+            m_pLSUserConfig = (TLSUserConfig*)Module1.LSAlloc((uint)sizeof(TLSUserConfig));
+            Module1.LSLoadUserConfig(m_pLSOwner, m_pLSUserConfig);
+            m_pLSSkin = (TLSSkin*)Module1.LSAlloc((uint)sizeof(TLSSkin));
+            Module1.LSLoadSkin(m_pLSOwner, m_pLSSkin);
+            m_pLSErrorInf = pLSErrorInf;
+
+            // Yes/no asks a question unless a picture is given; a single button informs.
+            bool bYesNo = (dwType & 0x0F) == Module1.LS_MB_YESNO;
+            uint dwIcon = dwType & 0xF0;
+            if (dwIcon == 0) dwIcon = bYesNo ? Module1.LS_MB_ICONQUESTION : Module1.LS_MB_ICONINFO;
+            int iImage = 3;
+            string sHeader = "TXT_MB_INFO";
+            if (dwIcon == Module1.LS_MB_ICONERROR) { iImage = 0; sHeader = "TXT_MB_ERROR"; }
+            if (dwIcon == Module1.LS_MB_ICONWARNING) { iImage = 1; sHeader = "TXT_MB_WARNING"; }
+            if (dwIcon == Module1.LS_MB_ICONQUESTION) { iImage = 2; sHeader = "TXT_MB_QUESTION"; }
+            pictureBoxError.Image = imageList.Images[iImage];
+
+            // Texts
+            this.Text = Module1.LSAnsiString(m_pProductID);
+            lblHeader.Text = new string(Module1.XLS_Text(m_pLSOwner, sHeader));
+            lblInfo.Text = Module1.LSAnsiString(m_pProductID);
+            redtMsg.Text = Module1.LSAnsiString(pText);
+            btnJa.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_YES"));
+            btnNein.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_NO"));
+            btnClose.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_CLOSE"));
+            btnSave.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_SAVE"));
+            chkbShowNext.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_SHOWNEXT"));
+            saveFileDialog.Filter = new string(Module1.XLS_Text(m_pLSOwner, "TXT_MB_SAVEFILTER"));
+
+            btnJa.Visible = bYesNo;
+            btnNein.Visible = bYesNo;
+            btnClose.Visible = !bYesNo;
+            btnSave.Visible = dwIcon == Module1.LS_MB_ICONERROR;
+            chkbShowNext.Visible = m_pLSErrorInf != null && m_pLSErrorInf[0].m_pErrID[0] != 0;
+            chkbShowNext.Checked = true;
+            Module1.LSApplySkin(m_pLSSkin, this);
+        }
+
+        /// <summary>
+        /// The answers go to the error info (offset 4) before the dialog closes.
+        /// </summary>
+        private void DoJa()
+        {
+            if (m_pLSErrorInf != null) m_pLSErrorInf[0].iAnswer = (int)tag_TLSEvent.Yes;
+            Close();
+        }
+
+        private void DoNein()
+        {
+            if (m_pLSErrorInf != null) m_pLSErrorInf[0].iAnswer = (int)tag_TLSEvent.No;
+            Close();
+        }
+
+        private void DoCloseDialog()
+        {
+            if (m_pLSErrorInf != null) m_pLSErrorInf[0].iAnswer = (int)tag_TLSEvent.LST_OK;
+            Close();
+        }
+
+        /// <summary>
+        /// Saves the message as a text file the user chooses.
+        /// </summary>
+        private void DoSaveMsg()
+        {
+            if (saveFileDialog.ShowDialog(this) == DialogResult.OK)
+            {
+                System.IO.File.WriteAllText(saveFileDialog.FileName, redtMsg.Text);
+            }
+        }
+
+        /// <summary>
         /// Each button handler only forwards to its Do... method, so button clicks and other
         /// callers share one code path.
         /// </summary>

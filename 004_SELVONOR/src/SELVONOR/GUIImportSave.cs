@@ -228,6 +228,36 @@ namespace SELVONOR
         #endregion
 
         /// <summary>
+        /// Builds the dialog: pImportText and pSaveText label the two choices. Until one is confirmed
+        /// the answer is EVT_DPABORT.
+        /// </summary>
+        public GUIImportSave(TLSOwner* pLSOwner, sbyte* pImportText, sbyte* pSaveText)
+        {
+            InitializeComponent();
+            m_pLSOwner = pLSOwner;
+            if (m_pLSOwner != null) Module1.soy(m_pLSOwner);
+            m_pProductID = Module1.LSGetProductID(m_pLSOwner);
+            m_pUsrNam = Module1.LSGetUserName(m_pLSOwner);
+            m_pLSUserConfig = (TLSUserConfig*)Module1.LSAlloc((uint)sizeof(TLSUserConfig));
+            Module1.LSLoadUserConfig(m_pLSOwner, m_pLSUserConfig);
+            m_pLSSkin = (TLSSkin*)Module1.LSAlloc((uint)sizeof(TLSSkin));
+            Module1.LSLoadSkin(m_pLSOwner, m_pLSSkin);
+            m_pImportText = pImportText;
+            m_pSaveText = pSaveText;
+            m_LSEvent = tag_TLSEvent.EVT_DPABORT;
+
+            this.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_IS_TITLE"));
+            lblHeader.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_IS_TITLE"));
+            lblInfo.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_IS_INFO"));
+            rbImport.Text = Module1.LSAnsiString(m_pImportText);
+            rbSave.Text = Module1.LSAnsiString(m_pSaveText);
+            btnForward.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_NEXT"));
+            btnCancel.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_CANCEL"));
+            rbImport.Checked = true;
+            Module1.LSApplySkin(m_pLSSkin, this);
+        }
+
+        /// <summary>
         /// The event is set before Close so that it is in place when the caller's ShowDialog
         /// returns.
         /// </summary>

@@ -1,0 +1,54 @@
+using System;
+using System.Windows.Forms;
+
+namespace SELVONOR
+{
+	public partial class GUIYesNoAll
+	{
+		/// <summary>
+		/// Builds the question of pText with yes, no, yes to all, no to all and cancel. The answer goes
+		/// to pLSErrorInf (offset 4) and is Cancel until a button is pressed; with an error ID there
+		/// (offset 529) the "show next time" choice is offered. While open, the owner's window handle
+		/// (offset 28) is this dialog; FormClosing puts the previous one back.
+		/// </summary>
+		public unsafe GUIYesNoAll(TLSOwner* pLSOwner, TLSErrorInf* pLSErrorInf, sbyte* pText)
+		{
+			InitializeComponent();
+			m_pLSOwner = pLSOwner;
+			if (m_pLSOwner != null)
+			{
+				Module1.soy(m_pLSOwner);
+			}
+			m_pProductID = Module1.LSGetProductID(m_pLSOwner);
+			m_pUsrNam = Module1.LSGetUserName(m_pLSOwner);
+			m_pLSUserConfig = (TLSUserConfig*)Module1.LSAlloc((uint)sizeof(TLSUserConfig));
+			Module1.LSLoadUserConfig(m_pLSOwner, m_pLSUserConfig);
+			m_pLSSkin = (TLSSkin*)Module1.LSAlloc((uint)sizeof(TLSSkin));
+			Module1.LSLoadSkin(m_pLSOwner, m_pLSSkin);
+			m_pLSErrorInf = pLSErrorInf;
+			m_AskYesNoAll = tag_TLSEvent.Cancel;
+			if (m_pLSErrorInf != null)
+			{
+				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+			}
+			Text = Module1.LSAnsiString(m_pProductID);
+			lblHeader.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_MB_QUESTION"));
+			lblInfo.Text = Module1.LSAnsiString(m_pProductID);
+			redtMsg.Text = Module1.LSAnsiString(pText);
+			btnJa.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_YES"));
+			btnNein.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_NO"));
+			btnJaAlle.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_YESTOALL"));
+			btnNeinAlle.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_NOTOALL"));
+			btnAbbruch.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_CANCEL"));
+			chkbShowNext.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_SHOWNEXT"));
+			chkbShowNext.Visible = m_pLSErrorInf != null && *(sbyte*)((IntPtr)m_pLSErrorInf + 529) != 0;
+			chkbShowNext.Checked = true;
+			Module1.LSApplySkin(m_pLSSkin, this);
+			if (m_pLSOwner != null)
+			{
+				m_hWndParent = (HWND__*)*(int*)((IntPtr)m_pLSOwner + 28);
+				*(int*)((IntPtr)m_pLSOwner + 28) = (int)Handle.ToPointer();
+			}
+		}
+	}
+}
