@@ -9,7 +9,7 @@ using SELVONOR;
 /// <summary>
 /// The SharedDrive containers. A container is a header (magic, salt, password check, the drive's
 /// data key wrapped with the password key, IV of the content) followed by the drive's files as a
-/// zip, AES encrypted with the data key. A new password only wraps the data key again, so a drive
+/// zip, encrypted with the data key by the cipher chosen when the drive was made (AES by default). A new password only wraps the data key again, so a drive
 /// that is open while its password changes still locks with the key it was opened with.
 /// </summary>
 internal unsafe partial class Module1
@@ -19,6 +19,8 @@ internal unsafe partial class Module1
     private const int SD_MAXBACKUPS = 5;
     internal const uint SD_PASSWORDSIZE = 260;
     private static readonly byte[] g_SDMagic = Encoding.ASCII.GetBytes("LSSDRV01");
+    /*  Byte 7 of the magic names the content cipher: '1' + index (setting "SymmSystem")  */
+    private static readonly string[] g_SDCiphers = { "AES", "Rijndael", "TripleDES" };
 
     /// <summary>The crypter behind hCrypter: the data keys of the unlocked containers.</summary>
     internal class TLSSymmCrypter
@@ -52,12 +54,15 @@ internal unsafe partial class Module1
         Array.Clear(master, 0, master.Length);
     }
 
-    private static byte[] SDAes(byte[] key, byte[] iv, byte[] data, int iOffset, bool bEncrypt, PaddingMode padding)
+    /// <summary>CBC with the cipher named by byte 7 of the header; key and IV are cut to its sizes.</summary>
+    private static byte[] SDAes(byte bCipher, byte[] key, byte[] iv, byte[] data, int iOffset, bool bEncrypt, PaddingMode padding)
     {
-        using (Aes aes = Aes.Create())
+        using (SymmetricAlgorithm aes = SymmetricAlgorithm.Create(g_SDCiphers[bCipher - '1']))
         {
             aes.Mode = CipherMode.CBC;
             aes.Padding = padding;
+            key = SDSub(key, 0, aes.KeySize / 8);
+            iv = SDSub(iv, 0, aes.BlockSize / 8);
             using (ICryptoTransform t = bEncrypt ? aes.CreateEncryptor(key, iv) : aes.CreateDecryptor(key, iv))
             {
                 return t.TransformFinalBlock(data, iOffset, data.Length - iOffset);
@@ -73,18 +78,19 @@ internal unsafe partial class Module1
     }
 
     /// <summary>A header for dataKey under the password (the content IV is set when writing).</summary>
-    private static byte[] SDMakeHeader(sbyte* pPassword, byte[] dataKey)
+    private static byte[] SDMakeHeader(sbyte* pPassword, byte[] dataKey, byte bCipher)
     {
         byte[] header = new byte[SD_HEADERSIZE];
         byte[] salt = SDRandom(16);
         byte[] iv = SDRandom(16);
         byte[] kek, check;
         SDDeriveKeys(pPassword, salt, out kek, out check);
-        Buffer.BlockCopy(g_SDMagic, 0, header, 0, 8);
+        Buffer.BlockCopy(g_SDMagic, 0, header, 0, 7);
+        header[7] = bCipher;
         Buffer.BlockCopy(salt, 0, header, 8, 16);
         Buffer.BlockCopy(check, 0, header, 24, 32);
         Buffer.BlockCopy(iv, 0, header, 56, 16);
-        Buffer.BlockCopy(SDAes(kek, iv, dataKey, 0, true, PaddingMode.None), 0, header, 72, 32);
+        Buffer.BlockCopy(SDAes((byte)'1', kek, iv, dataKey, 0, true, PaddingMode.None), 0, header, 72, 32);
         return header;
     }
 
@@ -102,7 +108,7 @@ internal unsafe partial class Module1
         {
             return null;
         }
-        return SDAes(kek, SDSub(header, 56, 16), SDSub(header, 72, 32), 0, false, PaddingMode.None);
+        return SDAes((byte)'1', kek, SDSub(header, 56, 16), SDSub(header, 72, 32), 0, false, PaddingMode.None);
     }
 
     /// <summary>The header of a container, or null when the file is none.</summary>
@@ -120,7 +126,11 @@ internal unsafe partial class Module1
                 return null;
             }
         }
-        for (int i = 0; i < 8; i++)
+        if (header[7] < '1' || header[7] >= '1' + g_SDCiphers.Length)
+        {
+            return null;
+        }
+        for (int i = 0; i < 7; i++)
         {
             if (header[i] != g_SDMagic[i])
             {
@@ -139,7 +149,7 @@ internal unsafe partial class Module1
         using (FileStream fs = File.Create(tmp))
         {
             fs.Write(header, 0, SD_HEADERSIZE);
-            byte[] data = SDAes(dataKey, iv, zip, 0, true, PaddingMode.PKCS7);
+            byte[] data = SDAes(header[7], dataKey, iv, zip, 0, true, PaddingMode.PKCS7);
             fs.Write(data, 0, data.Length);
         }
         SDReplaceContainer(container, tmp, bBackup);
@@ -266,7 +276,8 @@ internal unsafe partial class Module1
             byte[] dataKey = SDRandom(32);
             try
             {
-                SDWriteContainer(container, SDMakeHeader(pPassword, dataKey), dataKey, SDZipFolder(null), false);
+                int iCipher = Array.IndexOf(g_SDCiphers, LSGetSetting(pLSOwner, "SymmSystem", g_SDCiphers[0]));
+                SDWriteContainer(container, SDMakeHeader(pPassword, dataKey, (byte)('1' + Math.Max(0, iCipher))), dataKey, SDZipFolder(null), false);
             }
             catch (Exception ex) when (SDIsIOError(ex))
             {
@@ -300,7 +311,7 @@ internal unsafe partial class Module1
             return false;
         }
         byte[] data = File.ReadAllBytes(LSString(pContainer));
-        SDUnzipFolder(SDAes(dataKey, SDSub(data, 104, 16), data, SD_HEADERSIZE, false, PaddingMode.PKCS7), dir);
+        SDUnzipFolder(SDAes(data[7], dataKey, SDSub(data, 104, 16), data, SD_HEADERSIZE, false, PaddingMode.PKCS7), dir);
         return true;
     }
 
@@ -377,7 +388,7 @@ internal unsafe partial class Module1
             if (dataKey != null)
             {
                 byte[] data = File.ReadAllBytes(container);
-                Buffer.BlockCopy(SDMakeHeader(pNewPassword, dataKey), 0, data, 0, 104);
+                Buffer.BlockCopy(SDMakeHeader(pNewPassword, dataKey, header[7]), 0, data, 0, 104);
                 File.WriteAllBytes(container + ".tmp", data);
                 SDReplaceContainer(container, container + ".tmp", false);
                 Array.Clear(dataKey, 0, dataKey.Length);

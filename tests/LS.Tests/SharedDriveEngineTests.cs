@@ -72,6 +72,20 @@ public unsafe class SharedDriveEngineTests : IDisposable
     }
 
     [Fact]
+    public void NewDriveUsesTheChosenCipher()
+    {
+        Module1.LSSetSetting(m_Form.m_pLSOwner, "SymmSystem", "TripleDES");
+        TreeNode node = NewDrive("c", "pw");
+        Module1.LSSetSetting(m_Form.m_pLSOwner, "SymmSystem", null);
+        Assert.Equal((byte)'3', File.ReadAllBytes(Container("c"))[7]);
+        Assert.True(Module1.SDUnlockNode(m_pSD, node, S("pw")));
+        File.WriteAllText(Work(node, "x.txt"), "des");
+        Assert.True(Module1.SDLockNode(m_pSD, node));
+        Assert.True(Module1.SDUnlockNode(m_pSD, node, S("pw")));
+        Assert.Equal("des", File.ReadAllText(Work(node, "x.txt")));
+    }
+
+    [Fact]
     public void WrongPasswordIsRefused()
     {
         TreeNode node = NewDrive("b", "right");
