@@ -20,7 +20,7 @@ internal unsafe partial class Module1
             {
                 return false;
             }
-            s_miPostMessage = xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            s_miPostMessage = Array.Find(xplat.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic), mi => mi.Name == "PostMessage" && mi.GetParameters().Length == 4);
         }
         Type msgType = s_miPostMessage.GetParameters()[1].ParameterType;
         object result = s_miPostMessage.Invoke(null, new object[] { (IntPtr)hWnd, Enum.ToObject(msgType, (int)Msg), (IntPtr)(int)wParam, (IntPtr)lParam });
