@@ -21,13 +21,7 @@ internal unsafe partial class Module1
                 return false;
             }
             // XplatUI has two PostMessage overloads; the one taken is (hwnd, msg, wParam, lParam).
-            foreach (MethodInfo mi in xplat.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                if (mi.Name == "PostMessage" && mi.GetParameters().Length == 4)
-                {
-                    s_miPostMessage = mi;
-                }
-            }
+            s_miPostMessage = Array.Find(xplat.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic), mi => mi.Name == "PostMessage" && mi.GetParameters().Length == 4);
         }
         Type msgType = s_miPostMessage.GetParameters()[1].ParameterType;
         object result = s_miPostMessage.Invoke(null, new object[] { (IntPtr)hWnd, Enum.ToObject(msgType, (int)Msg), (IntPtr)(int)wParam, (IntPtr)lParam });
