@@ -26,8 +26,8 @@ internal unsafe partial class Module1
     private static volatile bool g_bWipeStop;
 
     /// <summary>
-    /// Wipes every file and folder of pArgList: each file gets dwMode passes (at least one) of
-    /// random bytes, flushed to disk, then a random name, then it is deleted; folders are wiped
+    /// Wipes every file and folder of pArgList: each file gets dwMode passes, or the number of the
+    /// setting "WipePasses" when that is more (at least one), of random bytes, flushed to disk, then a random name, then it is deleted; folders are wiped
     /// entry by entry, then removed; links are removed without touching their target. The work
     /// runs in a worker thread while this thread pumps its messages, so the tray menu stays
     /// usable. A pause holds the worker (g_dwStatus idle meanwhile, the window gets the pause
@@ -47,7 +47,7 @@ internal unsafe partial class Module1
         {
             lPaths.Add(LSString(jgl(pArgList, i)));
         }
-        uint dwPasses = dwMode == 0 ? 1 : dwMode;
+        uint dwPasses = Math.Max(Math.Max(dwMode, 1u), (uint)LSGetSettingInt(pLSOwner, "WipePasses", 1));
         bool bResult = false;
         bool bPaused = false;
         // DoWipePause raises bAbortAll together with the pause flag; alone it stops the run.
