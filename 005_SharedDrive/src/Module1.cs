@@ -7,8 +7,8 @@ unsafe partial class Module1
 {
     
     /// <summary>
-    /// Passes each top-level node to iou once, in tree order. Nodes below the top level are only
-    /// reached if iou walks them.
+    /// Passes each top-level node to SetRecursive once, in tree order. Nodes below the top level are only
+    /// reached if SetRecursive walks them.
     /// </summary>
     internal static void FillListFromTreeView(TGUIProp* e, TreeView treeView, TLSList* pLSList, uint dwType, [MarshalAs(UnmanagedType.U1)] bool bOwnAlloc)
     {

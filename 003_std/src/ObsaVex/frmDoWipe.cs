@@ -372,7 +372,7 @@ namespace ObsaVex {
 			tmrStartUp.Interval = 20;
 			WipeTray.Visible = false;
 			dwZeit = 50;
-			// Waits at most 50 rounds of vf(100), about five seconds, for background work to
+			// Waits at most 50 rounds of LSSleep(100), about five seconds, for background work to
 			// finish, then one more second before closing.
 			while((Module1.g_bWipeBackgroundDriveThrRun || Module1.g_bWipeBackGround) && dwZeit > 0)
 			{

@@ -122,7 +122,7 @@ namespace SELVONOR
             m_dwPassScramble = 0;
 
             // This puts back the parent handle saved in the Shown handler. It must happen before
-            // the owner is passed to ahe and set to null, because the pointer cannot be read once
+            // the owner is passed to FreeLSOwner and set to null, because the pointer cannot be read once
             // it has been cleared.
             if (m_pLSOwner != null)
             {

@@ -359,7 +359,7 @@ namespace SELVONOR
 
                 if(m_pLSErrorInf[0].m_pErrID[0] != 0)
                 {
-                    // When bShowDPBead is set, the checkbox state is handed to Module1.ahp
+                    // When bShowDPBead is set, the checkbox state is handed to Module1.SaveShowNextSetting
                     // together with the user and the error ID as an EVT_DPCONFIG event. Otherwise
                     // the choice is only kept in the structure.
                     if(m_pLSErrorInf[0].bShowDPBead != 0)
