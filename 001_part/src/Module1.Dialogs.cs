@@ -23,9 +23,17 @@ internal unsafe partial class Module1
 
     /*  Shared by the dialogs  */
 
-    /// <summary>The skin from the settings: "SkinFlags" is the flag word ApplyColors reads (0 keeps the colours).</summary>
-    internal static void LSLoadSkin(TLSOwner* pLSOwner, TLSSkin* pLSSkin)
+    /// <summary>
+    /// What every dialog copies from its owner: product id and user name, the user config and the
+    /// skin, whose flag word (setting "SkinFlags") ApplyColors reads (0 keeps the colours).
+    /// </summary>
+    internal static void LSInitDialog(TLSOwner* pLSOwner, out sbyte* pProductID, out sbyte* pUsrNam, out TLSUserConfig* pLSUserConfig, out TLSSkin* pLSSkin)
     {
+        pProductID = LSGetProductID(pLSOwner);
+        pUsrNam = LSGetUserName(pLSOwner);
+        pLSUserConfig = (TLSUserConfig*)LSAlloc((uint)sizeof(TLSUserConfig));
+        LSLoadUserConfig(pLSOwner, pLSUserConfig);
+        pLSSkin = (TLSSkin*)LSAlloc((uint)sizeof(TLSSkin));
         pLSSkin->GUIDesign.dwFlags = LSGetSettingInt(pLSOwner, "SkinFlags", 0);
     }
 
@@ -317,7 +325,7 @@ internal unsafe partial class Module1
         }
         TLSUserConfig* pLSUserConfig = (TLSUserConfig*)LSAlloc((uint)sizeof(TLSUserConfig));
         TLSSkin* pLSSkin = (TLSSkin*)LSAlloc((uint)sizeof(TLSSkin));
-        LSLoadSkin(pLSOwner, pLSSkin);
+        pLSSkin->GUIDesign.dwFlags = LSGetSettingInt(pLSOwner, "SkinFlags", 0);
         using (Form frmSettings = new Form())
         {
             frmSettings.Name = "frmSettings";

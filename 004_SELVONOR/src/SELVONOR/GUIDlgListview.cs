@@ -19,12 +19,7 @@ namespace SELVONOR
             {
                 Module1.soy(this.m_pLSOwner);
             }
-            this.m_pProductID = Module1.LSGetProductID(this.m_pLSOwner);
-            this.m_pUsrNam = Module1.LSGetUserName(this.m_pLSOwner);
-            this.m_pLSUserConfig = (TLSUserConfig*)Module1.LSAlloc((uint)sizeof(TLSUserConfig));
-            Module1.LSLoadUserConfig(this.m_pLSOwner, this.m_pLSUserConfig);
-            this.m_pLSSkin = (TLSSkin*)Module1.LSAlloc((uint)sizeof(TLSSkin));
-            Module1.LSLoadSkin(this.m_pLSOwner, this.m_pLSSkin);
+            Module1.LSInitDialog(this.m_pLSOwner, out this.m_pProductID, out this.m_pUsrNam, out this.m_pLSUserConfig, out this.m_pLSSkin);
             this.m_pLSInList = pLSInList;
             this.m_dwInList = dwInList;
             this.m_pDefault = pDefault;

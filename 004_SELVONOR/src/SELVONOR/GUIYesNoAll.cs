@@ -19,12 +19,7 @@ namespace SELVONOR
 			{
 				Module1.soy(m_pLSOwner);
 			}
-			m_pProductID = Module1.LSGetProductID(m_pLSOwner);
-			m_pUsrNam = Module1.LSGetUserName(m_pLSOwner);
-			m_pLSUserConfig = (TLSUserConfig*)Module1.LSAlloc((uint)sizeof(TLSUserConfig));
-			Module1.LSLoadUserConfig(m_pLSOwner, m_pLSUserConfig);
-			m_pLSSkin = (TLSSkin*)Module1.LSAlloc((uint)sizeof(TLSSkin));
-			Module1.LSLoadSkin(m_pLSOwner, m_pLSSkin);
+			Module1.LSInitDialog(m_pLSOwner, out m_pProductID, out m_pUsrNam, out m_pLSUserConfig, out m_pLSSkin);
 			m_pLSErrorInf = pLSErrorInf;
 			m_AskYesNoAll = tag_TLSEvent.Cancel;
 			if (m_pLSErrorInf != null)
