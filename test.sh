@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build LS.slnx -nologo -v q
 export MONO_IOMAP=all
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 out=$(mktemp -d)
 set +e
 HOME="$out/home" xvfb-run -a mono "$runner" tests/LS.Tests/bin/Debug/net48/LS.Tests.dll -noshadow -parallel none -xml "$out/result.xml" "$@"

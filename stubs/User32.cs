@@ -9,7 +9,6 @@ using System.Windows.Forms;
 internal unsafe partial class Module1
 {
     private static MethodInfo s_miPostMessage;
-    private static readonly Dictionary<IntPtr, int> s_WindowStyles = new Dictionary<IntPtr, int>();
 
     internal static bool PostMessageW(HWND__* hWnd, uint Msg, uint wParam, int lParam)
     {
@@ -67,12 +66,17 @@ internal unsafe partial class Module1
         return true;
     }
 
+    /// <summary>Gives the window the style lStyle through Mono's XplatUI.SetWindowStyle.</summary>
     internal static bool LSSetWindowStyle(HWND__* hWnd, int lStyle)
     {
-        lock (s_WindowStyles)
+        Control pControl = Control.FromHandle((IntPtr)hWnd);
+        if (pControl == null)
         {
-            s_WindowStyles[(IntPtr)hWnd] = lStyle;
+            return false;
         }
-        return hWnd != null;
+        CreateParams cp = (CreateParams)typeof(Control).GetProperty("CreateParams", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pControl, null);
+        cp.Style = lStyle;
+        typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SetWindowStyle", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, new object[] { (IntPtr)hWnd, cp });
+        return true;
     }
 }

@@ -74,8 +74,9 @@ public unsafe struct TLSRestoreDDrive
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 4624)]
-public struct TAPMLogonSAFE
+public unsafe struct TAPMLogonSAFE
 {
+    [FieldOffset(1348)] public fixed sbyte szLogonSAFE[3272];
     [FieldOffset(4620)] public int dwUserType;
 }
 

@@ -72,9 +72,11 @@ public unsafe class CoreTests
     public void OwnerIsFreedWithItsLastReference()
     {
         TLSOwner* owner = Module1.CreateLSOwner("CoreTest3");
+        int hData = owner->hData;
         Module1.soy(owner);
         Module1.FreeLSOwner(owner);
-        Assert.NotNull(Module1.GetOwnerData(owner));
+        Assert.NotNull(Module1.LSHandleGet(hData));
         Module1.soz(owner);
+        Assert.Null(Module1.LSHandleGet(hData));
     }
 }
