@@ -116,24 +116,6 @@ public unsafe class WipeTests : IDisposable
     }
 
     [Fact]
-    public void PauseHoldsTheRunAndContinueFinishesIt()
-    {
-        string cFile = NewFile("a.bin", 1);
-        bool bHeld = false;
-        Module1.g_bWipeBackgroundPause = true;
-        WhenHeld(() =>
-        {
-            bHeld = File.Exists(cFile) && Module1.g_bWipeBackGround;
-            Module1.g_bWipeBackgroundPause = false;
-        });
-
-        Assert.True(Wipe(null, cFile));
-
-        Assert.True(bHeld);
-        Assert.False(File.Exists(cFile));
-    }
-
-    [Fact]
     public void CloseStopsARunningWipe()
     {
         string cFile1 = NewFile("a.bin", 1);
@@ -213,7 +195,7 @@ public unsafe class WipeTests : IDisposable
     /// As ObsaVex.exe FILE... runs it; onHeld runs once the wipe holds on a pause. Needs the
     /// form's resources.
     /// </summary>
-    private static void RunProgram(string cFile, Action<TfrmDoWipe> onHeld)
+    private static void RunProgram(string cFile, Action<TfrmDoWipe> onHeld, Action<TfrmDoWipe> onStart = null)
     {
         using (TfrmDoWipe form = new TfrmDoWipe())
         using (System.Windows.Forms.Timer poll = new System.Windows.Forms.Timer { Interval = 50 })
@@ -240,6 +222,8 @@ public unsafe class WipeTests : IDisposable
                     Application.ExitThread();
                 }
             };
+            if (onStart != null)
+                onStart(form);
             poll.Start();
             guard.Start();
             Application.AddMessageFilter(filter);
@@ -256,6 +240,19 @@ public unsafe class WipeTests : IDisposable
 
         RunProgram(cFile, form => { });
 
+        Assert.False(File.Exists(cFile));
+    }
+
+    /// <summary>Pause from the tray menu also raises bAbortAll; the run holds and continue finishes it.</summary>
+    [Fact]
+    public void PauseHoldsTheRunAndContinueFinishesIt()
+    {
+        string cFile = NewFile("a.bin", 1);
+        bool bHeld = false;
+
+        RunProgram(cFile, form => { bHeld = File.Exists(cFile); form.DoWipePause(); }, form => form.DoWipePause());
+
+        Assert.True(bHeld);
         Assert.False(File.Exists(cFile));
     }
 
