@@ -313,6 +313,7 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// The settings the programs read (the user config; with bWipe also "WipePasses"), saved on OK.
+    /// The tray mode is no option here: the window keeps it itself (SDSaveTrayMode).
     /// The dialog has one page, so dwPage, dwID, dwOptions and dwFlags choose nothing; without bShow
     /// nothing is shown and nothing saved. True when the settings were saved.
     /// </summary>
@@ -343,7 +344,6 @@ internal unsafe partial class Module1
             CheckBox chkHomepage = LSAddOption(pnlOptions, "chkHomepage", "TXT_SET_HOMEPAGE");
             CheckBox chkOnTop = LSAddOption(pnlOptions, "chkOnTop", "TXT_SET_ONTOP");
             CheckBox chkCheckUpdate = LSAddOption(pnlOptions, "chkCheckUpdate", "TXT_SET_CHKUPDATE");
-            CheckBox chkTrayMode = LSAddOption(pnlOptions, "chkTrayMode", "TXT_SET_TRAYMODE");
             CheckBox chkAutostart = LSAddOption(pnlOptions, "chkAutostart", "TXT_SET_AUTOSTART");
             NumericUpDown nudWipePasses = new NumericUpDown();
             nudWipePasses.Name = "nudWipePasses";
@@ -375,7 +375,6 @@ internal unsafe partial class Module1
                 chkHomepage.Checked = (pLSUserConfig->pdwOpt & 1) != 0;
                 chkOnTop.Checked = pLSUserConfig->bOnTop != 0;
                 chkCheckUpdate.Checked = pLSUserConfig->bChkUpdate != 0;
-                chkTrayMode.Checked = pLSUserConfig->bTrayMode != 0;
                 chkAutostart.Checked = pLSUserConfig->bAutostart != 0;
                 nudWipePasses.Value = Math.Max(1, Math.Min(35, LSGetSettingInt(pLSOwner, "WipePasses", 1)));
             };
@@ -393,8 +392,11 @@ internal unsafe partial class Module1
                 pLSUserConfig->pdwOpt = chkHomepage.Checked ? (pLSUserConfig->pdwOpt | 1) : (pLSUserConfig->pdwOpt & ~1);
                 pLSUserConfig->bOnTop = (byte)(chkOnTop.Checked ? 1 : 0);
                 pLSUserConfig->bChkUpdate = (byte)(chkCheckUpdate.Checked ? 1 : 0);
-                pLSUserConfig->bTrayMode = (byte)(chkTrayMode.Checked ? 1 : 0);
-                pLSUserConfig->bAutostart = (byte)(chkAutostart.Checked ? 1 : 0);
+                // The start at logon is the host's entry (LSSetAutostart); the user config follows it.
+                if (LSSetAutostart(pLSOwner, chkAutostart.Checked))
+                {
+                    pLSUserConfig->bAutostart = (byte)(chkAutostart.Checked ? 1 : 0);
+                }
                 LSSaveUserConfig(pLSOwner, pLSUserConfig);
                 if (bWipe)
                 {

@@ -309,6 +309,26 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     }
 
     [Fact]
+    public void SettingsSavedInTheDialogAreNotUndoneByTheWindow()
+    {
+        Module1.LSSetSetting(m_Form.m_pLSOwner, "OnTop", "0");
+        WithDialogs(() => Click("toolStripButtonSettings_Click"), f =>
+        {
+            ((CheckBox)f.Controls.Find("chkOnTop", true)[0]).Checked = true;
+            ((CheckBox)f.Controls.Find("chkAutostart", true)[0]).Checked = true;
+            ((Button)f.Controls.Find("btnOk", true)[0]).PerformClick();
+        });
+        ToolStripMenuItem autostart = Field<ToolStripMenuItem>(m_Form, "toolStripMenuItemAutostart");
+        Assert.True(autostart.Checked);
+        Assert.Equal(1, Module1.LSGetSettingInt(m_Form.m_pLSOwner, "HostAutostart", 0));
+
+        autostart.PerformClick();
+        Assert.Equal(1, Module1.LSGetSettingInt(m_Form.m_pLSOwner, "OnTop", 0));
+        Assert.Equal(0, Module1.LSGetSettingInt(m_Form.m_pLSOwner, "HostAutostart", 1));
+        Assert.Equal(0, Module1.LSGetSettingInt(m_Form.m_pLSOwner, "Autostart", 1));
+    }
+
+    [Fact]
     public void ChangePasswordIsRefusedBehindTheTrialCheck()
     {
         OpenDrive("p");

@@ -606,6 +606,12 @@ namespace SharedDrive
             // The numbers 3016 and 8 are passed through to the settings dialog unchanged.
             if (Convert.ToBoolean(Module1.LSShowSettings(m_pLSOwner, 0, 3016, 8, 0, false, true)))
             {
+                /*   Gespeicherte Einstellungen übernehmen, sonst schreibt das Fenster seine alte Kopie zurück   */
+                Module1.LSLoadUserConfig(m_pLSOwner, m_pLSUserConfig);
+                Module1.LSLoadUserConfig(m_pLSOwner, &m_pSharedDrive->LSUserConfig);
+
+                toolStripMenuItemAutostart.Checked = (m_pLSUserConfig->bAutostart != 0);
+
                 DoLSUpdate();
             }
 
