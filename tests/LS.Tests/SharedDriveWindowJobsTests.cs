@@ -182,6 +182,10 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     {
         OpenDrive("n");
         string name = m_Form.DoCreateFile();
+        // The watcher's report waits while the new name is edited; a reload would end the edit.
+        m_pSD->bChangeEvent = 1;
+        Click("tmrUpdate_Tick");
+        Assert.Equal(1, m_pSD->bChangeEvent);
         File.WriteAllText(Work(name), "x");
         Assert.Equal(new[] { name }, Names);
 

@@ -29,6 +29,8 @@ namespace SharedDrive
             LSInitializeComponent();
 
             m_tvSharedDrive = tvSharedDrive;
+
+            lvSharedDrive.BeforeLabelEdit += lvSharedDrive_BeforeLabelEdit;
         }
     }
 }

@@ -328,9 +328,19 @@ namespace SharedDrive
             return bRetVal;
         }
 
+        /*  Umbenennen läuft: tmrUpdate lädt die Liste solange nicht neu  */
+        private bool m_bLabelEdit;
+
+        private void lvSharedDrive_BeforeLabelEdit(object sender, LabelEditEventArgs e)
+        {
+            m_bLabelEdit = true;
+        }
+
         /// <summary>Renames the file or folder to the edited label; the list is loaded again.</summary>
         private unsafe void lvSharedDrive_AfterLabelEdit(object sender, LabelEditEventArgs e)
         {
+            m_bLabelEdit = false;
+
             ListViewItem pLVItem = lvSharedDrive.Items[e.Item];
             PAPMExplorerItem* pItem = GetLVExplorerItem(pLVItem);
             string szSrc = Module1.LSString(pItem->szPath);

@@ -272,8 +272,9 @@ namespace SharedDrive
             tmrUpdate.Enabled = false;
 
             // A refresh is due after a show from the tray or when the files of an open drive
-            // changed (the engine's watcher sets bChangeEvent).
-            if (m_bOnMsgUpdate || m_pSharedDrive->bChangeEvent != 0)
+            // changed (the engine's watcher sets bChangeEvent). While a name is edited the reload
+            // would end the edit, so it waits (bChangeEvent stays set).
+            if (!m_bLabelEdit && (m_bOnMsgUpdate || m_pSharedDrive->bChangeEvent != 0))
             {
                 m_bOnMsgUpdate = false;
                 m_pSharedDrive->bChangeEvent = 0;
