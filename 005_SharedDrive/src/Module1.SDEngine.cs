@@ -242,16 +242,20 @@ internal unsafe partial class Module1
 
     /*  Sitzungen  */
 
-    /// <summary>The session of the node's drive while it is open here (read-only too), else null.</summary>
+    /// <summary>
+    /// The session of the node's drive while it is open here (read-only too) or held by another
+    /// user (a lock file naming someone else, also a stale one), else null.
+    /// </summary>
     internal static TDDSessionInfo* SDGetSessionInfo(TSharedDrive* pSharedDrive, TreeNode pNode)
     {
         PDriveItem* pItem = SDGetNodeItem(pNode);
-        return pItem != null && pItem->pSessionInfo->bOnAction != 0 ? pItem->pSessionInfo : null;
+        return pItem != null && (pItem->pSessionInfo->bOnAction != 0 || SDIsReadOnly(pSharedDrive, pItem->pSessionInfo)) ? pItem->pSessionInfo : null;
     }
 
     internal static bool SDIsNodeOpen(TSharedDrive* pSharedDrive, TreeNode pNode)
     {
-        return SDGetSessionInfo(pSharedDrive, pNode) != null;
+        TDDSessionInfo* pSessionInfo = SDGetSessionInfo(pSharedDrive, pNode);
+        return pSessionInfo != null && pSessionInfo->bOnAction != 0;
     }
 
     /// <summary>True when the node's drive is held by another user.</summary>
@@ -424,8 +428,9 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Clears the session of the node's open drive, also one held by another user (a stale lock):
-    /// its lock file goes and the drive closes; this user's own changes are written back first.
+    /// Clears the session of the node's drive: one held by another user (a stale lock, the drive
+    /// closed or open read-only here) loses its lock file, and the drive is closed here; a drive
+    /// open by this user is written back first.
     /// </summary>
     internal static bool SDResetNode(TSharedDrive* pSharedDrive, TreeNode pNode)
     {
@@ -479,7 +484,7 @@ internal unsafe partial class Module1
     internal static string SDGetNodePath(TSharedDrive* pSharedDrive, TreeNode pNode)
     {
         TDDSessionInfo* pSessionInfo = SDGetSessionInfo(pSharedDrive, pNode);
-        if (pSessionInfo == null)
+        if (pSessionInfo == null || pSessionInfo->bOnAction == 0)
         {
             return null;
         }

@@ -297,17 +297,18 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     }
 
     [Fact]
-    public void ResetFreesADriveHeldByAnotherUser()
+    public void ResetFreesAClosedDriveLeftLockedByAnotherUser()
     {
         Assert.True(m_Form.DoAddSharedDrive(Container("s"), S("pw")));
+        ToolStripItem reset = Field<ToolStripItem>(m_Form, "tbSharedDriveReset");
+        Assert.False(reset.Enabled);
         File.WriteAllText(Container("s") + ".lock", "someone-else\n");
         m_Form.DoUpdateTree(Selected);
-        Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
-        Assert.True(Module1.SDIsNodeReadOnly(m_pSD, Selected));
+        Assert.True(reset.Enabled);
 
         Click("tbSharedDriveReset_Click");
         Assert.False(File.Exists(Container("s") + ".lock"));
-        Assert.False(Module1.SDIsNodeOpen(m_pSD, Selected));
+        Assert.False(reset.Enabled);
         Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
         Assert.False(Module1.SDIsNodeReadOnly(m_pSD, Selected));
     }

@@ -416,7 +416,7 @@ namespace SharedDrive
             return bRetVal;
         }
 
-        /// <summary>Clears the session of the selected open drive (ResetSessionInfo), also a stale one.</summary>
+        /// <summary>Clears the session another user holds on the selected drive (ResetSessionInfo), also a stale one.</summary>
         private unsafe void tbSharedDriveReset_Click(object sender, EventArgs e)
         {
             TreeNode pNode = tvSharedDrive.SelectedNode;

@@ -373,7 +373,8 @@ namespace SharedDrive
                 toolStripButtonLockAllTV.Enabled = bAnyOpen;
                 toolStripButtonChgPass.Enabled = (bTVSelected && bOpen && !bReadOnly);
                 tbSharedDriveRestore.Enabled = (bTVSelected && !bOpen);
-                tbSharedDriveReset.Enabled = (bTVSelected && (!bOpen || bReadOnly));
+                /*   Zurücksetzen: nur eine Sitzung eines anderen Benutzers (auch verwaist)   */
+                tbSharedDriveReset.Enabled = (bTVSelected && Module1.SDIsNodeReadOnly(m_pSharedDrive, pNode));
 
                 toolStripButtonUnLock.Visible = toolStripButtonUnLock.Enabled;
                 toolStripButtonLock.Visible = toolStripButtonLock.Enabled;
