@@ -402,11 +402,16 @@ internal unsafe partial class Module1
         return bRetVal;
     }
 
-    /// <summary>Shows GUIDlgPassword (bNew: GUIDlgPasswordChange) until it is not reopened for the scrambler.</summary>
+    /// <summary>
+    /// Shows GUIDlgPassword (bNew: GUIDlgPasswordChange) until it is not reopened: for the scrambler
+    /// (m_bReinitWithScrambler, the mode toggles) or, for a new password, after entries that differ
+    /// (m_bLoopAgain).
+    /// </summary>
     internal static bool SDAskPassword(TLSOwner* pLSOwner, sbyte* pInfo, sbyte* pPassword, bool bNew)
     {
         bool bScrambler = false;
         bool bAgain = true;
+        bool bToggle = false;
         bool bRetVal = false;
         while (bAgain)
         {
@@ -416,7 +421,8 @@ internal unsafe partial class Module1
                 {
                     dlg.ShowDialog();
                     bRetVal = dlg.m_bRetVal;
-                    bAgain = dlg.m_bReinitWithScrambler;
+                    bToggle = dlg.m_bReinitWithScrambler;
+                    bAgain = bToggle || dlg.m_bLoopAgain;
                 }
             }
             else
@@ -425,10 +431,10 @@ internal unsafe partial class Module1
                 {
                     dlg.ShowDialog();
                     bRetVal = dlg.m_bRetVal;
-                    bAgain = dlg.m_bReinitWithScrambler;
+                    bToggle = bAgain = dlg.m_bReinitWithScrambler;
                 }
             }
-            bScrambler = bAgain ? !bScrambler : bScrambler;
+            bScrambler = bToggle ? !bScrambler : bScrambler;
         }
         return bRetVal;
     }

@@ -45,7 +45,12 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
 
     private static T Field<T>(object o, string name)
     {
-        return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        Type t = o.GetType();
+        while (t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+        {
+            t = t.BaseType;
+        }
+        return (T)t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
     }
 
     private ListView List { get { return Field<ListView>(m_Form, "lvSharedDrive"); } }
@@ -108,11 +113,31 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     [Fact]
     public void AddCreatesALockedDriveAndSelectsIt()
     {
-        Assert.True(m_Form.DoAddSharedDrive(Container("a"), S("pw")));
+        int n = 0;
+        List<string> seen = WithDialogs(() => Click("toolStripButtonAddTV_Click"), f =>
+        {
+            if (!(f is GUIDlgPasswordChange))
+            {
+                // The file chooser: the container's path is typed in as its name.
+                CommonDialog chooser = Field<CommonDialog>(f, "owner");
+                Field<ComboBox>(chooser, "fileNameComboBox").Text = Container("a");
+                Field<Button>(chooser, "openSaveButton").PerformClick();
+                return;
+            }
+            TextBox edt2 = Field<TextBox>(f, "edtPassword2");
+            Field<TextBox>(f, "edtPassword1").Text = "pw";
+            edt2.Text = n++ == 0 ? "pw-typo" : "pw";
+            // Enter in the second field confirms, also with entries that differ (asked again).
+            KeyEventArgs enter = new KeyEventArgs(Keys.Return);
+            f.GetType().GetMethod("edtPassword2_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { edt2, enter });
+            f.GetType().GetMethod("edtPassword2_KeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { edt2, enter });
+        });
+        Assert.Equal(new[] { "GUIDlgPasswordChange", "GUIDlgPasswordChange" }, seen.Skip(1));
         Assert.True(File.Exists(Container("a")));
         Assert.Equal("a", Selected.Text);
         Assert.False(Module1.SDIsNodeOpen(m_pSD, Selected));
         Assert.Empty(List.Items);
+        Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
     }
 
     [Fact]
