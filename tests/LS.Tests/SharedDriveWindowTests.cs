@@ -161,6 +161,9 @@ public unsafe class SharedDriveWindowTests
             ToolStripMenuItem stop = Ctl<ToolStripMenuItem>(f, "toolStripButtonServiceStop");
             Assert.False(start.Available);
             Assert.False(stop.Available);
+            // No elevation here: the run-as buttons stay hidden from the start.
+            Assert.False(Ctl<ToolStripItem>(f, "tbbtnRunAsAdmin").Available);
+            Assert.False(Ctl<ToolStripItem>(f, "tbbtnRunAsUser").Available);
 
             Module1.LSSetSetting(f.m_pLSOwner, "HostServiceInstalled", "1");
             Call(f, "DoShowServiceItems");

@@ -63,6 +63,10 @@ namespace SharedDrive
 
             DoShowServiceItems();
 
+            /***  Als Administrator / als Benutzer neu starten: wie OnReg, nur mit Erhöhung   */
+            tbbtnRunAsAdmin.Visible = (m_pSharedDrive->bSharedDriveRec == 0 && Module1.LSIsElevationAvailable(m_pLSOwner));
+            tbbtnRunAsUser.Visible = (m_pSharedDrive->bSharedDriveRec != 0 && Module1.LSIsElevationAvailable(m_pLSOwner));
+
             /***  Schließen-Intervall (Sekunden, 0 = aus)   */
             m_dwAutoCloseDefault = (uint)Math.Max(0, Module1.LSGetSettingInt(m_pLSOwner, "AutoClose", 0));
             m_dwAutoClose = m_dwAutoCloseDefault;
