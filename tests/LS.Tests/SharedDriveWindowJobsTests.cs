@@ -287,6 +287,30 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     }
 
     [Fact]
+    public void ColumnClickSortsBySizeDateOrNameAndEachClickReverses()
+    {
+        OpenDrive("o");
+        m_Form.DoAddFile(List, new[] { Outside("beta.txt", new string('b', 2048)), Outside("Alpha.txt", new string('a', 900)), Outside("gamma.doc", new string('g', 4096)) });
+        File.SetLastWriteTime(Work("beta.txt"), new DateTime(2021, 5, 1));
+        File.SetLastWriteTime(Work("Alpha.txt"), new DateTime(2023, 1, 2));
+        File.SetLastWriteTime(Work("gamma.doc"), new DateTime(2019, 3, 4));
+        Call("DoLSUpdate");
+        Assert.Equal(4, List.Columns.Count);
+        Func<int, string[]> sort = iColumn =>
+        {
+            Call("lvSharedDrive_ColumnClick", List, new ColumnClickEventArgs(iColumn));
+            return List.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+        };
+
+        Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, sort(1));
+        Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, sort(1));
+        Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, sort(3));
+        Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, sort(3));
+        Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, sort(0));
+        Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, sort(0));
+    }
+
+    [Fact]
     public void LockedDriveReopensWithItsFiles()
     {
         OpenDrive("l");

@@ -34,43 +34,6 @@ public unsafe class SharedDriveWindowTests
         return f;
     }
 
-    private static string[] Order(ListView lv)
-    {
-        string[] a = new string[lv.Items.Count];
-        for (int i = 0; i < a.Length; i++)
-        {
-            a[i] = lv.Items[i].Text;
-        }
-        return a;
-    }
-
-    [Fact]
-    public void ColumnClickSortsBySizeDateOrNameAndEachClickReverses()
-    {
-        using (TfrmSharedDrive f = NewForm(false))
-        {
-            ListView lv = Ctl<ListView>(f, "lvSharedDrive");
-            lv.Items.Add(new ListViewItem(new[] { "beta.txt", "2 KB", "Text", new DateTime(2021, 5, 1).ToString() }));
-            lv.Items.Add(new ListViewItem(new[] { "Alpha.txt", "900", "Text", new DateTime(2023, 1, 2).ToString() }));
-            lv.Items.Add(new ListViewItem(new[] { "gamma.doc", "1 MB", "Doc", new DateTime(2019, 3, 4).ToString() }));
-
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(1));
-            Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, Order(lv));
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(1));
-            Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, Order(lv));
-
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(3));
-            Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, Order(lv));
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(3));
-            Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, Order(lv));
-
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(0));
-            Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, Order(lv));
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(0));
-            Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, Order(lv));
-        }
-    }
-
     [Fact]
     public void TrayStartStaysHiddenUntilShowNormalOrASecondStart()
     {

@@ -30,6 +30,13 @@ namespace SharedDrive
 
             m_tvSharedDrive = tvSharedDrive;
 
+            /*   Spalten der Liste: Name, Größe, Typ, Geändert (so sortiert lvSharedDrive_ColumnClick)   */
+            columnHeader1.Text = Module1.LSGetText("TXT_SD_COL_NAME");
+            columnHeader1.Width = 220;
+            lvSharedDrive.Columns.Add(Module1.LSGetText("TXT_SD_COL_SIZE"), 90, HorizontalAlignment.Right);
+            lvSharedDrive.Columns.Add(Module1.LSGetText("TXT_SD_COL_TYPE"), 80);
+            lvSharedDrive.Columns.Add(Module1.LSGetText("TXT_SD_COL_CHANGED"), 120);
+
             lvSharedDrive.BeforeLabelEdit += lvSharedDrive_BeforeLabelEdit;
         }
     }

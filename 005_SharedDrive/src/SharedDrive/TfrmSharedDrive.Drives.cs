@@ -140,8 +140,8 @@ namespace SharedDrive
 
         /// <summary>
         /// Loads the folder of the selected node into lvSharedDrive (empty for a locked drive) and
-        /// shows its place in lblCurPath. SubItems: changed (1), type (2), size in bytes (3); the Tag
-        /// is the index of the item in m_FIDFileList.
+        /// shows its place in lblCurPath. SubItems: size in bytes (1), type (2), changed (3), the
+        /// columns lvSharedDrive_ColumnClick sorts by; the Tag is the index of the item in m_FIDFileList.
         /// </summary>
         private unsafe void DoLSUpdate()
         {
@@ -162,9 +162,9 @@ namespace SharedDrive
 
                 pLVItem = new ListViewItem(Module1.LSString(pItem->szName));
 
-                pLVItem.SubItems.Add(Module1.LSString(pItem->szModified));
-                pLVItem.SubItems.Add((pItem->bFolder != 0) ? Module1.LSGetText("TXT_SD_FOLDER") : Path.GetExtension(pLVItem.Text));
                 pLVItem.SubItems.Add(pItem->qwSize.ToString());
+                pLVItem.SubItems.Add((pItem->bFolder != 0) ? Module1.LSGetText("TXT_SD_FOLDER") : Path.GetExtension(pLVItem.Text));
+                pLVItem.SubItems.Add(Module1.LSString(pItem->szModified));
 
                 pLVItem.Tag = i;
 
