@@ -99,6 +99,26 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
+    /// A scrambled password field takes keys at its end only, as the scramble buffer does: no paste
+    /// or cut (shortcuts, context menu), and before every key the caret goes to the end, so typing
+    /// over a selection, Backspace and Delete never edit what the buffer keeps.
+    /// </summary>
+    internal static void LSScrambleField(TextBox edt)
+    {
+        edt.ShortcutsEnabled = false;
+        edt.ContextMenu = new ContextMenu();
+    }
+
+    internal static void LSScrambleKeyDown(TextBox edt, KeyEventArgs e)
+    {
+        edt.Select(edt.TextLength, 0);
+        if (e.KeyCode == Keys.Delete)
+        {
+            e.SuppressKeyPress = true;
+        }
+    }
+
+    /// <summary>
     /// Lets the user choose the cipher for drives among those the crypt API (System.Security.Cryptography)
     /// offers; the choice is the setting "SymmSystem".
     /// </summary>

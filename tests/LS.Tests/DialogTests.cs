@@ -84,7 +84,7 @@ public unsafe class DialogTests : IDisposable
     public void PasswordTypedWithTheScramblerComesBackWithoutDecoys()
     {
         sbyte* pPassword = (sbyte*)Module1.LSAlloc(257);
-        string sShown = null;
+        string sShown = null, sAfterDelete = null;
         using (GUIDlgPassword dlg = new GUIDlgPassword(m_pLSOwner, null, pPassword, 257, true))
         {
             TextBox edt = Field<TextBox>(dlg, "edtPassword");
@@ -99,10 +99,17 @@ public unsafe class DialogTests : IDisposable
                 {
                     if (iTick++ % 3 == 0) PostKey(edt, "SECRET7"[iKey++]);
                 }
-                else if (edt.Text.Length > 7)
+                else if (sShown == null && edt.Text.Length > 7)
                 {
-                    // Decoys went in among or after the keys typed.
+                    // Decoys went in among or after the keys typed. Delete over a selection is
+                    // no edit the scramble buffer could follow, so it changes nothing.
                     sShown = edt.Text;
+                    edt.SelectAll();
+                    PostKey(edt, (char)Keys.Delete);
+                }
+                else if (sShown != null)
+                {
+                    sAfterDelete = edt.Text;
                     Field<Button>(dlg, "btnOk").PerformClick();
                     return true;
                 }
@@ -111,6 +118,7 @@ public unsafe class DialogTests : IDisposable
             Assert.True(dlg.m_bRetVal);
         }
         Assert.True(sShown.Length > 7);
+        Assert.StartsWith(sShown, sAfterDelete);
         Assert.Equal("secret7", Module1.LSString(pPassword));
         Module1.LSFree(pPassword);
     }

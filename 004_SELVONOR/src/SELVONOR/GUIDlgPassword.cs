@@ -1126,6 +1126,8 @@ namespace SELVONOR
 				edtPassword.PasswordChar = '#';
 			else
 				edtPassword.PasswordChar = '*';
+			if(m_bScrambler)
+				Module1.LSScrambleField(edtPassword);
 			edtPassword.KeyPress += new KeyPressEventHandler(this.edtPassword_KeyPress);
 			Module1.LSApplySkin(m_pLSSkin, this);
 
@@ -1178,6 +1180,8 @@ namespace SELVONOR
 				btnOk_Click(sender, e);
 				return;
 			}
+			if(!m_bNoScrambler)
+				Module1.LSScrambleKeyDown(edtPassword, e);
 			if(m_bPostedKey)
 			{
 				m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyValue);

@@ -1457,6 +1457,11 @@ namespace SELVONOR
             edtPassword2.MaxLength = 256;
             edtPassword1.PasswordChar = m_bScrambler ? '#' : '*';
             edtPassword2.PasswordChar = edtPassword1.PasswordChar;
+            if (m_bScrambler)
+            {
+                Module1.LSScrambleField(edtPassword1);
+                Module1.LSScrambleField(edtPassword2);
+            }
             edtPassword1.KeyPress += new KeyPressEventHandler(this.edtPassword1_KeyPress);
             edtPassword2.KeyPress += new KeyPressEventHandler(this.edtPassword2_KeyPress);
             // The match of both entries decides OK, so the second field updates the display as well.
@@ -1553,6 +1558,8 @@ namespace SELVONOR
         private void edtPassword1_KeyDown(object sender, KeyEventArgs e)
         {
             m_bValidKey1 = true;
+            if (!m_bNoScrambler)
+                Module1.LSScrambleKeyDown(edtPassword1, e);
             if (m_bPostedKey)
             {
                 m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyValue);
@@ -1568,6 +1575,8 @@ namespace SELVONOR
         private void edtPassword2_KeyDown(object sender, KeyEventArgs e)
         {
             m_bValidKey2 = true;
+            if (!m_bNoScrambler)
+                Module1.LSScrambleKeyDown(edtPassword2, e);
             if (m_bPostedKey)
             {
                 m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyValue);
