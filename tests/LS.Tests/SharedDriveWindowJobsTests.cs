@@ -319,6 +319,8 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
         Click("toolStripButtonLock_Click");
         Assert.Null(Selected);
         Assert.Empty(List.Items);
+        Assert.False(Field<ToolStripItem>(m_Form, "toolStripButtonChgPass").Enabled);
+        Assert.False(Field<ToolStripItem>(m_Form, "toolStripButtonRmvTV").Enabled);
         TreeNode node = Module1.SDFindDriveNode(m_Form, S(Container("l")));
         Assert.False(Module1.SDIsNodeOpen(m_pSD, node));
 

@@ -594,6 +594,8 @@ namespace SharedDrive
                 tvSharedDrive.SelectedNode = null;
 
                 DoLSUpdate();
+
+                DoSetEnable(true, true, false);
             }
 
          
@@ -894,6 +896,8 @@ namespace SharedDrive
                 tvSharedDrive.SelectedNode = null;
 
                 DoLSUpdate();
+
+                DoSetEnable(true, true, false);
             }
         }
 
