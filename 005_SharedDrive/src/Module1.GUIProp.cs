@@ -111,7 +111,20 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Writes every setting to the XML file pXMLCtrlPad as a template: &lt;Settings user="..."&gt;
+    /// The keys a settings template carries: the options LSShowSettings shows and the logon job
+    /// settings (jpg/jph). The drive list, window state, "show next" answers and the opener's
+    /// command stay with the user.
+    /// </summary>
+    private static readonly string[] g_aTemplateKeys = { "Options", "OnTop", "CheckUpdate", "Autostart", "WipePasses",
+        "LogonJob", "LogoffJob", "LogonJobOnLogon", "LogonJobOnUnlock", "LogonJobOnLogoff", "LogonJobOnLock", "LogonJobOnShutdown", "LogonJobDelay" };
+
+    private static bool GUIIsTemplateKey(string key)
+    {
+        return Array.Exists(g_aTemplateKeys, k => string.Equals(k, key, StringComparison.OrdinalIgnoreCase));
+    }
+
+    /// <summary>
+    /// Writes the template settings (g_aTemplateKeys) to the XML file pXMLCtrlPad: &lt;Settings user="..."&gt;
     /// with one &lt;Setting key="..." value="..."/&gt; each. The export takes no time worth a gauge,
     /// so bShowGauge and bDummy change nothing. False when it cannot be written.
     /// </summary>
@@ -135,6 +148,10 @@ internal unsafe partial class Module1
                 }
                 foreach (KeyValuePair<string, string> kv in data.Settings)
                 {
+                    if (!GUIIsTemplateKey(kv.Key))
+                    {
+                        continue;
+                    }
                     w.WriteStartElement("Setting");
                     w.WriteAttributeString("key", kv.Key);
                     w.WriteAttributeString("value", kv.Value);
@@ -155,8 +172,8 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Reads a template written by iuk into the settings. bOverwrite false keeps the settings that
-    /// are already set. The only caller passes no gauge, option or flags, so those change nothing.
+    /// Reads a template written by iuk into the settings, its template keys only (g_aTemplateKeys).
+    /// bOverwrite false keeps the settings that are already set. The only caller passes no gauge, option or flags, so those change nothing.
     /// False when the file cannot be read or is no settings template.
     /// </summary>
     internal static bool ium(TGUIProp* e, sbyte* pXMLCtrlPad, bool bShowGauge, bool bOverwrite, uint dwOption, bool bDummy, uint dwFlags, uint dwReserved)
@@ -186,7 +203,7 @@ internal unsafe partial class Module1
         foreach (XmlElement setting in doc.DocumentElement.SelectNodes("Setting"))
         {
             string key = setting.GetAttribute("key");
-            if (key.Length > 0 && (bOverwrite || !data.Settings.ContainsKey(key)))
+            if (GUIIsTemplateKey(key) && (bOverwrite || !data.Settings.ContainsKey(key)))
             {
                 GUISetSetting(e->hSettings, key, setting.GetAttribute("value"));
             }

@@ -320,4 +320,31 @@ public unsafe class DialogTests : IDisposable
         Assert.Equal(1, Module1.LSGetSettingInt(m_pLSOwner, "OnTop", 0));
         Assert.Equal(3, Module1.LSGetSettingInt(m_pLSOwner, "WipePasses", 0));
     }
+
+    [Fact]
+    public void TemplateCarriesTheShownSettingsOnly()
+    {
+        TGUIProp* pGUIProp = (TGUIProp*)Module1.LSAlloc((uint)sizeof(TGUIProp));
+        pGUIProp->hSettings = m_pLSOwner->hData;
+        string sFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+        sbyte* pFile = Module1.LSStrDup(sFile);
+        Module1.LSSetSetting(m_pLSOwner, "OnTop", "1");
+        Module1.LSSetSetting(m_pLSOwner, "LogonJob", "job.cmd");
+        Module1.LSSetSetting(m_pLSOwner, "OpenCommand", "mine");
+        Assert.True(Module1.DoExportSettingsXMLInt(pFile, null, false, false, pGUIProp));
+
+        Module1.LSSetSetting(m_pLSOwner, "OnTop", "0");
+        Module1.LSSetSetting(m_pLSOwner, "LogonJob", null);
+        Module1.LSSetSetting(m_pLSOwner, "OpenCommand", "other");
+        // A template edited by hand cannot set the command the opener runs either.
+        File.WriteAllText(sFile, File.ReadAllText(sFile).Replace("</Settings>", "<Setting key=\"OpenCommand\" value=\"evil\" /></Settings>"));
+        Assert.True(Module1.DoImportSettingsXMLInt(pFile, pGUIProp));
+        Assert.Equal(1, Module1.LSGetSettingInt(m_pLSOwner, "OnTop", 0));
+        Assert.Equal("job.cmd", Module1.LSGetSetting(m_pLSOwner, "LogonJob", null));
+        Assert.Equal("other", Module1.LSGetSetting(m_pLSOwner, "OpenCommand", null));
+        Module1.LSSetSetting(m_pLSOwner, "OpenCommand", null);
+        File.Delete(sFile);
+        Module1.LSFree(pFile);
+        Module1.LSFree(pGUIProp);
+    }
 }
