@@ -333,6 +333,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Opens the node's drive with pPassword into its working folder; false on a wrong password.
     /// A drive whose lock file names another user opens read-only, else the lock names this user.
+    /// A working folder left by a crashed session of this user is written back first.
     /// </summary>
     internal static bool SDUnlockNode(TSharedDrive* pSharedDrive, TreeNode pNode, sbyte* pPassword)
     {
@@ -345,6 +346,7 @@ internal unsafe partial class Module1
         string container = LSString(pSessionInfo->szInfo);
         string dir = SDGetWorkDir(pSharedDrive, container);
         bool bLockedHere = false;
+        bool bUnpacking = false;
         SetSessionAction(pSharedDrive, pSessionInfo, true);
         bool bRetVal = DoSymmCryptUnlock(pSharedDrive->pLSOwner, pSharedDrive->hCrypter, pSessionInfo->szInfo, pPassword);
         try
@@ -359,11 +361,17 @@ internal unsafe partial class Module1
                 }
                 else
                 {
-                    bRetVal = bLockedHere = jao(pSharedDrive, pSessionInfo, true);
+                    /*  Arbeitsdateien eines abgebrochenen Laufs dieses Benutzers nicht verwerfen  */
+                    if (user != null && Directory.Exists(dir))
+                    {
+                        bRetVal = DoSymmCryptEncrypt(pSharedDrive->pLSOwner, pSharedDrive->hCrypter, pSessionInfo->szInfo, dir, true);
+                    }
+                    bRetVal = bRetVal && (bLockedHere = jao(pSharedDrive, pSessionInfo, true));
                 }
             }
             if (bRetVal)
             {
+                bUnpacking = true;
                 SDRemoveFolder(dir);
                 Directory.CreateDirectory(dir);
                 bRetVal = DoSymmCryptDecrypt(pSharedDrive->pLSOwner, pSharedDrive->hCrypter, pSessionInfo->szInfo, dir);
@@ -385,7 +393,10 @@ internal unsafe partial class Module1
         else
         {
             DoSymmCryptForget(pSharedDrive->hCrypter, pSessionInfo->szInfo);
-            SDRemoveFolder(dir);
+            if (bUnpacking)
+            {
+                SDRemoveFolder(dir);
+            }
         }
         SetSessionAction(pSharedDrive, pSessionInfo, false);
         return bRetVal;

@@ -96,6 +96,28 @@ public unsafe class SharedDriveEngineTests : IDisposable
     }
 
     [Fact]
+    public void FilesOfACrashedSessionAreWrittenBackAtTheNextOpen()
+    {
+        TreeNode node = NewDrive("k", "pw");
+        Assert.True(Module1.SDUnlockNode(m_pSD, node, S("pw")));
+        string work = Module1.SDGetNodePath(m_pSD, node);
+        File.WriteAllText(Path.Combine(work, "unsaved.txt"), "u");
+
+        // The program ended without locking; the next start opens the drive again.
+        using (TfrmSharedDrive next = new TfrmSharedDrive())
+        {
+            TSharedDrive* pNext = next.m_pSharedDrive;
+            Module1.SDUpdateTree(pNext, next, true);
+            TreeNode again = Module1.SDFindDriveNode(next, S(Container("k")));
+            Assert.False(Module1.SDUnlockNode(pNext, again, S("wrong")));
+            Assert.True(File.Exists(Path.Combine(work, "unsaved.txt")));
+            Assert.True(Module1.SDUnlockNode(pNext, again, S("pw")));
+            Assert.Equal("u", File.ReadAllText(Path.Combine(Module1.SDGetNodePath(pNext, again), "unsaved.txt")));
+            Assert.True(Module1.SDLockNode(pNext, again));
+        }
+    }
+
+    [Fact]
     public void DriveHeldByAnotherUserOpensReadOnlyAndResetFreesIt()
     {
         NewDrive("c", "pw");
