@@ -34,6 +34,7 @@ namespace SELVONOR
             this.btnOk.Text = new string(Module1.XLS_Text(this.m_pLSOwner, "BTN_OK"));
             this.btnCancel.Text = new string(Module1.XLS_Text(this.m_pLSOwner, "BTN_CANCEL"));
             this.chkbShowNext.Text = new string(Module1.XLS_Text(this.m_pLSOwner, "TXT_SHOWNEXT"));
+            this.chkbShowNext.Visible = this.m_pLSErrorInf != null && this.m_pLSErrorInf->m_pErrID[0] != 0;
             this.lblTimer.Text = string.Format(new string(Module1.XLS_Text(this.m_pLSOwner, "TXT_LV_TIMER")), this.m_dwTimeOut);
             this.lblTimer.Visible = this.m_dwTimeOut != 0;
             this.lvInfo.Columns.Add(new string(Module1.XLS_Text(this.m_pLSOwner, "TXT_LV_NAME")), 180);
