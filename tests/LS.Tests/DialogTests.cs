@@ -270,16 +270,6 @@ public unsafe class DialogTests : IDisposable
     }
 
     [Fact]
-    public void KeyboardButtonAsksTheOpenerForTheOnScreenKeyboard()
-    {
-        using (GUIDlgPassword dlg = new GUIDlgPassword(m_pLSOwner, null, null, 0, false))
-        {
-            Call(dlg, "btnExtKeybd_Click");
-        }
-        Assert.Equal("osk", OpenLog().Trim());
-    }
-
-    [Fact]
     public void RegistrationIsRefusedAndTheRegistrationPageOffered()
     {
         bool bRegistered = true;

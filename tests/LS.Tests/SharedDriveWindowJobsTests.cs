@@ -334,15 +334,23 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     {
         OpenDrive("b");
         m_Form.DoAddFile(List, new[] { Outside("v.txt", "v1") });
-        Assert.True(Module1.SDLockNode(m_pSD, Selected));
-        Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
-        File.WriteAllText(Work("v.txt"), "v2");
+        foreach (string v in new[] { "v2", "v3" })
+        {
+            Assert.True(Module1.SDLockNode(m_pSD, Selected));
+            Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
+            File.WriteAllText(Work("v.txt"), v);
+        }
         Assert.True(Module1.SDLockNode(m_pSD, Selected));
 
-        uint dwCount;
-        tag_TLSSelFil* pBackups = Module1.SDListBackups(m_pSD, Selected, &dwCount);
-        Assert.True(m_Form.DoRestoreSharedDrive(Selected, pBackups[0].szName));
-        Module1.LSFree(pBackups);
+        // Newest first: v2, v1, the empty drive; the second one is chosen.
+        List<string> seen = WithDialogs(() => Click("tbSharedDriveRestore_Click"), f =>
+        {
+            ListView lvInfo = Field<ListView>(f, "lvInfo");
+            lvInfo.Items[0].Selected = false;
+            lvInfo.Items[1].Selected = true;
+            Field<Button>(f, "btnOk").PerformClick();
+        });
+        Assert.Equal(new[] { "GUIDlgListview" }, seen);
         Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
         Assert.Equal("v1", File.ReadAllText(Work("v.txt")));
     }
