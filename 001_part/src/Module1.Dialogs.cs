@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
@@ -17,9 +16,6 @@ internal unsafe partial class Module1
     internal const uint LS_MB_ICONQUESTION = 0x20;  // default picture of yes/no
     internal const uint LS_MB_ICONWARNING = 0x30;
     internal const uint LS_MB_ICONINFO = 0x40;      // default picture of a close button
-
-    /// <summary>The ciphers for a drive: name for SymmetricAlgorithm.Create, then its key size.</summary>
-    private static readonly string[] g_aSymmSystems = { "AES", "256 bit", "Rijndael", "256 bit", "TripleDES", "192 bit" };
 
     /*  Shared by the dialogs  */
 
@@ -124,27 +120,25 @@ internal unsafe partial class Module1
     /// </summary>
     internal static bool LSChooseSymmSystem(TLSOwner* pLSOwner, IWin32Window owner)
     {
-        List<int> offered = new List<int>();
-        for (int i = 0; i < g_aSymmSystems.Length; i += 2)
+        // The engine's ciphers (g_SDCiphers), each with the key size it uses.
+        tag_TLSSelFil* pLSInList = (tag_TLSSelFil*)LSAlloc((uint)(g_SDCiphers.Length * sizeof(tag_TLSSelFil)));
+        uint dwOffered = 0;
+        foreach (string sCipher in g_SDCiphers)
         {
-            using (SymmetricAlgorithm alg = SymmetricAlgorithm.Create(g_aSymmSystems[i]))
+            using (SymmetricAlgorithm alg = SymmetricAlgorithm.Create(sCipher))
             {
                 if (alg != null)
                 {
-                    offered.Add(i);
+                    LSCopyText(pLSInList[dwOffered].szName, sCipher, 260);
+                    LSCopyText(pLSInList[dwOffered].szInfo, alg.KeySize + " bit", 260);
+                    dwOffered++;
                 }
             }
         }
-        tag_TLSSelFil* pLSInList = (tag_TLSSelFil*)LSAlloc((uint)(offered.Count * sizeof(tag_TLSSelFil)));
-        for (int i = 0; i < offered.Count; i++)
-        {
-            LSCopyText(pLSInList[i].szName, g_aSymmSystems[offered[i]], 260);
-            LSCopyText(pLSInList[i].szInfo, g_aSymmSystems[offered[i] + 1], 260);
-        }
-        sbyte* pDefault = LSStrDup(LSGetSetting(pLSOwner, "SymmSystem", g_aSymmSystems[0]));
+        sbyte* pDefault = LSStrDup(LSGetSetting(pLSOwner, "SymmSystem", g_SDCiphers[0]));
         sbyte* pSelected = (sbyte*)LSAlloc(260);
         bool bRetVal;
-        using (GUIDlgListview dlg = new GUIDlgListview(pLSOwner, XLS_Text(pLSOwner, "TXT_SYMM_INFO"), pLSInList, (uint)offered.Count, pDefault, pSelected, 0))
+        using (GUIDlgListview dlg = new GUIDlgListview(pLSOwner, XLS_Text(pLSOwner, "TXT_SYMM_INFO"), pLSInList, dwOffered, pDefault, pSelected, 0))
         {
             dlg.ShowDialog(owner);
             bRetVal = !dlg.m_bGlobalAbort;

@@ -19,7 +19,8 @@ internal unsafe partial class Module1
     private const int SD_MAXBACKUPS = 5;
     internal const uint SD_PASSWORDSIZE = 260;
     private static readonly byte[] g_SDMagic = Encoding.ASCII.GetBytes("LSSDRV01");
-    /*  Byte 7 of the magic names the content cipher: '1' + index (setting "SymmSystem")  */
+    /*  Byte 7 of the magic names the content cipher: '1' + index (setting "SymmSystem"; the cipher
+        dialog LSChooseSymmSystem offers this table). The order stays, the containers rely on it.  */
     private static readonly string[] g_SDCiphers = { "AES", "Rijndael", "TripleDES" };
 
     /// <summary>The crypter behind hCrypter: the data keys of the unlocked containers.</summary>

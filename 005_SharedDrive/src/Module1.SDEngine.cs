@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
@@ -16,14 +15,6 @@ using SharedDrive;
 internal unsafe partial class Module1
 {
     /*  Hilfsfunktionen  */
-
-    private static void SDSetString(sbyte* pDst, string s, int iSize)
-    {
-        byte[] a = Encoding.Default.GetBytes(s ?? "");
-        int n = Math.Min(a.Length, iSize - 1);
-        Marshal.Copy(a, 0, (IntPtr)pDst, n);
-        pDst[n] = 0;
-    }
 
     private static string SDUserName(TSharedDrive* pSharedDrive)
     {
@@ -73,7 +64,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>The drive item of the node's root (folder nodes belong to their drive).</summary>
-    private static PDriveItem* SDGetNodeItem(TreeNode pNode)
+    internal static PDriveItem* SDGetNodeItem(TreeNode pNode)
     {
         while (pNode != null && pNode.Parent != null)
         {
@@ -87,6 +78,15 @@ internal unsafe partial class Module1
     {
         return pSessionInfo->bLocked != 0 && pSessionInfo->szUserLocked[0] != 0
             && !string.Equals(LSString(pSessionInfo->szUserLocked), SDUserName(pSharedDrive), StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>Names user (cut to the field) as the one holding the session, through SetSessionLockedUser.</summary>
+    private static void SDSetLockedUser(TSharedDrive* pSharedDrive, TDDSessionInfo* pSessionInfo, string user)
+    {
+        sbyte* pUser = (sbyte*)LSAlloc(256);
+        LSCopyText(pUser, user, 256);
+        SetSessionLockedUser(pSharedDrive, pSessionInfo, pUser);
+        LSFree(pUser);
     }
 
     /*  Laufwerke  */
@@ -134,7 +134,7 @@ internal unsafe partial class Module1
     internal static TreeNode SDFindDriveNode(TfrmSharedDrive pForm, sbyte* pContainer)
     {
         PDriveItem* pItem = InitDriveItem((PDriveItem*)LSAlloc((uint)sizeof(PDriveItem)));
-        SDSetString(pItem->szKey, Path.GetFullPath(LSString(pContainer)), 256);
+        LSCopyText(pItem->szKey, Path.GetFullPath(LSString(pContainer)), 256);
         TreeNode pNode = pForm.DoFindTreeViewNode(pForm.m_tvSharedDrive, pItem, 1);
         LSFree(pItem);
         return pNode;
@@ -200,10 +200,10 @@ internal unsafe partial class Module1
         foreach (string container in drives)
         {
             PDriveItem* pItem = InitDriveItem((PDriveItem*)LSAlloc((uint)sizeof(PDriveItem)));
-            SDSetString(pItem->szName, Path.GetFileNameWithoutExtension(container), 256);
-            SDSetString(pItem->szKey, container, 256);
+            LSCopyText(pItem->szName, Path.GetFileNameWithoutExtension(container), 256);
+            LSCopyText(pItem->szKey, container, 256);
             pItem->pSessionInfo = (TDDSessionInfo*)LSAlloc((uint)sizeof(TDDSessionInfo));
-            SDSetString(pItem->pSessionInfo->szInfo, container, 768);
+            LSCopyText(pItem->pSessionInfo->szInfo, container, 768);
             SDReadSessionState(pSharedDrive, pItem->pSessionInfo);
             LSListAdd(pList, pItem);
         }
@@ -235,7 +235,7 @@ internal unsafe partial class Module1
             pSessionInfo->szUserLocked[0] = 0;
             if (user != null)
             {
-                SDSetString(pSessionInfo->szUserLocked, user, 256);
+                SDSetLockedUser(pSharedDrive, pSessionInfo, user);
             }
         }
     }
@@ -276,7 +276,7 @@ internal unsafe partial class Module1
             {
                 File.WriteAllText(container + ".lock", SDUserName(pSharedDrive) + Environment.NewLine);
                 SetSessionLocked(pSharedDrive, pSessionInfo, true);
-                SDSetString(pSessionInfo->szUserLocked, SDUserName(pSharedDrive), 256);
+                SDSetLockedUser(pSharedDrive, pSessionInfo, SDUserName(pSharedDrive));
             }
             else
             {
@@ -357,7 +357,7 @@ internal unsafe partial class Module1
                 if (user != null && !string.Equals(user, SDUserName(pSharedDrive), StringComparison.OrdinalIgnoreCase))
                 {
                     SetSessionLocked(pSharedDrive, pSessionInfo, true);
-                    SDSetString(pSessionInfo->szUserLocked, user, 256);
+                    SDSetLockedUser(pSharedDrive, pSessionInfo, user);
                 }
                 else
                 {
@@ -526,9 +526,9 @@ internal unsafe partial class Module1
         {
             PAPMExplorerItem* pItem = InitExplorerItem((PAPMExplorerItem*)LSAlloc((uint)sizeof(PAPMExplorerItem)));
             pItem->bFolder = (byte)(info is DirectoryInfo ? 1 : 0);
-            SDSetString(pItem->szName, info.Name, 256);
-            SDSetString(pItem->szPath, info.FullName, 511);
-            SDSetString(pItem->szModified, info.LastWriteTime.ToString("yyyy-MM-dd HH:mm"), 65);
+            LSCopyText(pItem->szName, info.Name, 256);
+            LSCopyText(pItem->szPath, info.FullName, 511);
+            LSCopyText(pItem->szModified, info.LastWriteTime.ToString("yyyy-MM-dd HH:mm"), 65);
             pItem->qwSize = info is FileInfo ? ((FileInfo)info).Length : 0;
             LSListAdd(pFileList, pItem);
         }
@@ -545,8 +545,8 @@ internal unsafe partial class Module1
         tag_TLSSelFil* pList = (tag_TLSSelFil*)LSAlloc((uint)(a.Length * sizeof(tag_TLSSelFil)));
         for (int i = 0; i < a.Length; i++)
         {
-            SDSetString(pList[i].szName, Path.GetFileName(a[i]), 260);
-            SDSetString(pList[i].szInfo, File.GetLastWriteTime(a[i]).ToString("yyyy-MM-dd HH:mm:ss"), 260);
+            LSCopyText(pList[i].szName, Path.GetFileName(a[i]), 260);
+            LSCopyText(pList[i].szInfo, File.GetLastWriteTime(a[i]).ToString("yyyy-MM-dd HH:mm:ss"), 260);
         }
         *pdwCount = (uint)a.Length;
         return pList;
@@ -565,7 +565,7 @@ internal unsafe partial class Module1
         }
         TLSRestoreDDrive* pRestore = InitRestoreDDrive((TLSRestoreDDrive*)LSAlloc((uint)sizeof(TLSRestoreDDrive)));
         strcpy(pRestore->szContainer, pItem->szKey);
-        SDSetString(pRestore->szBackup, Path.Combine(Path.GetDirectoryName(LSString(pItem->szKey)), LSString(pBackupName)), 256);
+        LSCopyText(pRestore->szBackup, Path.Combine(Path.GetDirectoryName(LSString(pItem->szKey)), LSString(pBackupName)), 256);
         bool bRetVal = DoRestoreDDrive(pSharedDrive->pLSOwner, pRestore);
         LSFree(pRestore);
         UpdateSessionCryptState(pSharedDrive->pLSOwner, pItem->pSessionInfo);

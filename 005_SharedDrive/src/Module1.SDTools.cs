@@ -64,7 +64,7 @@ internal unsafe partial class Module1
         return dwClashes;
     }
 
-    private static void SDCopyFolder(string src, string dst)
+    internal static void SDCopyFolder(string src, string dst)
     {
         Directory.CreateDirectory(dst);
         foreach (string f in Directory.GetFiles(src))

@@ -9,9 +9,6 @@ namespace SharedDrive
 {
     public partial class TfrmSharedDrive : Form
     {
-        /*  LSMessageBox: Ja/Nein-Abfrage (Schaltflächen in den unteren vier Bits, Bild Frage)  */
-        private const uint LS_MB_YESNO = 0x24;
-
         /*   Start   */
 
         /// <summary>
@@ -61,26 +58,6 @@ namespace SharedDrive
             return iRetVal;
         }
 
-        /// <summary>The container path of the node's drive (folder nodes belong to their drive), or null.</summary>
-        private unsafe string GetNodeContainer(TreeNode pNode)
-        {
-            TSharedDriveItem pItemTag;
-
-            while (pNode != null && pNode.Parent != null)
-            {
-                pNode = pNode.Parent;
-            }
-
-            pItemTag = (pNode != null) ? pNode.Tag as TSharedDriveItem : null;
-
-            if (pItemTag == null || pItemTag.pDriveItem == null)
-            {
-                return null;
-            }
-
-            return Module1.LSString(pItemTag.pDriveItem->szKey);
-        }
-
         private static TreeNode FindChildNode(TreeNode pNode, string szText)
         {
             foreach (TreeNode pChildNode in pNode.Nodes)
@@ -100,7 +77,8 @@ namespace SharedDrive
         /// </summary>
         internal unsafe void DoUpdateTree(TreeNode pNode)
         {
-            string szContainer = GetNodeContainer(pNode);
+            PDriveItem* pItem = Module1.SDGetNodeItem(pNode);
+            string szContainer = (pItem != null) ? Module1.LSString(pItem->szKey) : null;
             List<string> aFolders = new List<string>();
 
             for (; pNode != null && pNode.Parent != null; pNode = pNode.Parent)
@@ -304,7 +282,7 @@ namespace SharedDrive
 
             if (bRetVal && bAsk)
             {
-                bRetVal = (DoShowMsg(LS_MB_YESNO, "TXT_SD_REMOVEDRIVE", pNode.Text) == (int)tag_TLSEvent.Yes);
+                bRetVal = (DoShowMsg(Module1.LS_MB_YESNO | Module1.LS_MB_ICONQUESTION, "TXT_SD_REMOVEDRIVE", pNode.Text) == (int)tag_TLSEvent.Yes);
             }
 
             if (bRetVal)
@@ -320,26 +298,24 @@ namespace SharedDrive
         private unsafe void toolStripButtonUnLock_Click(object sender, EventArgs e)
         {
             TreeNode pNode = tvSharedDrive.SelectedNode;
-            sbyte* pContainer;
+            PDriveItem* pItem = Module1.SDGetNodeItem(pNode);
             sbyte* pPassword;
 
-            if (pNode == null || Module1.SDIsNodeOpen(m_pSharedDrive, pNode))
+            if (pItem == null || Module1.SDIsNodeOpen(m_pSharedDrive, pNode))
             {
                 return;
             }
 
-            pContainer = Module1.LSStrDup(GetNodeContainer(pNode));
             pPassword = (sbyte*)Module1.LSAlloc(Module1.SD_PASSWORDSIZE);
 
-            /*  Kennwort abfragen (GUIDlgPassword)  */
-            if (Module1.SDAskPassword(m_pLSOwner, pContainer, pPassword, false))
+            /*  Kennwort abfragen (GUIDlgPassword), über dem Feld der Container  */
+            if (Module1.SDAskPassword(m_pLSOwner, pItem->szKey, pPassword, false))
             {
                 DoUnLockSharedDrive(pNode, pPassword);
             }
 
             Module1.memset(pPassword, 0, Module1.SD_PASSWORDSIZE);
             Module1.LSFree(pPassword);
-            Module1.LSFree(pContainer);
         }
 
         /// <summary>Opens the node's drive with pPassword; a wrong password is refused with a message.</summary>

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
 using System.Windows.Forms;
 
 using SELVONOR;
@@ -38,22 +37,19 @@ namespace SharedDrive
             }
         }
 
-        /// <summary>Copies a file or a whole folder to szDstDir; returns the copy's path.</summary>
+        /// <summary>Copies a file or a whole folder (SDCopyFolder) to szDstDir; returns the copy's path.</summary>
         private static string DoCopyToFolder(string szSrc, string szDstDir)
         {
             string szDst = Path.Combine(szDstDir, Path.GetFileName(szSrc));
 
-            Directory.CreateDirectory(Directory.Exists(szSrc) ? szDst : szDstDir);
-
             if (Directory.Exists(szSrc))
             {
-                foreach (string szEntry in Directory.GetFileSystemEntries(szSrc))
-                {
-                    DoCopyToFolder(szEntry, szDst);
-                }
+                Module1.SDCopyFolder(szSrc, szDst);
             }
             else
             {
+                Directory.CreateDirectory(szDstDir);
+
                 File.Copy(szSrc, szDst, true);
             }
 
@@ -116,19 +112,6 @@ namespace SharedDrive
             }
 
             return szNewName;
-        }
-
-        private static unsafe void DoSetText(sbyte* pDst, string szText, int iSize)
-        {
-            byte[] a = Encoding.Default.GetBytes(szText);
-            int n = Math.Min(a.Length, iSize - 1);
-
-            for (int i = 0; i < n; ++i)
-            {
-                pDst[i] = (sbyte)a[i];
-            }
-
-            pDst[n] = 0;
         }
 
         /*   Dateien   */
@@ -294,7 +277,7 @@ namespace SharedDrive
 
             if (bRetVal && bAsk)
             {
-                bRetVal = (DoShowMsg(LS_MB_YESNO, "TXT_SD_REMOVEFILES", pLV.SelectedItems.Count) == (int)tag_TLSEvent.Yes);
+                bRetVal = (DoShowMsg(Module1.LS_MB_YESNO | Module1.LS_MB_ICONQUESTION, "TXT_SD_REMOVEFILES", pLV.SelectedItems.Count) == (int)tag_TLSEvent.Yes);
             }
 
             if (bRetVal)
@@ -581,8 +564,8 @@ namespace SharedDrive
 
             for (int i = 0; i < aFiles.Length; ++i)
             {
-                DoSetText(pList[i].szName, aFiles[i].Substring(szDir.Length).TrimStart(Path.DirectorySeparatorChar), 260);
-                DoSetText(pList[i].szInfo, File.GetLastWriteTime(aFiles[i]).ToString("yyyy-MM-dd HH:mm"), 260);
+                Module1.LSCopyText(pList[i].szName, aFiles[i].Substring(szDir.Length).TrimStart(Path.DirectorySeparatorChar), 260);
+                Module1.LSCopyText(pList[i].szInfo, File.GetLastWriteTime(aFiles[i]).ToString("yyyy-MM-dd HH:mm"), 260);
             }
 
             pSelected = (sbyte*)Module1.LSAlloc(260);
