@@ -140,7 +140,7 @@ internal unsafe partial class Module1
         return pNode;
     }
 
-    private static void SDAddFolderNodes(TreeNodeCollection pNodes, string dir)
+    internal static void SDAddFolderNodes(TreeNodeCollection pNodes, string dir)
     {
         string[] a = Directory.GetDirectories(dir);
         Array.Sort(a, StringComparer.OrdinalIgnoreCase);

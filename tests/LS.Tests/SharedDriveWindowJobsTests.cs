@@ -200,6 +200,12 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
         Assert.Equal("hello", File.ReadAllText(Work("note.txt")));
         Assert.Equal("pics", Selected.Nodes[0].Text);
         Assert.True(File.Exists(Outside("note.txt", "hello")));
+
+        // A folder made since shows when the drive's node is expanded again.
+        Directory.CreateDirectory(Work("later"));
+        Selected.Collapse();
+        Selected.Expand();
+        Assert.Equal(new[] { "later", "pics" }, Selected.Nodes.Cast<TreeNode>().Select(n => n.Text));
     }
 
     [Fact]

@@ -412,9 +412,38 @@ namespace SharedDrive
             DoSetEnable(true, true, Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode));
         }
 
-        private void tvSharedDrive_BeforeExpand(object sender, TreeViewCancelEventArgs e)
+        /// <summary>The expanding node's folders are read again from the working folder: new ones appear, gone ones go.</summary>
+        private unsafe void tvSharedDrive_BeforeExpand(object sender, TreeViewCancelEventArgs e)
         {
+            string szDir = Module1.SDGetNodePath(m_pSharedDrive, e.Node);
+            string[] aDirs;
+
             m_bExpanding = true;
+
+            if (szDir == null || !Directory.Exists(szDir))
+            {
+                return;
+            }
+
+            aDirs = Directory.GetDirectories(szDir);
+            Array.Sort(aDirs, StringComparer.OrdinalIgnoreCase);
+
+            for (int i = e.Node.Nodes.Count - 1; i >= 0; --i)
+            {
+                if (!Directory.Exists(Path.Combine(szDir, e.Node.Nodes[i].Text)))
+                {
+                    e.Node.Nodes.RemoveAt(i);
+                }
+            }
+
+            /*  Die übrigen Knoten stehen sortiert wie aDirs: neue an ihrer Stelle einfügen  */
+            for (int i = 0; i < aDirs.Length; ++i)
+            {
+                if (FindChildNode(e.Node, Path.GetFileName(aDirs[i])) == null)
+                {
+                    Module1.SDAddFolderNodes(e.Node.Nodes.Insert(Math.Min(i, e.Node.Nodes.Count), Path.GetFileName(aDirs[i])).Nodes, aDirs[i]);
+                }
+            }
         }
 
         /// <summary>A double click on a locked drive unlocks it; on an open one it just expands.</summary>
