@@ -16,7 +16,6 @@ internal static class Program
         using (TfrmSharedDrive form = new TfrmSharedDrive())
         using (LSMessageFilter filter = new LSMessageFilter(form.m_pLSOwner, form))
         {
-            Module1.DoStartLSNotifyThread(form.m_pLSOwner, &form.m_pSharedDrive->dwHandle);
             Application.AddMessageFilter(filter);
             Application.Run(form);
             Application.RemoveMessageFilter(filter);

@@ -54,10 +54,12 @@ public unsafe class SharedDriveWindowTests
             Assert.Equal(FormWindowState.Normal, f.WindowState);
             Assert.False(f.m_bTrayModeActive);
 
-            // A second start sets the flag from the notify thread; tmrOnNotify shows the window.
+            // A second start reaches the notify thread the start-up timer started, which sets the
+            // flag; tmrOnNotify shows the window.
             Call(f, "btnMinimize_Click", null, EventArgs.Empty);
             Assert.False(f.Visible);
-            Module1.g_bDoShowNormal = true;
+            Call(f, "OnStartUpTimer");
+            Assert.True(Module1.LSSendShowRequest("SharedDrive"));
             Call(f, "tmrOnNotify_Tick", null, EventArgs.Empty);
             Assert.False(Module1.g_bDoShowNormal);
             Assert.True(f.Visible);
@@ -71,6 +73,8 @@ public unsafe class SharedDriveWindowTests
             Assert.True(Call(f, "OnMsgApp", show));
             Assert.True(f.Visible);
         }
+        // The thread ended with the window.
+        Assert.False(Module1.LSSendShowRequest("SharedDrive"));
     }
 
     [Fact]

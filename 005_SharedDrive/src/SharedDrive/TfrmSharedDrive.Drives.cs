@@ -12,8 +12,9 @@ namespace SharedDrive
         /*   Start   */
 
         /// <summary>
-        /// Runs once after the window is shown: fills the tree, starts the timers and, when
-        /// bChkUpdate is set, asks the update server (a newer version is told to the user).
+        /// Runs once after the window is shown: fills the tree, starts the timers and the notify
+        /// thread (a second start's request; OnClosedApp or DoDestroy ends it) and, when bChkUpdate
+        /// is set, asks the update server (a newer version is told to the user).
         /// </summary>
         private unsafe void OnStartUpTimer()
         {
@@ -37,6 +38,11 @@ namespace SharedDrive
             tmrChkButtons.Enabled = true;
             tmrOnNotify.Enabled = true;
             tmrUpdate.Enabled = true;
+
+            if (m_pSharedDrive->dwHandle == 0)
+            {
+                Module1.DoStartLSNotifyThread(m_pLSOwner, &m_pSharedDrive->dwHandle);
+            }
 
             if (m_pSharedDrive->LSUserConfig.bChkUpdate != 0 && Module1.SDCheckForUpdate(m_pSharedDrive, false))
             {

@@ -190,6 +190,9 @@ namespace SharedDrive
 
             if (m_pSharedDrive != null)
             {
+                /*   Notification-Thread, falls das Fenster ohne Schließen freigegeben wird   */
+                Module1.DoCloseLSNotifyThread(m_pLSOwner, &m_pSharedDrive->dwHandle);
+
                 /*   Fenster-Handle der Engine (SDUpdateTree)   */
                 Module1.LSHandleFree(m_pSharedDrive->hGUI);
 
