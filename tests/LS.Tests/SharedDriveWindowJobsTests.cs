@@ -169,6 +169,7 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     public void WrongPasswordIsRefusedWithAMessage()
     {
         Assert.True(m_Form.DoAddSharedDrive(Container("w"), S("right")));
+        string header = null;
         List<string> seen = WithDialogs(() => Click("toolStripButtonUnLock_Click"), f =>
         {
             if (f is GUIDlgPassword)
@@ -178,10 +179,12 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
             }
             else
             {
+                header = Field<Label>(f, "lblHeader").Text;
                 f.Close();
             }
         });
         Assert.Equal(new[] { "GUIDlgPassword", "GUIErrorMsg" }, seen);
+        Assert.Equal(Module1.LSGetText("TXT_MB_ERROR"), header);
         Assert.False(Module1.SDIsNodeOpen(m_pSD, Selected));
         Assert.False(File.Exists(Container("w") + ".lock"));
     }

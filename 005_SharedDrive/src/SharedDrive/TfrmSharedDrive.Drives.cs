@@ -209,7 +209,7 @@ namespace SharedDrive
 
                 if (!bRetVal)
                 {
-                    DoShowMsg(0, "TXT_SD_CREATE_FAILED", szContainer);
+                    DoShowMsg(Module1.LS_MB_ICONERROR, "TXT_SD_CREATE_FAILED", szContainer);
                 }
             }
 
@@ -265,7 +265,7 @@ namespace SharedDrive
             }
             else
             {
-                DoShowMsg(0, "TXT_SD_NOCONTAINER", szContainer);
+                DoShowMsg(Module1.LS_MB_ICONERROR, "TXT_SD_NOCONTAINER", szContainer);
             }
 
             Module1.LSFree(pContainer);
@@ -335,7 +335,7 @@ namespace SharedDrive
             }
             else
             {
-                DoShowMsg(0, "TXT_SD_UNLOCK_FAILED", pNode.Text);
+                DoShowMsg(Module1.LS_MB_ICONERROR, "TXT_SD_UNLOCK_FAILED", pNode.Text);
             }
 
             return bRetVal;
@@ -390,7 +390,7 @@ namespace SharedDrive
 
             if (!bRetVal)
             {
-                DoShowMsg(0, "TXT_SD_RESTORE_FAILED", pNode.Text);
+                DoShowMsg(Module1.LS_MB_ICONERROR, "TXT_SD_RESTORE_FAILED", pNode.Text);
             }
 
             DoUpdateTree(pNode);

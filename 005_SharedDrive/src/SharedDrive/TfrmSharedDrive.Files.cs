@@ -299,7 +299,7 @@ namespace SharedDrive
                     }
                     catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                     {
-                        DoShowMsg(0, "TXT_SD_FILE_FAILED", pLVItem.Text, ex.Message);
+                        DoShowMsg(Module1.LS_MB_ICONERROR, "TXT_SD_FILE_FAILED", pLVItem.Text, ex.Message);
 
                         bRetVal = false;
                     }
@@ -354,7 +354,7 @@ namespace SharedDrive
             }
             catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is ArgumentException)
             {
-                DoShowMsg(0, "TXT_SD_FILE_FAILED", pLVItem.Text, ex.Message);
+                DoShowMsg(Module1.LS_MB_ICONERROR, "TXT_SD_FILE_FAILED", pLVItem.Text, ex.Message);
             }
 
             DoUpdateTree(tvSharedDrive.SelectedNode);
