@@ -124,8 +124,8 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Writes the template settings (g_aTemplateKeys) to the XML file pXMLCtrlPad: &lt;Settings user="..."&gt;
-    /// with one &lt;Setting key="..." value="..."/&gt; each. The export takes no time worth a gauge,
+    /// Writes the template settings (g_aTemplateKeys) to the XML file pXMLCtrlPad:
+    /// &lt;Settings user="..."&gt; with one &lt;Setting key="..." value="..."/&gt; each. The export takes no time worth a gauge,
     /// so bShowGauge and bDummy change nothing. False when it cannot be written.
     /// </summary>
     internal static bool iuk(TGUIProp* e, sbyte* pXMLCtrlPad, sbyte* pUserName, bool bShowGauge, bool bDummy)
@@ -173,7 +173,8 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// Reads a template written by iuk into the settings, its template keys only (g_aTemplateKeys).
-    /// bOverwrite false keeps the settings that are already set. The only caller passes no gauge, option or flags, so those change nothing.
+    /// bOverwrite false keeps the settings that are already set. The only caller passes no gauge,
+    /// option or flags, so those change nothing.
     /// False when the file cannot be read or is no settings template.
     /// </summary>
     internal static bool ium(TGUIProp* e, sbyte* pXMLCtrlPad, bool bShowGauge, bool bOverwrite, uint dwOption, bool bDummy, uint dwFlags, uint dwReserved)
