@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
@@ -17,9 +16,6 @@ internal unsafe partial class Module1
     internal const uint LS_MB_ICONQUESTION = 0x20;  // default picture of yes/no
     internal const uint LS_MB_ICONWARNING = 0x30;
     internal const uint LS_MB_ICONINFO = 0x40;      // default picture of a close button
-
-    /// <summary>The ciphers for a drive: name for SymmetricAlgorithm.Create, then its key size.</summary>
-    private static readonly string[] g_aSymmSystems = { "AES", "256 bit", "Rijndael", "256 bit", "TripleDES", "192 bit" };
 
     /*  Shared by the dialogs  */
 
@@ -99,32 +95,50 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
+    /// A scrambled password field takes keys at its end only, as the scramble buffer does: no paste
+    /// or cut (shortcuts, context menu), and before every key the caret goes to the end, so typing
+    /// over a selection, Backspace and Delete never edit what the buffer keeps.
+    /// </summary>
+    internal static void LSScrambleField(TextBox edt)
+    {
+        edt.ShortcutsEnabled = false;
+        edt.ContextMenu = new ContextMenu();
+    }
+
+    internal static void LSScrambleKeyDown(TextBox edt, KeyEventArgs e)
+    {
+        edt.Select(edt.TextLength, 0);
+        if (e.KeyCode == Keys.Delete)
+        {
+            e.SuppressKeyPress = true;
+        }
+    }
+
+    /// <summary>
     /// Lets the user choose the cipher for drives among those the crypt API (System.Security.Cryptography)
     /// offers; the choice is the setting "SymmSystem".
     /// </summary>
     internal static bool LSChooseSymmSystem(TLSOwner* pLSOwner, IWin32Window owner)
     {
-        List<int> offered = new List<int>();
-        for (int i = 0; i < g_aSymmSystems.Length; i += 2)
+        // The engine's ciphers (g_SDCiphers), each with the key size it uses.
+        tag_TLSSelFil* pLSInList = (tag_TLSSelFil*)LSAlloc((uint)(g_SDCiphers.Length * sizeof(tag_TLSSelFil)));
+        uint dwOffered = 0;
+        foreach (string sCipher in g_SDCiphers)
         {
-            using (SymmetricAlgorithm alg = SymmetricAlgorithm.Create(g_aSymmSystems[i]))
+            using (SymmetricAlgorithm alg = SymmetricAlgorithm.Create(sCipher))
             {
                 if (alg != null)
                 {
-                    offered.Add(i);
+                    LSCopyText(pLSInList[dwOffered].szName, sCipher, 260);
+                    LSCopyText(pLSInList[dwOffered].szInfo, alg.KeySize + " bit", 260);
+                    dwOffered++;
                 }
             }
         }
-        tag_TLSSelFil* pLSInList = (tag_TLSSelFil*)LSAlloc((uint)(offered.Count * sizeof(tag_TLSSelFil)));
-        for (int i = 0; i < offered.Count; i++)
-        {
-            LSCopyText(pLSInList[i].szName, g_aSymmSystems[offered[i]], 260);
-            LSCopyText(pLSInList[i].szInfo, g_aSymmSystems[offered[i] + 1], 260);
-        }
-        sbyte* pDefault = LSStrDup(LSGetSetting(pLSOwner, "SymmSystem", g_aSymmSystems[0]));
+        sbyte* pDefault = LSStrDup(LSGetSetting(pLSOwner, "SymmSystem", g_SDCiphers[0]));
         sbyte* pSelected = (sbyte*)LSAlloc(260);
         bool bRetVal;
-        using (GUIDlgListview dlg = new GUIDlgListview(pLSOwner, XLS_Text(pLSOwner, "TXT_SYMM_INFO"), pLSInList, (uint)offered.Count, pDefault, pSelected, 0))
+        using (GUIDlgListview dlg = new GUIDlgListview(pLSOwner, XLS_Text(pLSOwner, "TXT_SYMM_INFO"), pLSInList, dwOffered, pDefault, pSelected, 0))
         {
             dlg.ShowDialog(owner);
             bRetVal = !dlg.m_bGlobalAbort;
@@ -313,6 +327,7 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// The settings the programs read (the user config; with bWipe also "WipePasses"), saved on OK.
+    /// The tray mode is no option here: the window keeps it itself (SDSaveTrayMode).
     /// The dialog has one page, so dwPage, dwID, dwOptions and dwFlags choose nothing; without bShow
     /// nothing is shown and nothing saved. True when the settings were saved.
     /// </summary>
@@ -343,7 +358,6 @@ internal unsafe partial class Module1
             CheckBox chkHomepage = LSAddOption(pnlOptions, "chkHomepage", "TXT_SET_HOMEPAGE");
             CheckBox chkOnTop = LSAddOption(pnlOptions, "chkOnTop", "TXT_SET_ONTOP");
             CheckBox chkCheckUpdate = LSAddOption(pnlOptions, "chkCheckUpdate", "TXT_SET_CHKUPDATE");
-            CheckBox chkTrayMode = LSAddOption(pnlOptions, "chkTrayMode", "TXT_SET_TRAYMODE");
             CheckBox chkAutostart = LSAddOption(pnlOptions, "chkAutostart", "TXT_SET_AUTOSTART");
             NumericUpDown nudWipePasses = new NumericUpDown();
             nudWipePasses.Name = "nudWipePasses";
@@ -375,7 +389,6 @@ internal unsafe partial class Module1
                 chkHomepage.Checked = (pLSUserConfig->pdwOpt & 1) != 0;
                 chkOnTop.Checked = pLSUserConfig->bOnTop != 0;
                 chkCheckUpdate.Checked = pLSUserConfig->bChkUpdate != 0;
-                chkTrayMode.Checked = pLSUserConfig->bTrayMode != 0;
                 chkAutostart.Checked = pLSUserConfig->bAutostart != 0;
                 nudWipePasses.Value = Math.Max(1, Math.Min(35, LSGetSettingInt(pLSOwner, "WipePasses", 1)));
             };
@@ -393,8 +406,11 @@ internal unsafe partial class Module1
                 pLSUserConfig->pdwOpt = chkHomepage.Checked ? (pLSUserConfig->pdwOpt | 1) : (pLSUserConfig->pdwOpt & ~1);
                 pLSUserConfig->bOnTop = (byte)(chkOnTop.Checked ? 1 : 0);
                 pLSUserConfig->bChkUpdate = (byte)(chkCheckUpdate.Checked ? 1 : 0);
-                pLSUserConfig->bTrayMode = (byte)(chkTrayMode.Checked ? 1 : 0);
-                pLSUserConfig->bAutostart = (byte)(chkAutostart.Checked ? 1 : 0);
+                // The start at logon is the host's entry (LSSetAutostart); the user config follows it.
+                if (LSSetAutostart(pLSOwner, chkAutostart.Checked))
+                {
+                    pLSUserConfig->bAutostart = (byte)(chkAutostart.Checked ? 1 : 0);
+                }
                 LSSaveUserConfig(pLSOwner, pLSUserConfig);
                 if (bWipe)
                 {

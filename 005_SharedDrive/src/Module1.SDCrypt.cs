@@ -19,7 +19,8 @@ internal unsafe partial class Module1
     private const int SD_MAXBACKUPS = 5;
     internal const uint SD_PASSWORDSIZE = 260;
     private static readonly byte[] g_SDMagic = Encoding.ASCII.GetBytes("LSSDRV01");
-    /*  Byte 7 of the magic names the content cipher: '1' + index (setting "SymmSystem")  */
+    /*  Byte 7 of the magic names the content cipher: '1' + index (setting "SymmSystem"; the cipher
+        dialog LSChooseSymmSystem offers this table). The order stays, the containers rely on it.  */
     private static readonly string[] g_SDCiphers = { "AES", "Rijndael", "TripleDES" };
 
     /// <summary>The crypter behind hCrypter: the data keys of the unlocked containers.</summary>
@@ -402,11 +403,16 @@ internal unsafe partial class Module1
         return bRetVal;
     }
 
-    /// <summary>Shows GUIDlgPassword (bNew: GUIDlgPasswordChange) until it is not reopened for the scrambler.</summary>
+    /// <summary>
+    /// Shows GUIDlgPassword (bNew: GUIDlgPasswordChange) until it is not reopened: for the scrambler
+    /// (m_bReinitWithScrambler, the mode toggles) or, for a new password, after entries that differ
+    /// (m_bLoopAgain).
+    /// </summary>
     internal static bool SDAskPassword(TLSOwner* pLSOwner, sbyte* pInfo, sbyte* pPassword, bool bNew)
     {
         bool bScrambler = false;
         bool bAgain = true;
+        bool bToggle = false;
         bool bRetVal = false;
         while (bAgain)
         {
@@ -416,7 +422,8 @@ internal unsafe partial class Module1
                 {
                     dlg.ShowDialog();
                     bRetVal = dlg.m_bRetVal;
-                    bAgain = dlg.m_bReinitWithScrambler;
+                    bToggle = dlg.m_bReinitWithScrambler;
+                    bAgain = bToggle || dlg.m_bLoopAgain;
                 }
             }
             else
@@ -425,10 +432,10 @@ internal unsafe partial class Module1
                 {
                     dlg.ShowDialog();
                     bRetVal = dlg.m_bRetVal;
-                    bAgain = dlg.m_bReinitWithScrambler;
+                    bToggle = bAgain = dlg.m_bReinitWithScrambler;
                 }
             }
-            bScrambler = bAgain ? !bScrambler : bScrambler;
+            bScrambler = bToggle ? !bScrambler : bScrambler;
         }
         return bRetVal;
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
@@ -16,14 +15,6 @@ using SharedDrive;
 internal unsafe partial class Module1
 {
     /*  Hilfsfunktionen  */
-
-    private static void SDSetString(sbyte* pDst, string s, int iSize)
-    {
-        byte[] a = Encoding.Default.GetBytes(s ?? "");
-        int n = Math.Min(a.Length, iSize - 1);
-        Marshal.Copy(a, 0, (IntPtr)pDst, n);
-        pDst[n] = 0;
-    }
 
     private static string SDUserName(TSharedDrive* pSharedDrive)
     {
@@ -73,7 +64,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>The drive item of the node's root (folder nodes belong to their drive).</summary>
-    private static PDriveItem* SDGetNodeItem(TreeNode pNode)
+    internal static PDriveItem* SDGetNodeItem(TreeNode pNode)
     {
         while (pNode != null && pNode.Parent != null)
         {
@@ -87,6 +78,15 @@ internal unsafe partial class Module1
     {
         return pSessionInfo->bLocked != 0 && pSessionInfo->szUserLocked[0] != 0
             && !string.Equals(LSString(pSessionInfo->szUserLocked), SDUserName(pSharedDrive), StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>Names user (cut to the field) as the one holding the session, through SetSessionLockedUser.</summary>
+    private static void SDSetLockedUser(TSharedDrive* pSharedDrive, TDDSessionInfo* pSessionInfo, string user)
+    {
+        sbyte* pUser = (sbyte*)LSAlloc(256);
+        LSCopyText(pUser, user, 256);
+        SetSessionLockedUser(pSharedDrive, pSessionInfo, pUser);
+        LSFree(pUser);
     }
 
     /*  Laufwerke  */
@@ -134,13 +134,13 @@ internal unsafe partial class Module1
     internal static TreeNode SDFindDriveNode(TfrmSharedDrive pForm, sbyte* pContainer)
     {
         PDriveItem* pItem = InitDriveItem((PDriveItem*)LSAlloc((uint)sizeof(PDriveItem)));
-        SDSetString(pItem->szKey, Path.GetFullPath(LSString(pContainer)), 256);
+        LSCopyText(pItem->szKey, Path.GetFullPath(LSString(pContainer)), 256);
         TreeNode pNode = pForm.DoFindTreeViewNode(pForm.m_tvSharedDrive, pItem, 1);
         LSFree(pItem);
         return pNode;
     }
 
-    private static void SDAddFolderNodes(TreeNodeCollection pNodes, string dir)
+    internal static void SDAddFolderNodes(TreeNodeCollection pNodes, string dir)
     {
         string[] a = Directory.GetDirectories(dir);
         Array.Sort(a, StringComparer.OrdinalIgnoreCase);
@@ -200,10 +200,10 @@ internal unsafe partial class Module1
         foreach (string container in drives)
         {
             PDriveItem* pItem = InitDriveItem((PDriveItem*)LSAlloc((uint)sizeof(PDriveItem)));
-            SDSetString(pItem->szName, Path.GetFileNameWithoutExtension(container), 256);
-            SDSetString(pItem->szKey, container, 256);
+            LSCopyText(pItem->szName, Path.GetFileNameWithoutExtension(container), 256);
+            LSCopyText(pItem->szKey, container, 256);
             pItem->pSessionInfo = (TDDSessionInfo*)LSAlloc((uint)sizeof(TDDSessionInfo));
-            SDSetString(pItem->pSessionInfo->szInfo, container, 768);
+            LSCopyText(pItem->pSessionInfo->szInfo, container, 768);
             SDReadSessionState(pSharedDrive, pItem->pSessionInfo);
             LSListAdd(pList, pItem);
         }
@@ -235,23 +235,27 @@ internal unsafe partial class Module1
             pSessionInfo->szUserLocked[0] = 0;
             if (user != null)
             {
-                SDSetString(pSessionInfo->szUserLocked, user, 256);
+                SDSetLockedUser(pSharedDrive, pSessionInfo, user);
             }
         }
     }
 
     /*  Sitzungen  */
 
-    /// <summary>The session of the node's drive while it is open here (read-only too), else null.</summary>
+    /// <summary>
+    /// The session of the node's drive while it is open here (read-only too) or held by another
+    /// user (a lock file naming someone else, also a stale one), else null.
+    /// </summary>
     internal static TDDSessionInfo* SDGetSessionInfo(TSharedDrive* pSharedDrive, TreeNode pNode)
     {
         PDriveItem* pItem = SDGetNodeItem(pNode);
-        return pItem != null && pItem->pSessionInfo->bOnAction != 0 ? pItem->pSessionInfo : null;
+        return pItem != null && (pItem->pSessionInfo->bOnAction != 0 || SDIsReadOnly(pSharedDrive, pItem->pSessionInfo)) ? pItem->pSessionInfo : null;
     }
 
     internal static bool SDIsNodeOpen(TSharedDrive* pSharedDrive, TreeNode pNode)
     {
-        return SDGetSessionInfo(pSharedDrive, pNode) != null;
+        TDDSessionInfo* pSessionInfo = SDGetSessionInfo(pSharedDrive, pNode);
+        return pSessionInfo != null && pSessionInfo->bOnAction != 0;
     }
 
     /// <summary>True when the node's drive is held by another user.</summary>
@@ -272,7 +276,7 @@ internal unsafe partial class Module1
             {
                 File.WriteAllText(container + ".lock", SDUserName(pSharedDrive) + Environment.NewLine);
                 SetSessionLocked(pSharedDrive, pSessionInfo, true);
-                SDSetString(pSessionInfo->szUserLocked, SDUserName(pSharedDrive), 256);
+                SDSetLockedUser(pSharedDrive, pSessionInfo, SDUserName(pSharedDrive));
             }
             else
             {
@@ -329,6 +333,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Opens the node's drive with pPassword into its working folder; false on a wrong password.
     /// A drive whose lock file names another user opens read-only, else the lock names this user.
+    /// A working folder left by a crashed session of this user is written back first.
     /// </summary>
     internal static bool SDUnlockNode(TSharedDrive* pSharedDrive, TreeNode pNode, sbyte* pPassword)
     {
@@ -341,6 +346,7 @@ internal unsafe partial class Module1
         string container = LSString(pSessionInfo->szInfo);
         string dir = SDGetWorkDir(pSharedDrive, container);
         bool bLockedHere = false;
+        bool bUnpacking = false;
         SetSessionAction(pSharedDrive, pSessionInfo, true);
         bool bRetVal = DoSymmCryptUnlock(pSharedDrive->pLSOwner, pSharedDrive->hCrypter, pSessionInfo->szInfo, pPassword);
         try
@@ -351,15 +357,21 @@ internal unsafe partial class Module1
                 if (user != null && !string.Equals(user, SDUserName(pSharedDrive), StringComparison.OrdinalIgnoreCase))
                 {
                     SetSessionLocked(pSharedDrive, pSessionInfo, true);
-                    SDSetString(pSessionInfo->szUserLocked, user, 256);
+                    SDSetLockedUser(pSharedDrive, pSessionInfo, user);
                 }
                 else
                 {
-                    bRetVal = bLockedHere = jao(pSharedDrive, pSessionInfo, true);
+                    /*  Arbeitsdateien eines abgebrochenen Laufs dieses Benutzers nicht verwerfen  */
+                    if (user != null && Directory.Exists(dir))
+                    {
+                        bRetVal = DoSymmCryptEncrypt(pSharedDrive->pLSOwner, pSharedDrive->hCrypter, pSessionInfo->szInfo, dir, true);
+                    }
+                    bRetVal = bRetVal && (bLockedHere = jao(pSharedDrive, pSessionInfo, true));
                 }
             }
             if (bRetVal)
             {
+                bUnpacking = true;
                 SDRemoveFolder(dir);
                 Directory.CreateDirectory(dir);
                 bRetVal = DoSymmCryptDecrypt(pSharedDrive->pLSOwner, pSharedDrive->hCrypter, pSessionInfo->szInfo, dir);
@@ -381,7 +393,10 @@ internal unsafe partial class Module1
         else
         {
             DoSymmCryptForget(pSharedDrive->hCrypter, pSessionInfo->szInfo);
-            SDRemoveFolder(dir);
+            if (bUnpacking)
+            {
+                SDRemoveFolder(dir);
+            }
         }
         SetSessionAction(pSharedDrive, pSessionInfo, false);
         return bRetVal;
@@ -424,8 +439,9 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Clears the session of the node's open drive, also one held by another user (a stale lock):
-    /// its lock file goes and the drive closes; this user's own changes are written back first.
+    /// Clears the session of the node's drive: one held by another user (a stale lock, the drive
+    /// closed or open read-only here) loses its lock file, and the drive is closed here; a drive
+    /// open by this user is written back first.
     /// </summary>
     internal static bool SDResetNode(TSharedDrive* pSharedDrive, TreeNode pNode)
     {
@@ -479,7 +495,7 @@ internal unsafe partial class Module1
     internal static string SDGetNodePath(TSharedDrive* pSharedDrive, TreeNode pNode)
     {
         TDDSessionInfo* pSessionInfo = SDGetSessionInfo(pSharedDrive, pNode);
-        if (pSessionInfo == null)
+        if (pSessionInfo == null || pSessionInfo->bOnAction == 0)
         {
             return null;
         }
@@ -510,9 +526,9 @@ internal unsafe partial class Module1
         {
             PAPMExplorerItem* pItem = InitExplorerItem((PAPMExplorerItem*)LSAlloc((uint)sizeof(PAPMExplorerItem)));
             pItem->bFolder = (byte)(info is DirectoryInfo ? 1 : 0);
-            SDSetString(pItem->szName, info.Name, 256);
-            SDSetString(pItem->szPath, info.FullName, 511);
-            SDSetString(pItem->szModified, info.LastWriteTime.ToString("yyyy-MM-dd HH:mm"), 65);
+            LSCopyText(pItem->szName, info.Name, 256);
+            LSCopyText(pItem->szPath, info.FullName, 511);
+            LSCopyText(pItem->szModified, info.LastWriteTime.ToString("yyyy-MM-dd HH:mm"), 65);
             pItem->qwSize = info is FileInfo ? ((FileInfo)info).Length : 0;
             LSListAdd(pFileList, pItem);
         }
@@ -529,8 +545,8 @@ internal unsafe partial class Module1
         tag_TLSSelFil* pList = (tag_TLSSelFil*)LSAlloc((uint)(a.Length * sizeof(tag_TLSSelFil)));
         for (int i = 0; i < a.Length; i++)
         {
-            SDSetString(pList[i].szName, Path.GetFileName(a[i]), 260);
-            SDSetString(pList[i].szInfo, File.GetLastWriteTime(a[i]).ToString("yyyy-MM-dd HH:mm:ss"), 260);
+            LSCopyText(pList[i].szName, Path.GetFileName(a[i]), 260);
+            LSCopyText(pList[i].szInfo, File.GetLastWriteTime(a[i]).ToString("yyyy-MM-dd HH:mm:ss"), 260);
         }
         *pdwCount = (uint)a.Length;
         return pList;
@@ -549,7 +565,7 @@ internal unsafe partial class Module1
         }
         TLSRestoreDDrive* pRestore = InitRestoreDDrive((TLSRestoreDDrive*)LSAlloc((uint)sizeof(TLSRestoreDDrive)));
         strcpy(pRestore->szContainer, pItem->szKey);
-        SDSetString(pRestore->szBackup, Path.Combine(Path.GetDirectoryName(LSString(pItem->szKey)), LSString(pBackupName)), 256);
+        LSCopyText(pRestore->szBackup, Path.Combine(Path.GetDirectoryName(LSString(pItem->szKey)), LSString(pBackupName)), 256);
         bool bRetVal = DoRestoreDDrive(pSharedDrive->pLSOwner, pRestore);
         LSFree(pRestore);
         UpdateSessionCryptState(pSharedDrive->pLSOwner, pItem->pSessionInfo);

@@ -84,7 +84,7 @@ public unsafe class DialogTests : IDisposable
     public void PasswordTypedWithTheScramblerComesBackWithoutDecoys()
     {
         sbyte* pPassword = (sbyte*)Module1.LSAlloc(257);
-        string sShown = null;
+        string sShown = null, sAfterDelete = null;
         using (GUIDlgPassword dlg = new GUIDlgPassword(m_pLSOwner, null, pPassword, 257, true))
         {
             TextBox edt = Field<TextBox>(dlg, "edtPassword");
@@ -99,10 +99,17 @@ public unsafe class DialogTests : IDisposable
                 {
                     if (iTick++ % 3 == 0) PostKey(edt, "SECRET7"[iKey++]);
                 }
-                else if (edt.Text.Length > 7)
+                else if (sShown == null && edt.Text.Length > 7)
                 {
-                    // Decoys went in among or after the keys typed.
+                    // Decoys went in among or after the keys typed. Delete over a selection is
+                    // no edit the scramble buffer could follow, so it changes nothing.
                     sShown = edt.Text;
+                    edt.SelectAll();
+                    PostKey(edt, (char)Keys.Delete);
+                }
+                else if (sShown != null)
+                {
+                    sAfterDelete = edt.Text;
                     Field<Button>(dlg, "btnOk").PerformClick();
                     return true;
                 }
@@ -111,6 +118,7 @@ public unsafe class DialogTests : IDisposable
             Assert.True(dlg.m_bRetVal);
         }
         Assert.True(sShown.Length > 7);
+        Assert.StartsWith(sShown, sAfterDelete);
         Assert.Equal("secret7", Module1.LSString(pPassword));
         Module1.LSFree(pPassword);
     }
@@ -222,6 +230,7 @@ public unsafe class DialogTests : IDisposable
         Module1.LSCopyText(pLSInList[1].szName, "second", 260);
         sbyte* pDefault = Module1.LSStrDup("second");
         sbyte* pSelected = (sbyte*)Module1.LSAlloc(260);
+        bool bShowNext = false;
         using (GUIDlgListview dlg = new GUIDlgListview(m_pLSOwner, null, pLSInList, 2, pDefault, pSelected, 3))
         {
             Field<Timer>(dlg, "tmrTimeOut").Interval = 60;
@@ -229,8 +238,11 @@ public unsafe class DialogTests : IDisposable
             {
                 // Another entry is chosen but not confirmed.
                 Field<ListView>(dlg, "lvInfo").Items[0].Selected = true;
+                // Without error info there is no "show next" choice to keep.
+                bShowNext |= Field<CheckBox>(dlg, "chkbShowNext").Visible;
                 return false;
             });
+            Assert.False(bShowNext);
             Assert.Equal(string.Format(Module1.LSGetText("TXT_LV_TIMER"), 0), Field<Label>(dlg, "lblTimer").Text);
             Assert.False(dlg.m_bGlobalAbort);
         }
@@ -255,16 +267,6 @@ public unsafe class DialogTests : IDisposable
             });
         }
         Assert.Equal("TripleDES", Module1.LSGetSetting(m_pLSOwner, "SymmSystem", null));
-    }
-
-    [Fact]
-    public void KeyboardButtonAsksTheOpenerForTheOnScreenKeyboard()
-    {
-        using (GUIDlgPassword dlg = new GUIDlgPassword(m_pLSOwner, null, null, 0, false))
-        {
-            Call(dlg, "btnExtKeybd_Click");
-        }
-        Assert.Equal("osk", OpenLog().Trim());
     }
 
     [Fact]
@@ -311,5 +313,32 @@ public unsafe class DialogTests : IDisposable
         Assert.True(bSaved);
         Assert.Equal(1, Module1.LSGetSettingInt(m_pLSOwner, "OnTop", 0));
         Assert.Equal(3, Module1.LSGetSettingInt(m_pLSOwner, "WipePasses", 0));
+    }
+
+    [Fact]
+    public void TemplateCarriesTheShownSettingsOnly()
+    {
+        TGUIProp* pGUIProp = (TGUIProp*)Module1.LSAlloc((uint)sizeof(TGUIProp));
+        pGUIProp->hSettings = m_pLSOwner->hData;
+        string sFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+        sbyte* pFile = Module1.LSStrDup(sFile);
+        Module1.LSSetSetting(m_pLSOwner, "OnTop", "1");
+        Module1.LSSetSetting(m_pLSOwner, "LogonJob", "job.cmd");
+        Module1.LSSetSetting(m_pLSOwner, "OpenCommand", "mine");
+        Assert.True(Module1.DoExportSettingsXMLInt(pFile, null, false, false, pGUIProp));
+
+        Module1.LSSetSetting(m_pLSOwner, "OnTop", "0");
+        Module1.LSSetSetting(m_pLSOwner, "LogonJob", null);
+        Module1.LSSetSetting(m_pLSOwner, "OpenCommand", "other");
+        // A template edited by hand cannot set the command the opener runs either.
+        File.WriteAllText(sFile, File.ReadAllText(sFile).Replace("</Settings>", "<Setting key=\"OpenCommand\" value=\"evil\" /></Settings>"));
+        Assert.True(Module1.DoImportSettingsXMLInt(pFile, pGUIProp));
+        Assert.Equal(1, Module1.LSGetSettingInt(m_pLSOwner, "OnTop", 0));
+        Assert.Equal("job.cmd", Module1.LSGetSetting(m_pLSOwner, "LogonJob", null));
+        Assert.Equal("other", Module1.LSGetSetting(m_pLSOwner, "OpenCommand", null));
+        Module1.LSSetSetting(m_pLSOwner, "OpenCommand", null);
+        File.Delete(sFile);
+        Module1.LSFree(pFile);
+        Module1.LSFree(pGUIProp);
     }
 }

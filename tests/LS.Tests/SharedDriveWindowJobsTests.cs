@@ -45,7 +45,12 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
 
     private static T Field<T>(object o, string name)
     {
-        return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        Type t = o.GetType();
+        while (t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+        {
+            t = t.BaseType;
+        }
+        return (T)t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
     }
 
     private ListView List { get { return Field<ListView>(m_Form, "lvSharedDrive"); } }
@@ -108,11 +113,31 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     [Fact]
     public void AddCreatesALockedDriveAndSelectsIt()
     {
-        Assert.True(m_Form.DoAddSharedDrive(Container("a"), S("pw")));
+        int n = 0;
+        List<string> seen = WithDialogs(() => Click("toolStripButtonAddTV_Click"), f =>
+        {
+            if (!(f is GUIDlgPasswordChange))
+            {
+                // The file chooser: the container's path is typed in as its name.
+                CommonDialog chooser = Field<CommonDialog>(f, "owner");
+                Field<ComboBox>(chooser, "fileNameComboBox").Text = Container("a");
+                Field<Button>(chooser, "openSaveButton").PerformClick();
+                return;
+            }
+            TextBox edt2 = Field<TextBox>(f, "edtPassword2");
+            Field<TextBox>(f, "edtPassword1").Text = "pw";
+            edt2.Text = n++ == 0 ? "pw-typo" : "pw";
+            // Enter in the second field confirms, also with entries that differ (asked again).
+            KeyEventArgs enter = new KeyEventArgs(Keys.Return);
+            f.GetType().GetMethod("edtPassword2_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { edt2, enter });
+            f.GetType().GetMethod("edtPassword2_KeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { edt2, enter });
+        });
+        Assert.Equal(new[] { "GUIDlgPasswordChange", "GUIDlgPasswordChange" }, seen.Skip(1));
         Assert.True(File.Exists(Container("a")));
         Assert.Equal("a", Selected.Text);
         Assert.False(Module1.SDIsNodeOpen(m_pSD, Selected));
         Assert.Empty(List.Items);
+        Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
     }
 
     [Fact]
@@ -144,6 +169,7 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     public void WrongPasswordIsRefusedWithAMessage()
     {
         Assert.True(m_Form.DoAddSharedDrive(Container("w"), S("right")));
+        string header = null;
         List<string> seen = WithDialogs(() => Click("toolStripButtonUnLock_Click"), f =>
         {
             if (f is GUIDlgPassword)
@@ -153,10 +179,12 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
             }
             else
             {
+                header = Field<Label>(f, "lblHeader").Text;
                 f.Close();
             }
         });
         Assert.Equal(new[] { "GUIDlgPassword", "GUIErrorMsg" }, seen);
+        Assert.Equal(Module1.LSGetText("TXT_MB_ERROR"), header);
         Assert.False(Module1.SDIsNodeOpen(m_pSD, Selected));
         Assert.False(File.Exists(Container("w") + ".lock"));
     }
@@ -175,6 +203,12 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
         Assert.Equal("hello", File.ReadAllText(Work("note.txt")));
         Assert.Equal("pics", Selected.Nodes[0].Text);
         Assert.True(File.Exists(Outside("note.txt", "hello")));
+
+        // A folder made since shows when the drive's node is expanded again.
+        Directory.CreateDirectory(Work("later"));
+        Selected.Collapse();
+        Selected.Expand();
+        Assert.Equal(new[] { "later", "pics" }, Selected.Nodes.Cast<TreeNode>().Select(n => n.Text));
     }
 
     [Fact]
@@ -182,6 +216,10 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     {
         OpenDrive("n");
         string name = m_Form.DoCreateFile();
+        // The watcher's report waits while the new name is edited; a reload would end the edit.
+        m_pSD->bChangeEvent = 1;
+        Click("tmrUpdate_Tick");
+        Assert.Equal(1, m_pSD->bChangeEvent);
         File.WriteAllText(Work(name), "x");
         Assert.Equal(new[] { name }, Names);
 
@@ -258,6 +296,30 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     }
 
     [Fact]
+    public void ColumnClickSortsBySizeDateOrNameAndEachClickReverses()
+    {
+        OpenDrive("o");
+        m_Form.DoAddFile(List, new[] { Outside("beta.txt", new string('b', 2048)), Outside("Alpha.txt", new string('a', 900)), Outside("gamma.doc", new string('g', 4096)) });
+        File.SetLastWriteTime(Work("beta.txt"), new DateTime(2021, 5, 1));
+        File.SetLastWriteTime(Work("Alpha.txt"), new DateTime(2023, 1, 2));
+        File.SetLastWriteTime(Work("gamma.doc"), new DateTime(2019, 3, 4));
+        Call("DoLSUpdate");
+        Assert.Equal(4, List.Columns.Count);
+        Func<int, string[]> sort = iColumn =>
+        {
+            Call("lvSharedDrive_ColumnClick", List, new ColumnClickEventArgs(iColumn));
+            return List.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+        };
+
+        Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, sort(1));
+        Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, sort(1));
+        Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, sort(3));
+        Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, sort(3));
+        Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, sort(0));
+        Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, sort(0));
+    }
+
+    [Fact]
     public void LockedDriveReopensWithItsFiles()
     {
         OpenDrive("l");
@@ -266,6 +328,8 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
         Click("toolStripButtonLock_Click");
         Assert.Null(Selected);
         Assert.Empty(List.Items);
+        Assert.False(Field<ToolStripItem>(m_Form, "toolStripButtonChgPass").Enabled);
+        Assert.False(Field<ToolStripItem>(m_Form, "toolStripButtonRmvTV").Enabled);
         TreeNode node = Module1.SDFindDriveNode(m_Form, S(Container("l")));
         Assert.False(Module1.SDIsNodeOpen(m_pSD, node));
 
@@ -279,33 +343,62 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     {
         OpenDrive("b");
         m_Form.DoAddFile(List, new[] { Outside("v.txt", "v1") });
-        Assert.True(Module1.SDLockNode(m_pSD, Selected));
-        Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
-        File.WriteAllText(Work("v.txt"), "v2");
+        foreach (string v in new[] { "v2", "v3" })
+        {
+            Assert.True(Module1.SDLockNode(m_pSD, Selected));
+            Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
+            File.WriteAllText(Work("v.txt"), v);
+        }
         Assert.True(Module1.SDLockNode(m_pSD, Selected));
 
-        uint dwCount;
-        tag_TLSSelFil* pBackups = Module1.SDListBackups(m_pSD, Selected, &dwCount);
-        Assert.True(m_Form.DoRestoreSharedDrive(Selected, pBackups[0].szName));
-        Module1.LSFree(pBackups);
+        // Newest first: v2, v1, the empty drive; the second one is chosen.
+        List<string> seen = WithDialogs(() => Click("tbSharedDriveRestore_Click"), f =>
+        {
+            ListView lvInfo = Field<ListView>(f, "lvInfo");
+            lvInfo.Items[0].Selected = false;
+            lvInfo.Items[1].Selected = true;
+            Field<Button>(f, "btnOk").PerformClick();
+        });
+        Assert.Equal(new[] { "GUIDlgListview" }, seen);
         Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
         Assert.Equal("v1", File.ReadAllText(Work("v.txt")));
     }
 
     [Fact]
-    public void ResetFreesADriveHeldByAnotherUser()
+    public void ResetFreesAClosedDriveLeftLockedByAnotherUser()
     {
         Assert.True(m_Form.DoAddSharedDrive(Container("s"), S("pw")));
+        ToolStripItem reset = Field<ToolStripItem>(m_Form, "tbSharedDriveReset");
+        Assert.False(reset.Enabled);
         File.WriteAllText(Container("s") + ".lock", "someone-else\n");
         m_Form.DoUpdateTree(Selected);
-        Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
-        Assert.True(Module1.SDIsNodeReadOnly(m_pSD, Selected));
+        Assert.True(reset.Enabled);
 
         Click("tbSharedDriveReset_Click");
         Assert.False(File.Exists(Container("s") + ".lock"));
-        Assert.False(Module1.SDIsNodeOpen(m_pSD, Selected));
+        Assert.False(reset.Enabled);
         Assert.True(m_Form.DoUnLockSharedDrive(Selected, S("pw")));
         Assert.False(Module1.SDIsNodeReadOnly(m_pSD, Selected));
+    }
+
+    [Fact]
+    public void SettingsSavedInTheDialogAreNotUndoneByTheWindow()
+    {
+        Module1.LSSetSetting(m_Form.m_pLSOwner, "OnTop", "0");
+        WithDialogs(() => Click("toolStripButtonSettings_Click"), f =>
+        {
+            ((CheckBox)f.Controls.Find("chkOnTop", true)[0]).Checked = true;
+            ((CheckBox)f.Controls.Find("chkAutostart", true)[0]).Checked = true;
+            ((Button)f.Controls.Find("btnOk", true)[0]).PerformClick();
+        });
+        ToolStripMenuItem autostart = Field<ToolStripMenuItem>(m_Form, "toolStripMenuItemAutostart");
+        Assert.True(autostart.Checked);
+        Assert.Equal(1, Module1.LSGetSettingInt(m_Form.m_pLSOwner, "HostAutostart", 0));
+
+        autostart.PerformClick();
+        Assert.Equal(1, Module1.LSGetSettingInt(m_Form.m_pLSOwner, "OnTop", 0));
+        Assert.Equal(0, Module1.LSGetSettingInt(m_Form.m_pLSOwner, "HostAutostart", 1));
+        Assert.Equal(0, Module1.LSGetSettingInt(m_Form.m_pLSOwner, "Autostart", 1));
     }
 
     [Fact]

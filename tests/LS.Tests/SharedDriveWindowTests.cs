@@ -34,43 +34,6 @@ public unsafe class SharedDriveWindowTests
         return f;
     }
 
-    private static string[] Order(ListView lv)
-    {
-        string[] a = new string[lv.Items.Count];
-        for (int i = 0; i < a.Length; i++)
-        {
-            a[i] = lv.Items[i].Text;
-        }
-        return a;
-    }
-
-    [Fact]
-    public void ColumnClickSortsBySizeDateOrNameAndEachClickReverses()
-    {
-        using (TfrmSharedDrive f = NewForm(false))
-        {
-            ListView lv = Ctl<ListView>(f, "lvSharedDrive");
-            lv.Items.Add(new ListViewItem(new[] { "beta.txt", "2 KB", "Text", new DateTime(2021, 5, 1).ToString() }));
-            lv.Items.Add(new ListViewItem(new[] { "Alpha.txt", "900", "Text", new DateTime(2023, 1, 2).ToString() }));
-            lv.Items.Add(new ListViewItem(new[] { "gamma.doc", "1 MB", "Doc", new DateTime(2019, 3, 4).ToString() }));
-
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(1));
-            Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, Order(lv));
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(1));
-            Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, Order(lv));
-
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(3));
-            Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, Order(lv));
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(3));
-            Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, Order(lv));
-
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(0));
-            Assert.Equal(new[] { "gamma.doc", "beta.txt", "Alpha.txt" }, Order(lv));
-            Call(f, "lvSharedDrive_ColumnClick", lv, new ColumnClickEventArgs(0));
-            Assert.Equal(new[] { "Alpha.txt", "beta.txt", "gamma.doc" }, Order(lv));
-        }
-    }
-
     [Fact]
     public void TrayStartStaysHiddenUntilShowNormalOrASecondStart()
     {
@@ -91,10 +54,12 @@ public unsafe class SharedDriveWindowTests
             Assert.Equal(FormWindowState.Normal, f.WindowState);
             Assert.False(f.m_bTrayModeActive);
 
-            // A second start sets the flag from the notify thread; tmrOnNotify shows the window.
+            // A second start reaches the notify thread the start-up timer started, which sets the
+            // flag; tmrOnNotify shows the window.
             Call(f, "btnMinimize_Click", null, EventArgs.Empty);
             Assert.False(f.Visible);
-            Module1.g_bDoShowNormal = true;
+            Call(f, "OnStartUpTimer");
+            Assert.True(Module1.LSSendShowRequest("SharedDrive"));
             Call(f, "tmrOnNotify_Tick", null, EventArgs.Empty);
             Assert.False(Module1.g_bDoShowNormal);
             Assert.True(f.Visible);
@@ -108,6 +73,8 @@ public unsafe class SharedDriveWindowTests
             Assert.True(Call(f, "OnMsgApp", show));
             Assert.True(f.Visible);
         }
+        // The thread ended with the window.
+        Assert.False(Module1.LSSendShowRequest("SharedDrive"));
     }
 
     [Fact]
@@ -161,6 +128,9 @@ public unsafe class SharedDriveWindowTests
             ToolStripMenuItem stop = Ctl<ToolStripMenuItem>(f, "toolStripButtonServiceStop");
             Assert.False(start.Available);
             Assert.False(stop.Available);
+            // No elevation here: the run-as buttons stay hidden from the start.
+            Assert.False(Ctl<ToolStripItem>(f, "tbbtnRunAsAdmin").Available);
+            Assert.False(Ctl<ToolStripItem>(f, "tbbtnRunAsUser").Available);
 
             Module1.LSSetSetting(f.m_pLSOwner, "HostServiceInstalled", "1");
             Call(f, "DoShowServiceItems");

@@ -9,14 +9,12 @@ namespace SharedDrive
 {
     public partial class TfrmSharedDrive : Form
     {
-        /*  LSMessageBox: Ja/Nein-Abfrage (Schaltflächen in den unteren vier Bits, Bild Frage)  */
-        private const uint LS_MB_YESNO = 0x24;
-
         /*   Start   */
 
         /// <summary>
-        /// Runs once after the window is shown: fills the tree, starts the timers and, when
-        /// bChkUpdate is set, asks the update server (a newer version is told to the user).
+        /// Runs once after the window is shown: fills the tree, starts the timers and the notify
+        /// thread (a second start's request; OnClosedApp or DoDestroy ends it) and, when bChkUpdate
+        /// is set, asks the update server (a newer version is told to the user).
         /// </summary>
         private unsafe void OnStartUpTimer()
         {
@@ -41,6 +39,11 @@ namespace SharedDrive
             tmrOnNotify.Enabled = true;
             tmrUpdate.Enabled = true;
 
+            if (m_pSharedDrive->dwHandle == 0)
+            {
+                Module1.DoStartLSNotifyThread(m_pLSOwner, &m_pSharedDrive->dwHandle);
+            }
+
             if (m_pSharedDrive->LSUserConfig.bChkUpdate != 0 && Module1.SDCheckForUpdate(m_pSharedDrive, false))
             {
                 Module1.SDCheckForUpdate(m_pSharedDrive, true);
@@ -59,26 +62,6 @@ namespace SharedDrive
             Module1.LSFree(pText);
 
             return iRetVal;
-        }
-
-        /// <summary>The container path of the node's drive (folder nodes belong to their drive), or null.</summary>
-        private unsafe string GetNodeContainer(TreeNode pNode)
-        {
-            TSharedDriveItem pItemTag;
-
-            while (pNode != null && pNode.Parent != null)
-            {
-                pNode = pNode.Parent;
-            }
-
-            pItemTag = (pNode != null) ? pNode.Tag as TSharedDriveItem : null;
-
-            if (pItemTag == null || pItemTag.pDriveItem == null)
-            {
-                return null;
-            }
-
-            return Module1.LSString(pItemTag.pDriveItem->szKey);
         }
 
         private static TreeNode FindChildNode(TreeNode pNode, string szText)
@@ -100,7 +83,8 @@ namespace SharedDrive
         /// </summary>
         internal unsafe void DoUpdateTree(TreeNode pNode)
         {
-            string szContainer = GetNodeContainer(pNode);
+            PDriveItem* pItem = Module1.SDGetNodeItem(pNode);
+            string szContainer = (pItem != null) ? Module1.LSString(pItem->szKey) : null;
             List<string> aFolders = new List<string>();
 
             for (; pNode != null && pNode.Parent != null; pNode = pNode.Parent)
@@ -140,8 +124,8 @@ namespace SharedDrive
 
         /// <summary>
         /// Loads the folder of the selected node into lvSharedDrive (empty for a locked drive) and
-        /// shows its place in lblCurPath. SubItems: changed (1), type (2), size in bytes (3); the Tag
-        /// is the index of the item in m_FIDFileList.
+        /// shows its place in lblCurPath. SubItems: size in bytes (1), type (2), changed (3), the
+        /// columns lvSharedDrive_ColumnClick sorts by; the Tag is the index of the item in m_FIDFileList.
         /// </summary>
         private unsafe void DoLSUpdate()
         {
@@ -162,9 +146,9 @@ namespace SharedDrive
 
                 pLVItem = new ListViewItem(Module1.LSString(pItem->szName));
 
-                pLVItem.SubItems.Add(Module1.LSString(pItem->szModified));
-                pLVItem.SubItems.Add((pItem->bFolder != 0) ? Module1.LSGetText("TXT_SD_FOLDER") : Path.GetExtension(pLVItem.Text));
                 pLVItem.SubItems.Add(pItem->qwSize.ToString());
+                pLVItem.SubItems.Add((pItem->bFolder != 0) ? Module1.LSGetText("TXT_SD_FOLDER") : Path.GetExtension(pLVItem.Text));
+                pLVItem.SubItems.Add(Module1.LSString(pItem->szModified));
 
                 pLVItem.Tag = i;
 
@@ -225,7 +209,7 @@ namespace SharedDrive
 
                 if (!bRetVal)
                 {
-                    DoShowMsg(0, "TXT_SD_CREATE_FAILED", szContainer);
+                    DoShowMsg(Module1.LS_MB_ICONERROR, "TXT_SD_CREATE_FAILED", szContainer);
                 }
             }
 
@@ -281,7 +265,7 @@ namespace SharedDrive
             }
             else
             {
-                DoShowMsg(0, "TXT_SD_NOCONTAINER", szContainer);
+                DoShowMsg(Module1.LS_MB_ICONERROR, "TXT_SD_NOCONTAINER", szContainer);
             }
 
             Module1.LSFree(pContainer);
@@ -304,7 +288,7 @@ namespace SharedDrive
 
             if (bRetVal && bAsk)
             {
-                bRetVal = (DoShowMsg(LS_MB_YESNO, "TXT_SD_REMOVEDRIVE", pNode.Text) == (int)tag_TLSEvent.Yes);
+                bRetVal = (DoShowMsg(Module1.LS_MB_YESNO | Module1.LS_MB_ICONQUESTION, "TXT_SD_REMOVEDRIVE", pNode.Text) == (int)tag_TLSEvent.Yes);
             }
 
             if (bRetVal)
@@ -320,26 +304,24 @@ namespace SharedDrive
         private unsafe void toolStripButtonUnLock_Click(object sender, EventArgs e)
         {
             TreeNode pNode = tvSharedDrive.SelectedNode;
-            sbyte* pContainer;
+            PDriveItem* pItem = Module1.SDGetNodeItem(pNode);
             sbyte* pPassword;
 
-            if (pNode == null || Module1.SDIsNodeOpen(m_pSharedDrive, pNode))
+            if (pItem == null || Module1.SDIsNodeOpen(m_pSharedDrive, pNode))
             {
                 return;
             }
 
-            pContainer = Module1.LSStrDup(GetNodeContainer(pNode));
             pPassword = (sbyte*)Module1.LSAlloc(Module1.SD_PASSWORDSIZE);
 
-            /*  Kennwort abfragen (GUIDlgPassword)  */
-            if (Module1.SDAskPassword(m_pLSOwner, pContainer, pPassword, false))
+            /*  Kennwort abfragen (GUIDlgPassword), über dem Feld der Container  */
+            if (Module1.SDAskPassword(m_pLSOwner, pItem->szKey, pPassword, false))
             {
                 DoUnLockSharedDrive(pNode, pPassword);
             }
 
             Module1.memset(pPassword, 0, Module1.SD_PASSWORDSIZE);
             Module1.LSFree(pPassword);
-            Module1.LSFree(pContainer);
         }
 
         /// <summary>Opens the node's drive with pPassword; a wrong password is refused with a message.</summary>
@@ -353,7 +335,7 @@ namespace SharedDrive
             }
             else
             {
-                DoShowMsg(0, "TXT_SD_UNLOCK_FAILED", pNode.Text);
+                DoShowMsg(Module1.LS_MB_ICONERROR, "TXT_SD_UNLOCK_FAILED", pNode.Text);
             }
 
             return bRetVal;
@@ -408,7 +390,7 @@ namespace SharedDrive
 
             if (!bRetVal)
             {
-                DoShowMsg(0, "TXT_SD_RESTORE_FAILED", pNode.Text);
+                DoShowMsg(Module1.LS_MB_ICONERROR, "TXT_SD_RESTORE_FAILED", pNode.Text);
             }
 
             DoUpdateTree(pNode);
@@ -416,7 +398,7 @@ namespace SharedDrive
             return bRetVal;
         }
 
-        /// <summary>Clears the session of the selected open drive (ResetSessionInfo), also a stale one.</summary>
+        /// <summary>Clears the session another user holds on the selected drive (ResetSessionInfo), also a stale one.</summary>
         private unsafe void tbSharedDriveReset_Click(object sender, EventArgs e)
         {
             TreeNode pNode = tvSharedDrive.SelectedNode;
@@ -436,9 +418,38 @@ namespace SharedDrive
             DoSetEnable(true, true, Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode));
         }
 
-        private void tvSharedDrive_BeforeExpand(object sender, TreeViewCancelEventArgs e)
+        /// <summary>The expanding node's folders are read again from the working folder: new ones appear, gone ones go.</summary>
+        private unsafe void tvSharedDrive_BeforeExpand(object sender, TreeViewCancelEventArgs e)
         {
+            string szDir = Module1.SDGetNodePath(m_pSharedDrive, e.Node);
+            string[] aDirs;
+
             m_bExpanding = true;
+
+            if (szDir == null || !Directory.Exists(szDir))
+            {
+                return;
+            }
+
+            aDirs = Directory.GetDirectories(szDir);
+            Array.Sort(aDirs, StringComparer.OrdinalIgnoreCase);
+
+            for (int i = e.Node.Nodes.Count - 1; i >= 0; --i)
+            {
+                if (!Directory.Exists(Path.Combine(szDir, e.Node.Nodes[i].Text)))
+                {
+                    e.Node.Nodes.RemoveAt(i);
+                }
+            }
+
+            /*  Die übrigen Knoten stehen sortiert wie aDirs: neue an ihrer Stelle einfügen  */
+            for (int i = 0; i < aDirs.Length; ++i)
+            {
+                if (FindChildNode(e.Node, Path.GetFileName(aDirs[i])) == null)
+                {
+                    Module1.SDAddFolderNodes(e.Node.Nodes.Insert(Math.Min(i, e.Node.Nodes.Count), Path.GetFileName(aDirs[i])).Nodes, aDirs[i]);
+                }
+            }
         }
 
         /// <summary>A double click on a locked drive unlocks it; on an open one it just expands.</summary>

@@ -63,6 +63,10 @@ namespace SharedDrive
 
             DoShowServiceItems();
 
+            /***  Als Administrator / als Benutzer neu starten: wie OnReg, nur mit Erhöhung   */
+            tbbtnRunAsAdmin.Visible = (m_pSharedDrive->bSharedDriveRec == 0 && Module1.LSIsElevationAvailable(m_pLSOwner));
+            tbbtnRunAsUser.Visible = (m_pSharedDrive->bSharedDriveRec != 0 && Module1.LSIsElevationAvailable(m_pLSOwner));
+
             /***  Schließen-Intervall (Sekunden, 0 = aus)   */
             m_dwAutoCloseDefault = (uint)Math.Max(0, Module1.LSGetSettingInt(m_pLSOwner, "AutoClose", 0));
             m_dwAutoClose = m_dwAutoCloseDefault;
@@ -186,6 +190,9 @@ namespace SharedDrive
 
             if (m_pSharedDrive != null)
             {
+                /*   Notification-Thread, falls das Fenster ohne Schließen freigegeben wird   */
+                Module1.DoCloseLSNotifyThread(m_pLSOwner, &m_pSharedDrive->dwHandle);
+
                 /*   Fenster-Handle der Engine (SDUpdateTree)   */
                 Module1.LSHandleFree(m_pSharedDrive->hGUI);
 
@@ -272,8 +279,9 @@ namespace SharedDrive
             tmrUpdate.Enabled = false;
 
             // A refresh is due after a show from the tray or when the files of an open drive
-            // changed (the engine's watcher sets bChangeEvent).
-            if (m_bOnMsgUpdate || m_pSharedDrive->bChangeEvent != 0)
+            // changed (the engine's watcher sets bChangeEvent). While a name is edited the reload
+            // would end the edit, so it waits (bChangeEvent stays set).
+            if (!m_bLabelEdit && (m_bOnMsgUpdate || m_pSharedDrive->bChangeEvent != 0))
             {
                 m_bOnMsgUpdate = false;
                 m_pSharedDrive->bChangeEvent = 0;
@@ -372,7 +380,8 @@ namespace SharedDrive
                 toolStripButtonLockAllTV.Enabled = bAnyOpen;
                 toolStripButtonChgPass.Enabled = (bTVSelected && bOpen && !bReadOnly);
                 tbSharedDriveRestore.Enabled = (bTVSelected && !bOpen);
-                tbSharedDriveReset.Enabled = (bTVSelected && (!bOpen || bReadOnly));
+                /*   Zurücksetzen: nur eine Sitzung eines anderen Benutzers (auch verwaist)   */
+                tbSharedDriveReset.Enabled = (bTVSelected && Module1.SDIsNodeReadOnly(m_pSharedDrive, pNode));
 
                 toolStripButtonUnLock.Visible = toolStripButtonUnLock.Enabled;
                 toolStripButtonLock.Visible = toolStripButtonLock.Enabled;
