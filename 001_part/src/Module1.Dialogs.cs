@@ -21,7 +21,9 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// What every dialog copies from its owner: product id and user name, the user config and the
-    /// skin, whose flag word (setting "SkinFlags") ApplyColors reads (0 keeps the colours).
+    /// skin. The skin's design has the flag word ApplyColors reads (setting "SkinFlags", 0 keeps the
+    /// colours) and, under its handle, the fixed colour of the setting "SkinColor" (none: the
+    /// variant colours); DestroyGUIDesign frees the handle.
     /// </summary>
     internal static void LSInitDialog(TLSOwner* pLSOwner, out sbyte* pProductID, out sbyte* pUsrNam, out TLSUserConfig* pLSUserConfig, out TLSSkin* pLSSkin)
     {
@@ -30,25 +32,53 @@ internal unsafe partial class Module1
         pLSUserConfig = (TLSUserConfig*)LSAlloc((uint)sizeof(TLSUserConfig));
         LSLoadUserConfig(pLSOwner, pLSUserConfig);
         pLSSkin = (TLSSkin*)LSAlloc((uint)sizeof(TLSSkin));
-        pLSSkin->GUIDesign.dwFlags = LSGetSettingInt(pLSOwner, "SkinFlags", 0);
+        LSLoadGUIDesign(pLSOwner, &pLSSkin->GUIDesign);
     }
 
-    /// <summary>Applies the skin to the control and to every control it holds, each through its ApplyColors.</summary>
+    internal static void LSLoadGUIDesign(TLSOwner* pLSOwner, APMGUIDesign* pDesign)
+    {
+        string sColor = LSGetSetting(pLSOwner, "SkinColor", "");
+        pDesign->dwFlags = LSGetSettingInt(pLSOwner, "SkinFlags", 0);
+        pDesign->hDesign = LSHandleAdd(sColor.Length == 0 ? Color.Empty : ColorTranslator.FromHtml(sColor));
+    }
+
+    /// <summary>
+    /// Applies the skin to the control and to every control (and tool strip item) it holds, each
+    /// through its ApplyColors: with a fixed colour in the design (dwOption 1) or by the flag word.
+    /// </summary>
     internal static void LSApplySkin(TLSSkin* pLSSkin, Control ctl)
     {
         APMGUIDesign* pDesign = &pLSSkin->GUIDesign;
-        if (ctl is Form) ApplyColors(pDesign, (Form)ctl, 0, Color.Empty);
-        else if (ctl is Panel) ApplyColors(pDesign, (Panel)ctl, 0, Color.Empty, false);
-        else if (ctl is GroupBox) ApplyColors(pDesign, (GroupBox)ctl, 0, Color.Empty);
-        else if (ctl is Button) ApplyColors(pDesign, (Button)ctl, 0, Color.Empty);
-        else if (ctl is LinkLabel) ApplyColors(pDesign, (LinkLabel)ctl, 0, Color.Empty);
-        else if (ctl is Label) ApplyColors(pDesign, (Label)ctl, 0, Color.Empty);
-        else if (ctl is CheckBox) ApplyColors(pDesign, (CheckBox)ctl, 0, Color.Empty);
-        else if (ctl is RadioButton) ApplyColors(pDesign, (RadioButton)ctl, 0, Color.Empty);
-        else if (ctl is TextBox) ApplyColors(pDesign, (TextBox)ctl, 0, Color.Empty);
-        else if (ctl is RichTextBox) ApplyColors(pDesign, (RichTextBox)ctl, 0, Color.Empty, false);
-        else if (ctl is ListView) ApplyColors(pDesign, (ListView)ctl, 0, Color.Empty);
-        else if (ctl is ComboBox) ApplyColors(pDesign, (ComboBox)ctl, 0, Color.Empty);
+        object oColor = LSHandleGet(pDesign->hDesign);
+        Color def = oColor is Color ? (Color)oColor : Color.Empty;
+        uint dwOption = def.IsEmpty ? 0u : 1u;
+        if (ctl is Form) ApplyColors(pDesign, (Form)ctl, dwOption, def);
+        else if (ctl is Panel) ApplyColors(pDesign, (Panel)ctl, dwOption, def, false);
+        else if (ctl is GroupBox) ApplyColors(pDesign, (GroupBox)ctl, dwOption, def);
+        else if (ctl is Button) ApplyColors(pDesign, (Button)ctl, dwOption, def);
+        else if (ctl is LinkLabel) ApplyColors(pDesign, (LinkLabel)ctl, dwOption, def);
+        else if (ctl is Label) ApplyColors(pDesign, (Label)ctl, dwOption, def);
+        else if (ctl is CheckBox) ApplyColors(pDesign, (CheckBox)ctl, dwOption, def);
+        else if (ctl is RadioButton) ApplyColors(pDesign, (RadioButton)ctl, dwOption, def);
+        else if (ctl is TextBox) ApplyColors(pDesign, (TextBox)ctl, dwOption, def);
+        else if (ctl is RichTextBox) ApplyColors(pDesign, (RichTextBox)ctl, dwOption, def, false);
+        else if (ctl is ListView) ApplyColors(pDesign, (ListView)ctl, dwOption, def);
+        else if (ctl is TreeView) ApplyColors(pDesign, (TreeView)ctl, dwOption, def);
+        else if (ctl is Splitter) ApplyColors(pDesign, (Splitter)ctl, dwOption, def);
+        else if (ctl is ComboBox) ApplyColors(pDesign, (ComboBox)ctl, dwOption, def);
+        else if (ctl is ToolStrip)
+        {
+            ApplyColors(pDesign, (ToolStrip)ctl, dwOption, def, SystemColors.ControlText);
+            foreach (ToolStripItem item in ((ToolStrip)ctl).Items)
+            {
+                if (item is ToolStripDropDownButton) ApplyColors(pDesign, (ToolStripDropDownButton)item, dwOption, def);
+                else if (item is ToolStripButton) ApplyColors(pDesign, (ToolStripButton)item, dwOption, def);
+                else if (item is ToolStripLabel) ApplyColors(pDesign, (ToolStripLabel)item, dwOption, def);
+                else if (item is ToolStripSeparator) ApplyColors(pDesign, (ToolStripSeparator)item, dwOption, def);
+                else if (item is ToolStripComboBox) ApplyColors(pDesign, (ToolStripComboBox)item, dwOption, def);
+                else if (item is ToolStripTextBox) ApplyColors(pDesign, (ToolStripTextBox)item, dwOption, def);
+            }
+        }
         foreach (Control child in ctl.Controls)
         {
             LSApplySkin(pLSSkin, child);
@@ -58,7 +88,7 @@ internal unsafe partial class Module1
     /// <summary>The C string in the ANSI code of the library (LSStrDup).</summary>
     internal static string LSAnsiString(sbyte* p)
     {
-        return p == null ? "" : new string(p, 0, (int)strlen(p), Encoding.Default);
+        return LSString(p) ?? "";
     }
 
     /// <summary>Copies s to the buffer of dwSize bytes as a C string, cut to fit.</summary>
@@ -340,7 +370,7 @@ internal unsafe partial class Module1
         }
         TLSUserConfig* pLSUserConfig = (TLSUserConfig*)LSAlloc((uint)sizeof(TLSUserConfig));
         TLSSkin* pLSSkin = (TLSSkin*)LSAlloc((uint)sizeof(TLSSkin));
-        pLSSkin->GUIDesign.dwFlags = LSGetSettingInt(pLSOwner, "SkinFlags", 0);
+        LSLoadGUIDesign(pLSOwner, &pLSSkin->GUIDesign);
         using (Form frmSettings = new Form())
         {
             frmSettings.Name = "frmSettings";
@@ -419,6 +449,7 @@ internal unsafe partial class Module1
                 bRetVal = true;
             }
         }
+        DestroyGUIDesign(&pLSSkin->GUIDesign);
         delete(pLSSkin);
         delete(pLSUserConfig);
         return bRetVal;

@@ -8,7 +8,8 @@ using System.Windows.Forms;
 /// <summary>
 /// The notify thread: a listener on 127.0.0.1 whose port is kept in "&lt;product&gt;.notify" in
 /// the user's config folder. A second start sends "SHOW &lt;product&gt;", the thread sets
-/// g_bDoShowNormal (the window's tmrOnNotify shows it) and answers "OK". Also the GUI state
+/// g_bDoShowNormal (the window's tmrOnNotify shows it), posts message 2035 to the owner's window
+/// (the message filter shows it) and answers "OK". Also the GUI state
 /// (jut/jot) and the update check.
 /// </summary>
 internal unsafe partial class Module1
@@ -18,6 +19,7 @@ internal unsafe partial class Module1
         public TcpListener Listener;
         public Thread Thread;
         public string ProductID;
+        public TLSOwner* pLSOwner;
         public string PortFile;
         public int iPort;
     }
@@ -32,6 +34,7 @@ internal unsafe partial class Module1
     {
         TLSNotifyThread t = new TLSNotifyThread();
         t.ProductID = GetOwnerData(pLSOwner).ProductID;
+        t.pLSOwner = pLSOwner;
         t.PortFile = LSNotifyFile(t.ProductID);
         t.Listener = new TcpListener(IPAddress.Loopback, 0);
         t.Listener.Start();
@@ -69,6 +72,11 @@ internal unsafe partial class Module1
                     if (r.ReadLine() == "SHOW " + t.ProductID)
                     {
                         g_bDoShowNormal = true;
+                        // Through the message filters, message 2035 reaches DoShowNormal at once.
+                        if (t.pLSOwner->hWindow != null)
+                        {
+                            PostMessageW(t.pLSOwner->hWindow, 2035, 0, 0);
+                        }
                         w.WriteLine("OK");
                     }
                 }

@@ -75,6 +75,7 @@ namespace SELVONOR
             this.m_pLSUserConfig = null;
             if (this.m_pLSSkin != null)
             {
+                Module1.DestroyGUIDesign(&this.m_pLSSkin->GUIDesign);
                 Module1.delete((void*)this.m_pLSSkin);
             }
             this.m_pLSSkin = null;

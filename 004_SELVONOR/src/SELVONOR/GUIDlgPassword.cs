@@ -99,7 +99,10 @@ namespace SELVONOR
 				Module1.delete((void*)m_pLSUserConfig);
 			m_pLSUserConfig = null;
 			if(m_pLSSkin != null)
+			{
+				Module1.DestroyGUIDesign(&m_pLSSkin->GUIDesign);
 				Module1.delete((void*)m_pLSSkin);
+			}
 			m_pLSSkin = null;
 			if(components != null)
 				((IDisposable)(components)).Dispose();

@@ -139,6 +139,7 @@ namespace SELVONOR
 
             if (m_pLSSkin != null)
             {
+                Module1.DestroyGUIDesign(&m_pLSSkin->GUIDesign);
                 Module1.delete((void*)m_pLSSkin);
                 m_pLSSkin = null;
             }

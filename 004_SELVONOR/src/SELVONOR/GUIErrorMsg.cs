@@ -59,7 +59,7 @@ namespace SELVONOR
             m_pLSFile = null;
             if (m_pLSUserConfig != null) Module1.delete((void*)m_pLSUserConfig);
             m_pLSUserConfig = null;
-            if (m_pLSSkin != null) Module1.delete((void*)m_pLSSkin);
+            if (m_pLSSkin != null) { Module1.DestroyGUIDesign(&m_pLSSkin->GUIDesign); Module1.delete((void*)m_pLSSkin); }
             m_pLSSkin = null;
             IDisposable disposable;
             // The container only exists once InitializeComponent has run; it owns the timer and

@@ -92,6 +92,7 @@ namespace SELVONOR
 			m_pLSUserConfig = null;
 			if (m_pLSSkin != null)
 			{
+				Module1.DestroyGUIDesign(&m_pLSSkin->GUIDesign);
 				Module1.delete((void*)m_pLSSkin);
 			}
 			m_pLSSkin = null;

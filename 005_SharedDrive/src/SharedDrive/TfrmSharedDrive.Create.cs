@@ -6,17 +6,13 @@ namespace SharedDrive
     public partial class TfrmSharedDrive : Form
     {
         /// <summary>
-        /// Makes the owner, the user config, the drive state, the lists and the tools, then builds
-        /// the controls.
+        /// Makes the owner, the user config and skin, the drive state, the lists and the tools, then
+        /// builds the controls and applies the skin.
         /// </summary>
         public unsafe TfrmSharedDrive()
         {
             m_pLSOwner = Module1.CreateLSOwner("SharedDrive");
-            m_pProductID = Module1.LSGetProductID(m_pLSOwner);
-            m_pUsrNam = Module1.LSGetUserName(m_pLSOwner);
-            m_pLSUserConfig = (TLSUserConfig*)Module1.LSAlloc((uint)sizeof(TLSUserConfig));
-            Module1.LSLoadUserConfig(m_pLSOwner, m_pLSUserConfig);
-            m_pLSSkin = (TLSSkin*)Module1.LSAlloc((uint)sizeof(TLSSkin));
+            Module1.LSInitDialog(m_pLSOwner, out m_pProductID, out m_pUsrNam, out m_pLSUserConfig, out m_pLSSkin);
             m_pSharedDrive = (TSharedDrive*)Module1.LSAlloc((uint)sizeof(TSharedDrive));
             m_pSharedDrive->LSUserConfig = *m_pLSUserConfig;
             m_pTVFIDList = Module1.CreateLSList();
@@ -38,6 +34,8 @@ namespace SharedDrive
             lvSharedDrive.Columns.Add(Module1.LSGetText("TXT_SD_COL_CHANGED"), 120);
 
             lvSharedDrive.BeforeLabelEdit += lvSharedDrive_BeforeLabelEdit;
+
+            Module1.LSApplySkin(m_pLSSkin, this);
         }
     }
 }

@@ -37,6 +37,9 @@ namespace SharedDrive
         {
             int iLeft, iTop, iWidth, iHeight;
 
+            // The owner's window is this one: the LS messages (2035 from a second start) go here.
+            m_pLSOwner->hWindow = (HWND__*)Handle.ToPointer();
+
             /*   Rahmen und Fensterstil merken (Rückkehr aus dem Tray / Maximieren)   */
             m_FormBorderStyle = FormBorderStyle;
             m_lOldStyle = CreateParams.Style;
