@@ -1,5 +1,7 @@
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
+using SELVONOR;
 using Xunit;
 
 /// <summary>ApplyColors as the dialogs' skins use it: the design's flag word decides.</summary>
@@ -101,5 +103,22 @@ public unsafe class ApplyColorsTests
         Assert.True(stripBoth.Visible);
         Assert.Equal(Color.Blue, stripBoth.BackColor);
         Assert.Equal(Color.Green, stripBoth.ForeColor);
+    }
+
+    [Fact]
+    public void SkinFromTheSettingsColoursADialogAndItsHandleIsFreedWithIt()
+    {
+        TLSOwner* owner = Module1.CreateLSOwner("SkinTest");
+        Module1.LSSetSetting(owner, "SkinColor", "#0000FF");
+        Module1.LSSetSetting(owner, "SkinFlags", "4");
+        GUIImportSave dlg = new GUIImportSave(owner, null, null);
+        int hDesign = dlg.m_pLSSkin->GUIDesign.hDesign;
+        Button btn = (Button)typeof(GUIImportSave).GetField("btnForward", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
+
+        Assert.Equal(Color.Blue, btn.ForeColor);
+        Assert.Equal(Color.Blue, dlg.BackColor);
+        dlg.Dispose();
+        Assert.Null(Module1.LSHandleGet(hDesign));
+        Module1.FreeLSOwner(owner);
     }
 }

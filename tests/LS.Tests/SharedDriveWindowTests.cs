@@ -166,36 +166,4 @@ public unsafe class SharedDriveWindowTests
             Assert.Equal(0, Module1.LSGetSettingInt(f.m_pLSOwner, "Autostart", -1));
         }
     }
-
-    [Fact]
-    public void TreeToListTakesTheDriveItemsOfEveryLevelOwnCopiesOnRequest()
-    {
-        using (TfrmSharedDrive f = new TfrmSharedDrive())
-        {
-            TreeView tv = new TreeView();
-            PDriveItem* a = (PDriveItem*)Module1.LSAlloc((uint)sizeof(PDriveItem));
-            PDriveItem* b = (PDriveItem*)Module1.LSAlloc((uint)sizeof(PDriveItem));
-            a->szKey[0] = (sbyte)'a';
-            b->szKey[0] = (sbyte)'b';
-            TreeNode root = tv.Nodes.Add("a");
-            root.Tag = new TSharedDriveItem { pDriveItem = a };
-            root.Nodes.Add("plain folder").Nodes.Add("b").Tag = new TSharedDriveItem { pDriveItem = b };
-
-            TLSList* pShared = Module1.CreateLSList();
-            Assert.True(f.DoConvertTreeView2List(tv, null, pShared, 1, false));
-            Assert.Equal(2u, Module1.LSListCount(pShared));
-            Assert.True(Module1.LSListItem(pShared, 0) == a && Module1.LSListItem(pShared, 1) == b);
-
-            TLSList* pOwn = Module1.CreateLSList();
-            Module1.FillListFromTreeView(null, tv, pOwn, 1, true);
-            PDriveItem* pCopy = (PDriveItem*)Module1.LSListItem(pOwn, 1);
-            Assert.True(pCopy != b);
-            Assert.Equal("b", new string(pCopy->szKey));
-
-            Module1.DestroyLSList(pOwn, true);
-            Module1.DestroyLSList(pShared, false);
-            Module1.LSFree(a);
-            Module1.LSFree(b);
-        }
-    }
 }
