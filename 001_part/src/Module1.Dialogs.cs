@@ -198,12 +198,6 @@ internal unsafe partial class Module1
         return pProductID != null ? LSString(pProductID) : (data != null ? data.ProductID : "");
     }
 
-    private static string LSOwnerUserName(TLSOwner* pLSOwner)
-    {
-        TLSOwnerData data = GetOwnerData(pLSOwner);
-        return data != null ? data.UserName : Environment.UserName;
-    }
-
     /// <summary>
     /// Asks the licence server to register (bTrial: to start the trial). On a refusal with bShow the
     /// reason is shown and the registration page is offered. True only when the server grants it.

@@ -319,10 +319,16 @@ internal unsafe partial class Module1
         return LSStrDup(data != null ? data.ProductID : "");
     }
 
-    internal static sbyte* LSGetUserName(TLSOwner* pOwner)
+    /// <summary>The owner's user, or the one logged on when there is no owner.</summary>
+    internal static string LSOwnerUserName(TLSOwner* pOwner)
     {
         TLSOwnerData data = GetOwnerData(pOwner);
-        return LSStrDup(data != null ? data.UserName : Environment.UserName);
+        return data != null ? data.UserName : Environment.UserName;
+    }
+
+    internal static sbyte* LSGetUserName(TLSOwner* pOwner)
+    {
+        return LSStrDup(LSOwnerUserName(pOwner));
     }
 
     /*  Settings: one plain "key=value" file per program under the user's config folder  */

@@ -16,12 +16,6 @@ internal unsafe partial class Module1
 {
     /*  Hilfsfunktionen  */
 
-    private static string SDUserName(TSharedDrive* pSharedDrive)
-    {
-        TLSOwnerData data = GetOwnerData(pSharedDrive->pLSOwner);
-        return data != null ? data.UserName : Environment.UserName;
-    }
-
     private static List<string> SDGetDriveList(TSharedDrive* pSharedDrive)
     {
         List<string> list = new List<string>();
@@ -77,7 +71,7 @@ internal unsafe partial class Module1
     private static bool SDIsReadOnly(TSharedDrive* pSharedDrive, TDDSessionInfo* pSessionInfo)
     {
         return pSessionInfo->bLocked != 0 && pSessionInfo->szUserLocked[0] != 0
-            && !string.Equals(LSString(pSessionInfo->szUserLocked), SDUserName(pSharedDrive), StringComparison.OrdinalIgnoreCase);
+            && !string.Equals(LSString(pSessionInfo->szUserLocked), LSOwnerUserName(pSharedDrive->pLSOwner), StringComparison.OrdinalIgnoreCase);
     }
 
     /// <summary>Names user (cut to the field) as the one holding the session, through SetSessionLockedUser.</summary>
@@ -274,9 +268,9 @@ internal unsafe partial class Module1
         {
             if (bLock)
             {
-                File.WriteAllText(container + ".lock", SDUserName(pSharedDrive) + Environment.NewLine);
+                File.WriteAllText(container + ".lock", LSOwnerUserName(pSharedDrive->pLSOwner) + Environment.NewLine);
                 SetSessionLocked(pSharedDrive, pSessionInfo, true);
-                SDSetLockedUser(pSharedDrive, pSessionInfo, SDUserName(pSharedDrive));
+                SDSetLockedUser(pSharedDrive, pSessionInfo, LSOwnerUserName(pSharedDrive->pLSOwner));
             }
             else
             {
@@ -354,7 +348,7 @@ internal unsafe partial class Module1
             if (bRetVal)
             {
                 string user = SDReadLockFile(container);
-                if (user != null && !string.Equals(user, SDUserName(pSharedDrive), StringComparison.OrdinalIgnoreCase))
+                if (user != null && !string.Equals(user, LSOwnerUserName(pSharedDrive->pLSOwner), StringComparison.OrdinalIgnoreCase))
                 {
                     SetSessionLocked(pSharedDrive, pSessionInfo, true);
                     SDSetLockedUser(pSharedDrive, pSessionInfo, user);
