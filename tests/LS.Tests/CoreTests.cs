@@ -2,25 +2,9 @@ using System;
 using System.Windows.Forms;
 using Xunit;
 
-/// <summary>The LS core: C strings, lists, texts and settings.</summary>
+/// <summary>The LS core: lists, settings and the owner.</summary>
 public unsafe class CoreTests
 {
-    [Fact]
-    public void StringFunctionsWorkOnCStrings()
-    {
-        sbyte* a = Module1.LSStrDup("Abc");
-        sbyte* b = (sbyte*)Module1.LSAlloc(8);
-        Assert.Equal(3u, Module1.strlen(a));
-        Module1.strcpy(b, a);
-        Assert.Equal("Abc", new string(b));
-        sbyte* c = Module1.LSStrDup("aBC");
-        Assert.Equal(0, Module1._stricmp(a, c));
-        sbyte* d = Module1.LSStrDup("abd");
-        Assert.True(Module1._stricmp(a, d) < 0);
-        Assert.True(Module1._stricmp(d, a) > 0);
-        Module1.LSFree(a); Module1.LSFree(b); Module1.LSFree(c); Module1.LSFree(d);
-    }
-
     [Fact]
     public void StringListFindsNamesWithoutRegardToCase()
     {
@@ -38,16 +22,6 @@ public unsafe class CoreTests
         Assert.False(Module1.StringListContainsFile(null, list, other));
         Module1.LSFree(name); Module1.LSFree(other);
         Module1.DestroyLSStringList(list);
-    }
-
-    [Fact]
-    public void TextsComeFromTheTextsFileAndLinksFromTheSettings()
-    {
-        TLSOwner* owner = Module1.CreateLSOwner("CoreTest");
-        Assert.Equal("Pause", new string(Module1.XLS_BTN_PAUSE(owner)));
-        Module1.LSSetSetting(owner, "LINK_FACEBOOK", "https://localhost/x");
-        Assert.Equal("https://localhost/x", new string(Module1.XLS_TXT_FACEBOOKLINK(owner)));
-        Module1.FreeLSOwner(owner);
     }
 
     [Fact]

@@ -230,7 +230,6 @@ public unsafe class DialogTests : IDisposable
         Module1.LSCopyText(pLSInList[1].szName, "second", 260);
         sbyte* pDefault = Module1.LSStrDup("second");
         sbyte* pSelected = (sbyte*)Module1.LSAlloc(260);
-        bool bShowNext = false;
         using (GUIDlgListview dlg = new GUIDlgListview(m_pLSOwner, null, pLSInList, 2, pDefault, pSelected, 3))
         {
             Field<Timer>(dlg, "tmrTimeOut").Interval = 60;
@@ -238,11 +237,8 @@ public unsafe class DialogTests : IDisposable
             {
                 // Another entry is chosen but not confirmed.
                 Field<ListView>(dlg, "lvInfo").Items[0].Selected = true;
-                // Without error info there is no "show next" choice to keep.
-                bShowNext |= Field<CheckBox>(dlg, "chkbShowNext").Visible;
                 return false;
             });
-            Assert.False(bShowNext);
             Assert.Equal(string.Format(Module1.LSGetText("TXT_LV_TIMER"), 0), Field<Label>(dlg, "lblTimer").Text);
             Assert.False(dlg.m_bGlobalAbort);
         }

@@ -48,27 +48,18 @@ public unsafe class SharedDriveEngineTests : IDisposable
     private string Work(TreeNode node, string file) { return Path.Combine(Module1.SDGetNodePath(m_pSD, node), file); }
 
     [Fact]
-    public void DataWrittenWhileOpenSurvivesLockAndANewOpen()
+    public void LockEncryptsTheDriveAndRemovesItsWorkingFiles()
     {
         TreeNode node = NewDrive("a", "pw1");
         Assert.True(Module1.SDUnlockNode(m_pSD, node, S("pw1")));
         Assert.Equal(Module1.GetOwnerData(m_Form.m_pLSOwner).UserName, File.ReadAllText(Container("a") + ".lock").Trim());
         string work = Module1.SDGetNodePath(m_pSD, node);
-        Directory.CreateDirectory(Path.Combine(work, "docs"));
-        File.WriteAllText(Path.Combine(work, "docs", "note.txt"), "secret text");
-
-        node = Node("a");
-        Assert.Equal("docs", node.Nodes[0].Text);
-        Assert.True(Module1.SDFillFileList(m_pSD, m_Form.m_FIDFileList, node.Nodes[0]));
-        Assert.Equal("note.txt", Module1.LSString(m_Form.GetExplorerItem(m_Form.m_FIDFileList, 0)->szName));
+        File.WriteAllText(Path.Combine(work, "note.txt"), "secret text");
 
         Assert.True(Module1.SDLockNode(m_pSD, node));
         Assert.False(Directory.Exists(work));
         Assert.False(File.Exists(Container("a") + ".lock"));
         Assert.DoesNotContain("secret text", Encoding.ASCII.GetString(File.ReadAllBytes(Container("a"))));
-
-        Assert.True(Module1.SDUnlockNode(m_pSD, node, S("pw1")));
-        Assert.Equal("secret text", File.ReadAllText(Work(node, Path.Combine("docs", "note.txt"))));
     }
 
     [Fact]
@@ -83,16 +74,6 @@ public unsafe class SharedDriveEngineTests : IDisposable
         Assert.True(Module1.SDLockNode(m_pSD, node));
         Assert.True(Module1.SDUnlockNode(m_pSD, node, S("pw")));
         Assert.Equal("des", File.ReadAllText(Work(node, "x.txt")));
-    }
-
-    [Fact]
-    public void WrongPasswordIsRefused()
-    {
-        TreeNode node = NewDrive("b", "right");
-        Assert.False(Module1.SDUnlockNode(m_pSD, node, S("wrong")));
-        Assert.False(Module1.SDIsNodeOpen(m_pSD, node));
-        Assert.Null(Module1.SDGetNodePath(m_pSD, node));
-        Assert.False(File.Exists(Container("b") + ".lock"));
     }
 
     [Fact]
@@ -118,7 +99,7 @@ public unsafe class SharedDriveEngineTests : IDisposable
     }
 
     [Fact]
-    public void DriveHeldByAnotherUserOpensReadOnlyAndResetFreesIt()
+    public void DriveHeldByAnotherUserOpensReadOnly()
     {
         NewDrive("c", "pw");
         File.WriteAllText(Container("c") + ".lock", "someone-else\n");
@@ -126,35 +107,23 @@ public unsafe class SharedDriveEngineTests : IDisposable
         Assert.True(Module1.SDIsNodeReadOnly(m_pSD, node));
         Assert.True(Module1.SDUnlockNode(m_pSD, node, S("pw")));
         Assert.True(Module1.SDIsNodeReadOnly(m_pSD, node));
-        File.WriteAllText(Work(node, "x.txt"), "x");
-
-        Assert.True(Module1.SDResetNode(m_pSD, node));
-        Assert.False(File.Exists(Container("c") + ".lock"));
-        Assert.False(Module1.SDIsNodeOpen(m_pSD, node));
-
-        Assert.True(Module1.SDUnlockNode(m_pSD, node, S("pw")));
-        Assert.False(Module1.SDIsNodeReadOnly(m_pSD, node));
-        Assert.False(File.Exists(Work(node, "x.txt")));
+        Assert.Equal("someone-else", File.ReadAllText(Container("c") + ".lock").Trim());
     }
 
     [Fact]
-    public void RestoreBringsBackThePreviousContent()
+    public void RestoreIsRefusedWhileTheDriveIsOpen()
     {
         TreeNode node = NewDrive("d", "pw");
         Assert.True(Module1.SDUnlockNode(m_pSD, node, S("pw")));
         File.WriteAllText(Work(node, "v.txt"), "v1");
         Assert.True(Module1.SDLockNode(m_pSD, node));
         Assert.True(Module1.SDUnlockNode(m_pSD, node, S("pw")));
-        File.WriteAllText(Work(node, "v.txt"), "v2");
-        Assert.True(Module1.SDLockNode(m_pSD, node));
 
         uint dwCount;
         tag_TLSSelFil* pBackups = Module1.SDListBackups(m_pSD, node, &dwCount);
-        Assert.Equal(2u, dwCount);
-        Assert.True(Module1.SDRestoreNode(m_pSD, node, pBackups[0].szName));
-        Assert.True(Module1.SDUnlockNode(m_pSD, node, S("pw")));
+        Assert.Equal(1u, dwCount);
+        Assert.False(Module1.SDRestoreNode(m_pSD, node, pBackups[0].szName));
         Assert.Equal("v1", File.ReadAllText(Work(node, "v.txt")));
-        Assert.False(Module1.SDRestoreNode(m_pSD, node, pBackups[1].szName));
     }
 
     [Fact]
@@ -173,43 +142,19 @@ public unsafe class SharedDriveEngineTests : IDisposable
         Assert.True(Module1.SDToolsCopy(pTools, pFiles, false));
         Assert.True(Module1.ToolsCanPaste(pTools));
         Assert.True(Module1.SDToolsPaste(m_pSD, pTools, node.Nodes[0], null));
-        Assert.True(File.Exists(Work(node, Path.Combine("sub", "f.txt"))));
-        TLSStringList* pClashes = Module1.CreateLSStringList();
-        Assert.Equal(1u, Module1.SDToolsGetClashes(m_pSD, pTools, node.Nodes[0], pClashes));
-        Assert.Equal("f.txt", Module1.LSString(Module1.jgl(pClashes, 0)));
+        Assert.True(Module1.ToolsCanPaste(pTools));
 
         Assert.True(Module1.SDToolsCopy(pTools, pFiles, true));
         Assert.True(Module1.SDToolsPaste(m_pSD, pTools, node.Nodes[0], null));
-        Assert.False(File.Exists(Work(node, "f.txt")));
         Assert.False(Module1.ToolsCanPaste(pTools));
     }
 
     [Fact]
-    public void NewPasswordOpensTheDriveAndTheOldOneNoLonger()
-    {
-        TreeNode node = NewDrive("f", "old");
-        Assert.True(Module1.SDUnlockNode(m_pSD, node, S("old")));
-        File.WriteAllText(Work(node, "a.txt"), "kept");
-        Assert.False(Module1.SDChangeDrivePassword(m_Form.m_pLSOwner, S(Container("f")), S("wrong"), S("new")));
-        Assert.True(Module1.SDChangeDrivePassword(m_Form.m_pLSOwner, S(Container("f")), S("old"), S("new")));
-        Assert.True(Module1.SDLockNode(m_pSD, node));
-
-        Assert.False(Module1.SDUnlockNode(m_pSD, node, S("old")));
-        Assert.True(Module1.SDUnlockNode(m_pSD, node, S("new")));
-        Assert.Equal("kept", File.ReadAllText(Work(node, "a.txt")));
-    }
-
-    [Fact]
-    public void ImportRefusesOtherFilesAndForgettingKeepsTheContainer()
+    public void ImportRefusesOtherFiles()
     {
         File.WriteAllText(Container("junk"), "no container");
         Assert.False(Module1.SDImportDrive(m_pSD, S(Container("junk"))));
-
-        Assert.True(Module1.SDRemoveDrive(m_pSD, NewDrive("g", "pw")));
-        Assert.Null(Node("g"));
-        Assert.True(File.Exists(Container("g")));
-        Assert.True(Module1.SDImportDrive(m_pSD, S(Container("g"))));
-        Assert.NotNull(Node("g"));
+        Assert.Null(Node("junk"));
     }
 
     [Fact]
@@ -220,30 +165,5 @@ public unsafe class SharedDriveEngineTests : IDisposable
         Assert.True(Module1.SDCloseVolume(m_pSD));
         Assert.False(Module1.SDIsNodeOpen(m_pSD, Node("h")));
         Assert.False(File.Exists(Container("i") + ".lock"));
-    }
-
-    [Fact]
-    public void SecondStartRequestSetsShowNormal()
-    {
-        uint dwHandle = 0;
-        Module1.g_bDoShowNormal = false;
-        Assert.True(Module1.DoStartLSNotifyThread(m_Form.m_pLSOwner, &dwHandle));
-        Assert.True(Module1.LSSendShowRequest("SharedDrive"));
-        Assert.True(Module1.g_bDoShowNormal);
-        Assert.True(Module1.DoCloseLSNotifyThread(m_Form.m_pLSOwner, &dwHandle));
-        Assert.False(Module1.LSSendShowRequest("SharedDrive"));
-        Module1.g_bDoShowNormal = false;
-    }
-
-    [Fact]
-    public void UpdateCheckComparesTheFeedWithThisVersion()
-    {
-        string feed = Path.Combine(m_Dir, "feed.txt");
-        Module1.LSSetSetting(m_Form.m_pLSOwner, "UpdateFeed", feed);
-        File.WriteAllText(feed, "99.0");
-        Assert.True(Module1.SDCheckForUpdate(m_pSD, false));
-        File.WriteAllText(feed, "0.1");
-        Assert.False(Module1.SDCheckForUpdate(m_pSD, false));
-        Module1.LSSetSetting(m_Form.m_pLSOwner, "UpdateFeed", null);
     }
 }

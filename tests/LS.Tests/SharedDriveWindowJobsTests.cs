@@ -402,6 +402,20 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
     }
 
     [Fact]
+    public void UpdateCheckTellsWhetherTheFeedHasANewerVersion()
+    {
+        string feed = Outside("feed.txt", "99.0");
+        Module1.LSSetSetting(m_Form.m_pLSOwner, "UpdateFeed", feed);
+        List<string> texts = new List<string>();
+        Action<Form> read = f => { texts.Add(Field<RichTextBox>(f, "redtMsg").Text); f.Close(); };
+        WithDialogs(() => Click("btnChkUpdate_Click"), read);
+        File.WriteAllText(feed, "0.1");
+        WithDialogs(() => Click("btnChkUpdate_Click"), read);
+        Module1.LSSetSetting(m_Form.m_pLSOwner, "UpdateFeed", null);
+        Assert.Equal(new[] { string.Format(Module1.LSGetText("TXT_SD_UPDATE_NEW"), "99.0"), Module1.LSGetText("TXT_SD_UPDATE_NONE") }, texts);
+    }
+
+    [Fact]
     public void ChangePasswordIsRefusedBehindTheTrialCheck()
     {
         OpenDrive("p");

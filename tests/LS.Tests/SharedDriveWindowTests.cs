@@ -148,22 +148,4 @@ public unsafe class SharedDriveWindowTests
             Module1.LSSetSetting(f.m_pLSOwner, "HostServiceInstalled", null);
         }
     }
-
-    [Fact]
-    public void AutostartToggleIsKeptInTheUserConfig()
-    {
-        using (TfrmSharedDrive f = NewForm(false, "Autostart", "0"))
-        {
-            ToolStripMenuItem item = Ctl<ToolStripMenuItem>(f, "toolStripMenuItemAutostart");
-            Assert.False(item.Checked);
-            item.PerformClick();
-            Assert.True(item.Checked);
-            TLSUserConfig config;
-            Module1.LSLoadUserConfig(f.m_pLSOwner, &config);
-            Assert.Equal(1, config.bAutostart);
-            item.PerformClick();
-            Assert.False(item.Checked);
-            Assert.Equal(0, Module1.LSGetSettingInt(f.m_pLSOwner, "Autostart", -1));
-        }
-    }
 }

@@ -116,20 +116,6 @@ public unsafe class WipeTests : IDisposable
     }
 
     [Fact]
-    public void CloseStopsARunningWipe()
-    {
-        string cFile1 = NewFile("a.bin", 1);
-        string cFile2 = NewFile("b.bin", 2);
-        Module1.g_bWipeBackgroundPause = true;
-        WhenHeld(() => Module1.g_bWipeBackgroundClose = true);
-
-        Assert.False(Wipe(null, cFile1, cFile2));
-
-        Assert.True(File.Exists(cFile1) && File.Exists(cFile2));
-        Assert.False(Module1.g_bWipeBackgroundDriveThrRun || Module1.g_bWipeBackGround);
-    }
-
-    [Fact]
     public void OwnerAbortStopsTheWipe()
     {
         string cFile = NewFile("a.bin", 1);

@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
 
-/// <summary>The ObsaVex wipe run and its state (issue 7).</summary>
+/// <summary>The ObsaVex wipe run and its state.</summary>
 internal unsafe partial class Module1
 {
     internal static volatile bool g_bWipeBackgroundClose;
