@@ -396,23 +396,7 @@ namespace SharedDrive
             {
                 bLVSelected = (lvSharedDrive.SelectedItems != null && lvSharedDrive.SelectedItems.Count > 0);
 
-                // Same rules as lvSharedDrive_ItemSelectionChanged.
-                toolStripButtonNewFolderLV.Enabled = (!bLVSelected && bOpen && !bReadOnly);
-                toolStripButtonNewFileLV.Enabled = (!bLVSelected && bOpen && !bReadOnly);
-                toolStripButtonAdd.Enabled = (!bLVSelected && bOpen && !bReadOnly);
-                toolStripButtonRemoveLV.Enabled = (bLVSelected && bOpen && !bReadOnly);
-                toolStripButtonRenameLV.Enabled = (bLVSelected && bOpen && !bReadOnly);
-                toolStripButtonCopyLV.Enabled = (bLVSelected && bOpen && !bReadOnly);
-                toolStripButtonCutLV.Enabled = (bLVSelected && bOpen && !bReadOnly);
-                toolStripButtonPasteLV.Enabled = (bOpen && !bReadOnly && Module1.ToolsCanPaste(m_pZenritorTools));
-
-                toolStripButtonNewFolderLV.Visible = toolStripButtonNewFolderLV.Enabled;
-                toolStripButtonNewFileLV.Visible = toolStripButtonNewFolderLV.Enabled;
-                toolStripButtonAdd.Visible = toolStripButtonAdd.Enabled;
-                toolStripButtonRemoveLV.Visible = toolStripButtonRemoveLV.Enabled;
-                toolStripButtonRenameLV.Visible = toolStripButtonRenameLV.Enabled;
-                toolStripButtonCopyLV.Visible = toolStripButtonCopyLV.Enabled;
-                toolStripButtonCutLV.Visible = toolStripButtonCutLV.Enabled;
+                DoSetEnableLV(bLVSelected, bOpen, bReadOnly);
 
                 /*   Umbenennen (BeginEdit) nur auf einem beschreibbaren Laufwerk   */
                 lvSharedDrive.LabelEdit = (bOpen && !bReadOnly);

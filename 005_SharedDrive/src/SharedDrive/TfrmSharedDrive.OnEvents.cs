@@ -365,6 +365,12 @@ namespace SharedDrive
 
             bOnTV = Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
+            DoSetEnableLV(bLVlSelected, bOnTV, bUpdateLockAllTV);
+        }
+
+        /// <summary>The list buttons by the list's selection, the drive's open state and read-only.</summary>
+        private unsafe void DoSetEnableLV(bool bLVlSelected, bool bOnTV, bool bUpdateLockAllTV)
+        {
             // Commands that create items need an empty selection, and commands that act on items
             // need a selection, so the two groups are never enabled together.
             toolStripButtonNewFolderLV.Enabled = (!bLVlSelected && bOnTV && !bUpdateLockAllTV);
