@@ -45,6 +45,9 @@ internal unsafe partial class Module1
     /// <summary>
     /// Applies the skin to the control and to every control (and tool strip item) it holds, each
     /// through its ApplyColors: with a fixed colour in the design (dwOption 1) or by the flag word.
+    /// The fixed colour goes only where ApplyColors makes it the background; where it would make it
+    /// the text (buttons, labels, check boxes, tree, list, ...) the control takes the flag word's
+    /// system-colour variant (bit 8 unless 4 or 8 is set), so text stays readable.
     /// </summary>
     internal static void LSApplySkin(TLSSkin* pLSSkin, Control ctl)
     {
@@ -52,18 +55,20 @@ internal unsafe partial class Module1
         object oColor = LSHandleGet(pDesign->hDesign);
         Color def = oColor is Color ? (Color)oColor : Color.Empty;
         uint dwOption = def.IsEmpty ? 0u : 1u;
+        APMGUIDesign text = *pDesign;
+        if (dwOption == 1 && (text.dwFlags & 12) == 0) text.dwFlags |= 8;
         if (ctl is Form) ApplyColors(pDesign, (Form)ctl, dwOption, def);
         else if (ctl is Panel) ApplyColors(pDesign, (Panel)ctl, dwOption, def, false);
         else if (ctl is GroupBox) ApplyColors(pDesign, (GroupBox)ctl, dwOption, def);
-        else if (ctl is Button) ApplyColors(pDesign, (Button)ctl, dwOption, def);
-        else if (ctl is LinkLabel) ApplyColors(pDesign, (LinkLabel)ctl, dwOption, def);
-        else if (ctl is Label) ApplyColors(pDesign, (Label)ctl, dwOption, def);
-        else if (ctl is CheckBox) ApplyColors(pDesign, (CheckBox)ctl, dwOption, def);
-        else if (ctl is RadioButton) ApplyColors(pDesign, (RadioButton)ctl, dwOption, def);
+        else if (ctl is Button) ApplyColors(&text, (Button)ctl, 0u, def);
+        else if (ctl is LinkLabel) ApplyColors(&text, (LinkLabel)ctl, 0u, def);
+        else if (ctl is Label) ApplyColors(&text, (Label)ctl, 0u, def);
+        else if (ctl is CheckBox) ApplyColors(&text, (CheckBox)ctl, 0u, def);
+        else if (ctl is RadioButton) ApplyColors(&text, (RadioButton)ctl, 0u, def);
         else if (ctl is TextBox) ApplyColors(pDesign, (TextBox)ctl, dwOption, def);
         else if (ctl is RichTextBox) ApplyColors(pDesign, (RichTextBox)ctl, dwOption, def, false);
-        else if (ctl is ListView) ApplyColors(pDesign, (ListView)ctl, dwOption, def);
-        else if (ctl is TreeView) ApplyColors(pDesign, (TreeView)ctl, dwOption, def);
+        else if (ctl is ListView) ApplyColors(&text, (ListView)ctl, 0u, def);
+        else if (ctl is TreeView) ApplyColors(&text, (TreeView)ctl, 0u, def);
         else if (ctl is Splitter) ApplyColors(pDesign, (Splitter)ctl, dwOption, def);
         else if (ctl is ComboBox) ApplyColors(pDesign, (ComboBox)ctl, dwOption, def);
         else if (ctl is ToolStrip)
@@ -72,9 +77,9 @@ internal unsafe partial class Module1
             foreach (ToolStripItem item in ((ToolStrip)ctl).Items)
             {
                 if (item is ToolStripDropDownButton) ApplyColors(pDesign, (ToolStripDropDownButton)item, dwOption, def);
-                else if (item is ToolStripButton) ApplyColors(pDesign, (ToolStripButton)item, dwOption, def);
-                else if (item is ToolStripLabel) ApplyColors(pDesign, (ToolStripLabel)item, dwOption, def);
-                else if (item is ToolStripSeparator) ApplyColors(pDesign, (ToolStripSeparator)item, dwOption, def);
+                else if (item is ToolStripButton) ApplyColors(&text, (ToolStripButton)item, 0u, def);
+                else if (item is ToolStripLabel) ApplyColors(&text, (ToolStripLabel)item, 0u, def);
+                else if (item is ToolStripSeparator) ApplyColors(&text, (ToolStripSeparator)item, 0u, def);
                 else if (item is ToolStripComboBox) ApplyColors(pDesign, (ToolStripComboBox)item, dwOption, def);
                 else if (item is ToolStripTextBox) ApplyColors(pDesign, (ToolStripTextBox)item, dwOption, def);
             }

@@ -114,8 +114,11 @@ public unsafe class ApplyColorsTests
         GUIImportSave dlg = new GUIImportSave(owner, null, null);
         int hDesign = dlg.m_pLSSkin->GUIDesign.hDesign;
         Button btn = (Button)typeof(GUIImportSave).GetField("btnForward", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
+        RadioButton rb = (RadioButton)typeof(GUIImportSave).GetField("rbSave", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
 
-        Assert.Equal(Color.Blue, btn.ForeColor);
+        // The text is readable: never in the colour behind it.
+        Assert.NotEqual(btn.BackColor, btn.ForeColor);
+        Assert.NotEqual(dlg.BackColor, rb.ForeColor);
         Assert.Equal(Color.Blue, dlg.BackColor);
         dlg.Dispose();
         Assert.Null(Module1.LSHandleGet(hDesign));
