@@ -190,7 +190,7 @@ namespace SharedDrive
         {
             // Ctrl+A selects all list items, and the key-code checks below still run for the same
             // key.
-            if (e.Control && e.KeyValue == 'A')
+            if (e.Control && e.KeyCode == Keys.A)
             {
                 e.Handled = true;
                 DoSelectAllLVItems();
