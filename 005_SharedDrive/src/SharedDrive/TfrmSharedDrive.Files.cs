@@ -8,7 +8,7 @@ namespace SharedDrive
 {
     public partial class TfrmSharedDrive : Form
     {
-        /*   Temporäre Kopien (Öffnen, Ziehen)   */
+        /*   Temporäre Kopien (Ziehen)   */
 
         /// <summary>The user's private folder of the temporary copies of drive files.</summary>
         private unsafe string GetTempFolder()
@@ -433,13 +433,12 @@ namespace SharedDrive
             }
         }
 
-        /// <summary>Into a folder, or a file's temporary copy is opened with the opener.</summary>
+        /// <summary>Into a folder, or the file in the drive's working folder is opened with the opener.</summary>
         private unsafe void lvSharedDrive_DoubleClick(object sender, EventArgs e)
         {
             ListViewItem pLVItem = GetFirstSelcted(lvSharedDrive);
             TreeNode pNode = tvSharedDrive.SelectedNode;
             PAPMExplorerItem* pItem;
-            sbyte* pLink;
 
             if (pLVItem == null || pNode == null)
             {
@@ -456,11 +455,7 @@ namespace SharedDrive
             }
             else
             {
-                pLink = Module1.LSStrDup(DoCopyToFolder(Module1.LSString(pItem->szPath), Path.Combine(GetTempFolder(), "Open")));
-
-                Module1.LSOpenLink(m_pLSOwner, pLink, false);
-
-                Module1.LSFree(pLink);
+                Module1.LSOpenLink(m_pLSOwner, pItem->szPath, false);
             }
         }
 
