@@ -64,22 +64,38 @@ internal unsafe partial class Module1
         return dwClashes;
     }
 
-    internal static void SDCopyFolder(string src, string dst)
+    /// <summary>Lets the window process its messages (a Cancel click); true once pLSOwner's bAbortAll is set (null: never).</summary>
+    private static bool SDToolsAborted(TLSOwner* pLSOwner)
+    {
+        return pLSOwner != null && ve(0, 0, 0) && pLSOwner->bAbortAll != 0;
+    }
+
+    /// <summary>Copies src with all it holds to dst; false when pLSOwner's bAbortAll stops it between two files.</summary>
+    internal static bool SDCopyFolder(string src, string dst, TLSOwner* pLSOwner = null)
     {
         Directory.CreateDirectory(dst);
         foreach (string f in Directory.GetFiles(src))
         {
+            if (SDToolsAborted(pLSOwner))
+            {
+                return false;
+            }
             File.Copy(f, Path.Combine(dst, Path.GetFileName(f)), true);
         }
         foreach (string d in Directory.GetDirectories(src))
         {
-            SDCopyFolder(d, Path.Combine(dst, Path.GetFileName(d)));
+            if (!SDCopyFolder(d, Path.Combine(dst, Path.GetFileName(d)), pLSOwner))
+            {
+                return false;
+            }
         }
+        return true;
     }
 
     /// <summary>
     /// Pastes the kept paths into the node's folder of an open, writable drive, overwriting clashes
     /// except the names in pSkip (may be null). A cut moves the files and empties the list.
+    /// The owner's bAbortAll (Cancel) stops it between two files: false, what was copied stays.
     /// </summary>
     internal static bool SDToolsPaste(TSharedDrive* pSharedDrive, TZenritorTools* pZenritorTools, TreeNode pTarget, TLSStringList* pSkip)
     {
@@ -97,10 +113,14 @@ internal unsafe partial class Module1
             LSFree(pName);
             try
             {
-                if (!bSkip && Directory.Exists(src))
+                if (SDToolsAborted(pSharedDrive->pLSOwner))
                 {
-                    SDCopyFolder(src, dst);
-                    if (pZenritorTools->bCut != 0)
+                    bRetVal = false;
+                }
+                else if (!bSkip && Directory.Exists(src))
+                {
+                    bRetVal = SDCopyFolder(src, dst, pSharedDrive->pLSOwner);
+                    if (bRetVal && pZenritorTools->bCut != 0)
                     {
                         Directory.Delete(src, true);
                     }

@@ -197,6 +197,9 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, "p.txt"), "p");
 
+        // Cancel, clicked while the window waits on the copy, stops it before the next file.
+        m_Form.BeginInvoke(new Action(() => Click("btnCancelProgress_Click")));
+        Assert.False(m_Form.DoAddFile(List, new[] { Outside("gone.txt", "g") }));
         Assert.True(m_Form.DoAddFile(List, new[] { Outside("note.txt", "hello") }));
         Assert.True(m_Form.DoAddFolder(List, folder));
         Assert.Equal(new[] { "note.txt", "pics" }, Names);

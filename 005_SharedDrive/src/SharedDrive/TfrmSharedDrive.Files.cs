@@ -38,7 +38,7 @@ namespace SharedDrive
         }
 
         /// <summary>Copies a file or a whole folder (SDCopyFolder) to szDstDir; returns the copy's path.</summary>
-        private static string DoCopyToFolder(string szSrc, string szDstDir)
+        private static unsafe string DoCopyToFolder(string szSrc, string szDstDir)
         {
             string szDst = Path.Combine(szDstDir, Path.GetFileName(szSrc));
 
@@ -119,6 +119,7 @@ namespace SharedDrive
         /// <summary>
         /// Pastes the paths kept in pTools into the selected folder. Every name that is already
         /// there is asked with GUIYesNoAll (Yes/No, to all, Cancel stops before anything is done).
+        /// While it copies only btnCancelProgress can be used; it stops the copy between two files.
         /// </summary>
         private unsafe bool DoPasteTools(TZenritorTools* pTools)
         {
@@ -163,7 +164,15 @@ namespace SharedDrive
 
             if (bRetVal)
             {
+                /*  Nur Abbrechen bleibt bedienbar, bis die Kopie fertig ist  */
+                m_pLSOwner->bAbortAll = 0;
+                m_bGaugeBusy = true;
+                pnlMain.Enabled = false;
+
                 bRetVal = Module1.SDToolsPaste(m_pSharedDrive, pTools, pNode, pSkip);
+
+                pnlMain.Enabled = true;
+                m_bGaugeBusy = false;
 
                 DoUpdateTree(pNode);
             }
