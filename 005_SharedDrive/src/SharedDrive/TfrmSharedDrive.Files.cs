@@ -164,10 +164,11 @@ namespace SharedDrive
 
             if (bRetVal)
             {
-                /*  Nur Abbrechen bleibt bedienbar, bis die Kopie fertig ist  */
+                /*  Nur Abbrechen bleibt bedienbar (die Werkzeugleiste gibt die Maus frei), bis die Kopie fertig ist  */
                 m_pLSOwner->bAbortAll = 0;
                 m_bGaugeBusy = true;
                 pnlMain.Enabled = false;
+                toolStripLV.Capture = false;
 
                 bRetVal = Module1.SDToolsPaste(m_pSharedDrive, pTools, pNode, pSkip);
 
