@@ -8,7 +8,7 @@ namespace SharedDrive
 {
     public partial class TfrmSharedDrive : Form
     {
-        /*   Temporäre Kopien (Öffnen, Ziehen)   */
+        /*   Temporäre Kopien (Ziehen)   */
 
         /// <summary>The user's private folder of the temporary copies of drive files.</summary>
         private unsafe string GetTempFolder()
@@ -38,7 +38,7 @@ namespace SharedDrive
         }
 
         /// <summary>Copies a file or a whole folder (SDCopyFolder) to szDstDir; returns the copy's path.</summary>
-        private static string DoCopyToFolder(string szSrc, string szDstDir)
+        private static unsafe string DoCopyToFolder(string szSrc, string szDstDir)
         {
             string szDst = Path.Combine(szDstDir, Path.GetFileName(szSrc));
 
@@ -119,6 +119,7 @@ namespace SharedDrive
         /// <summary>
         /// Pastes the paths kept in pTools into the selected folder. Every name that is already
         /// there is asked with GUIYesNoAll (Yes/No, to all, Cancel stops before anything is done).
+        /// While it copies only btnCancelProgress can be used; it stops the copy between two files.
         /// </summary>
         private unsafe bool DoPasteTools(TZenritorTools* pTools)
         {
@@ -163,7 +164,16 @@ namespace SharedDrive
 
             if (bRetVal)
             {
+                /*  Nur Abbrechen bleibt bedienbar (die Werkzeugleiste gibt die Maus frei), bis die Kopie fertig ist  */
+                m_pLSOwner->bAbortAll = 0;
+                m_bGaugeBusy = true;
+                pnlMain.Enabled = false;
+                toolStripLV.Capture = false;
+
                 bRetVal = Module1.SDToolsPaste(m_pSharedDrive, pTools, pNode, pSkip);
+
+                pnlMain.Enabled = true;
+                m_bGaugeBusy = false;
 
                 DoUpdateTree(pNode);
             }
@@ -433,13 +443,12 @@ namespace SharedDrive
             }
         }
 
-        /// <summary>Into a folder, or a file's temporary copy is opened with the opener.</summary>
+        /// <summary>Into a folder, or the file in the drive's working folder is opened with the opener.</summary>
         private unsafe void lvSharedDrive_DoubleClick(object sender, EventArgs e)
         {
             ListViewItem pLVItem = GetFirstSelcted(lvSharedDrive);
             TreeNode pNode = tvSharedDrive.SelectedNode;
             PAPMExplorerItem* pItem;
-            sbyte* pLink;
 
             if (pLVItem == null || pNode == null)
             {
@@ -456,11 +465,7 @@ namespace SharedDrive
             }
             else
             {
-                pLink = Module1.LSStrDup(DoCopyToFolder(Module1.LSString(pItem->szPath), Path.Combine(GetTempFolder(), "Open")));
-
-                Module1.LSOpenLink(m_pLSOwner, pLink, false);
-
-                Module1.LSFree(pLink);
+                Module1.LSOpenLink(m_pLSOwner, pItem->szPath, false);
             }
         }
 
