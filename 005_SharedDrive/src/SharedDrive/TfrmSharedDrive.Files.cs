@@ -119,10 +119,16 @@ namespace SharedDrive
         /// <summary>
         /// Pastes the paths kept in pTools into the selected folder. Every name that is already
         /// there is asked with GUIYesNoAll (Yes/No, to all, Cancel stops before anything is done).
-        /// While it copies only btnCancelProgress can be used; it stops the copy between two files.
+        /// While it copies (m_bGaugeBusy) only btnCancelProgress can be used and no second copy starts;
+        /// Cancel stops it between two files.
         /// </summary>
         private unsafe bool DoPasteTools(TZenritorTools* pTools)
         {
+            if (m_bGaugeBusy)
+            {
+                return false;
+            }
+
             TreeNode pNode = tvSharedDrive.SelectedNode;
             TLSStringList* pClashes = Module1.CreateLSStringList();
             TLSStringList* pSkip = Module1.CreateLSStringList();
