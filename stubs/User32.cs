@@ -12,6 +12,14 @@ internal unsafe partial class Module1
 
     internal static bool PostMessageW(HWND__* hWnd, uint Msg, uint wParam, int lParam)
     {
+        // A single-line edit ignores Page Up and Page Down (a picture key of the password dialogs
+        // posts Page Up); Mono's TextBox moves its caret past the end of a one-character line on
+        // them, and the next character typed then throws.
+        TextBoxBase pEdit = Control.FromHandle((IntPtr)hWnd) as TextBoxBase;
+        if (Msg == 0x0100 && (wParam == 0x21 || wParam == 0x22) && pEdit != null && !pEdit.Multiline)
+        {
+            return true;
+        }
         if (s_miPostMessage == null)
         {
             Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
