@@ -80,6 +80,14 @@ public unsafe class DialogTests : IDisposable
         Module1.PostMessageW((HWND__*)ctl.Handle.ToPointer(), 0x0101, cVirtualKey, 1);
     }
 
+    /// <summary>Holds or releases Shift in Mono's keyboard state, as X reports a held key.</summary>
+    private static void HoldShift(bool bHeld)
+    {
+        BindingFlags bf = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
+        object pKeyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", bf).GetValue(null);
+        ((byte[])pKeyboard.GetType().GetField("key_state_table", bf).GetValue(pKeyboard))[(int)Keys.ShiftKey] = (byte)(bHeld ? 0x80 : 0);
+    }
+
     [Fact]
     public void PasswordTypedWithTheScramblerComesBackWithoutDecoys()
     {
@@ -89,6 +97,8 @@ public unsafe class DialogTests : IDisposable
         {
             TextBox edt = Field<TextBox>(dlg, "edtPassword");
             int iKey = 0, iTick = 0;
+            // Shift is held throughout, so the decoys posted meanwhile carry it too.
+            HoldShift(true);
             Drive(() => dlg.ShowDialog(), () =>
             {
                 if (!edt.Focused)
@@ -115,11 +125,12 @@ public unsafe class DialogTests : IDisposable
                 }
                 return false;
             });
+            HoldShift(false);
             Assert.True(dlg.m_bRetVal);
         }
         Assert.True(sShown.Length > 7);
         Assert.StartsWith(sShown, sAfterDelete);
-        Assert.Equal("secret7", Module1.LSString(pPassword));
+        Assert.Equal("SECRET&", Module1.LSString(pPassword));
         Module1.LSFree(pPassword);
     }
 

@@ -1187,7 +1187,7 @@ namespace SELVONOR
 				Module1.LSScrambleKeyDown(edtPassword, e);
 			if(m_bPostedKey)
 			{
-				m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyValue);
+				m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyCode);
 			}
 			else if(m_bScrambler && m_bStartScrambler && !tmrScrambler.Enabled)
 			{

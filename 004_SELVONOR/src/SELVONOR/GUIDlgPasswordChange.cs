@@ -1563,7 +1563,7 @@ namespace SELVONOR
                 Module1.LSScrambleKeyDown(edtPassword1, e);
             if (m_bPostedKey)
             {
-                m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyValue);
+                m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyCode);
             }
             else if (m_bScrambler && m_bStartScrambler1 && !tmrScrambler1.Enabled)
             {
@@ -1580,7 +1580,7 @@ namespace SELVONOR
                 Module1.LSScrambleKeyDown(edtPassword2, e);
             if (m_bPostedKey)
             {
-                m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyValue);
+                m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyCode);
             }
             else if (m_bScrambler && m_bStartScrambler2 && !tmrScrambler2.Enabled)
             {
