@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
@@ -122,6 +123,38 @@ internal unsafe partial class Module1
             LSCopyText(pszScramblePass, sPass, 257);
         }
         return strlen(pszScramblePass);
+    }
+
+    /// <summary>
+    /// The codes of the decoys a scrambler posted into a password field and not yet arrived, told
+    /// from the keys of the password: a key from the keyboard carries its repeat count in the message
+    /// parameter, a posted one (decoy or picture key) 0; a posted key down whose code is kept is a
+    /// decoy, and so is the character it makes.
+    /// </summary>
+    internal class TLSDecoyKeys : List<uint>
+    {
+        internal bool bPostedKey;
+        private bool m_bDecoyKey;
+
+        /// <summary>Every key message of the field, from the form's ProcessKeyPreview.</summary>
+        internal void Preview(ref Message m)
+        {
+            bPostedKey = (m.LParam == IntPtr.Zero);
+        }
+
+        /// <summary>A key down, by KeyCode: under Mono KeyValue also carries the modifiers held.</summary>
+        internal void KeyDown(KeyEventArgs e)
+        {
+            if (bPostedKey)
+            {
+                m_bDecoyKey = Remove((uint)e.KeyCode);
+            }
+        }
+
+        internal bool IsDecoyChar
+        {
+            get { return bPostedKey && m_bDecoyKey; }
+        }
     }
 
     /// <summary>

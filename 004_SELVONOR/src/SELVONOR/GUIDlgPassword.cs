@@ -1139,20 +1139,15 @@ namespace SELVONOR
 			tmrScrambler.Enabled = m_bScrambler;
 		}
 
-		/* Set by ProcessKeyPreview for the key message in hand: posted (parameter 0) or from the keyboard */
-		bool  m_bPostedKey = false;
-		/* The last posted key was the scrambler's decoy, not a picture key */
-		bool  m_bDecoyKey = false;
-		/* Codes of the decoys posted and not yet arrived */
-		System.Collections.Generic.List<uint> m_DecoyKeys = new System.Collections.Generic.List<uint>();
+		/* The scrambler's decoys, told from the keys typed */
+		Module1.TLSDecoyKeys m_DecoyKeys = new Module1.TLSDecoyKeys();
 
 		/// <summary>
-		/// Every key message of the field passes here before the field sees it. A key from the keyboard
-		/// carries its repeat count in the parameter; a posted one (decoy or picture key) carries 0.
+		/// Every key message of the field passes here before the field sees it.
 		/// </summary>
 		protected override bool ProcessKeyPreview(ref Message m)
 		{
-			m_bPostedKey = (m.LParam == IntPtr.Zero);
+			m_DecoyKeys.Preview(ref m);
 			return base.ProcessKeyPreview(ref m);
 		}
 
@@ -1185,11 +1180,8 @@ namespace SELVONOR
 			}
 			if(!m_bNoScrambler)
 				Module1.LSScrambleKeyDown(edtPassword, e);
-			if(m_bPostedKey)
-			{
-				m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyCode);
-			}
-			else if(m_bScrambler && m_bStartScrambler && !tmrScrambler.Enabled)
+			m_DecoyKeys.KeyDown(e);
+			if(!m_DecoyKeys.bPostedKey && m_bScrambler && m_bStartScrambler && !tmrScrambler.Enabled)
 			{
 				m_bRestartTimer   = true;
 				m_bStartScrambler = false;
@@ -1203,7 +1195,7 @@ namespace SELVONOR
 		/// </summary>
 		unsafe private void edtPassword_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			if(!m_bNoScrambler && !(m_bPostedKey && m_bDecoyKey))
+			if(!m_bNoScrambler && !m_DecoyKeys.IsDecoyChar)
 			{
 				m_dwPassScramble = Module1.LSScrambleKey(m_pszScramblePass, e.KeyChar);
 			}

@@ -1463,8 +1463,8 @@ namespace SELVONOR
                 Module1.LSScrambleField(edtPassword1);
                 Module1.LSScrambleField(edtPassword2);
             }
-            edtPassword1.KeyPress += new KeyPressEventHandler(this.edtPassword1_KeyPress);
-            edtPassword2.KeyPress += new KeyPressEventHandler(this.edtPassword2_KeyPress);
+            edtPassword1.KeyPress += new KeyPressEventHandler(this.edtPassword_KeyPress);
+            edtPassword2.KeyPress += new KeyPressEventHandler(this.edtPassword_KeyPress);
             // The match of both entries decides OK, so the second field updates the display as well.
             edtPassword2.TextChanged += new EventHandler(this.edtPassword1_TextChanged);
             pbQuali.Minimum = 0;
@@ -1476,20 +1476,15 @@ namespace SELVONOR
             tmrScrambler1.Enabled = m_bScrambler;
         }
 
-        // Set by ProcessKeyPreview for the key message in hand: posted (parameter 0) or from the keyboard.
-        bool m_bPostedKey;
-        // The last posted key was a scrambler decoy, not a picture key.
-        bool m_bDecoyKey;
-        // Codes of the decoys posted and not yet arrived.
-        System.Collections.Generic.List<uint> m_DecoyKeys = new System.Collections.Generic.List<uint>();
+        // The scramblers' decoys, told from the keys typed.
+        Module1.TLSDecoyKeys m_DecoyKeys = new Module1.TLSDecoyKeys();
 
         /// <summary>
-        /// Every key message of the fields passes here before a field sees it. A key from the keyboard
-        /// carries its repeat count in the parameter; a posted one (decoy or picture key) carries 0.
+        /// Every key message of the fields passes here before a field sees it.
         /// </summary>
         protected override bool ProcessKeyPreview(ref Message m)
         {
-            m_bPostedKey = (m.LParam == IntPtr.Zero);
+            m_DecoyKeys.Preview(ref m);
             return base.ProcessKeyPreview(ref m);
         }
 
@@ -1552,41 +1547,35 @@ namespace SELVONOR
         }
 
         /// <summary>
-        /// A posted key is a decoy when the scrambler posted its code, else a picture key; keys from the
-        /// keyboard are always real, and the first one after the field was left starts the scrambler
-        /// again. m_bValidKey1 lets the key-up of this key act.
+        /// m_bValidKey1 (m_bValidKey2) lets the key-up of this key act; the rest is OnPasswordKeyDown.
         /// </summary>
         private void edtPassword1_KeyDown(object sender, KeyEventArgs e)
         {
             m_bValidKey1 = true;
-            if (!m_bNoScrambler)
-                Module1.LSScrambleKeyDown(edtPassword1, e);
-            if (m_bPostedKey)
-            {
-                m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyCode);
-            }
-            else if (m_bScrambler && m_bStartScrambler1 && !tmrScrambler1.Enabled)
-            {
-                m_bRestartTimer1 = true;
-                m_bStartScrambler1 = false;
-                tmrScrambler1.Enabled = m_bScrambler;
-            }
+            OnPasswordKeyDown(edtPassword1, e, tmrScrambler1, ref m_bStartScrambler1, ref m_bRestartTimer1);
         }
 
         private void edtPassword2_KeyDown(object sender, KeyEventArgs e)
         {
             m_bValidKey2 = true;
+            OnPasswordKeyDown(edtPassword2, e, tmrScrambler2, ref m_bStartScrambler2, ref m_bRestartTimer2);
+        }
+
+        /// <summary>
+        /// A key down in the field edt, whose scrambler is tmr. A posted key is a decoy when the
+        /// scrambler posted its code, else a picture key; keys from the keyboard are always real, and
+        /// the first one after the field was left starts its scrambler again.
+        /// </summary>
+        private void OnPasswordKeyDown(TextBox edt, KeyEventArgs e, System.Windows.Forms.Timer tmr, ref bool bStartScrambler, ref bool bRestartTimer)
+        {
             if (!m_bNoScrambler)
-                Module1.LSScrambleKeyDown(edtPassword2, e);
-            if (m_bPostedKey)
+                Module1.LSScrambleKeyDown(edt, e);
+            m_DecoyKeys.KeyDown(e);
+            if (!m_DecoyKeys.bPostedKey && m_bScrambler && bStartScrambler && !tmr.Enabled)
             {
-                m_bDecoyKey = m_DecoyKeys.Remove((uint)e.KeyCode);
-            }
-            else if (m_bScrambler && m_bStartScrambler2 && !tmrScrambler2.Enabled)
-            {
-                m_bRestartTimer2 = true;
-                m_bStartScrambler2 = false;
-                tmrScrambler2.Enabled = m_bScrambler;
+                bRestartTimer = true;
+                bStartScrambler = false;
+                tmr.Enabled = m_bScrambler;
             }
         }
 
@@ -1594,16 +1583,10 @@ namespace SELVONOR
         /// In scrambler mode the character of every real key is recorded in the field's scramble
         /// buffer; the decoys' characters stay in the field only.
         /// </summary>
-        private unsafe void edtPassword1_KeyPress(object sender, KeyPressEventArgs e)
+        private unsafe void edtPassword_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (!m_bNoScrambler && !(m_bPostedKey && m_bDecoyKey))
-                m_dwPassScramble = Module1.LSScrambleKey(m_pszScramblePass1, e.KeyChar);
-        }
-
-        private unsafe void edtPassword2_KeyPress(object sender, KeyPressEventArgs e)
-        {
-            if (!m_bNoScrambler && !(m_bPostedKey && m_bDecoyKey))
-                m_dwPassScramble = Module1.LSScrambleKey(m_pszScramblePass2, e.KeyChar);
+            if (!m_bNoScrambler && !m_DecoyKeys.IsDecoyChar)
+                m_dwPassScramble = Module1.LSScrambleKey(sender == edtPassword1 ? m_pszScramblePass1 : m_pszScramblePass2, e.KeyChar);
         }
 
         /// <summary>
