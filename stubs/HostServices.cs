@@ -1,6 +1,7 @@
-// Stand-in for the Windows service control, the autostart entry and the UAC elevation of the host.
-// The service and autostart state are kept in the program's settings (HostService*, HostAutostart);
-// elevation is not available here, so the run-as buttons stay hidden and a request fails.
+// Stand-in for the Windows service control, the autostart entry, the administrator check and the
+// UAC elevation of the host. The service and autostart state are kept in the program's settings
+// (HostService*, HostAutostart); administrator rights are those of root; elevation is not available
+// here, so the run-as buttons stay hidden and a request fails.
 using System;
 
 internal unsafe partial class Module1
@@ -36,6 +37,12 @@ internal unsafe partial class Module1
     {
         LSSetSetting(pLSOwner, "HostAutostart", bAutostart ? "1" : "0");
         return true;
+    }
+
+    /// <summary>Whether the process runs with administrator rights (here: as root).</summary>
+    internal static bool LSIsUserAdmin(TLSOwner* pLSOwner)
+    {
+        return Environment.UserName == "root";
     }
 
     internal static bool LSIsElevationAvailable(TLSOwner* pLSOwner)

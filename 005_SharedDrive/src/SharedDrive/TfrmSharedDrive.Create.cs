@@ -15,6 +15,7 @@ namespace SharedDrive
             Module1.LSInitDialog(m_pLSOwner, out m_pProductID, out m_pUsrNam, out m_pLSUserConfig, out m_pLSSkin);
             m_pSharedDrive = (TSharedDrive*)Module1.LSAlloc((uint)sizeof(TSharedDrive));
             m_pSharedDrive->LSUserConfig = *m_pLSUserConfig;
+            m_pSharedDrive->bSharedDriveRec = (byte)(Module1.LSIsUserAdmin(m_pLSOwner) ? 1 : 0);  /*  mit Administratorrechten  */
             m_pTVFIDList = Module1.CreateLSList();
             m_FIDFileList = Module1.CreateLSList();
             m_pLSDragList = Module1.CreateLSStringList();
