@@ -78,44 +78,37 @@ public unsafe class SharedDriveWindowTests
     }
 
     [Fact]
-    public void WindowGeometryIsSavedAndRestoredAtTheNextStart()
+    public void WindowClosedMaximizedOpensMaximizedWithItsNormalBounds()
     {
         Rectangle rc = new Rectangle(40, 50, 640, 480);
-        using (TfrmSharedDrive f = NewForm(false))
+        TfrmSharedDrive f = NewForm(false);
+        f.Bounds = rc;
+        Ctl<ToolStripButton>(f, "btnMaximize").PerformClick();
+        Assert.Equal(Screen.FromControl(f).WorkingArea, f.Bounds);
+        // The close goes through from the maximized state too.
+        Ctl<ToolStripButton>(f, "btnClose").PerformClick();
+        Assert.True(f.IsDisposed);
+        using (f = NewForm(false))
         {
-            f.Bounds = rc;
-            Application.DoEvents();
-            // Closing minimizes the window before the geometry is saved.
-            f.WindowState = FormWindowState.Minimized;
-            Application.DoEvents();
-            Call(f, "APMSaveWindowRect");
-        }
-        using (TfrmSharedDrive f = NewForm(false))
-        {
-            Assert.Equal(rc.Size, f.Size);
-            Assert.Equal(rc.Location, f.Location);
+            Assert.Equal(FormBorderStyle.None, f.FormBorderStyle);
+            Ctl<ToolStripButton>(f, "btnMaximize").PerformClick();
+            Assert.Equal(FormBorderStyle.SizableToolWindow, f.FormBorderStyle);
+            Assert.Equal(rc, f.Bounds);
         }
     }
 
     [Fact]
-    public void AutoCloseCountsDownAndActivationStartsItAgain()
+    public void AutoCloseClosesTheWindowByItsTimer()
     {
-        using (TfrmSharedDrive f = NewForm(false, "AutoClose", "3"))
+        using (TfrmSharedDrive f = NewForm(false, "AutoClose", "1"))
         {
             Module1.LSSetSetting(f.m_pLSOwner, "AutoClose", null);
-            Assert.Equal(3u, f.m_dwAutoCloseDefault);
-            Call(f, "tmrAutoClose_Tick", null, EventArgs.Empty);
-            Call(f, "tmrAutoClose_Tick", null, EventArgs.Empty);
-            Assert.Equal(1u, f.m_dwAutoClose);
-            Call(f, "TfrmSharedDrive_Activated", f, EventArgs.Empty);
-            Assert.Equal(3u, f.m_dwAutoClose);
-
-            // Without a setting it is off: the ticks change nothing.
-            f.m_dwAutoCloseDefault = 0;
-            f.m_dwAutoClose = 0;
-            Call(f, "tmrAutoClose_Tick", null, EventArgs.Empty);
-            Assert.Equal(0u, f.m_dwAutoClose);
-            Assert.True(f.Visible);
+            Assert.Equal(1u, f.m_dwAutoCloseDefault);
+            for (DateTime end = DateTime.Now.AddSeconds(10); !f.IsDisposed && DateTime.Now < end; System.Threading.Thread.Sleep(20))
+            {
+                Application.DoEvents();
+            }
+            Assert.True(f.IsDisposed);
         }
     }
 

@@ -38,6 +38,7 @@ namespace SharedDrive
             tmrChkButtons.Enabled = true;
             tmrOnNotify.Enabled = true;
             tmrUpdate.Enabled = true;
+            tmrAutoClose.Enabled = (m_dwAutoCloseDefault != 0);
 
             if (m_pSharedDrive->dwHandle == 0)
             {

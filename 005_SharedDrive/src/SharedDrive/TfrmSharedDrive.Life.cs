@@ -45,6 +45,8 @@ namespace SharedDrive
             m_lOldStyle = CreateParams.Style;
 
             /***  Fenstergeometrie wiederherstellen   */
+            // Manual: a new handle (ShowInTaskbar) keeps the place instead of a default one.
+            StartPosition = FormStartPosition.Manual;
             iWidth = Module1.LSGetSettingInt(m_pLSOwner, "WindowWidth", 0);
             iHeight = Module1.LSGetSettingInt(m_pLSOwner, "WindowHeight", 0);
 
@@ -69,6 +71,9 @@ namespace SharedDrive
             /***  Als Administrator / als Benutzer neu starten: wie OnReg, nur mit Erhöhung   */
             tbbtnRunAsAdmin.Visible = (m_pSharedDrive->bSharedDriveRec == 0 && Module1.LSIsElevationAvailable(m_pLSOwner));
             tbbtnRunAsUser.Visible = (m_pSharedDrive->bSharedDriveRec != 0 && Module1.LSIsElevationAvailable(m_pLSOwner));
+
+            /***  Nach Aktualisierungen suchen: wie OnReg   */
+            tbbtnChkUpdate.Visible = (m_pLSOwner->boSARAH == 0 && m_pSharedDrive->LSUserConfig.bChkUpdate != 0);
 
             /***  Schließen-Intervall (Sekunden, 0 = aus)   */
             m_dwAutoCloseDefault = (uint)Math.Max(0, Module1.LSGetSettingInt(m_pLSOwner, "AutoClose", 0));
@@ -153,6 +158,12 @@ namespace SharedDrive
 
             components = null;
 
+            // Mono's NotifyIcon does not join components; left to its finalizer it fails at exit.
+            if (SharedDriveTray != null)
+            {
+                SharedDriveTray.Dispose();
+            }
+
             m_tvSharedDrive = null;
 
             if (m_pTVFIDList != null)
@@ -236,13 +247,19 @@ namespace SharedDrive
 
         /// <summary>
         /// Writes the normal (not minimized or maximized) bounds and the maximized state into the
-        /// settings; OnShowApp reads them back.
+        /// settings; OnShowApp reads them back. Maximized ("[ ]", no border) is told apart from
+        /// WindowState, which the close has set to minimized.
         /// </summary>
         private unsafe void APMSaveWindowRect()
         {
             Rectangle rcWindow;
+            bool bMaximized = (FormBorderStyle == FormBorderStyle.None);
 
-            if (WindowState == FormWindowState.Normal)
+            if (bMaximized)
+            {
+                rcWindow = m_rcNormal;
+            }
+            else if (WindowState == FormWindowState.Normal)
             {
                 rcWindow = Bounds;
             }
@@ -259,7 +276,7 @@ namespace SharedDrive
                 Module1.LSSetSetting(m_pLSOwner, "WindowHeight", rcWindow.Height.ToString());
             }
 
-            Module1.LSSetSetting(m_pLSOwner, "WindowMaximized", (WindowState == FormWindowState.Maximized) ? "1" : "0");
+            Module1.LSSetSetting(m_pLSOwner, "WindowMaximized", bMaximized ? "1" : "0");
         }
 
         private void TfrmSharedDrive_Activated(object sender, EventArgs e)
@@ -322,24 +339,26 @@ namespace SharedDrive
         }
 
         /// <summary>
-        /// Toggles maximized and normal; maximized the window has no border, normal gets its
-        /// border back.
+        /// Toggles maximized and normal; maximized the window has no border and fills the working
+        /// area, normal gets its border and its normal bounds back. The bounds are set here, not
+        /// through WindowState: without a window manager it never reads Maximized, and a window
+        /// manager keeps a borderless window of the screen's size from shrinking again.
         /// </summary>
         private void btnMaximize_Click(object sender, EventArgs e)
         {
-            if (WindowState == FormWindowState.Maximized)
+            if (FormBorderStyle == FormBorderStyle.None)
             {
-                WindowState = FormWindowState.Normal;
-
                 FormBorderStyle = m_FormBorderStyle;
+                Bounds = m_rcNormal;
             }
             else
             {
                 m_FormBorderStyle = FormBorderStyle;
+                m_rcNormal = Bounds;
 
                 FormBorderStyle = FormBorderStyle.None;
 
-                WindowState = FormWindowState.Maximized;
+                Bounds = Screen.FromControl(this).WorkingArea;
             }
         }
 

@@ -109,7 +109,9 @@ namespace SharedDrive
                 bShowNormalMode = true;
             }
         
-            if (WindowState == FormWindowState.Minimized)
+            // m_bMinimized: toolStripButtonClose2_Click minimized it, even where WindowState does
+            // not read it back (Mono, once the border or the handle changed).
+            if (WindowState == FormWindowState.Minimized || m_bMinimized)
             {
                 e.Cancel = false;
             }
@@ -484,6 +486,8 @@ namespace SharedDrive
 
                 SharedDriveTray.Visible = false;
                 WindowState = FormWindowState.Normal;
+                // Its Activate lifts the iconic state a window manager gives a form shown minimized.
+                DoShowNormal();
 
                 m_bMinimized = false;
 
@@ -538,6 +542,7 @@ namespace SharedDrive
             if (WindowState == FormWindowState.Normal || WindowState == FormWindowState.Maximized)
             {
                 WindowState = FormWindowState.Minimized;
+                m_bMinimized = true;
             }
 
 
@@ -613,6 +618,7 @@ namespace SharedDrive
                 Module1.LSLoadUserConfig(m_pLSOwner, &m_pSharedDrive->LSUserConfig);
 
                 toolStripMenuItemAutostart.Checked = (m_pLSUserConfig->bAutostart != 0);
+                tbbtnChkUpdate.Visible = (m_pLSOwner->boSARAH == 0 && m_pSharedDrive->LSUserConfig.bChkUpdate != 0);
 
                 DoLSUpdate();
             }
@@ -788,8 +794,19 @@ namespace SharedDrive
             }
         }
 
+        /// <summary>
+        /// Minimizes into the tray: the hide shows the tray icon with its balloon
+        /// (TfrmSharedDrive_VisibleChanged), and a close from there keeps the tray mode. The
+        /// first Hide comes before the minimize: Mono reports no VisibleChanged for a minimized
+        /// form that hides.
+        /// </summary>
         private void btnMinimize_Click(object sender, EventArgs e)
         {
+            m_bMinimized = true;
+            m_bTrayModeActive = true;
+            m_bNotifyTrayOK = true;
+            Hide();
+
             WindowState = FormWindowState.Minimized;
             Hide();
         }
@@ -817,10 +834,14 @@ namespace SharedDrive
             // window or open the tray menu.
             if (m_bLeftPressed || (e != null && e.Button == MouseButtons.Left))
             {
-                if (WindowState == FormWindowState.Minimized)
+                // Hidden also counts: maximized (no border) Mono reads no Minimized without a
+                // window manager. DoShowNormal ends the tray mode, and its Activate brings the
+                // window out of the iconic state a window manager gives a form shown minimized.
+                if (WindowState == FormWindowState.Minimized || !Visible)
                 {
                     Show();
                     WindowState = FormWindowState.Normal;
+                    DoShowNormal();
                 }
                 else
                 {

@@ -104,6 +104,8 @@ namespace SharedDrive
         public System.Drawing.Point m_LocPoint;
 
         public FormBorderStyle m_FormBorderStyle;
+        /// <summary>The normal bounds while the window is maximized (btnMaximize_Click).</summary>
+        public System.Drawing.Rectangle m_rcNormal;
         /// <summary>
         /// The boxed column index of the last sort; it is read with Convert.ToInt32.
         /// </summary>
