@@ -20,6 +20,15 @@ internal unsafe partial class Module1
         {
             return true;
         }
+        // A VK_NUMPAD0..9 key is its digit whatever the NumLock state; Mono translates it by the
+        // NumLock state of its keyboard, so that state is on for the key posted (a key from the
+        // keyboard sets it back to the real one).
+        if (Msg == 0x0100 && wParam >= 0x60 && wParam <= 0x69)
+        {
+            BindingFlags bf = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
+            object pKeyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", bf).GetValue(null);
+            ((byte[])pKeyboard.GetType().GetField("key_state_table", bf).GetValue(pKeyboard))[0x90] |= 1;
+        }
         if (s_miPostMessage == null)
         {
             Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");

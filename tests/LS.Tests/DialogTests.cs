@@ -80,12 +80,12 @@ public unsafe class DialogTests : IDisposable
         Module1.PostMessageW((HWND__*)ctl.Handle.ToPointer(), 0x0101, cVirtualKey, 1);
     }
 
-    /// <summary>Holds or releases Shift in Mono's keyboard state, as X reports a held key.</summary>
-    private static void HoldShift(bool bHeld)
+    /// <summary>Sets a key's state in Mono's keyboard as X reports it (0x80 held, 1 toggled on).</summary>
+    private static void SetKeyState(Keys key, byte bState)
     {
         BindingFlags bf = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
         object pKeyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", bf).GetValue(null);
-        ((byte[])pKeyboard.GetType().GetField("key_state_table", bf).GetValue(pKeyboard))[(int)Keys.ShiftKey] = (byte)(bHeld ? 0x80 : 0);
+        ((byte[])pKeyboard.GetType().GetField("key_state_table", bf).GetValue(pKeyboard))[(int)key] = bState;
     }
 
     [Fact]
@@ -98,7 +98,7 @@ public unsafe class DialogTests : IDisposable
             TextBox edt = Field<TextBox>(dlg, "edtPassword");
             int iKey = 0, iTick = 0;
             // Shift is held throughout, so the decoys posted meanwhile carry it too.
-            HoldShift(true);
+            SetKeyState(Keys.ShiftKey, 0x80);
             Drive(() => dlg.ShowDialog(), () =>
             {
                 if (!edt.Focused)
@@ -125,13 +125,36 @@ public unsafe class DialogTests : IDisposable
                 }
                 return false;
             });
-            HoldShift(false);
+            SetKeyState(Keys.ShiftKey, 0);
             Assert.True(dlg.m_bRetVal);
         }
         Assert.True(sShown.Length > 7);
         Assert.StartsWith(sShown, sAfterDelete);
         Assert.Equal("SECRET&", Module1.LSString(pPassword));
         Module1.LSFree(pPassword);
+    }
+
+    [Fact]
+    public void PictureKeyGivesTheSameCharactersInEitherNumLockState()
+    {
+        string sTyped = null;
+        using (GUIDlgPassword dlg = new GUIDlgPassword(m_pLSOwner, null, null, 0, false))
+        {
+            TextBox edt = Field<TextBox>(dlg, "edtPassword");
+            Drive(() => dlg.ShowDialog(), () =>
+            {
+                // Picture key 3 posts NumPad8, NumPad4 and Insert: once with NumLock off, once on.
+                SetKeyState(Keys.NumLock, 0);
+                Call(dlg, "imgPass3_Click");
+                SetKeyState(Keys.NumLock, 1);
+                Call(dlg, "imgPass3_Click");
+                SetKeyState(Keys.NumLock, 0);
+                sTyped = edt.Text;
+                dlg.Close();
+                return true;
+            });
+        }
+        Assert.Equal("8484", sTyped);
     }
 
     [Fact]
