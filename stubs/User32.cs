@@ -20,14 +20,12 @@ internal unsafe partial class Module1
         {
             return true;
         }
-        // A VK_NUMPAD0..9 key is its digit whatever the NumLock state; Mono translates it by the
-        // NumLock state of its keyboard, so that state is on for the key posted (a key from the
-        // keyboard sets it back to the real one).
-        if (Msg == 0x0100 && wParam >= 0x60 && wParam <= 0x69)
+        // A VK_NUMPAD0..9 key is its digit whatever the NumLock state (user32's TranslateMessage);
+        // Mono would translate it by its own keyboard state, so it goes untranslated (bit 31 of
+        // lParam) and its digit follows it as WM_CHAR.
+        if (Msg == 0x0100 && wParam >= 0x60 && wParam <= 0x69 && lParam >= 0)
         {
-            BindingFlags bf = BindingFlags.Static | BindingFlags.Instance | BindingFlags.NonPublic;
-            object pKeyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", bf).GetValue(null);
-            ((byte[])pKeyboard.GetType().GetField("key_state_table", bf).GetValue(pKeyboard))[0x90] |= 1;
+            return PostMessageW(hWnd, Msg, wParam, lParam | int.MinValue) && PostMessageW(hWnd, 0x0102, wParam - 0x30, lParam);
         }
         if (s_miPostMessage == null)
         {

@@ -144,7 +144,7 @@ internal unsafe partial class Module1
         /// <summary>Every key message of the field, from the form's ProcessKeyPreview.</summary>
         internal void Preview(ref Message m)
         {
-            bPostedKey = (m.LParam == IntPtr.Zero);
+            bPostedKey = ((m.LParam.ToInt64() & 0xFFFF) == 0);
         }
 
         /// <summary>A key down, by KeyCode: under Mono KeyValue also carries the modifiers held.</summary>
