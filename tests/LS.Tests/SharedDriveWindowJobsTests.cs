@@ -28,7 +28,10 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
 
     public void Dispose()
     {
-        Module1.SDCloseVolume(m_pSD);
+        if (!m_Form.IsDisposed)
+        {
+            Module1.SDCloseVolume(m_pSD);
+        }
         m_Form.Dispose();
         Directory.Delete(m_Dir, true);
     }
@@ -212,6 +215,14 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
         Selected.Collapse();
         Selected.Expand();
         Assert.Equal(new[] { "later", "pics" }, Selected.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+        // A close while the window copies stops the copy as Cancel does, then closes the window,
+        // which locks the drive (its working files are gone).
+        string work = Work("note.txt");
+        m_Form.BeginInvoke(new Action(() => Click("btnClose_Click")));
+        Assert.False(m_Form.DoAddFile(List, new[] { Outside("late.txt", "l") }));
+        Assert.True(m_Form.IsDisposed);
+        Assert.False(File.Exists(work));
     }
 
     [Fact]
@@ -289,8 +300,11 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
         List.SelectedItems.Clear();
         foreach (ListViewItem item in List.Items)
         {
-            item.Selected = item.Text != "stays.txt";
+            item.Selected = true;
         }
+        // The list buttons follow what stays selected when one item of a selection is left.
+        List.Items.Cast<ListViewItem>().First(i => i.Text == "stays.txt").Selected = false;
+        Assert.True(Field<ToolStripItem>(m_Form, "toolStripButtonRemoveLV").Enabled);
 
         Assert.True(m_Form.DoRemoveFile(List, false));
         Assert.Equal(new[] { "stays.txt" }, Names);

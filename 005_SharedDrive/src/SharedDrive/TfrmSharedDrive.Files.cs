@@ -188,6 +188,11 @@ namespace SharedDrive
             Module1.DestroyLSStringList(pSkip);
             Module1.DestroyLSStringList(pClashes);
 
+            if (m_bCloseAfterCopy)
+            {
+                Close();
+            }
+
             return bRetVal;
         }
 

@@ -98,6 +98,16 @@ namespace SharedDrive
         {
             bool bShowNormalMode = false;
 
+            // A close while a copy runs stops the copy as Cancel does; DoPasteTools closes the
+            // window once the copy has stopped.
+            if (m_bGaugeBusy)
+            {
+                m_pLSOwner->bAbortAll = 1;
+                m_bCloseAfterCopy = true;
+                e.Cancel = true;
+                return;
+            }
+
             m_bNotifyTrayOK = false;
 
             // This runs before the Cancel decision, so tray mode is saved and the window is
@@ -358,7 +368,7 @@ namespace SharedDrive
 
             if (e != null)
             {
-                bLVlSelected = e.IsSelected;
+                bLVlSelected = (lvSharedDrive.SelectedItems.Count > 0);
             }
 
 

@@ -47,6 +47,9 @@ namespace SharedDrive
         /// </summary>
         public unsafe bool m_bGlobalAbort, m_bCallAsAdminInt, m_bGaugeBusy;
 
+        /// <summary>A close came while a copy ran (m_bGaugeBusy): the window closes once the copy has stopped.</summary>
+        public bool m_bCloseAfterCopy;
+
         public uint m_dwAutoClose, m_dwAutoCloseDefault;
 
         /*  Structs   */
