@@ -23,8 +23,8 @@ internal unsafe partial class Module1
     /// <summary>
     /// What every dialog copies from its owner: product id and user name, the user config and the
     /// skin. The skin's design has the flag word ApplyColors reads (setting "SkinFlags", 0 keeps the
-    /// colours) and, under its handle, the fixed colour of the setting "SkinColor" (none: the
-    /// variant colours); DestroyGUIDesign frees the handle.
+    /// colours) and, under its handle, the fixed colour of the setting "SkinColor" (none or
+    /// unreadable: the variant colours); DestroyGUIDesign frees the handle.
     /// </summary>
     internal static void LSInitDialog(TLSOwner* pLSOwner, out sbyte* pProductID, out sbyte* pUsrNam, out TLSUserConfig* pLSUserConfig, out TLSSkin* pLSSkin)
     {
@@ -38,17 +38,19 @@ internal unsafe partial class Module1
 
     internal static void LSLoadGUIDesign(TLSOwner* pLSOwner, APMGUIDesign* pDesign)
     {
-        string sColor = LSGetSetting(pLSOwner, "SkinColor", "");
+        Color color = Color.Empty;
+        try { color = ColorTranslator.FromHtml(LSGetSetting(pLSOwner, "SkinColor", "")); } catch (ArgumentException) { }
         pDesign->dwFlags = LSGetSettingInt(pLSOwner, "SkinFlags", 0);
-        pDesign->hDesign = LSHandleAdd(sColor.Length == 0 ? Color.Empty : ColorTranslator.FromHtml(sColor));
+        pDesign->hDesign = LSHandleAdd(color);
     }
 
     /// <summary>
     /// Applies the skin to the control and to every control (and tool strip item) it holds, each
     /// through its ApplyColors: with a fixed colour in the design (dwOption 1) or by the flag word.
     /// The fixed colour goes only where ApplyColors makes it the background; where it would make it
-    /// the text (buttons, labels, check boxes, tree, list, ...) the control takes the flag word's
-    /// system-colour variant (bit 8 unless 4 or 8 is set), so text stays readable.
+    /// the text (buttons, tree, list, tool strip buttons, ...) the control takes the flag word's
+    /// system-colour variant (bit 8 unless 4 or 8 is set). Text on the fixed colour (labels, check
+    /// and radio boxes, text boxes, the tool strip's) is white on a dark and black on a light one.
     /// </summary>
     internal static void LSApplySkin(TLSSkin* pLSSkin, Control ctl)
     {
@@ -56,16 +58,17 @@ internal unsafe partial class Module1
         object oColor = LSHandleGet(pDesign->hDesign);
         Color def = oColor is Color ? (Color)oColor : Color.Empty;
         uint dwOption = def.IsEmpty ? 0u : 1u;
+        Color fore = (def.R * 299 + def.G * 587 + def.B * 114) / 1000 < 128 ? Color.White : Color.Black;
         APMGUIDesign text = *pDesign;
         if (dwOption == 1 && (text.dwFlags & 12) == 0) text.dwFlags |= 8;
         if (ctl is Form) ApplyColors(pDesign, (Form)ctl, dwOption, def);
         else if (ctl is Panel) ApplyColors(pDesign, (Panel)ctl, dwOption, def, false);
         else if (ctl is GroupBox) ApplyColors(pDesign, (GroupBox)ctl, dwOption, def);
         else if (ctl is Button) ApplyColors(&text, (Button)ctl, 0u, def);
-        else if (ctl is LinkLabel) ApplyColors(&text, (LinkLabel)ctl, 0u, def);
-        else if (ctl is Label) ApplyColors(&text, (Label)ctl, 0u, def);
-        else if (ctl is CheckBox) ApplyColors(&text, (CheckBox)ctl, 0u, def);
-        else if (ctl is RadioButton) ApplyColors(&text, (RadioButton)ctl, 0u, def);
+        else if (ctl is LinkLabel) ApplyColors(pDesign, (LinkLabel)ctl, dwOption, fore);
+        else if (ctl is Label) ApplyColors(pDesign, (Label)ctl, dwOption, fore);
+        else if (ctl is CheckBox) ApplyColors(pDesign, (CheckBox)ctl, dwOption, fore);
+        else if (ctl is RadioButton) ApplyColors(pDesign, (RadioButton)ctl, dwOption, fore);
         else if (ctl is TextBox) ApplyColors(pDesign, (TextBox)ctl, dwOption, def);
         else if (ctl is RichTextBox) ApplyColors(pDesign, (RichTextBox)ctl, dwOption, def, false);
         else if (ctl is ListView) ApplyColors(&text, (ListView)ctl, 0u, def);
@@ -74,7 +77,7 @@ internal unsafe partial class Module1
         else if (ctl is ComboBox) ApplyColors(pDesign, (ComboBox)ctl, dwOption, def);
         else if (ctl is ToolStrip)
         {
-            ApplyColors(pDesign, (ToolStrip)ctl, dwOption, def, SystemColors.ControlText);
+            ApplyColors(pDesign, (ToolStrip)ctl, dwOption * 2, def, fore);
             foreach (ToolStripItem item in ((ToolStrip)ctl).Items)
             {
                 if (item is ToolStripDropDownButton) ApplyColors(pDesign, (ToolStripDropDownButton)item, dwOption, def);
@@ -85,6 +88,7 @@ internal unsafe partial class Module1
                 else if (item is ToolStripTextBox) ApplyColors(pDesign, (ToolStripTextBox)item, dwOption, def);
             }
         }
+        if (dwOption == 1 && ctl is TextBoxBase) ctl.ForeColor = fore;
         foreach (Control child in ctl.Controls)
         {
             LSApplySkin(pLSSkin, child);

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -105,21 +106,29 @@ public unsafe class ApplyColorsTests
         Assert.Equal(Color.Green, stripBoth.ForeColor);
     }
 
-    [Fact]
-    public void SkinFromTheSettingsColoursADialogAndItsHandleIsFreedWithIt()
+    /// <summary>Brightness (0-255) as the W3C weighs red, green and blue; text wants 125 apart.</summary>
+    private static int Brightness(Color c)
+    {
+        return (c.R * 299 + c.G * 587 + c.B * 114) / 1000;
+    }
+
+    [Theory]
+    [InlineData("#0000FF")]
+    [InlineData("#202020")]
+    public void SkinFromTheSettingsColoursADialogAndItsHandleIsFreedWithIt(string sColor)
     {
         TLSOwner* owner = Module1.CreateLSOwner("SkinTest");
-        Module1.LSSetSetting(owner, "SkinColor", "#0000FF");
+        Module1.LSSetSetting(owner, "SkinColor", sColor);
         Module1.LSSetSetting(owner, "SkinFlags", "4");
         GUIImportSave dlg = new GUIImportSave(owner, null, null);
         int hDesign = dlg.m_pLSSkin->GUIDesign.hDesign;
         Button btn = (Button)typeof(GUIImportSave).GetField("btnForward", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
         RadioButton rb = (RadioButton)typeof(GUIImportSave).GetField("rbSave", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
 
-        // The text is readable: never in the colour behind it.
-        Assert.NotEqual(btn.BackColor, btn.ForeColor);
-        Assert.NotEqual(dlg.BackColor, rb.ForeColor);
-        Assert.Equal(Color.Blue, dlg.BackColor);
+        // The text is readable: it stands out from the colour behind it, on blue and on dark grey.
+        Assert.InRange(Math.Abs(Brightness(btn.BackColor) - Brightness(btn.ForeColor)), 125, 255);
+        Assert.InRange(Math.Abs(Brightness(dlg.BackColor) - Brightness(rb.ForeColor)), 125, 255);
+        Assert.Equal(ColorTranslator.FromHtml(sColor), dlg.BackColor);
         dlg.Dispose();
         Assert.Null(Module1.LSHandleGet(hDesign));
         Module1.FreeLSOwner(owner);
