@@ -113,7 +113,7 @@ public unsafe class ApplyColorsTests
     }
 
     [Theory]
-    [InlineData("#0000FF")]
+    [InlineData("#E0F0FF")]
     [InlineData("#202020")]
     public void SkinFromTheSettingsColoursADialogAndItsHandleIsFreedWithIt(string sColor)
     {
@@ -125,7 +125,7 @@ public unsafe class ApplyColorsTests
         Button btn = (Button)typeof(GUIImportSave).GetField("btnForward", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
         RadioButton rb = (RadioButton)typeof(GUIImportSave).GetField("rbSave", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
 
-        // The text is readable: it stands out from the colour behind it, on blue and on dark grey.
+        // The text is readable: it stands out from the colour behind it, on a light and on a dark colour.
         Assert.InRange(Math.Abs(Brightness(btn.BackColor) - Brightness(btn.ForeColor)), 125, 255);
         Assert.InRange(Math.Abs(Brightness(dlg.BackColor) - Brightness(rb.ForeColor)), 125, 255);
         Assert.Equal(ColorTranslator.FromHtml(sColor), dlg.BackColor);
