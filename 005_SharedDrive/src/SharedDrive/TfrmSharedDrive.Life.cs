@@ -89,8 +89,8 @@ namespace SharedDrive
 
                 SharedDriveTray.Visible = true;
 
-                WindowState = FormWindowState.Minimized;
                 ShowInTaskbar = false;
+                WindowState = FormWindowState.Minimized;
                 Hide();
             }
 
