@@ -23,8 +23,8 @@ internal unsafe partial class Module1
     /// <summary>
     /// What every dialog copies from its owner: product id and user name, the user config and the
     /// skin. The skin's design has the flag word ApplyColors reads (setting "SkinFlags", 0 keeps the
-    /// colours) and, under its handle, the fixed colour of the setting "SkinColor" (none or
-    /// unreadable: the variant colours); DestroyGUIDesign frees the handle.
+    /// colours) and, under its handle, the fixed colour of the setting "SkinColor" (none,
+    /// unreadable or not opaque: the variant colours); DestroyGUIDesign frees the handle.
     /// </summary>
     internal static void LSInitDialog(TLSOwner* pLSOwner, out sbyte* pProductID, out sbyte* pUsrNam, out TLSUserConfig* pLSUserConfig, out TLSSkin* pLSSkin)
     {
@@ -40,6 +40,7 @@ internal unsafe partial class Module1
     {
         Color color = Color.Empty;
         try { color = ColorTranslator.FromHtml(LSGetSetting(pLSOwner, "SkinColor", "")); } catch (ArgumentException) { }
+        if (color.A != 255) color = Color.Empty;
         pDesign->dwFlags = LSGetSettingInt(pLSOwner, "SkinFlags", 0);
         pDesign->hDesign = LSHandleAdd(color);
     }
