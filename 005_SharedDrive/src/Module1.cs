@@ -955,7 +955,7 @@ unsafe partial class Module1
     internal static PAPMExplorerItem* GetExplorerItem(TSharedDriveDrag* e, TLSList* pList, int Index)
     {
         if ((pList == null) || 
-            LSListCount((TLSList*)(pList)) < (uint)(Index))
+            LSListCount((TLSList*)(pList)) <= (uint)(Index))
         {
             return null;
         }

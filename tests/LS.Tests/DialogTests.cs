@@ -222,10 +222,13 @@ public unsafe class DialogTests : IDisposable
         {
             GUIErrorMsg dlg = Open<GUIErrorMsg>();
             if (dlg == null) return false;
+            // With the clipboard flag set, the close copies the message.
+            dlg.m_bClibboardMsg = true;
             Field<Button>(dlg, "btnNein").PerformClick();
             return true;
         });
         Assert.Equal((int)tag_TLSEvent.No, iAnswer);
+        Assert.Equal("Go on?", Clipboard.GetText());
         Module1.LSFree(pText);
     }
 

@@ -221,7 +221,7 @@ public unsafe class SharedDriveWindowJobsTests : IDisposable
         string work = Work("note.txt");
         m_Form.BeginInvoke(new Action(() => Click("btnClose_Click")));
         Assert.False(m_Form.DoAddFile(List, new[] { Outside("late.txt", "l") }));
-        Assert.True(m_Form.IsDisposed);
+        SharedDriveWindowTests.WaitClosed(m_Form);
         Assert.False(File.Exists(work));
     }
 

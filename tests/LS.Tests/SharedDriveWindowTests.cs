@@ -85,9 +85,12 @@ public unsafe class SharedDriveWindowTests
         f.Bounds = rc;
         Ctl<ToolStripButton>(f, "btnMaximize").PerformClick();
         Assert.Equal(Screen.FromControl(f).WorkingArea, f.Bounds);
-        // The close goes through from the maximized state too.
+        // A close of a shown window is cancelled: it is minimized, and tmrClose then closes it,
+        // from the maximized state too.
         Ctl<ToolStripButton>(f, "btnClose").PerformClick();
-        Assert.True(f.IsDisposed);
+        Assert.False(f.IsDisposed);
+        Assert.True(f.m_bMinimized);
+        WaitClosed(f);
         using (f = NewForm(false))
         {
             Assert.Equal(FormBorderStyle.None, f.FormBorderStyle);
@@ -104,12 +107,18 @@ public unsafe class SharedDriveWindowTests
         {
             Module1.LSSetSetting(f.m_pLSOwner, "AutoClose", null);
             Assert.Equal(1u, f.m_dwAutoCloseDefault);
-            for (DateTime end = DateTime.Now.AddSeconds(10); !f.IsDisposed && DateTime.Now < end; System.Threading.Thread.Sleep(20))
-            {
-                Application.DoEvents();
-            }
-            Assert.True(f.IsDisposed);
+            WaitClosed(f);
         }
+    }
+
+    /// <summary>Lets the window's timers run until it is closed, for 10 s at most.</summary>
+    internal static void WaitClosed(Form f)
+    {
+        for (DateTime end = DateTime.Now.AddSeconds(10); !f.IsDisposed && DateTime.Now < end; System.Threading.Thread.Sleep(20))
+        {
+            Application.DoEvents();
+        }
+        Assert.True(f.IsDisposed);
     }
 
     [Fact]

@@ -506,16 +506,15 @@ namespace SELVONOR
 							&& m_bScrambler 
 							&& Module1.strlen(password) < edtPassword.MaxLength / 4)
 						{
-							// Set before the post and cleared in edtPassword_KeyUp, so
-							// edtPassword_Leave can wait until the posted decoy keystroke has been
-							// handled.
-							m_bMemScbler = true;
-
 							IntPtr tmp;
 							IntPtr ptr;
 							ptr = this.Handle;
 							if(Module1.GetActiveWindow() == ptr.ToPointer())
 							{
+								// Set before the post and cleared in edtPassword_KeyUp, so
+								// edtPassword_Leave can wait until the posted decoy keystroke has
+								// been handled; without a post no key-up would clear it.
+								m_bMemScbler = true;
 								tmp = this.edtPassword.Handle;
 								Module1.PostMessageEx((HWND__*)tmp.ToPointer(), (ushort)m_dwScrambleCode, true);
 								// Kept so that edtPassword_KeyDown tells the decoy from a picture key

@@ -1298,14 +1298,14 @@ namespace SELVONOR
                     // flag is cleared, so the timer does not come back on.
                     if (m_bScrambler && pszActivPass != null && Module1.strlen(pszActivPass) < tbxActivTBox.MaxLength / 4)
                     {
-                        // This flag is raised before the key is sent and is cleared in the KeyUp
-                        // handler. The Leave handler waits on it so that focus does not move while
-                        // an injected key is still in flight.
-                        m_bMemScbler1 = true;
                         // Keys are injected only while this dialog is the active window. This
                         // keeps them from reaching another application's window.
                         if (Module1.GetActiveWindow() == (HWND__*)this.Handle.ToPointer())
                         {
+                            // This flag is raised before the key is sent and is cleared in the
+                            // KeyUp handler. The Leave handler waits on it so that focus does not
+                            // move while an injected key is still in flight.
+                            m_bMemScbler1 = true;
                             Module1.PostMessageEx((HWND__*)tbxActivTBox.Handle.ToPointer(), (ushort)m_dwScrambleCode, true);
                             // Kept so that the KeyDown handlers tell the decoy from a picture key.
                             m_DecoyKeys.Add(m_dwScrambleCode);
@@ -1365,9 +1365,9 @@ namespace SELVONOR
                     sbyte* pszActivPass = (sbyte*)Marshal.StringToHGlobalAnsi(tbxActivTBox.Text).ToPointer();
                     if (m_bScrambler && pszActivPass != null && Module1.strlen(pszActivPass) < tbxActivTBox.MaxLength / 4)
                     {
-                        m_bMemScbler2 = true;
                         if (Module1.GetActiveWindow() == (HWND__*)this.Handle.ToPointer())
                         {
+                            m_bMemScbler2 = true;
                             Module1.PostMessageEx((HWND__*)tbxActivTBox.Handle.ToPointer(), (ushort)m_dwScrambleCode, true);
                             // Kept so that the KeyDown handlers tell the decoy from a picture key.
                             m_DecoyKeys.Add(m_dwScrambleCode);

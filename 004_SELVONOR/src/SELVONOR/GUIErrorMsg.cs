@@ -341,10 +341,10 @@ namespace SELVONOR
         {
             if(m_bClibboardMsg)
             {
-                redtMsg.Text = "";
                 redtMsg.SelectAll();
                 redtMsg.Copy();
                 redtMsg.SelectionLength = 0;
+                redtMsg.Text = "";
             }
 
             // Check weather ErrorInformation Struct Pointer is set

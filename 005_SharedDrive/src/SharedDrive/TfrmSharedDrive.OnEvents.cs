@@ -91,8 +91,8 @@ namespace SharedDrive
 
         /// <summary>
         /// Closing only goes through when the window is already minimized or the owner's
-        /// iCompilation is 16 or 32; otherwise the close is cancelled, and the minimize forced by
-        /// toolStripButtonClose2_Click leaves the window in the tray.
+        /// iCompilation is 16 or 32; otherwise the close is cancelled, toolStripButtonClose2_Click
+        /// minimizes the window and OnCloseApp's tmrClose closes it once this event has finished.
         /// </summary>
         private unsafe void TfrmSharedDrive_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -110,6 +110,10 @@ namespace SharedDrive
 
             m_bNotifyTrayOK = false;
 
+            // m_bMinimized: minimized (or in the tray) before this close, even where WindowState
+            // does not read it back (Mono, once the border or the handle changed).
+            bool bMinimized = WindowState == FormWindowState.Minimized || m_bMinimized;
+
             // This runs before the Cancel decision, so tray mode is saved and the window is
             // minimized even when the close is later cancelled.
             toolStripButtonClose2_Click(sender, e);
@@ -119,9 +123,7 @@ namespace SharedDrive
                 bShowNormalMode = true;
             }
         
-            // m_bMinimized: toolStripButtonClose2_Click minimized it, even where WindowState does
-            // not read it back (Mono, once the border or the handle changed).
-            if (WindowState == FormWindowState.Minimized || m_bMinimized)
+            if (bMinimized)
             {
                 e.Cancel = false;
             }

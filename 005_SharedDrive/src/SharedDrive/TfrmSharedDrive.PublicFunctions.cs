@@ -117,9 +117,8 @@ namespace SharedDrive
         {
             PAPMExplorerItem *pTempItem;
 
-            // This check lets Index equal the count through; GetDriveItem uses the strict check
-            // instead.
-            if (pList == null || (Module1.LSListCount(pList) < (uint)Index))
+            // An Index equal to the count is past the end, as in GetDriveItem.
+            if (pList == null || (Module1.LSListCount(pList) <= (uint)Index))
             {
                 pTempItem = null;
             }
