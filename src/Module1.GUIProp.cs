@@ -16,7 +16,7 @@ internal unsafe partial class Module1
     /// "TRG\user" (the client compared without regard to case). An account whose new name does not
     /// fit its field keeps the old one and sets *pbError, which is never cleared here.
     /// </summary>
-    internal static void iwl(TGUIProp* e, TreeNode pNode, sbyte* pSrcClient, sbyte* pTrgClient, bool* pbError)
+    internal static void GUIReplaceClientInNode(TGUIProp* e, TreeNode pNode, sbyte* pSrcClient, sbyte* pTrgClient, bool* pbError)
     {
         TABYLogonAccountsItem pItem = (TABYLogonAccountsItem)pNode.Tag;
         if (pItem != null && pItem.bValid && pItem.pAPMLogonAccounts != null)
@@ -40,7 +40,7 @@ internal unsafe partial class Module1
         }
         foreach (TreeNode childNode in pNode.Nodes)
         {
-            iwl(e, childNode, pSrcClient, pTrgClient, pbError);
+            GUIReplaceClientInNode(e, childNode, pSrcClient, pTrgClient, pbError);
         }
     }
 
@@ -48,7 +48,7 @@ internal unsafe partial class Module1
     /// True for an account the logon jobs leave out: the setting LogonJobExcluded lists them,
     /// separated by ';', compared without regard to case.
     /// </summary>
-    internal static bool jkg(int hSettings, sbyte* pAccount)
+    internal static bool GUIIsLogonJobExcluded(int hSettings, sbyte* pAccount)
     {
         string account = LSString(pAccount);
         foreach (string excluded in GUIGetSetting(hSettings, "LogonJobExcluded", "").Split(';'))
@@ -62,7 +62,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>True when the settings mark this machine as a terminal server (TSServer not 0).</summary>
-    internal static bool jmu(int hSettings)
+    internal static bool GUIIsTSServer(int hSettings)
     {
         return GUIGetSettingInt(hSettings, "TSServer", 0) != 0;
     }
@@ -71,7 +71,7 @@ internal unsafe partial class Module1
     /// Reads the logon job settings; unset ones read as empty jobs, false and no delay. The job
     /// buffers must hold the stored command lines (strcpy). False when the handle names no settings.
     /// </summary>
-    internal static bool jpg(int hSettings, sbyte* pLogonJob, sbyte* pLogoffJob, bool* pbExecuteOnLogon, bool* pbExecuteOnUnlock, bool* pbExecuteOnLogoff, bool* pbExecuteOnLock, bool* pbExecuteOnShutdown, uint* pdwExecuteDelay)
+    internal static bool GUIGetLogonJobSettings(int hSettings, sbyte* pLogonJob, sbyte* pLogoffJob, bool* pbExecuteOnLogon, bool* pbExecuteOnUnlock, bool* pbExecuteOnLogoff, bool* pbExecuteOnLock, bool* pbExecuteOnShutdown, uint* pdwExecuteDelay)
     {
         if ((LSHandleGet(hSettings) as TLSOwnerData) == null)
         {
@@ -92,8 +92,8 @@ internal unsafe partial class Module1
         return true;
     }
 
-    /// <summary>Stores the logon job settings read by jpg. False when the handle names no settings.</summary>
-    internal static bool jph(int hSettings, sbyte* pLogonJob, sbyte* pLogoffJob, bool bExecuteOnLogon, bool bExecuteOnUnlock, bool bExecuteOnLogoff, bool bExecuteOnLock, bool bExecuteOnShutdown, uint dwExecuteDelay)
+    /// <summary>Stores the logon job settings read by GUIGetLogonJobSettings. False when the handle names no settings.</summary>
+    internal static bool GUISetLogonJobSettings(int hSettings, sbyte* pLogonJob, sbyte* pLogoffJob, bool bExecuteOnLogon, bool bExecuteOnUnlock, bool bExecuteOnLogoff, bool bExecuteOnLock, bool bExecuteOnShutdown, uint dwExecuteDelay)
     {
         if ((LSHandleGet(hSettings) as TLSOwnerData) == null)
         {
@@ -112,7 +112,7 @@ internal unsafe partial class Module1
 
     /// <summary>
     /// The keys a settings template carries: the options LSShowSettings shows and the logon job
-    /// settings (jpg/jph). The drive list, window state, "show next" answers and the opener's
+    /// settings (GUIGetLogonJobSettings/GUISetLogonJobSettings). The drive list, window state, "show next" answers and the opener's
     /// command stay with the user.
     /// </summary>
     private static readonly string[] g_aTemplateKeys = { "Options", "OnTop", "CheckUpdate", "Autostart", "WipePasses",
@@ -128,7 +128,7 @@ internal unsafe partial class Module1
     /// &lt;Settings user="..."&gt; with one &lt;Setting key="..." value="..."/&gt; each. The export takes no time worth a gauge,
     /// so bShowGauge and bDummy change nothing. False when it cannot be written.
     /// </summary>
-    internal static bool iuk(TGUIProp* e, sbyte* pXMLCtrlPad, sbyte* pUserName, bool bShowGauge, bool bDummy)
+    internal static bool GUIExportSettingsXML(TGUIProp* e, sbyte* pXMLCtrlPad, sbyte* pUserName, bool bShowGauge, bool bDummy)
     {
         TLSOwnerData data = LSHandleGet(e->hSettings) as TLSOwnerData;
         if (data == null)
@@ -172,12 +172,12 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Reads a template written by iuk into the settings, its template keys only (g_aTemplateKeys).
+    /// Reads a template written by GUIExportSettingsXML into the settings, its template keys only (g_aTemplateKeys).
     /// bOverwrite false keeps the settings that are already set. The only caller passes no gauge,
     /// option or flags, so those change nothing.
     /// False when the file cannot be read or is no settings template.
     /// </summary>
-    internal static bool ium(TGUIProp* e, sbyte* pXMLCtrlPad, bool bShowGauge, bool bOverwrite, uint dwOption, bool bDummy, uint dwFlags, uint dwReserved)
+    internal static bool GUIImportSettingsXML(TGUIProp* e, sbyte* pXMLCtrlPad, bool bShowGauge, bool bOverwrite, uint dwOption, bool bDummy, uint dwFlags, uint dwReserved)
     {
         TLSOwnerData data = LSHandleGet(e->hSettings) as TLSOwnerData;
         XmlDocument doc = new XmlDocument();

@@ -246,7 +246,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>The i-th string of the list.</summary>
-    internal static sbyte* jgl(TLSStringList* pList, uint dwIndex)
+    internal static sbyte* LSStringListItem(TLSStringList* pList, uint dwIndex)
     {
         return (sbyte*)LSListItem((TLSList*)pList, dwIndex);
     }
@@ -293,13 +293,13 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Takes a reference on the owner.</summary>
-    internal static void soy(TLSOwner* pOwner)
+    internal static void LSOwnerAddRef(TLSOwner* pOwner)
     {
         Interlocked.Increment(ref pOwner->iRefCount);
     }
 
     /// <summary>Gives a reference back; the last one frees the owner.</summary>
-    internal static void soz(TLSOwner* pOwner)
+    internal static void LSOwnerRelease(TLSOwner* pOwner)
     {
         FreeLSOwner(pOwner);
     }

@@ -363,7 +363,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>True when pContainer is a drive container.</summary>
-    internal static bool jsy(TLSOwner* pLSOwner, sbyte* pContainer)
+    internal static bool SDIsContainer(TLSOwner* pLSOwner, sbyte* pContainer)
     {
         try
         {
@@ -475,7 +475,7 @@ internal unsafe partial class Module1
     internal static bool DoRestoreDDrive(TLSOwner* pLSOwner, TLSRestoreDDrive* pRestore)
     {
         string container = LSString(pRestore->szContainer);
-        bool bRetVal = jsy(pLSOwner, pRestore->szBackup);
+        bool bRetVal = SDIsContainer(pLSOwner, pRestore->szBackup);
         if (bRetVal)
         {
             try

@@ -94,7 +94,7 @@ internal unsafe partial class Module1
     /// <summary>Adds an existing container to the user's drives; false when the file is no container.</summary>
     internal static bool SDImportDrive(TSharedDrive* pSharedDrive, sbyte* pContainer)
     {
-        bool bRetVal = jsy(pSharedDrive->pLSOwner, pContainer);
+        bool bRetVal = SDIsContainer(pSharedDrive->pLSOwner, pContainer);
         if (bRetVal)
         {
             string container = Path.GetFullPath(LSString(pContainer));
@@ -260,7 +260,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>bLock: the lock file names this user; otherwise the lock file goes and the session ends.</summary>
-    internal static bool jao(TSharedDrive* pSharedDrive, TDDSessionInfo* pSessionInfo, bool bLock)
+    internal static bool SDLockSession(TSharedDrive* pSharedDrive, TDDSessionInfo* pSessionInfo, bool bLock)
     {
         string container = LSString(pSessionInfo->szInfo);
         bool bRetVal = true;
@@ -360,7 +360,7 @@ internal unsafe partial class Module1
                     {
                         bRetVal = DoSymmCryptEncrypt(pSharedDrive->pLSOwner, pSharedDrive->hCrypter, pSessionInfo->szInfo, dir, true);
                     }
-                    bRetVal = bRetVal && (bLockedHere = jao(pSharedDrive, pSessionInfo, true));
+                    bRetVal = bRetVal && (bLockedHere = SDLockSession(pSharedDrive, pSessionInfo, true));
                 }
             }
             if (bRetVal)
@@ -382,7 +382,7 @@ internal unsafe partial class Module1
         }
         else if (bLockedHere)
         {
-            jao(pSharedDrive, pSessionInfo, false);
+            SDLockSession(pSharedDrive, pSessionInfo, false);
         }
         else
         {
@@ -413,7 +413,7 @@ internal unsafe partial class Module1
                 else
                 {
                     bRetVal = DoSymmCryptEncrypt(pSharedDrive->pLSOwner, pSharedDrive->hCrypter, pSessionInfo->szInfo,
-                        SDGetWorkDir(pSharedDrive, LSString(pSessionInfo->szInfo)), true) && jao(pSharedDrive, pSessionInfo, false);
+                        SDGetWorkDir(pSharedDrive, LSString(pSessionInfo->szInfo)), true) && SDLockSession(pSharedDrive, pSessionInfo, false);
                 }
             }
             catch (Exception ex) when (SDIsIOError(ex))

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 /// the user's config folder. A second start sends "SHOW &lt;product&gt;", the thread sets
 /// g_bDoShowNormal (the window's tmrOnNotify shows it), posts message 2035 to the owner's window
 /// (the message filter shows it) and answers "OK". Also the GUI state
-/// (jut/jot) and the update check.
+/// (SDQueryGUIState/SDStartGUI) and the update check.
 /// </summary>
 internal unsafe partial class Module1
 {
@@ -142,14 +142,14 @@ internal unsafe partial class Module1
     /*  GUI: hGUI is the window's handle (set by SDUpdateTree)  */
 
     /// <summary>True while the window is shown (not in the tray).</summary>
-    internal static bool jut(int hGUI)
+    internal static bool SDQueryGUIState(int hGUI)
     {
         Form pForm = LSHandleGet(hGUI) as Form;
         return pForm != null && pForm.Visible && pForm.WindowState != FormWindowState.Minimized;
     }
 
     /// <summary>bStart asks the window to show itself (g_bDoShowNormal), otherwise it goes to the tray.</summary>
-    internal static bool jot(int hGUI, bool bStart)
+    internal static bool SDStartGUI(int hGUI, bool bStart)
     {
         Form pForm = LSHandleGet(hGUI) as Form;
         if (pForm != null && bStart)

@@ -31,7 +31,7 @@ internal unsafe partial class Module1
         List<string> list = new List<string>();
         for (uint i = 0; i < LSListCount((TLSList*)pFiles); i++)
         {
-            list.Add(LSString(jgl(pFiles, i)));
+            list.Add(LSString(LSStringListItem(pFiles, i)));
         }
         SDToolsClear(pZenritorTools);
         if (list.Count > 0)
@@ -67,7 +67,7 @@ internal unsafe partial class Module1
     /// <summary>Lets the window process its messages (a Cancel click); true once pLSOwner's bAbortAll is set (null: never).</summary>
     private static bool SDToolsAborted(TLSOwner* pLSOwner)
     {
-        return pLSOwner != null && ve(0, 0, 0) && pLSOwner->bAbortAll != 0;
+        return pLSOwner != null && LSProcessMessages(0, 0, 0) && pLSOwner->bAbortAll != 0;
     }
 
     /// <summary>Copies src with all it holds to dst; false when pLSOwner's bAbortAll stops it between two files.</summary>

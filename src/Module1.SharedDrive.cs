@@ -59,10 +59,10 @@ unsafe partial class Module1
                 {
                     *pbChecked = true;
                     // If bit 0 of this flag word is clear, the account fails at once. If it is
-                    // set, the result is the negation of jkg.
+                    // set, the result is the negation of GUIIsLogonJobExcluded.
                     if ((*(int*)((nint)pAPMLogonAccounts + 4068) & 1) != 0)
                     {
-                        if (!jkg(*(int*)((nint)e + 6228), ((sbyte*)((nint)pAPMLogonAccounts + 2784))))
+                        if (!GUIIsLogonJobExcluded(*(int*)((nint)e + 6228), ((sbyte*)((nint)pAPMLogonAccounts + 2784))))
                         { // true
                             bValid = 1;
                         }
@@ -447,12 +447,12 @@ unsafe partial class Module1
     internal static bool CheckTSServerType(TGUIProp* e)
     {
         bool bRetVal = false;
-        bRetVal = jmu(*(int*)((nint)e + 6228));
+        bRetVal = GUIIsTSServer(*(int*)((nint)e + 6228));
         return bRetVal;
     }
     
     /// <summary>
-    /// All eight output pointers are required. If any one is null, the call returns false and jpg
+    /// All eight output pointers are required. If any one is null, the call returns false and GUIGetLogonJobSettings
     /// is never called, so no output is written.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
@@ -471,7 +471,7 @@ unsafe partial class Module1
         }
         if (bRetVal)
         {
-            bRetVal = jpg(*(int*)((nint)e + 6228), pLogonJob, pLogoffJob, pbExecuteOnLogon, pbExecuteOnUnlock, 
+            bRetVal = GUIGetLogonJobSettings(*(int*)((nint)e + 6228), pLogonJob, pLogoffJob, pbExecuteOnLogon, pbExecuteOnUnlock, 
                 pbExecuteOnLogoff, pbExecuteOnLock, pbExecuteOnShutdown, pdwExecuteDelay);
         }
         return bRetVal;
@@ -497,7 +497,7 @@ unsafe partial class Module1
         }
         if ((e_bRet) && (bLoadTS))
         {
-            e_bRet = jph(*(int*)((nint)e + 6228), pLogonJob, pLogoffJob, bExecuteOnLogon, bExecuteOnUnlock, bExecuteOnLogoff, 
+            e_bRet = GUISetLogonJobSettings(*(int*)((nint)e + 6228), pLogonJob, pLogoffJob, bExecuteOnLogon, bExecuteOnUnlock, bExecuteOnLogoff, 
                 bExecuteOnLock, bExecuteOnShutdown, dwExecuteDelay);
         }
         return e_bRet;
@@ -627,13 +627,13 @@ unsafe partial class Module1
         }
         if (bRet)
         {
-            bRet = iuk(e, pXMLCtrlPad, pUserName, bShowGauge, bDummy);
+            bRet = GUIExportSettingsXML(e, pXMLCtrlPad, pUserName, bShowGauge, bDummy);
         }
         return bRet;
     }
 
     /// <summary>
-    /// pvParam carries the TGUIProp. If it is null, the call returns false, and ium is only reached
+    /// pvParam carries the TGUIProp. If it is null, the call returns false, and GUIImportSettingsXML is only reached
     /// with a non-null e.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
@@ -651,7 +651,7 @@ unsafe partial class Module1
         }
         if (bRet)
         {
-            bRet = ium(e, pXMLCtrlPad, false, true, 0, false, 0, 0);
+            bRet = GUIImportSettingsXML(e, pXMLCtrlPad, false, true, 0, false, 0, 0);
         }
         return bRet;
     }
@@ -680,7 +680,7 @@ unsafe partial class Module1
             e_bRetVal = false;
             for (e_dwItem=0; e_dwItem < (LSListCount((TLSList*)(pStringList))) && !e_bRetVal; e_dwItem++)
             {
-                if ((_stricmp((jgl(pStringList,(uint)(e_dwItem))), pFileName)) == 0)
+                if ((_stricmp((LSStringListItem(pStringList,(uint)(e_dwItem))), pFileName)) == 0)
                 {
                     e_bRetVal = true;
                     break;
@@ -734,7 +734,7 @@ unsafe partial class Module1
 
     
     /// <summary>
-    /// Passes each top-level node to iwl. Any errors are reported through *pbError.
+    /// Passes each top-level node to GUIReplaceClientInNode. Any errors are reported through *pbError.
     /// </summary>
     internal static void ReplaceClientInTreeView(TGUIProp* e, TreeView treeView, sbyte* pSrcClient, sbyte* pTrgClient, bool* pbError)
     {
@@ -752,7 +752,7 @@ unsafe partial class Module1
                 while (enumerator!=null && enumerator.MoveNext() )
                 {
                     node = (TreeNode)enumerator.Current;
-                    iwl(e, node, pSrcClient, pTrgClient, pbError);
+                    GUIReplaceClientInNode(e, node, pSrcClient, pTrgClient, pbError);
                 }
             }
             finally
@@ -875,7 +875,7 @@ unsafe partial class Module1
     {
         if (*(int*)e != 0)
         {
-            jdl(*(int*)e);
+            FreeGUIDesignHandle(*(int*)e);
         }
         return;
     }
@@ -982,7 +982,7 @@ unsafe partial class Module1
     internal static bool QueryGUIState(TSharedDrive* e)
     {
         bool bRetVal = false;
-        bRetVal = jut(*(int*)((nint)e + 2584));
+        bRetVal = SDQueryGUIState(*(int*)((nint)e + 2584));
         return bRetVal;
     }
 
@@ -991,7 +991,7 @@ unsafe partial class Module1
     internal static bool StartGUI(TSharedDrive* e, [MarshalAs(UnmanagedType.U1)] bool bStart)
     {
         bool bRetVal = true;
-        bRetVal = jot(*(int*)((nint)e + 2584), bStart);
+        bRetVal = SDStartGUI(*(int*)((nint)e + 2584), bStart);
         return bRetVal;
     }
 
@@ -1088,7 +1088,7 @@ unsafe partial class Module1
     }
 
     /// <summary>
-    /// jao is called with false before the fields are wiped, so it still sees the old contents.
+    /// SDLockSession is called with false before the fields are wiped, so it still sees the old contents.
     /// memset clears 89 bytes starting at 32, which covers offsets 32 to 120. The ints at 124 and
     /// 128 are then cleared separately.
     /// </summary>
@@ -1108,7 +1108,7 @@ unsafe partial class Module1
         }
         if (e_bRetVal)
         {
-            jao(e, pSessionInfo, false);
+            SDLockSession(e, pSessionInfo, false);
             memset((void*)((nint) pSessionInfo + (nint) 32), 0, 89u);
             *(int*)((nint)pSessionInfo + 128) = 0;
             *(int*)((nint)pSessionInfo + 124) = 0;
@@ -1117,8 +1117,8 @@ unsafe partial class Module1
     }
 
     /// <summary>
-    /// The result of jsy is both stored at offset 136 and returned. A null session returns true
-    /// without calling jsy.
+    /// The result of SDIsContainer is both stored at offset 136 and returned. A null session returns true
+    /// without calling SDIsContainer.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool UpdateSessionCryptState(TLSOwner* pLSOwner, TDDSessionInfo* pSessionInfo)
@@ -1126,7 +1126,7 @@ unsafe partial class Module1
         bool e_bUp = true;
         if (pSessionInfo != null)
         {
-            e_bUp = jsy(pLSOwner, ((sbyte*)((nint)pSessionInfo + 652)));
+            e_bUp = SDIsContainer(pLSOwner, ((sbyte*)((nint)pSessionInfo + 652)));
             *(bool*)((nint)pSessionInfo + 136) = e_bUp;
         }
         return e_bUp;

@@ -36,7 +36,7 @@ internal unsafe partial class Module1
     /// goes through the list again, skipping the entries already wiped. Returns true when every
     /// entry was wiped; false at once when a run is already going on.
     /// </summary>
-    internal static bool uo(TLSOwner* pLSOwner, HWND__* hWnd, TLSStringList* pArgList, uint dwMode, bool bRegAccessAdm, bool bRestartProc, uint dwOption, TLSWipeGUI* pWipeGUI, uint dwStatus, uint dwReserved1, uint dwReserved2)
+    internal static bool DoWipe(TLSOwner* pLSOwner, HWND__* hWnd, TLSStringList* pArgList, uint dwMode, bool bRegAccessAdm, bool bRestartProc, uint dwOption, TLSWipeGUI* pWipeGUI, uint dwStatus, uint dwReserved1, uint dwReserved2)
     {
         if (g_bWipeBackGround || pArgList == null)
         {
@@ -45,7 +45,7 @@ internal unsafe partial class Module1
         List<string> lPaths = new List<string>();
         for (uint i = 0; i < LSListCount(&pArgList->List); i++)
         {
-            lPaths.Add(LSString(jgl(pArgList, i)));
+            lPaths.Add(LSString(LSStringListItem(pArgList, i)));
         }
         uint dwPasses = Math.Max(Math.Max(dwMode, 1u), (uint)LSGetSettingInt(pLSOwner, "WipePasses", 1));
         bool bResult = false;

@@ -16,16 +16,16 @@ internal partial class Module1
     }
     internal static unsafe sbyte* LogicErrorWhat(logic_error* self)
     {
-        // The message is read through aqu from the field 12 bytes into the object. This offset
+        // The message is read through BasicStringCStr from the field 12 bytes into the object. This offset
         // must match the layout of the object that stored the message.
-        sbyte* message = aqu((au*)((nint)self + 12));
+        sbyte* message = BasicStringCStr((basic_string*)((nint)self + 12));
         return message;
     }
     internal static unsafe sbyte* RuntimeErrorWhat(runtime_error* self)
     {
         // Uses the same 12-byte offset as LogicErrorWhat, so both error types must keep the
         // message field at that position.
-        sbyte* message = aqu((au*)((nint)self + 12));
+        sbyte* message = BasicStringCStr((basic_string*)((nint)self + 12));
         return message;
     }
     /// <summary>

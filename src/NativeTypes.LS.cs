@@ -7,7 +7,7 @@ public struct HWND__
 {
 }
 
-/// <summary>Program owner: one per program, reference counted (soy/soz, FreeLSOwner).</summary>
+/// <summary>Program owner: one per program, reference counted (LSOwnerAddRef/LSOwnerRelease, FreeLSOwner).</summary>
 [StructLayout(LayoutKind.Explicit, Size = 3120)]
 public unsafe struct TLSOwner
 {

@@ -68,14 +68,14 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Moves the focus to the control hWndNext of the dialog hWndDlg.</summary>
-    internal static bool aic(HWND__* hWndNext, HWND__* hWndDlg)
+    internal static bool SetDlgFocus(HWND__* hWndNext, HWND__* hWndDlg)
     {
         Control pNext = Control.FromHandle((IntPtr)hWndNext);
         return pNext != null && pNext.Focus();
     }
 
     /// <summary>Dispatches the pending messages of this thread.</summary>
-    internal static bool ve(uint dwMin, uint dwMax, uint dwFlags)
+    internal static bool LSProcessMessages(uint dwMin, uint dwMax, uint dwFlags)
     {
         Application.DoEvents();
         return true;

@@ -15,7 +15,7 @@ namespace NativeTypes
         [SpecialName]
         public static unsafe void Join(NativeNodeLinkA* first, NativeNodeLinkA* second)
         {
-            Module1.afo(first, second);
+            Module1.LinkNode(first, second);
         }
     }
 }

@@ -53,7 +53,7 @@ namespace ObsaVex
         }
 
         /// <summary>Releases what the constructor made.</summary>
-        private unsafe void vs()
+        private unsafe void ReleaseResources()
         {
             if (components != null)
                 components.Dispose();

@@ -62,7 +62,7 @@ namespace ObsaVex
             }
             else
             {
-                bResult = Module1.uo(m_pLSOwner, (HWND__*)this.Handle.ToPointer(), m_pLSArgList, 1, m_bRegAccessAdm, true, 0, m_pLSWipeGUI, Module1.g_dwStatus, 0, 0);
+                bResult = Module1.DoWipe(m_pLSOwner, (HWND__*)this.Handle.ToPointer(), m_pLSArgList, 1, m_bRegAccessAdm, true, 0, m_pLSWipeGUI, Module1.g_dwStatus, 0, 0);
             }
             return bResult;
         }

@@ -302,7 +302,7 @@ namespace ObsaVex {
 			// Pumps pending messages so the new icon is drawn even when the caller holds the UI
 			// thread.
 			System.Windows.Forms.Application.DoEvents();
-			Module1.ve(0, 0, 0);
+			Module1.LSProcessMessages(0, 0, 0);
 			return bResult;
 		}
 
@@ -474,7 +474,7 @@ namespace ObsaVex {
 			}
 			// This call blocks until the wipe run returns; whatever its result, DoWipeClose
 			// follows.
-			bResult = Module1.uo(m_pLSOwner, (HWND__*)this.Handle.ToPointer(), m_pLSArgList, dwTemp1, m_bRegAccessAdm, bRestartProc, 0, m_pLSWipeGUI, Module1.g_dwStatus, 0, 0);
+			bResult = Module1.DoWipe(m_pLSOwner, (HWND__*)this.Handle.ToPointer(), m_pLSArgList, dwTemp1, m_bRegAccessAdm, bRestartProc, 0, m_pLSWipeGUI, Module1.g_dwStatus, 0, 0);
 			DoWipeClose();
 		}
 
@@ -577,7 +577,7 @@ namespace ObsaVex {
 		protected unsafe override void Dispose(bool disposing) {
 			if(disposing)
 			{
-				try { vs(); } finally { base.Dispose(true); }
+				try { ReleaseResources(); } finally { base.Dispose(true); }
 			}
 			else
 			{
@@ -651,7 +651,7 @@ namespace ObsaVex {
 			m_pLSOwner = pLSOwner;
 			if(m_pLSOwner != null)
 			{
-				Module1.soy(m_pLSOwner);
+				Module1.LSOwnerAddRef(m_pLSOwner);
 			}
 			m_pOwner = pOwner;
 		}
@@ -659,7 +659,7 @@ namespace ObsaVex {
 		private void ReleaseOwner() {
 			if(m_pLSOwner != null)
 			{
-				Module1.soz(m_pLSOwner);
+				Module1.LSOwnerRelease(m_pLSOwner);
 			}
 			// Nulled after release so a repeated Dispose does not release twice.
 			m_pLSOwner = null;

@@ -70,10 +70,10 @@ namespace SELVONOR
             this.ResumeLayout(false);
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposingg)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
 
-            if (disposingg)
+            if (disposing)
             {
                 try
                 {

@@ -295,10 +295,10 @@ namespace SELVONOR
         /// Native memory is released only on an explicit dispose; the finalizer path leaves it to
         /// the base class.
         /// </summary>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposingg)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
 
-            if (disposingg)
+            if (disposing)
             {
                 // The base dispose runs even if a native release throws.
                 try

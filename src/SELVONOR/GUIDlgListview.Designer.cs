@@ -357,10 +357,10 @@ namespace SELVONOR
             }
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposingg)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
 
-            if (disposingg)
+            if (disposing)
             {
                 try
                 {

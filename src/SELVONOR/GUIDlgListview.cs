@@ -17,7 +17,7 @@ namespace SELVONOR
             this.m_pLSOwner = pLSOwner;
             if (this.m_pLSOwner != null)
             {
-                Module1.soy(this.m_pLSOwner);
+                Module1.LSOwnerAddRef(this.m_pLSOwner);
             }
             Module1.LSInitDialog(this.m_pLSOwner, out this.m_pProductID, out this.m_pUsrNam, out this.m_pLSUserConfig, out this.m_pLSSkin);
             this.m_pLSInList = pLSInList;

@@ -89,7 +89,7 @@ namespace SELVONOR
         /// This releases every native resource the dialog holds. Each pointer is set to null right
         /// after it is freed, so a second call frees nothing twice.
         /// </summary>
-        unsafe void aiq()
+        unsafe void ReleaseResources()
         {
             if (m_pszScramblePass1 != null)
             {
@@ -516,7 +516,7 @@ namespace SELVONOR
 
             if (m_bValidKey1)
             {
-                // On Enter in the first field, the scrambler is stopped and aic is called with the
+                // On Enter in the first field, the scrambler is stopped and SetDlgFocus is called with the
                 // second field and the dialog. On Enter in the second field, the dialog is
                 // confirmed as if OK had been pressed.
                 if (e.KeyValue == 13)
@@ -525,7 +525,7 @@ namespace SELVONOR
 
                     if (sender == edtPassword1)
                     {
-                        Module1.aic((HWND__*)edtPassword2.Handle.ToPointer(),
+                        Module1.SetDlgFocus((HWND__*)edtPassword2.Handle.ToPointer(),
                                    (HWND__*)this.Handle.ToPointer());
                     }
                     else if (sender == edtPassword2)
@@ -559,7 +559,7 @@ namespace SELVONOR
 
                     if (sender == edtPassword1)
                     {
-                        Module1.aic((HWND__*)edtPassword2.Handle.ToPointer(),
+                        Module1.SetDlgFocus((HWND__*)edtPassword2.Handle.ToPointer(),
                                    (HWND__*)this.Handle.ToPointer());
                     }
                     else if (sender == edtPassword2)
@@ -1403,7 +1403,7 @@ namespace SELVONOR
             if (m_pLSOwner != null)
             {
                 // The handle stored at offset 28 of the owner is kept in m_hWndParent and replaced
-                // with this dialog's handle. aiq writes it back before releasing the owner, so
+                // with this dialog's handle. ReleaseResources writes it back before releasing the owner, so
                 // these two steps must stay paired: if either one is removed, the owner is left
                 // holding the handle of a window that no longer exists.
                 m_hWndParent = (HWND__*)*(int*)((nint)m_pLSOwner + 28);
@@ -1426,7 +1426,7 @@ namespace SELVONOR
             InitializeComponent();
             m_pLSOwner = pLSOwner;
             if (m_pLSOwner != null)
-                Module1.soy(m_pLSOwner);
+                Module1.LSOwnerAddRef(m_pLSOwner);
             Module1.LSInitDialog(m_pLSOwner, out m_pProductID, out m_pUsrNam, out m_pLSUserConfig, out m_pLSSkin);
             m_pPassword = pPassword;
             m_dwPasswordSize = dwPasswordSize;
@@ -1643,9 +1643,9 @@ namespace SELVONOR
             try
             {
                 // The native release runs only on an explicit Dispose. The finally block ensures
-                // the base class is disposed even if aiq throws.
+                // the base class is disposed even if ReleaseResources throws.
                 if (disposing)
-                    this.aiq();
+                    this.ReleaseResources();
             }
             finally
             {

@@ -48,7 +48,7 @@ namespace SELVONOR
         /// Releases the native buffers and structures this form holds. Each pointer is set to null
         /// after release, so a second call releases nothing twice.
         /// </summary>
-        private void air() {
+        private void ReleaseResources() {
             if (m_pProductID != null) Module1.LSFree((void*)m_pProductID);
             m_pProductID = null;
             if (m_pUsrNam != null) Module1.LSFree((void*)m_pUsrNam);
@@ -245,7 +245,7 @@ namespace SELVONOR
         {
             InitializeComponent();
             m_pLSOwner = pLSOwner;
-            if (m_pLSOwner != null) Module1.soy(m_pLSOwner);
+            if (m_pLSOwner != null) Module1.LSOwnerAddRef(m_pLSOwner);
             Module1.LSInitDialog(m_pLSOwner, out m_pProductID, out m_pUsrNam, out m_pLSUserConfig, out m_pLSSkin);
             m_pLSErrorInf = pLSErrorInf;
 
@@ -402,13 +402,13 @@ namespace SELVONOR
         /// <summary> 
         /// Verwendete Ressourcen bereinigen.
         /// </summary>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool e)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Native resources are released only on an explicit Dispose. The finally block still
             // runs base.Dispose when the release throws.
-            if (e) {
+            if (disposing) {
                 try {
-                    air();
+                    ReleaseResources();
                 }
                 finally {
                     base.Dispose(true);

@@ -48,7 +48,7 @@ namespace SELVONOR
         /// Same release order as the error dialog. Each pointer is cleared after release, so a
         /// repeated call does nothing.
         /// </summary>
-        private void ais() {
+        private void ReleaseResources() {
             if (m_pProductID != null) Module1.LSFree((void*)m_pProductID);
             m_pProductID = null;
             if (m_pUsrNam != null) Module1.LSFree((void*)m_pUsrNam);
@@ -235,7 +235,7 @@ namespace SELVONOR
         {
             InitializeComponent();
             m_pLSOwner = pLSOwner;
-            if (m_pLSOwner != null) Module1.soy(m_pLSOwner);
+            if (m_pLSOwner != null) Module1.LSOwnerAddRef(m_pLSOwner);
             Module1.LSInitDialog(m_pLSOwner, out m_pProductID, out m_pUsrNam, out m_pLSUserConfig, out m_pLSSkin);
             m_pImportText = pImportText;
             m_pSaveText = pSaveText;
@@ -285,12 +285,12 @@ namespace SELVONOR
         /// <summary> 
         /// Verwendete Ressourcen bereinigen.
         /// </summary>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool e) {
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
             // Native release happens only when disposing is true. The finally block guarantees
             // base.Dispose even if the release throws.
-            if (e) {
+            if (disposing) {
                 try {
-                    ais();
+                    ReleaseResources();
                 }
                 finally {
                     base.Dispose(true);

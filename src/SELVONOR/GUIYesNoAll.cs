@@ -17,7 +17,7 @@ namespace SELVONOR
 			m_pLSOwner = pLSOwner;
 			if (m_pLSOwner != null)
 			{
-				Module1.soy(m_pLSOwner);
+				Module1.LSOwnerAddRef(m_pLSOwner);
 			}
 			Module1.LSInitDialog(m_pLSOwner, out m_pProductID, out m_pUsrNam, out m_pLSUserConfig, out m_pLSSkin);
 			m_pLSErrorInf = pLSErrorInf;

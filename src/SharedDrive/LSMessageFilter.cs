@@ -16,7 +16,7 @@ namespace SharedDrive
             // A null owner is neither registered nor released.
             if (m_pLSOwner != null)
             {
-                Module1.soy((TLSOwner*)m_pLSOwner);
+                Module1.LSOwnerAddRef((TLSOwner*)m_pLSOwner);
             }
 
             FOwner = aOwner;
@@ -26,11 +26,11 @@ namespace SharedDrive
         {
             if (m_pLSOwner != null)
             {
-                Module1.soz((TLSOwner*)m_pLSOwner);
+                Module1.LSOwnerRelease((TLSOwner*)m_pLSOwner);
             }
 
-            // Clearing the pointer makes a second Dispose skip soz, so each soy gets at most one
-            // soz.
+            // Clearing the pointer makes a second Dispose skip LSOwnerRelease, so each LSOwnerAddRef gets at most one
+            // LSOwnerRelease.
             m_pLSOwner = null;
         }
 

@@ -61,7 +61,7 @@ namespace SharedDrive
         {
             for (uint i = 0; i < Module1.LSListCount((TLSList*)m_pLSDragList); ++i)
             {
-                DoDeletePath(Module1.LSString(Module1.jgl(m_pLSDragList, i)));
+                DoDeletePath(Module1.LSString(Module1.LSStringListItem(m_pLSDragList, i)));
             }
 
             Module1.DestroyLSStringList(m_pLSDragList);
@@ -144,7 +144,7 @@ namespace SharedDrive
             {
                 if (!bAll)
                 {
-                    sbyte* pText = Module1.LSStrDup(string.Format(Module1.LSGetText("TXT_SD_EXISTS"), Module1.LSString(Module1.jgl(pClashes, i))));
+                    sbyte* pText = Module1.LSStrDup(string.Format(Module1.LSGetText("TXT_SD_EXISTS"), Module1.LSString(Module1.LSStringListItem(pClashes, i))));
 
                     pLSErrorInf->iAnswer = (int)tag_TLSEvent.Cancel;
 
@@ -164,7 +164,7 @@ namespace SharedDrive
 
                 if (iAnswer == tag_TLSEvent.No || iAnswer == tag_TLSEvent.NoToAll)
                 {
-                    Module1.LSStringListAdd(pSkip, Module1.LSString(Module1.jgl(pClashes, i)));
+                    Module1.LSStringListAdd(pSkip, Module1.LSString(Module1.LSStringListItem(pClashes, i)));
                 }
             }
 
@@ -447,7 +447,7 @@ namespace SharedDrive
 
                 for (uint i = 0; i < aFiles.Length; ++i)
                 {
-                    aFiles[i] = Module1.LSString(Module1.jgl(m_pLSDragList, i));
+                    aFiles[i] = Module1.LSString(Module1.LSStringListItem(m_pLSDragList, i));
                 }
 
                 lvSharedDrive.DoDragDrop(new DataObject(DataFormats.FileDrop, aFiles), DragDropEffects.Copy);

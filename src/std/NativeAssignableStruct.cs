@@ -11,8 +11,8 @@ namespace std
 		[SpecialName]
 		public unsafe static void AssignValue(NativeAssignableStruct* left, NativeAssignableStruct* right)
 		{
-			// The assignment is delegated to the native helper su.
-			Module1.su(left, right);
+			// The assignment is delegated to the native helper AssignNativeStruct.
+			Module1.AssignNativeStruct(left, right);
 		}
 	}
 }

@@ -11,8 +11,8 @@ namespace std
 		[SpecialName]
 		public unsafe static void TransferValue(NativeCharStruct* left, NativeCharStruct* right)
 		{
-			// The transfer is delegated to the native helper tp.
-			Module1.tp(left, right);
+			// The transfer is delegated to the native helper TransferNativeStruct.
+			Module1.TransferNativeStruct(left, right);
 		}
 	}
 }

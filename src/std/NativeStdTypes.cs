@@ -10,22 +10,22 @@ namespace std
 	}
 
 	/// <summary>A C string held by the std exceptions: pointer to the text.</summary>
-	internal unsafe struct au
+	internal unsafe struct basic_string
 	{
 		public sbyte* pszText;
 	}
 
-	/// <summary>Exception object: the message (an au) stands 12 bytes in.</summary>
+	/// <summary>Exception object: the message (a basic_string) stands 12 bytes in.</summary>
 	[StructLayout(LayoutKind.Explicit, Size = 24)]
 	internal struct logic_error
 	{
-		[FieldOffset(12)] public au Message;
+		[FieldOffset(12)] public basic_string Message;
 	}
 
 	[StructLayout(LayoutKind.Explicit, Size = 24)]
 	internal struct runtime_error
 	{
-		[FieldOffset(12)] public au Message;
+		[FieldOffset(12)] public basic_string Message;
 	}
 
 	/// <summary>Two 32-bit fields, copied by AssignBlock.</summary>

@@ -16,7 +16,7 @@ public unsafe class CoreTests
         sbyte* name = Module1.LSStrDup("FILE17.TXT");
         sbyte* other = Module1.LSStrDup("file20.txt");
         Assert.Equal(20u, Module1.LSListCount((TLSList*)list));
-        Assert.Equal("file3.txt", new string(Module1.jgl(list, 3)));
+        Assert.Equal("file3.txt", new string(Module1.LSStringListItem(list, 3)));
         Assert.True(Module1.LSListItem((TLSList*)list, 20) == null);
         Assert.True(Module1.StringListContainsFile(null, list, name));
         Assert.False(Module1.StringListContainsFile(null, list, other));
@@ -47,10 +47,10 @@ public unsafe class CoreTests
     {
         TLSOwner* owner = Module1.CreateLSOwner("CoreTest3");
         int hData = owner->hData;
-        Module1.soy(owner);
+        Module1.LSOwnerAddRef(owner);
         Module1.FreeLSOwner(owner);
         Assert.NotNull(Module1.LSHandleGet(hData));
-        Module1.soz(owner);
+        Module1.LSOwnerRelease(owner);
         Assert.Null(Module1.LSHandleGet(hData));
     }
 }

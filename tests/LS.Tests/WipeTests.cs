@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using ObsaVex;
 using Xunit;
 
-/// <summary>The ObsaVex wipe: the run of Module1.uo and the wipe window.</summary>
+/// <summary>The ObsaVex wipe: the run of Module1.DoWipe and the wipe window.</summary>
 public unsafe class WipeTests : IDisposable
 {
     private readonly string m_cDir = Path.Combine(Path.GetTempPath(), "wipe-" + Guid.NewGuid().ToString("N"));
@@ -70,7 +70,7 @@ public unsafe class WipeTests : IDisposable
         foreach (string cPath in cPaths)
             Module1.LSStringListAdd(pList, cPath);
         ManualResetEvent done = Watchdog();
-        bool bResult = Module1.uo(pOwner, null, pList, 1, false, true, 0, null, Module1.g_dwStatus, 0, 0);
+        bool bResult = Module1.DoWipe(pOwner, null, pList, 1, false, true, 0, null, Module1.g_dwStatus, 0, 0);
         done.Set();
         Module1.DestroyLSStringList(pList);
         return bResult;
