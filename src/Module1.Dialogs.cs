@@ -510,7 +510,7 @@ internal unsafe partial class Module1
             return false;
         }
         bool bImported = false;
-        using (FileDialog dlgFile = LSEvent == tag_TLSEvent.EVT_TEMPLATELOAD ? (FileDialog)new OpenFileDialog() : new SaveFileDialog())
+        using (FileDialog dlgFile = LSEvent == tag_TLSEvent.EVT_TEMPLATELOAD ? new OpenFileDialog() : new SaveFileDialog())
         {
             dlgFile.Filter = LSGetText("TXT_TPL_FILTER");
             if (dlgFile.ShowDialog(owner) == DialogResult.OK)

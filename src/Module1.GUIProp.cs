@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Xml;
 
 /// <summary>
-/// The settings behind a TGUIProp. Its handle at 6228 is the data handle of the owner it was made
+/// The settings behind a TGUIProp. Its hSettings is the data handle of the owner it was made
 /// for (TLSOwner.hData), so these functions read and write that owner's settings file: the logon
 /// job settings, the settings templates (XML) and the client part of the logon accounts.
 /// </summary>

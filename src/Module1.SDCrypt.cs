@@ -56,7 +56,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>CBC with the cipher named by byte 7 of the header; key and IV are cut to its sizes.</summary>
-    private static byte[] SDAes(byte bCipher, byte[] key, byte[] iv, byte[] data, int iOffset, bool bEncrypt, PaddingMode padding)
+    private static byte[] SDCipher(byte bCipher, byte[] key, byte[] iv, byte[] data, int iOffset, bool bEncrypt, PaddingMode padding)
     {
         using (SymmetricAlgorithm aes = SymmetricAlgorithm.Create(g_SDCiphers[bCipher - '1']))
         {
@@ -91,7 +91,7 @@ internal unsafe partial class Module1
         Buffer.BlockCopy(salt, 0, header, 8, 16);
         Buffer.BlockCopy(check, 0, header, 24, 32);
         Buffer.BlockCopy(iv, 0, header, 56, 16);
-        Buffer.BlockCopy(SDAes((byte)'1', kek, iv, dataKey, 0, true, PaddingMode.None), 0, header, 72, 32);
+        Buffer.BlockCopy(SDCipher((byte)'1', kek, iv, dataKey, 0, true, PaddingMode.None), 0, header, 72, 32);
         return header;
     }
 
@@ -109,7 +109,7 @@ internal unsafe partial class Module1
         {
             return null;
         }
-        return SDAes((byte)'1', kek, SDSub(header, 56, 16), SDSub(header, 72, 32), 0, false, PaddingMode.None);
+        return SDCipher((byte)'1', kek, SDSub(header, 56, 16), SDSub(header, 72, 32), 0, false, PaddingMode.None);
     }
 
     /// <summary>The header of a container, or null when the file is none.</summary>
@@ -150,7 +150,7 @@ internal unsafe partial class Module1
         using (FileStream fs = File.Create(tmp))
         {
             fs.Write(header, 0, SD_HEADERSIZE);
-            byte[] data = SDAes(header[7], dataKey, iv, zip, 0, true, PaddingMode.PKCS7);
+            byte[] data = SDCipher(header[7], dataKey, iv, zip, 0, true, PaddingMode.PKCS7);
             fs.Write(data, 0, data.Length);
         }
         SDReplaceContainer(container, tmp, bBackup);
@@ -312,7 +312,7 @@ internal unsafe partial class Module1
             return false;
         }
         byte[] data = File.ReadAllBytes(LSString(pContainer));
-        SDUnzipFolder(SDAes(data[7], dataKey, SDSub(data, 104, 16), data, SD_HEADERSIZE, false, PaddingMode.PKCS7), dir);
+        SDUnzipFolder(SDCipher(data[7], dataKey, SDSub(data, 104, 16), data, SD_HEADERSIZE, false, PaddingMode.PKCS7), dir);
         return true;
     }
 
@@ -455,7 +455,7 @@ internal unsafe partial class Module1
             bRetVal = header != null && SDOpenHeader(header, pOld) != null;
             if (!bRetVal)
             {
-                LSMessageBox(pLSOwner, 0, XLS_Text(pLSOwner, "TXT_SD_WRONGPASSWORD"), 0, 0);
+                LSMessageBox(pLSOwner, LS_MB_OK, XLS_Text(pLSOwner, "TXT_SD_WRONGPASSWORD"), 0, 0);
             }
         }
         if (bRetVal)

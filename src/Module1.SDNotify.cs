@@ -183,7 +183,7 @@ internal unsafe partial class Module1
         {
             string text = latest == null ? LSGetText("TXT_SD_UPDATE_FAILED")
                 : bNewer ? string.Format(LSGetText("TXT_SD_UPDATE_NEW"), latest) : LSGetText("TXT_SD_UPDATE_NONE");
-            LSMessageBox(pSharedDrive->pLSOwner, 0, LSTextCache(text), 0, 0);
+            LSMessageBox(pSharedDrive->pLSOwner, LS_MB_OK, LSTextCache(text), 0, 0);
         }
         return bNewer;
     }

@@ -5,7 +5,7 @@ using SELVONOR;
 internal static class Program
 {
     /// <summary>
-    /// Shows what no program job reaches: a message with "show next time" (untick it and the next run
+    /// Shows what no program reaches: a message with "show next time" (untick it and the next run
     /// skips it), the list counting down to its default (prints the entry taken), then APMGUIControl
     /// in a window of its own. The other dialogs open from the programs (see the README).
     /// </summary>
