@@ -8,8 +8,8 @@ using SharedDrive;
 
 /// <summary>
 /// The SharedDrive engine: the drives known to the user (setting "SharedDrives"), the tree, and the
-/// sessions. An open drive is unpacked into a private working folder; its lock file "&lt;container&gt;.lock" names the user who has it open, and any other
-/// user gets it read-only.
+/// sessions. An open drive is unpacked into a private working folder; its lock file
+/// "&lt;container&gt;.lock" names the user who has it open, and any other user gets it read-only.
 /// </summary>
 internal unsafe partial class Module1
 {

@@ -1,7 +1,7 @@
 using NativeTypes;
 using std;
 
-/// <summary>The std shims and the design handle, each in its plainest meaning.</summary>
+/// <summary>The std shims and the design handle.</summary>
 internal unsafe partial class Module1
 {
     /// <summary>The C string a basic_string holds.</summary>
