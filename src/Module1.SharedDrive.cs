@@ -14,11 +14,7 @@ unsafe partial class Module1
     {
         IEnumerator enumerator = null;
         TreeNode node = null;
-        TreeNodeCollection nodes = null;
-        enumerator = null;
-        node = null;
-        nodes = (treeView.Nodes);
-        enumerator = ((IEnumerable)(nodes)).GetEnumerator();
+        enumerator = treeView.Nodes.GetEnumerator();
         try
         {
             while ( enumerator!=null && enumerator.MoveNext() )
@@ -44,7 +40,6 @@ unsafe partial class Module1
         TABYLogonAccountsItem accountItem = null;
         IEnumerator enumerator = null;
         TAPMLogonAccounts* pAPMLogonAccounts;
-        int bValid;
         TreeNode childNode = null;
         if (treeNode != null && pbResult != null && pbChecked != null)
         {
@@ -60,17 +55,9 @@ unsafe partial class Module1
                     *pbChecked = true;
                     // If bit 0 of this flag word is clear, the account fails at once. If it is
                     // set, the result is the negation of GUIIsLogonJobExcluded.
-                    if ((*(int*)((nint)pAPMLogonAccounts + 4068) & 1) != 0)
+                    if ((pAPMLogonAccounts->dwFlags & 1) != 0)
                     {
-                        if (!GUIIsLogonJobExcluded(*(int*)((nint)e + 6228), ((sbyte*)((nint)pAPMLogonAccounts + 2784))))
-                        { // true
-                            bValid = 1;
-                        }
-                        else
-                        { // false
-                            bValid = 0;
-                        }
-                        *pbResult = bValid != 0;
+                        *pbResult = !GUIIsLogonJobExcluded(e->hSettings, pAPMLogonAccounts->szAccount);
                     }
                     else
                     {
@@ -104,13 +91,9 @@ unsafe partial class Module1
     {
         IEnumerator enumerator = null;
         TreeNode node = null;
-        TreeNodeCollection nodes = null;
-        enumerator = null;
-        node = null;
         if ((treeView != null) && (pbResult != null) && (pbChecked != null))
         {
-            nodes = (treeView.Nodes);
-            enumerator = ((IEnumerable)(nodes)).GetEnumerator();
+            enumerator = treeView.Nodes.GetEnumerator();
             try
             {
                 while ((*(byte*)pbResult != 0) && enumerator!=null && enumerator.MoveNext())
@@ -132,7 +115,6 @@ unsafe partial class Module1
     internal static TreeNode FindTreeNode(TGUIProp* e, TreeView ptv, void* pItem, uint dwType)
     {
         TreeNode e_foundNode = null;
-        e_foundNode = null;
         if ((ptv != null) && 
             (pItem != null) && (dwType != 0))
         {
@@ -150,19 +132,15 @@ unsafe partial class Module1
     {
         TreeNode resultNode = null;
         IEnumerator enumerator = null;
-        TreeNode foundNode;
-        TreeNodeCollection nodes = null;
-        enumerator = null;
-        foundNode = null;
-        resultNode = null;
-        nodes = (ptv.Nodes);
-        enumerator = (((IEnumerable)(nodes)).GetEnumerator());
+        TreeNode node;
+        node = null;
+        enumerator = ptv.Nodes.GetEnumerator();
         try
         {
             while (enumerator.MoveNext())
             {
-                foundNode = (TreeNode)enumerator.Current;
-                resultNode = SharedDrive.TfrmSharedDrive.SetFindRecursive(foundNode, pItem, dwType);
+                node = (TreeNode)enumerator.Current;
+                resultNode = SharedDrive.TfrmSharedDrive.SetFindRecursive(node, pItem, dwType);
                 if ((resultNode != null))
                 {
                     return resultNode;
@@ -206,23 +184,16 @@ unsafe partial class Module1
         TABYOLEItem childItem = null;
         IEnumerator enumerator = null;
         TABYOLEItem treeItem = null;
-        enumerator = null;
         TreeNode foundNode;
-        IDisposable disposable;
         TreeNode childNode = null;
         TreeNode e_retNode = null;
         foundNode = null;
-        childItem = null;
         if ((treeNode != null))
         {
             treeItem = (TABYOLEItem)treeNode.Tag;
             if ((treeItem != null))
             {
-                disposable = treeItem;
-                if ((disposable != null))
-                {
-                    disposable.Dispose();
-                }
+                treeItem.Dispose();
             }
             treeItem = null;
             enumerator = (treeNode.Nodes.GetEnumerator());
@@ -237,11 +208,7 @@ unsafe partial class Module1
                         childItem = (TABYOLEItem)foundNode.Tag;
                         if ((childItem != null))
                         {
-                            disposable = childItem;
-                            if ((disposable != null))
-                            {
-                                disposable.Dispose();
-                            }
+                            childItem.Dispose();
                         }
                         childItem = null;
                     }
@@ -260,15 +227,8 @@ unsafe partial class Module1
         TABYOLEItem treeItem = null;
         IEnumerator enumerator = null;
         TreeNode resultNode = null;
-        IDisposable disposable;
         TreeNode node = null;
-        TreeNodeCollection nodes = null;
-        enumerator = null;
-        node = null;
-        resultNode = null;
-        treeItem = null;
-        nodes = (treeView.Nodes);
-        enumerator = (nodes.GetEnumerator());
+        enumerator = treeView.Nodes.GetEnumerator();
         try
         {
             while ((enumerator!=null && enumerator.MoveNext()))
@@ -280,11 +240,7 @@ unsafe partial class Module1
                     treeItem = (TABYOLEItem)resultNode.Tag;
                     if ((treeItem != null))
                     {
-                        disposable = treeItem;
-                        if ((disposable != null))
-                        {
-                            disposable.Dispose();
-                        }
+                        treeItem.Dispose();
                     }
                     treeItem = null;
                 }
@@ -326,23 +282,16 @@ unsafe partial class Module1
         TABYWipeInternetItem childItem = null;
         IEnumerator enumerator = null;
         TABYWipeInternetItem treeItem = null;
-        enumerator = null;
         TreeNode foundNode;
-        IDisposable disposable;
         TreeNode childNode = null;
         TreeNode e_retNode = null;
         foundNode = null;
-        childItem = null;
         if ((treeNode != null) && ((treeNode.Tag) != null))
         {
             treeItem = (TABYWipeInternetItem)treeNode.Tag;
             if ((treeItem != null))
             {
-                disposable = treeItem;
-                if ((disposable != null))
-                {
-                    disposable.Dispose();
-                }
+                treeItem.Dispose();
             }
             treeItem = null;
             enumerator = (treeNode.Nodes.GetEnumerator());
@@ -357,11 +306,7 @@ unsafe partial class Module1
                         childItem = (TABYWipeInternetItem)foundNode.Tag;
                         if ((childItem != null))
                         {
-                            disposable = childItem;
-                            if ((disposable != null))
-                            {
-                                disposable.Dispose();
-                            }
+                            childItem.Dispose();
                         }
                         childItem = null;
                     }
@@ -380,15 +325,8 @@ unsafe partial class Module1
         TABYWipeInternetItem treeItem = null;
         TreeNode resultNode = null;
         IEnumerator enumerator = null;
-        IDisposable disposable;
         TreeNode node = null;
-        TreeNodeCollection nodes = null;
-        enumerator = null;
-        node = null;
-        resultNode = null;
-        treeItem = null;
-        nodes = (treeView.Nodes);
-        enumerator = (nodes.GetEnumerator());
+        enumerator = treeView.Nodes.GetEnumerator();
         try
         {
             while ((enumerator!=null && enumerator.MoveNext()))
@@ -400,11 +338,7 @@ unsafe partial class Module1
                     treeItem = (TABYWipeInternetItem)resultNode.Tag;
                     if ((treeItem != null))
                     {
-                        disposable = treeItem;
-                        if ((disposable != null))
-                        {
-                            disposable.Dispose();
-                        }
+                        treeItem.Dispose();
                     }
                     treeItem = null;
                 }
@@ -425,13 +359,11 @@ unsafe partial class Module1
     {
         ListViewItem lviSelectedItem = null;
         IEnumerator enumItem = null;
-        bool bFound = false;
-        lviSelectedItem = null;
         if (pLV != null && pLV.Items.Count > 0 && (pLV.SelectedItems != null) && 
             (pLV.SelectedItems.Count > 0))
         {
             enumItem = (pLV.SelectedItems.GetEnumerator());
-            while (enumItem.MoveNext() && !bFound)
+            while (enumItem.MoveNext())
             {
                 lviSelectedItem = (ListViewItem)enumItem.Current;
                 if ((lviSelectedItem != null))
@@ -446,9 +378,7 @@ unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool CheckTSServerType(TGUIProp* e)
     {
-        bool bRetVal = false;
-        bRetVal = GUIIsTSServer(*(int*)((nint)e + 6228));
-        return bRetVal;
+        return GUIIsTSServer(e->hSettings);
     }
     
     /// <summary>
@@ -471,7 +401,7 @@ unsafe partial class Module1
         }
         if (bRetVal)
         {
-            bRetVal = GUIGetLogonJobSettings(*(int*)((nint)e + 6228), pLogonJob, pLogoffJob, pbExecuteOnLogon, pbExecuteOnUnlock, 
+            bRetVal = GUIGetLogonJobSettings(e->hSettings, pLogonJob, pLogoffJob, pbExecuteOnLogon, pbExecuteOnUnlock, 
                 pbExecuteOnLogoff, pbExecuteOnLock, pbExecuteOnShutdown, pdwExecuteDelay);
         }
         return bRetVal;
@@ -486,7 +416,7 @@ unsafe partial class Module1
         bool bLoadTS;
         // When this byte is 0, nothing is stored, yet the method still returns true as long as
         // both job strings are non-null.
-        bLoadTS = (*(byte*)((nint)e + 467) != 0);
+        bLoadTS = (e->bLoadTS != 0);
         if (((pLogonJob != null)) && ((pLogoffJob != null)))
         {
             e_bRet = true;
@@ -497,7 +427,7 @@ unsafe partial class Module1
         }
         if ((e_bRet) && (bLoadTS))
         {
-            e_bRet = GUISetLogonJobSettings(*(int*)((nint)e + 6228), pLogonJob, pLogoffJob, bExecuteOnLogon, bExecuteOnUnlock, bExecuteOnLogoff, 
+            e_bRet = GUISetLogonJobSettings(e->hSettings, pLogonJob, pLogoffJob, bExecuteOnLogon, bExecuteOnUnlock, bExecuteOnLogoff, 
                 bExecuteOnLock, bExecuteOnShutdown, dwExecuteDelay);
         }
         return e_bRet;
@@ -506,7 +436,7 @@ unsafe partial class Module1
     
     /// <summary>
     /// The result may point into the item itself (type 2), into pDefUsr, or into the shared buffer
-    /// at e+1101. The shared buffer is overwritten by the next call, so copy the result before
+    /// szBuffer. The shared buffer is overwritten by the next call, so copy the result before
     /// calling again.
     /// </summary>
     internal static sbyte* GetNodeUserName(TGUIProp* e, TreeNode pNode, sbyte* pDefUsr)
@@ -514,7 +444,7 @@ unsafe partial class Module1
         sbyte* pLogonSAFE;
         TAPMLogonSAFE* pAPMLogonSAFE;
         TSSOSafeItem pItem = null;
-        *(sbyte*)((nint)e + 1101) = (sbyte)0;
+        e->szBuffer = 0;
         if (pNode != null)
         {
             if ((GetNodeUserType(e, pNode)) == 2U)
@@ -535,7 +465,7 @@ unsafe partial class Module1
                     {
                         // Type 2 returns a pointer into the native item, not a copy. pDefUsr is
                         // left untouched on this path.
-                        pLogonSAFE = ((sbyte*)((nint)pAPMLogonSAFE + 1348/*1348=68+1280*/));
+                        pLogonSAFE = pAPMLogonSAFE->szLogonSAFE;
                         return pLogonSAFE;
                     }
                 }
@@ -545,7 +475,7 @@ unsafe partial class Module1
                 // The node text goes through a temporary unmanaged ANSI buffer that is freed right
                 // after the copy. The destination, pDefUsr or the shared buffer, must be large
                 // enough for the whole name, because strcpy does not bound the copy.
-                pLogonSAFE = (sbyte*)Marshal.StringToHGlobalAnsi(pNode.Text.ToString());
+                pLogonSAFE = (sbyte*)Marshal.StringToHGlobalAnsi(pNode.Text);
                 if (pLogonSAFE != null)
                 {
                     if ((pDefUsr != null))
@@ -554,7 +484,7 @@ unsafe partial class Module1
                     }
                     else
                     {
-                        strcpy((sbyte*)((nint)e + 1101), pLogonSAFE);
+                        strcpy((sbyte*)&e->szBuffer, pLogonSAFE);
                     }
                 }
                 Marshal.FreeHGlobal((IntPtr) (pLogonSAFE));
@@ -567,12 +497,12 @@ unsafe partial class Module1
         }
         else
         {
-            return ((sbyte*)((nint)e + 1101));
+            return ((sbyte*)&e->szBuffer);
         }
     }
     
     /// <summary>
-    /// Returns 2 for a valid tagged item whose field at 4620 equals 2, and 1 for a node with no
+    /// Returns 2 for a valid tagged item whose dwUserType equals 2, and 1 for a node with no
     /// Tag. Every other case returns 8, including a null node. A Tag of any type other than
     /// TSSOSafeItem makes the cast throw.
     /// </summary>
@@ -587,7 +517,7 @@ unsafe partial class Module1
             if (pItem != null && pItem.bValid)
             {
                 pAPMLogonSAFE = pItem.pAPMLogonSAFE;
-                if ((pAPMLogonSAFE != null) && (*(int*)((nint)pAPMLogonSAFE + 4620) == 2))
+                if ((pAPMLogonSAFE != null) && (pAPMLogonSAFE->dwUserType == 2))
                 {
                     bUserOutput = true;
                 }
@@ -680,7 +610,7 @@ unsafe partial class Module1
             e_bRetVal = false;
             for (e_dwItem=0; e_dwItem < (LSListCount((TLSList*)(pStringList))) && !e_bRetVal; e_dwItem++)
             {
-                if ((_stricmp((LSStringListItem(pStringList,(uint)(e_dwItem))), pFileName)) == 0)
+                if ((_stricmp((LSStringListItem(pStringList,e_dwItem)), pFileName)) == 0)
                 {
                     e_bRetVal = true;
                     break;
@@ -700,7 +630,6 @@ unsafe partial class Module1
     {
         TDeletedFileInfoItem pItem = null;
         int iItem=0;
-        IDisposable disposable;
         bool e_bRetVal = true;
         if ((lvScanDrives != null))
         {
@@ -713,16 +642,12 @@ unsafe partial class Module1
                 {
                     if ((pItem.pDeletedFileInfo) != null)
                     {
-                        delete((void*)(pItem.pDeletedFileInfo), 832u);
+                        delete(pItem.pDeletedFileInfo, 832u);
                     }
                     pItem.pDeletedFileInfo = null;
                     if ((pItem != null))
                     {
-                        disposable = pItem;
-                        if ((disposable != null))
-                        {
-                            disposable.Dispose();
-                        }
+                        pItem.Dispose();
                     }
                     pItem = null;
                 }
@@ -740,13 +665,9 @@ unsafe partial class Module1
     {
         IEnumerator enumerator = null;
         TreeNode node = null;
-        TreeNodeCollection nodes = null;
-        enumerator = null;
-        node = null;
         if ((treeView != null))
         {
-            nodes = (treeView.Nodes);
-            enumerator = (((IEnumerable)(nodes)).GetEnumerator());
+            enumerator = treeView.Nodes.GetEnumerator();
             try
             {
                 while (enumerator!=null && enumerator.MoveNext() )
@@ -763,34 +684,34 @@ unsafe partial class Module1
 
     internal static TLSCryptAPI* InitCryptAPI(TLSCryptAPI* e)
     {
-        *(int*)e = 0;
+        e->hCrypt = 0;
         *(int*)((nint)e + 4) = 0;
         *(int*)((nint)e + 8) = 0;
         return e;
     }
 
     /// <summary>
-    /// InitRestoreDDriveInt only sets up the crypt block at offset 2436, which lies past every
+    /// InitRestoreDDriveInt only sets up the crypt block CryptAPI, which lies past every
     /// field written here, so the order causes no overlap. The string fields sit 256 bytes apart
-    /// (8, 264, … 2056), and zeroing each first byte makes every one an empty C string.
+    /// (szContainer at 8, szBackup at 264, … 2056), and zeroing each first byte makes every one an empty C string.
     /// </summary>
     internal static TLSRestoreDDrive* InitRestoreDDrive(TLSRestoreDDrive* e)
     {
-        InitRestoreDDriveInt((tag_TLSRestoreDDriveInt*)(e));
+        InitRestoreDDriveInt(&e->Int);
         *(int*)e = 0;
-        *(sbyte*)((nint)e + 4) = 1;
+        e->bKeepBackup = 1;
         *(sbyte*)((nint)e + 5) = 1;
         *(sbyte*)((nint)e + 6) = 0;
         *(sbyte*)((nint)e + 7) = 1;
-        *(sbyte*)((nint)e + 8) = (sbyte)0;
-        *(sbyte*)((nint)e + 264) = (sbyte)0;
-        *(sbyte*)((nint)e + 520) = (sbyte)0;
-        *(sbyte*)((nint)e + 776) = (sbyte)0;
-        *(sbyte*)((nint)e + 1032) = (sbyte)0;
-        *(sbyte*)((nint)e + 1288) = (sbyte)0;
-        *(sbyte*)((nint)e + 1544) = (sbyte)0;
-        *(sbyte*)((nint)e + 1800) = (sbyte)0;
-        *(sbyte*)((nint)e + 2056) = (sbyte)0;
+        e->szContainer[0] = 0;
+        e->szBackup[0] = 0;
+        *(sbyte*)((nint)e + 520) = 0;
+        *(sbyte*)((nint)e + 776) = 0;
+        *(sbyte*)((nint)e + 1032) = 0;
+        *(sbyte*)((nint)e + 1288) = 0;
+        *(sbyte*)((nint)e + 1544) = 0;
+        *(sbyte*)((nint)e + 1800) = 0;
+        *(sbyte*)((nint)e + 2056) = 0;
 
         *(int*)((nint)e + 2420) = 0;
         *(int*)((nint)e + 2424) = 0;
@@ -802,12 +723,12 @@ unsafe partial class Module1
 
     internal static tag_TLSRestoreDDriveInt* InitRestoreDDriveInt(tag_TLSRestoreDDriveInt* e)
     {
-        InitCryptAPI((TLSCryptAPI*)((nint)e + 2436));
+        InitCryptAPI(&e->CryptAPI);
         return e;
     } 
 
     /// <summary>
-    /// The string fields start at 9, 265, 521, 777 and 1033, each 256 bytes apart. Writing a zero
+    /// The string fields start at 9 (szName), 265, 521, 777 and 1033 (szKey), each 256 bytes apart. Writing a zero
     /// byte at each start empties the string without clearing the rest of the buffer.
     /// </summary>
     internal static PDriveItem* InitDriveItem(PDriveItem* e)
@@ -815,12 +736,12 @@ unsafe partial class Module1
         *(int*)e = 0;
         *(int*)((nint)e + 4) = 0;
         *(sbyte*)((nint)e + 8) = 1;
-        *(sbyte*)((nint)e + 9) = (sbyte)0;
-        *(sbyte*)((nint)e + 265) = (sbyte)0;
-        *(sbyte*)((nint)e + 777) = (sbyte)0;
-        *(sbyte*)((nint)e + 521) = (sbyte)0;
-        *(sbyte*)((nint)e + 1033) = (sbyte)0;
-        *(sbyte*)((nint)e + 1544) = (sbyte)0;
+        e->szName[0] = 0;
+        *(sbyte*)((nint)e + 265) = 0;
+        *(sbyte*)((nint)e + 777) = 0;
+        *(sbyte*)((nint)e + 521) = 0;
+        e->szKey[0] = 0;
+        *(sbyte*)((nint)e + 1544) = 0;
         *(int*)((nint)e + 1800) = 0;
         *(int*)((nint)e + 1808) = 0;
         *(int*)((nint)e + 1812) = 0;
@@ -829,20 +750,20 @@ unsafe partial class Module1
 
     internal static PAPMExplorerItem* InitExplorerItem(PAPMExplorerItem* e)
     {
-        *(sbyte*)e = 1;
-        *(sbyte*)((nint)e + 1) = 0;
+        e->bValid = 1;
+        e->bFolder = 0;
         *(sbyte*)((nint)e + 2) = 0;
-        *(sbyte*)((nint)e + 3) = 0;
+        e->szName[0] = 0;
         *(sbyte*)((nint)e + 259) = 0;
         *(sbyte*)((nint)e + 515) = 0;
-        *(sbyte*)((nint)e + 771) = 0;
+        e->szPath[0] = 0;
         *(sbyte*)((nint)e + 1282) = 0;
         *(sbyte*)((nint)e + 1538) = 0;
-        *(sbyte*)((nint)e + 1794) = 0;
+        e->szModified[0] = 0;
         *(sbyte*)((nint)e + 1859) = 0;
         *(int*)((nint)e + 2116) = 0;
         *(int*)((nint)e + 2120) = 0;
-        *(long*)((nint)e + 2128) = 0L;
+        e->qwSize = 0L;
         *(int*)((nint)e + 2136) = 0;
         *(int*)((nint)e + 2140) = 0;
         return e;
@@ -873,9 +794,9 @@ unsafe partial class Module1
 
     internal static void DestroyGUIDesign(APMGUIDesign* e)
     {
-        if (*(int*)e != 0)
+        if (e->hDesign != 0)
         {
-            FreeGUIDesignHandle(*(int*)e);
+            FreeGUIDesignHandle(e->hDesign);
         }
         return;
     }
@@ -889,9 +810,9 @@ unsafe partial class Module1
         DestroySessionThread(e);
         if ((flags & 1U) != 0U)
         {
-            delete((void*)e, 580u);
+            delete(e, 580u);
         }
-        return (void*)e;
+        return e;
     }
 
     internal static TDDriveWatchThread* InitDriveWatchThread(TDDriveWatchThread* e)
@@ -903,14 +824,14 @@ unsafe partial class Module1
         *(int*)((nint)e + 16) = 0;
         *(int*)((nint)e + 20) = 0;
         *(int*)((nint)e + 24) = 0;
-        *(sbyte*)((nint)e + 28) = (sbyte)0;
-        *(sbyte*)((nint)e + 284) = (sbyte)0;
+        *(sbyte*)((nint)e + 28) = 0;
+        *(sbyte*)((nint)e + 284) = 0;
         *(int*)((nint)e + 540) = 0;
         *(int*)((nint)e + 544) = 0;
         *(int*)((nint)e + 548) = 0;
         *(int*)((nint)e + 552) = 0;
         *(int*)((nint)e + 556) = 0;
-        *(sbyte*)((nint)e + 560) = (sbyte)0;
+        *(sbyte*)((nint)e + 560) = 0;
         *(int*)((nint)e + 820) = 0;
         *(int*)((nint)e + 824) = 0;
         *(sbyte*)((nint)e + 828) = 0;
@@ -940,7 +861,7 @@ unsafe partial class Module1
         }
         else
         {
-            *(sbyte*)((nint)e + 20) = (sbyte)0;
+            *(sbyte*)((nint)e + 20) = 0;
         }
         return e;
     }
@@ -955,13 +876,13 @@ unsafe partial class Module1
     internal static PAPMExplorerItem* GetExplorerItem(TSharedDriveDrag* e, TLSList* pList, int Index)
     {
         if ((pList == null) || 
-            LSListCount((TLSList*)(pList)) <= (uint)(Index))
+            LSListCount(pList) <= (uint)(Index))
         {
             return null;
         }
         else
         {
-            return ((PAPMExplorerItem*)LSListItem((TLSList*)(pList),(uint)(Index)));
+            return ((PAPMExplorerItem*)LSListItem(pList,(uint)(Index)));
         }
     }
 
@@ -973,26 +894,22 @@ unsafe partial class Module1
         DestroyModifyThread(e);
         if ((flags & 1U) != 0U)
         {
-            delete((void*)e, 532u);
+            delete(e, 532u);
         }
-        return (void*)e;
+        return e;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool QueryGUIState(TSharedDrive* e)
     {
-        bool bRetVal = false;
-        bRetVal = SDQueryGUIState(*(int*)((nint)e + 2584));
-        return bRetVal;
+        return SDQueryGUIState(e->hGUI);
     }
 
     
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool StartGUI(TSharedDrive* e, [MarshalAs(UnmanagedType.U1)] bool bStart)
     {
-        bool bRetVal = true;
-        bRetVal = SDStartGUI(*(int*)((nint)e + 2584), bStart);
-        return bRetVal;
+        return SDStartGUI(e->hGUI, bStart);
     }
 
     /// <summary>
@@ -1009,9 +926,9 @@ unsafe partial class Module1
         }
         else
         {
-            if (*(byte*)((nint)pSessionInfo + 23) != ((bLocked) ? (byte)1 : (byte)0))
+            if (pSessionInfo->bLocked != ((bLocked) ? (byte)1 : (byte)0))
             {
-                *(bool*)((nint)pSessionInfo + 23) = bLocked;
+                pSessionInfo->bLocked = (byte)(bLocked ? 1 : 0);
             }
             bRetVal = true;
         }
@@ -1020,7 +937,7 @@ unsafe partial class Module1
 
     /// <summary>
     /// A null or empty user name is rejected. The comparison ignores case, so a name that differs
-    /// only in letter case is not written. The new name must fit the field at offset 1420.
+    /// only in letter case is not written. The new name must fit szUserLocked.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool SetSessionLockedUser(TSharedDrive *e, TDDSessionInfo *pSessionInfo, sbyte *pUserLocked)
@@ -1034,9 +951,9 @@ unsafe partial class Module1
         }
         else
         {
-            if ((_stricmp((sbyte *)((nint) pSessionInfo + (nint) 1420), pUserLocked)) != 0)
+            if ((_stricmp(pSessionInfo->szUserLocked, pUserLocked)) != 0)
             {
-                strcpy((sbyte *)((nint) pSessionInfo + (nint) 1420), pUserLocked);
+                strcpy(pSessionInfo->szUserLocked, pUserLocked);
             }
             bRetVal = true;
         }
@@ -1056,9 +973,9 @@ unsafe partial class Module1
         }
         else
         {
-            if (*(byte*)((nint)pSessionInfo + 8) != ((bAction) ? (byte)1 : (byte)0))
+            if (pSessionInfo->bAction != ((bAction) ? (byte)1 : (byte)0))
             {
-                *(bool*)((nint)pSessionInfo + 8) = bAction;
+                pSessionInfo->bAction = (byte)(bAction ? 1 : 0);
             }
             bRetVal = true;
         }
@@ -1066,7 +983,7 @@ unsafe partial class Module1
     }
     
     /// <summary>
-    /// Same contract as SetSessionAction, but for the byte at offset 7.
+    /// Same contract as SetSessionAction, but for bOnAction.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool SetSessionOnAction(TSharedDrive* e, TDDSessionInfo* pSessionInfo, [MarshalAs(UnmanagedType.U1)] bool bOnAction)
@@ -1078,9 +995,9 @@ unsafe partial class Module1
         }
         else
         {
-            if (*(byte*)((nint)pSessionInfo + 7) != ((bOnAction) ? (byte)1 : (byte)0))
+            if (pSessionInfo->bOnAction != ((bOnAction) ? (byte)1 : (byte)0))
             {
-                *(bool*)((nint)pSessionInfo + 7) = bOnAction;
+                pSessionInfo->bOnAction = (byte)(bOnAction ? 1 : 0);
             }
             bRetVal = true;
         }
@@ -1089,8 +1006,8 @@ unsafe partial class Module1
 
     /// <summary>
     /// SDLockSession is called with false before the fields are wiped, so it still sees the old contents.
-    /// memset clears 89 bytes starting at 32, which covers offsets 32 to 120. The ints at 124 and
-    /// 128 are then cleared separately.
+    /// memset clears 89 bytes starting at 32, which covers offsets 32 to 120. The ints hChangeEvent and
+    /// iReserved2 are then cleared separately.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool ResetSessionInfo(TSharedDrive* e, TreeNode pThisNode)
@@ -1109,15 +1026,15 @@ unsafe partial class Module1
         if (e_bRetVal)
         {
             SDLockSession(e, pSessionInfo, false);
-            memset((void*)((nint) pSessionInfo + (nint) 32), 0, 89u);
-            *(int*)((nint)pSessionInfo + 128) = 0;
-            *(int*)((nint)pSessionInfo + 124) = 0;
+            memset((void*)((nint) pSessionInfo + 32), 0, 89u);
+            pSessionInfo->iReserved2 = 0;
+            pSessionInfo->hChangeEvent = 0;
         }
         return e_bRetVal;
     }
 
     /// <summary>
-    /// The result of SDIsContainer is both stored at offset 136 and returned. A null session returns true
+    /// The result of SDIsContainer is both stored in bCryptValid and returned. A null session returns true
     /// without calling SDIsContainer.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1126,8 +1043,8 @@ unsafe partial class Module1
         bool e_bUp = true;
         if (pSessionInfo != null)
         {
-            e_bUp = SDIsContainer(pLSOwner, ((sbyte*)((nint)pSessionInfo + 652)));
-            *(bool*)((nint)pSessionInfo + 136) = e_bUp;
+            e_bUp = SDIsContainer(pLSOwner, pSessionInfo->szInfo);
+            pSessionInfo->bCryptValid = (byte)(e_bUp ? 1 : 0);
         }
         return e_bUp;
     }

@@ -16,32 +16,30 @@ internal partial class Module1
     }
     internal static unsafe sbyte* LogicErrorWhat(logic_error* self)
     {
-        // The message is read through BasicStringCStr from the field 12 bytes into the object. This offset
+        // The message is read through BasicStringCStr from the Message field. Its offset
         // must match the layout of the object that stored the message.
-        sbyte* message = BasicStringCStr((basic_string*)((nint)self + 12));
-        return message;
+        return BasicStringCStr(&self->Message);
     }
     internal static unsafe sbyte* RuntimeErrorWhat(runtime_error* self)
     {
-        // Uses the same 12-byte offset as LogicErrorWhat, so both error types must keep the
+        // Uses the same Message offset as LogicErrorWhat, so both error types must keep the
         // message field at that position.
-        sbyte* message = BasicStringCStr((basic_string*)((nint)self + 12));
-        return message;
+        return BasicStringCStr(&self->Message);
     }
     /// <summary>
-    /// Copies the two 32-bit fields at bytes 0 and 4 and returns the destination. Self-assignment
+    /// Copies the two 32-bit fields iFirst and iSecond and returns the destination. Self-assignment
     /// is harmless because each field is read before it is written.
     /// </summary>
     internal static unsafe SBlock* AssignBlock(SBlock* self, SBlock* roBlock)
     {
-        *(int*)self = *(int*)roBlock;
-        *(int*)((nint)self + 4) = *(int*)((nint)roBlock + 4);
+        self->iFirst = roBlock->iFirst;
+        self->iSecond = roBlock->iSecond;
         return self;
     }
     /// <summary>
     /// Every ApplyColors overload follows one pattern. It returns false only when the control is
-    /// null, and true otherwise, even when nothing was changed. The flag word is the 32-bit field
-    /// at byte 4 of the design object: bit 2 switches theming off, and bits 4 and 8 select the two
+    /// null, and true otherwise, even when nothing was changed. The flag word is the 32-bit dwFlags
+    /// field of the design object: bit 2 switches theming off, and bits 4 and 8 select the two
     /// system-colour variants. dwOption 1 uses the fixed colour def instead of the variants. The U1
     /// attributes marshal each bool as a single byte.
     /// </summary>
@@ -55,7 +53,7 @@ internal partial class Module1
 
         // The flag word is read again on every call, so a scheme change takes effect the next time
         // a control is passed in.
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         // With theming off, the control keeps its current colours and border, but the call still
         // reports success.
         if ((flags & 2) != 0)
@@ -100,7 +98,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -133,7 +131,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -168,7 +166,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -217,7 +215,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -253,7 +251,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -286,7 +284,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -334,7 +332,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -381,7 +379,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -431,7 +429,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -470,7 +468,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -504,7 +502,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -537,7 +535,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         // The test is inverted here. Theming off skips the colouring, but the call still reaches
         // the Visible assignment.
         if ((flags & 2) == 0)
@@ -578,7 +576,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -616,7 +614,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -651,7 +649,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -685,7 +683,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -718,7 +716,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -774,7 +772,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -831,7 +829,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;
@@ -865,7 +863,7 @@ internal partial class Module1
             return false;
         }
 
-        int flags = *(int*)((nint)self + 4);
+        int flags = self->dwFlags;
         if ((flags & 2) != 0)
         {
             return true;

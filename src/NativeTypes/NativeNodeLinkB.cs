@@ -15,7 +15,7 @@ namespace NativeTypes
         [SpecialName]
         public static unsafe void Detach(NativeNodeLinkB* first, NativeNodeLinkB* second)
         {
-            Module1.UnlinkNode((void*) first, second);
+            Module1.UnlinkNode(first, second);
         }
     }
 }
