@@ -183,12 +183,11 @@ namespace ObsaVex {
 		/// </summary>
 		public unsafe string LSSetTextWithLen(sbyte* pStr, int iMaxLen) {
 			string cStr = null;
-			cStr = null;
 			if(pStr==null || iMaxLen==0)
 				return cStr;
 			// The buffer holds strlen plus one byte so the terminator is copied too; the cut
 			// writes into this copy, never into the caller's string.
-			sbyte* pBuf = (sbyte*)(void*)Module1.LSAlloc(Module1.strlen(pStr) + 1);
+			sbyte* pBuf = (sbyte*)Module1.LSAlloc(Module1.strlen(pStr) + 1);
 			if(pBuf != null)
 			{
 				Module1.strcpy(pBuf, pStr);
@@ -201,7 +200,7 @@ namespace ObsaVex {
 				cStr = new String(pBuf);
 				if(pBuf != null)
 				{
-					Module1.LSFree((void*)pBuf);
+					Module1.LSFree(pBuf);
 				}
 				pBuf = null;
 			}
@@ -211,12 +210,11 @@ namespace ObsaVex {
 		public unsafe string LSSetTextWithLen(string pStr, int iMaxLen) {
 			string cStr = null;
 			sbyte* pBuf = null;
-			cStr = null;
 			if(pStr==null || iMaxLen==0)
 				return cStr;
 			// The managed string goes out as ANSI, so characters outside the current code page do
 			// not survive the round trip.
-			pBuf = (sbyte*)(void*)Marshal.StringToHGlobalAnsi(pStr);
+			pBuf = (sbyte*)Marshal.StringToHGlobalAnsi(pStr);
 			if(pBuf != null)
 			{
 				if(Module1.strlen(pBuf)>iMaxLen)
@@ -226,7 +224,7 @@ namespace ObsaVex {
 				cStr = new String(pBuf);
 			}
 			// The global buffer is freed on every path after the copy has been made.
-			Marshal.FreeHGlobal((IntPtr)(void*)pBuf);
+			Marshal.FreeHGlobal((IntPtr)pBuf);
 			pBuf = null;
 			return cStr;
 		}
@@ -244,7 +242,6 @@ namespace ObsaVex {
 		public unsafe bool LSSetTrayIcon(uint dwIconID, int iTrayIcon) {
 			Icon TheIcon = null;
 			bool bResult = true;
-			TheIcon = null;
 			// A negative iTrayIcon leaves the stored icon index unchanged; the animation passes
 			// -1.
 			if(iTrayIcon >= 0)
@@ -311,9 +308,7 @@ namespace ObsaVex {
 		}
 
 		public unsafe bool DoWipePause() {
-			string cBuf = null;
 			bool bResult = true;
-			cBuf = null;
 			toolStripMenuItemPause.Enabled = false;
 			// Toggle: when paused, the abort flags fall back to the close request and the item
 			// reads as pause; otherwise both are forced on and the item reads as continue.
@@ -322,24 +317,20 @@ namespace ObsaVex {
 				m_bGlobalAbort = Module1.g_bWipeBackgroundClose;
 				if(m_pLSOwner != null)
 				{
-					*(bool*)((IntPtr)m_pLSOwner + 109) = Module1.g_bWipeBackgroundClose;
+					m_pLSOwner->bAbortAll = (byte)(Module1.g_bWipeBackgroundClose ? 1 : 0);
 				}
 				Module1.g_bWipeBackgroundPause = false;
-				cBuf = new String(Module1.XLS_BTN_PAUSE(m_pLSOwner));
-				toolStripMenuItemPause.Text = cBuf;
-				cBuf = null;
+				toolStripMenuItemPause.Text = new String(Module1.XLS_BTN_PAUSE(m_pLSOwner));
 			}
 			else
 			{
 				m_bGlobalAbort = true;
 				if(m_pLSOwner != null)
 				{
-					*(sbyte*)((IntPtr)m_pLSOwner + 109) = 0x01;
+					m_pLSOwner->bAbortAll = 1;
 				}
 				Module1.g_bWipeBackgroundPause = true;
-				cBuf = new String(Module1.XLS_BTN_FORTFAHREN(m_pLSOwner));
-				toolStripMenuItemPause.Text = cBuf;
-				cBuf = null;
+				toolStripMenuItemPause.Text = new String(Module1.XLS_BTN_FORTFAHREN(m_pLSOwner));
 			}
 			toolStripMenuItemPause.Enabled = true;
 			return bResult;
@@ -355,9 +346,9 @@ namespace ObsaVex {
 			{
 				DoWipePause();
 			}
-			if(m_pLSOwner != null && *(sbyte*)((IntPtr)m_pLSOwner + 109) == 0x00)
+			if(m_pLSOwner != null && m_pLSOwner->bAbortAll == 0)
 			{
-				*(sbyte*)((IntPtr)m_pLSOwner + 109) = 0x01;
+				m_pLSOwner->bAbortAll = 1;
 			}
 			m_bGlobalAbort = true;
 			if(!Module1.g_bWipeBackgroundClose)
@@ -420,15 +411,15 @@ namespace ObsaVex {
 
 		private unsafe void TfrmDoWipe_FormClosing(System.Object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
-			if(m_pLSOwner != null && *(sbyte*)((IntPtr)m_pLSOwner + 13) != 0x00)
+			if(m_pLSOwner != null && m_pLSOwner->bLSDebug != 0)
 			{
-				*(sbyte*)((IntPtr)m_pLSOwner + 13) = 0x00;
+				m_pLSOwner->bLSDebug = 0;
 			}
 			if(m_pLSOwner != null)
 			{
-				// Closing is allowed only while the owner field at offset 3116 is nonzero;
+				// Closing is allowed only while the owner field iCompilation is nonzero;
 				// otherwise it is cancelled, yet the steps below still run.
-				if(*(int*)((IntPtr)m_pLSOwner + 3116) != 0)
+				if(m_pLSOwner->iCompilation != 0)
 					e.Cancel = false;
 				else 
 					e.Cancel = true;
@@ -439,13 +430,13 @@ namespace ObsaVex {
 			{
 				Module1.g_bWipeBackgroundClose = true;
 			}
-			if(m_pLSOwner != null && *(sbyte*)((IntPtr)m_pLSOwner + 109) == 0x00)
+			if(m_pLSOwner != null && m_pLSOwner->bAbortAll == 0)
 			{
-				*(sbyte*)((IntPtr)m_pLSOwner + 109) = 0x01;
+				m_pLSOwner->bAbortAll = 1;
 			}
 			if(m_pLSOwner != null)
 			{
-				*(int*)((IntPtr)m_pLSOwner + 28) = (int)m_hWndParent;
+				*(int*)&m_pLSOwner->hWindow = (int)m_hWndParent;
 			}
 		}
 
@@ -464,17 +455,15 @@ namespace ObsaVex {
 			tmrStartUp.Enabled = false;
 			this.Visible = false;
 			bool bRestartProc = true;
-			uint dwTemp1 = 0;
 			bool bResult = true;
-			dwTemp1 = 1;
 			tmrchkWipe.Enabled = true;
 			if(m_pLSOwner != null)
 			{
-				*(int*)((IntPtr)m_pLSOwner + 28) = (int)this.Handle.ToPointer();
+				*(int*)&m_pLSOwner->hWindow = (int)this.Handle.ToPointer();
 			}
 			// This call blocks until the wipe run returns; whatever its result, DoWipeClose
 			// follows.
-			bResult = Module1.DoWipe(m_pLSOwner, (HWND__*)this.Handle.ToPointer(), m_pLSArgList, dwTemp1, m_bRegAccessAdm, bRestartProc, 0, m_pLSWipeGUI, Module1.g_dwStatus, 0, 0);
+			bResult = Module1.DoWipe(m_pLSOwner, (HWND__*)this.Handle.ToPointer(), m_pLSArgList, 1, m_bRegAccessAdm, bRestartProc, 0, m_pLSWipeGUI, Module1.g_dwStatus, 0, 0);
 			DoWipeClose();
 		}
 

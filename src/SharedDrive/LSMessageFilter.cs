@@ -16,7 +16,7 @@ namespace SharedDrive
             // A null owner is neither registered nor released.
             if (m_pLSOwner != null)
             {
-                Module1.LSOwnerAddRef((TLSOwner*)m_pLSOwner);
+                Module1.LSOwnerAddRef(m_pLSOwner);
             }
 
             FOwner = aOwner;
@@ -26,7 +26,7 @@ namespace SharedDrive
         {
             if (m_pLSOwner != null)
             {
-                Module1.LSOwnerRelease((TLSOwner*)m_pLSOwner);
+                Module1.LSOwnerRelease(m_pLSOwner);
             }
 
             // Clearing the pointer makes a second Dispose skip LSOwnerRelease, so each LSOwnerAddRef gets at most one

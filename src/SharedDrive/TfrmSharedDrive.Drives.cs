@@ -58,7 +58,7 @@ namespace SharedDrive
         {
             sbyte* pText = Module1.LSStrDup(string.Format(Module1.LSGetText(szKey), args));
 
-            int iRetVal = Module1.LSMessageBox(m_pLSOwner, dwType, pText, (byte)0, (uint)0);
+            int iRetVal = Module1.LSMessageBox(m_pLSOwner, dwType, pText, 0, 0);
 
             Module1.LSFree(pText);
 
@@ -465,7 +465,7 @@ namespace SharedDrive
         private void tvSharedDrive_KeyPress(object sender, KeyPressEventArgs e)
         {
             /* VK_RETURN = 13 */
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == (char)Keys.Return)
             {
                 tvSharedDrive_DoubleClick(sender, e);
 

@@ -80,7 +80,7 @@ namespace SharedDrive
             }
             else
             {
-                Module1.LSMessageBox(m_pLSOwner, 0, Module1.XLS_Text(m_pLSOwner, "TXT_ELEVATION_NOTAVAILABLE"), (byte)0, (uint)0);
+                Module1.LSMessageBox(m_pLSOwner, 0, Module1.XLS_Text(m_pLSOwner, "TXT_ELEVATION_NOTAVAILABLE"), 0, 0);
             }
 
             tbbtnRunAsAdmin.Enabled = true;
@@ -103,7 +103,7 @@ namespace SharedDrive
             }
             else
             {
-                Module1.LSMessageBox(m_pLSOwner, 0, Module1.XLS_Text(m_pLSOwner, "TXT_ELEVATION_NOTAVAILABLE"), (byte)0, (uint)0);
+                Module1.LSMessageBox(m_pLSOwner, 0, Module1.XLS_Text(m_pLSOwner, "TXT_ELEVATION_NOTAVAILABLE"), 0, 0);
             }
 
             tbbtnRunAsUser.Enabled = true;

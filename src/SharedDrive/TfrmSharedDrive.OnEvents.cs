@@ -211,18 +211,18 @@ namespace SharedDrive
             }
 
             /* VK_RETURN = 13, VK_ESCAPE = 27, VK_DELETE = 46, VK_F5 = 116 */
-            if (e.KeyValue == 13)
+            if (e.KeyCode == Keys.Return)
             {
                 lvSharedDrive_DoubleClick(sender, e);
                 e.Handled = true;
             }
 
-            else if (e.KeyValue == 27)
+            else if (e.KeyCode == Keys.Escape)
             {
                 e.Handled = true;
             }
 
-            else if (e.KeyValue == 46)
+            else if (e.KeyCode == Keys.Delete)
             {
                 if (toolStripButtonRemoveLV.Enabled)
                 {
@@ -232,7 +232,7 @@ namespace SharedDrive
                 e.Handled = true;
             }
 
-            else if (e.KeyValue == 116)
+            else if (e.KeyCode == Keys.F5)
             {
                 // F5 refreshes the view.
                 DoLSUpdate();
@@ -363,8 +363,8 @@ namespace SharedDrive
 
         private unsafe void lvSharedDrive_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
         {
-            bool bLVlSelected, bOnTV;
-            bool bUpdateLockAllTV;
+            bool bLVlSelected, bOpen;
+            bool bReadOnly;
 
             bLVlSelected = false;
 
@@ -375,28 +375,28 @@ namespace SharedDrive
 
 
             // A read-only drive disables every command that changes it, whatever the selection.
-            bUpdateLockAllTV = Module1.SDIsNodeReadOnly(m_pSharedDrive, tvSharedDrive.SelectedNode);
+            bReadOnly = Module1.SDIsNodeReadOnly(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
-            bOnTV = Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode);
+            bOpen = Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
-            DoSetEnableLV(bLVlSelected, bOnTV, bUpdateLockAllTV);
+            DoSetEnableLV(bLVlSelected, bOpen, bReadOnly);
         }
 
         /// <summary>The list buttons by the list's selection, the drive's open state and read-only.</summary>
-        private unsafe void DoSetEnableLV(bool bLVlSelected, bool bOnTV, bool bUpdateLockAllTV)
+        private unsafe void DoSetEnableLV(bool bLVlSelected, bool bOpen, bool bReadOnly)
         {
             // Commands that create items need an empty selection, and commands that act on items
             // need a selection, so the two groups are never enabled together.
-            toolStripButtonNewFolderLV.Enabled = (!bLVlSelected && bOnTV && !bUpdateLockAllTV);
-            toolStripButtonNewFileLV.Enabled = (!bLVlSelected && bOnTV && !bUpdateLockAllTV);
-            toolStripButtonAdd.Enabled = (!bLVlSelected && bOnTV && !bUpdateLockAllTV);
-            toolStripButtonRemoveLV.Enabled = (bLVlSelected && bOnTV && !bUpdateLockAllTV);
-            toolStripButtonRenameLV.Enabled = (bLVlSelected && bOnTV && !bUpdateLockAllTV);
-            toolStripButtonCopyLV.Enabled = (bLVlSelected && bOnTV && !bUpdateLockAllTV);
-            toolStripButtonCutLV.Enabled = (bLVlSelected && bOnTV && !bUpdateLockAllTV);
+            toolStripButtonNewFolderLV.Enabled = (!bLVlSelected && bOpen && !bReadOnly);
+            toolStripButtonNewFileLV.Enabled = (!bLVlSelected && bOpen && !bReadOnly);
+            toolStripButtonAdd.Enabled = (!bLVlSelected && bOpen && !bReadOnly);
+            toolStripButtonRemoveLV.Enabled = (bLVlSelected && bOpen && !bReadOnly);
+            toolStripButtonRenameLV.Enabled = (bLVlSelected && bOpen && !bReadOnly);
+            toolStripButtonCopyLV.Enabled = (bLVlSelected && bOpen && !bReadOnly);
+            toolStripButtonCutLV.Enabled = (bLVlSelected && bOpen && !bReadOnly);
             // Paste is enabled only; its visibility is not tied to its Enabled state like the
             // other buttons.
-            toolStripButtonPasteLV.Enabled = (Module1.ToolsCanPaste(m_pZenritorTools) && bOnTV && !bUpdateLockAllTV);
+            toolStripButtonPasteLV.Enabled = (Module1.ToolsCanPaste(m_pZenritorTools) && bOpen && !bReadOnly);
 
             toolStripButtonNewFolderLV.Visible = toolStripButtonNewFolderLV.Enabled;
             // This follows the New Folder button's state, which is always the same as New File's
@@ -418,14 +418,14 @@ namespace SharedDrive
             toolStripMenuItemNewFolder.Enabled = toolStripButtonNewFolderLV.Enabled;
             toolStripMenuItemNewFile.Enabled = toolStripButtonNewFileLV.Enabled;
             toolStripMenuItemDel.Enabled = toolStripButtonRemoveLV.Enabled;
-            toolStripMenuItemSelectAll.Enabled = (((lvSharedDrive.Items != null)
-                && (lvSharedDrive.Items.Count > 0)) ? (byte)1 : (byte)0) != 0;
+            toolStripMenuItemSelectAll.Enabled = (lvSharedDrive.Items != null)
+                && (lvSharedDrive.Items.Count > 0);
             toolStripMenuItemRename.Enabled = toolStripButtonRenameLV.Enabled;
             toolStripMenuItemCopy.Enabled = toolStripButtonCopyLV.Enabled;
             // Properties is enabled under the same condition as Copy.
             toolStripMenuItemProperties.Enabled = toolStripButtonCopyLV.Enabled;
-            toolStripMenuItemFind.Enabled = ((toolStripButtonCopyLV.Enabled
-                || toolStripButtonNewFolderLV.Enabled) ? (byte)1 : (byte)0) != 0;
+            toolStripMenuItemFind.Enabled = toolStripButtonCopyLV.Enabled
+                || toolStripButtonNewFolderLV.Enabled;
             toolStripMenuItemCut.Enabled = toolStripButtonCutLV.Enabled;
             toolStripMenuItemPaste.Enabled = toolStripButtonPasteLV.Enabled;
         }
@@ -536,8 +536,8 @@ namespace SharedDrive
         {
             // This reads m_pSharedDrive without a null check, so the drive must exist before the
             // tray menu can open.
-            toolStripMenuItemCloseAndReset.Enabled = ((m_pSharedDrive->bSharedDriveRec != 0
-                && Module1.LSIsServiceInstalled(m_pLSOwner)) ? (byte)1 : (byte)0) != 0;
+            toolStripMenuItemCloseAndReset.Enabled = m_pSharedDrive->bSharedDriveRec != 0
+                && Module1.LSIsServiceInstalled(m_pLSOwner);
         }
 
         private unsafe void btnChkUpdate_Click(object sender, EventArgs e)
@@ -573,14 +573,14 @@ namespace SharedDrive
             // if the native calls are slow.
             tmrPaste.Enabled = false;
 
-            bool bUpdateLockAllTV;
-            bool bOnTV;
+            bool bReadOnly;
+            bool bOpen;
 
-            bUpdateLockAllTV = Module1.SDIsNodeReadOnly(m_pSharedDrive, tvSharedDrive.SelectedNode);
+            bReadOnly = Module1.SDIsNodeReadOnly(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
-            bOnTV = Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode);
+            bOpen = Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
-            toolStripButtonPasteLV.Enabled = (Module1.ToolsCanPaste(m_pZenritorTools) && bOnTV && !bUpdateLockAllTV);
+            toolStripButtonPasteLV.Enabled = (Module1.ToolsCanPaste(m_pZenritorTools) && bOpen && !bReadOnly);
 
             tmrPaste.Enabled = true;
         }
@@ -594,21 +594,21 @@ namespace SharedDrive
 
             int i;
 
-            bool bOnTV = false;
+            bool bAnyOpen = false;
 
             // Every root node is locked, but only the first open node found is recorded; the tree
             // is refreshed only if at least one node was open.
             for (i = 0; i < tvSharedDrive.Nodes.Count; ++i)
             {
-                if (bOnTV == false)
+                if (bAnyOpen == false)
                 {
-                    bOnTV = Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.Nodes[i]);
+                    bAnyOpen = Module1.SDIsNodeOpen(m_pSharedDrive, tvSharedDrive.Nodes[i]);
                 }
 
                 Module1.SDLockNode(m_pSharedDrive, tvSharedDrive.Nodes[i]);
             }
 
-            if (bOnTV)  /* SetLockStat */
+            if (bAnyOpen)  /* SetLockStat */
             {
                 Module1.SDUpdateTree(m_pSharedDrive, this, true);
 
@@ -629,7 +629,7 @@ namespace SharedDrive
             toolStripButtonSettings.Enabled = false;
 
             // The numbers 3016 and 8 are passed through to the settings dialog unchanged.
-            if (Convert.ToBoolean(Module1.LSShowSettings(m_pLSOwner, 0, 3016, 8, 0, false, true)))
+            if (Module1.LSShowSettings(m_pLSOwner, 0, 3016, 8, 0, false, true))
             {
                 /*   Gespeicherte Einstellungen übernehmen, sonst schreibt das Fenster seine alte Kopie zurück   */
                 Module1.LSLoadUserConfig(m_pLSOwner, m_pLSUserConfig);
@@ -736,8 +736,7 @@ namespace SharedDrive
 
                 if (Convert.ToInt32(m_iCurColumn) < 0)
                 {
-                    int iTempA = 0;
-                    m_iCurColumn = iTempA;
+                    m_iCurColumn = 0;
                 }
 
                 if (e != null)
@@ -746,8 +745,7 @@ namespace SharedDrive
                 }
                 else
                 {
-                    int iTempA = 0;
-                    m_iCurColumn = iTempA;
+                    m_iCurColumn = 0;
                 }
 
                 // Each header click reverses the sort order, even when it is a different column
@@ -926,9 +924,9 @@ namespace SharedDrive
             DoSetEnable(false, true, false);
 
             // The progress bar is reset here, but nothing advances it during the lock.
-            bool bLSvcup = Module1.SDLockNode(m_pSharedDrive, tvSharedDrive.SelectedNode);
+            bool bLocked = Module1.SDLockNode(m_pSharedDrive, tvSharedDrive.SelectedNode);
 
-            if (bLSvcup)
+            if (bLocked)
             {
                 Module1.SDUpdateTree(m_pSharedDrive, this, true);
 
@@ -1009,9 +1007,6 @@ namespace SharedDrive
         {
             string strBalloonCaption;
             string strBalloonText;
-
-            strBalloonCaption = null;
-            strBalloonText = null;
 
             if (m_bNotifyTrayOK == true)
             {

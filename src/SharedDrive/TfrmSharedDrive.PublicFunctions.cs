@@ -22,8 +22,6 @@ namespace SharedDrive
 
             string pRetValue = null;
 
-            pRetValue = null;
-
             if (pStr == null || iMaxLen == 0)
             {
                 return pRetValue;
@@ -41,14 +39,14 @@ namespace SharedDrive
                 // "abcd".
                 if ((int)Module1.strlen(pTemp) > iMaxLen)
                 {
-                    *((sbyte*)pTemp + iMaxLen) = 0;
+                    *(pTemp + iMaxLen) = 0;
                 }
 
                 pRetValue = new string(pTemp);
 
                 if (pTemp != null)
                 {
-                    Module1.LSFree((void*)pTemp);
+                    Module1.LSFree(pTemp);
                 }
 
                 pTemp = null;
@@ -63,8 +61,6 @@ namespace SharedDrive
 
             string pRetValue = null;
 
-            pRetValue = null;
-
             if (pStr == null || iMaxLen == 0)
             {
                 return pRetValue;
@@ -78,7 +74,7 @@ namespace SharedDrive
             {
                 if ((int)Module1.strlen(pTemp) > iMaxLen)
                 {
-                    *((sbyte*)pTemp + iMaxLen) = 0;
+                    *(pTemp + iMaxLen) = 0;
                 }
 
                 pRetValue = new string(pTemp);
@@ -155,7 +151,7 @@ namespace SharedDrive
         public unsafe _ITEMIDLIST* NextPIDL(_ITEMIDLIST* IDList)
         {
             _ITEMIDLIST* pidItem = IDList;
-            pidItem = (_ITEMIDLIST*)(((sbyte*)pidItem) + (ushort)(*((ushort*)IDList)));
+            pidItem = (_ITEMIDLIST*)(((sbyte*)pidItem) + IDList->cb);
         
             return pidItem;
         }
@@ -172,9 +168,9 @@ namespace SharedDrive
             {
                 pIDSize = 2;
 
-                while ((ushort)(*((ushort*)IDList)) != 0)
+                while (IDList->cb != 0)
                 {
-                    pIDSize += (ushort)(*((ushort*)IDList));
+                    pIDSize += IDList->cb;
                     IDList = NextPIDL(IDList);
                 }
             }
@@ -190,20 +186,18 @@ namespace SharedDrive
         {
             _ITEMIDLIST* pidItem;
 
-           pidItem = null;
-
            pidItem = IDList;
 
             if (IDList != null)
             {
-                while ((ushort)*((ushort*)IDList) != 0)
+                while (IDList->cb != 0)
                 {
                     pidItem = IDList;
                     IDList = NextPIDL(IDList);
                 }
 
                 /* TerminatePIDL */
-                *((short*)pidItem) = 0;
+                pidItem->cb = 0;
             }
 
             return pidItem;
@@ -214,8 +208,6 @@ namespace SharedDrive
             _ITEMIDLIST *pidItem;
 
             int iSize = 0;
-
-            pidItem = null;
 
             iSize = GetPIDLSize(IDList);
 
@@ -235,8 +227,6 @@ namespace SharedDrive
             _ITEMIDLIST* pidItem;
 
             int iSize1 = 0, iSize2 = 0;
-
-            pidItem = null;
 
             if (IDList1 != null)
             {
@@ -262,7 +252,7 @@ namespace SharedDrive
                     Module1.memcpy(pidItem, IDList1, Convert.ToUInt32(iSize1));
                 }
 
-                Module1.memcpy((void *)((sbyte *)pidItem + iSize1), IDList2, Convert.ToUInt32(iSize2));
+                Module1.memcpy((sbyte *)pidItem + iSize1, IDList2, Convert.ToUInt32(iSize2));
             }
 
             return pidItem;
@@ -321,8 +311,6 @@ namespace SharedDrive
             TreeNodeCollection pNodeList = null;
             TreeNode pNode = null;
 
-            pNodeList = null;
-
             if (pNodes != null)
             {
                 pNodeList = pNodes;
@@ -355,8 +343,6 @@ namespace SharedDrive
         {
             TreeNode pNode = null;
 
-            pNode = null;
-
             if (ptv != null && pItem != null && (dwType > 0))
             {
                 pNode = CallFindRecursive(ptv, pItem, dwType);
@@ -382,8 +368,6 @@ namespace SharedDrive
             TreeNode pChildNode = null;
 
 
-            pFoundNodeTemp = null;
-
             if (treeNode != null && pItem != null && (dwType > 0))
             {
                 bCheckOK = true;
@@ -396,10 +380,9 @@ namespace SharedDrive
 
                             pItemTag = (TSharedDriveItem)treeNode.Tag;
 
-                            // Drive items are compared case-insensitively by the string at byte
-                            // offset 1033 in the item.
+                            // Drive items are compared case-insensitively by szKey.
                             if ((pItemTag != null) && (pItemTag.pDriveItem != null)
-                                && Module1._stricmp((sbyte*)pItemTag.pDriveItem + 1033, (sbyte*)pItemSearch + 1033) == 0)
+                                && Module1._stricmp(pItemTag.pDriveItem->szKey, pItemSearch->szKey) == 0)
                             {
                                 bCheckOK = true;
                             }
@@ -459,10 +442,6 @@ namespace SharedDrive
             System.Collections.IEnumerator aNodeEnum = null;
             TreeNodeCollection pNodesFin = null;
             TreeNode pNodeFin;
-
-            aNodeEnum = null;
-            pNodeFin = null;
-            pNode = null;
 
             pNodesFin = ptv.Nodes;
 
@@ -611,8 +590,6 @@ namespace SharedDrive
         {
             bool bRetValue;
 
-            bool bShowNull = true;
-
             if (WindowState == FormWindowState.Minimized)
             {
                 m_pSharedDrive->bAutoPaste = 1;
@@ -629,7 +606,7 @@ namespace SharedDrive
                 tmrClose.Start();
             }
 
-            bRetValue = bShowNull;
+            bRetValue = true;
 
             return bRetValue;
         }
@@ -638,7 +615,6 @@ namespace SharedDrive
         public unsafe bool OnClosedApp()
         {
             bool bRetValue;
-            bool bShowNull = true;
 
             btnClose.Enabled = false;
             btnMinimize.Enabled = btnClose.Enabled;
@@ -688,9 +664,9 @@ namespace SharedDrive
 
 
             /***  Arbeitsspeicher freigeben    */
-            Module1.DoSymmCryptClose(m_pLSOwner, (uint)3, m_pSharedDrive->hCrypter);
+            Module1.DoSymmCryptClose(m_pLSOwner, 3, m_pSharedDrive->hCrypter);
 
-            Module1.DoSymmCryptClose(m_pLSOwner, (uint)4, m_pSharedDrive->hCrypter);
+            Module1.DoSymmCryptClose(m_pLSOwner, 4, m_pSharedDrive->hCrypter);
 
             progressBar.Value = progressBar.Maximum;
 
@@ -713,7 +689,7 @@ namespace SharedDrive
             btnClose.Enabled = true;
             btnMinimize.Enabled = btnClose.Enabled;
 
-            bRetValue = bShowNull;
+            bRetValue = true;
 
             return bRetValue;
         }
@@ -724,10 +700,6 @@ namespace SharedDrive
             System.Collections.IEnumerator pEnum = null;
 
             bool bRetValue;
-
-            bool bShowNull = true;
-
-            pItem = null;
 
             pEnum = lvSharedDrive.Items.GetEnumerator();
 
@@ -741,7 +713,7 @@ namespace SharedDrive
                 }
             }
 
-            bRetValue = bShowNull;
+            bRetValue = true;
 
             return bRetValue;
         }
