@@ -24,12 +24,12 @@ namespace SELVONOR
         {
             if (this.m_pProductID != null)
             {
-                Module1.LSFree((void*) this.m_pProductID);
+                Module1.LSFree(this.m_pProductID);
             }
             this.m_pProductID = null;
             if (this.m_pUsrNam != null)
             {
-                Module1.LSFree((void*) this.m_pUsrNam);
+                Module1.LSFree(this.m_pUsrNam);
             }
             this.m_pUsrNam = null;
             if (this.m_pLSFile != null)
@@ -39,34 +39,28 @@ namespace SELVONOR
             this.m_pLSFile = null;
             if (this.m_pLSUserConfig != null)
             {
-                Module1.delete((void*) this.m_pLSUserConfig);
+                Module1.delete(this.m_pLSUserConfig);
             }
             this.m_pLSUserConfig = null;
             if (this.m_pLSSkin != null)
             {
                 Module1.DestroyGUIDesign(&this.m_pLSSkin->GUIDesign);
-                Module1.delete((void*) this.m_pLSSkin);
+                Module1.delete(this.m_pLSSkin);
             }
             this.m_pLSSkin = null;
             if (this.components != null)
             {
-                System.IDisposable disposable = this.components;
-                if (disposable != null)
-                {
-                    disposable.Dispose();
-                }
+                this.components.Dispose();
             }
         }
 
         private void InitializeComponent()
         {
-            System.Drawing.Size size;
             this.SuspendLayout();
             this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Name = "APMGUIControl";
-            size = new Size(0x115, 0x1c);
-            this.Size = size;
+            this.Size = new Size(0x115, 0x1c);
             this.ResumeLayout(false);
         }
 

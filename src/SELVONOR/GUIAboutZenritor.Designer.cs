@@ -49,12 +49,12 @@ namespace SELVONOR
 
             if (this.m_pProductID != null)
             {
-                Module1.LSFree((void*)this.m_pProductID);
+                Module1.LSFree(this.m_pProductID);
             }
             this.m_pProductID = null;
             if (this.m_pUsrNam != null)
             {
-                Module1.LSFree((void*)this.m_pUsrNam);
+                Module1.LSFree(this.m_pUsrNam);
             }
             this.m_pUsrNam = null;
             // The owner is released before the config and skin it was set up with.
@@ -70,30 +70,25 @@ namespace SELVONOR
             this.m_pLSFile = null;
             if (this.m_pLSUserConfig != null)
             {
-                Module1.delete((void*)this.m_pLSUserConfig);
+                Module1.delete(this.m_pLSUserConfig);
             }
             this.m_pLSUserConfig = null;
             if (this.m_pLSSkin != null)
             {
                 Module1.DestroyGUIDesign(&this.m_pLSSkin->GUIDesign);
-                Module1.delete((void*)this.m_pLSSkin);
+                Module1.delete(this.m_pLSSkin);
             }
             this.m_pLSSkin = null;
             if (this.components != null)
             {
-                System.IDisposable disposable = this.components;
-                if (disposable != null)
-                {
-                    disposable.Dispose();
-                }
+                this.components.Dispose();
             }
         }
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = null;
             this.components = new System.ComponentModel.Container();
-            resources = new ComponentResourceManager(typeof(GUIAboutZenritor));
+            System.ComponentModel.ComponentResourceManager resources = new ComponentResourceManager(typeof(GUIAboutZenritor));
             this.pnlInfoHeader = new System.Windows.Forms.Panel();
             this.lblOS = new System.Windows.Forms.Label();
             this.pictureBoxEMail = new System.Windows.Forms.PictureBox();
@@ -242,9 +237,9 @@ namespace SELVONOR
         private unsafe void linkHomepage_Click(object sender, EventArgs e)
         {
 
-            // Bit 0 of the config word at byte offset 72 gates the homepage link; when it is
+            // Bit 0 of pdwOpt gates the homepage link; when it is
             // clear, clicking does nothing.
-            if ((*(int*)((byte*)this.m_pLSUserConfig + 72) & 1) != 0)
+            if ((this.m_pLSUserConfig->pdwOpt & 1) != 0)
             {
                 // Passing null with true lets the owner pick the homepage target itself, unlike
                 // the other buttons, which pass an explicit text.

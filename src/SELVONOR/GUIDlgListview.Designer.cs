@@ -51,11 +51,8 @@ namespace SELVONOR
         public bool DoClearListView()
         {
 
-            bool retVal;
-            bool resultOk = true;
             this.lvInfo.Items.Clear();
-            retVal = resultOk;
-            return retVal;
+            return true;
         }
 
         /// <summary>
@@ -66,13 +63,10 @@ namespace SELVONOR
         public bool DoCancelOutTimer()
         {
 
-            bool info;
-            bool resultOk = true;
             this.tmrTimeOut.Enabled = false;
             this.lblTimer.Visible = false;
-            info = resultOk;
 
-            return info;
+            return true;
         }
 
         /// <summary>
@@ -84,12 +78,12 @@ namespace SELVONOR
             this.DoClearListView();
             if (this.m_pProductID != null)
             {
-                Module1.LSFree((void*)this.m_pProductID);
+                Module1.LSFree(this.m_pProductID);
             }
             this.m_pProductID = null;
             if (this.m_pUsrNam != null)
             {
-                Module1.LSFree((void*)this.m_pUsrNam);
+                Module1.LSFree(this.m_pUsrNam);
             }
             this.m_pUsrNam = null;
             if (this.m_pLSOwner != null)
@@ -104,30 +98,25 @@ namespace SELVONOR
             this.m_pLSFile = null;
             if (this.m_pLSUserConfig != null)
             {
-                Module1.delete((void*)this.m_pLSUserConfig);
+                Module1.delete(this.m_pLSUserConfig);
             }
             this.m_pLSUserConfig = null;
             if (this.m_pLSSkin != null)
             {
                 Module1.DestroyGUIDesign(&this.m_pLSSkin->GUIDesign);
-                Module1.delete((void*)this.m_pLSSkin);
+                Module1.delete(this.m_pLSSkin);
             }
             this.m_pLSSkin = null;
             if (this.components != null)
             {
-                System.IDisposable disposable = this.components;
-                if (disposable != null)
-                {
-                    disposable.Dispose();
-                }
+                this.components.Dispose();
             }
         }
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = null;
             this.components = new System.ComponentModel.Container();
-            resources = new ComponentResourceManager(typeof(GUIDlgListview));
+            System.ComponentModel.ComponentResourceManager resources = new ComponentResourceManager(typeof(GUIDlgListview));
             this.pnlInfoHeader = new System.Windows.Forms.Panel();
             this.lblInfo = new System.Windows.Forms.Label();
             this.lblHeader = new System.Windows.Forms.Label();
@@ -234,14 +223,13 @@ namespace SELVONOR
                 this.m_bGlobalAbort = true;
             }
             // Error details are passed on only after a confirmed OK, and only when the byte at
-            // offset 529, the start of the second text, is non-zero.
+            // m_pErrID, the start of the second text, is non-zero.
             if ((this.m_pLSErrorInf != null) && (this.m_LSEvent == tag_TLSEvent.XLS_OkEV))
             {
-                if (*((sbyte*)this.m_pLSErrorInf + 529) != 0)
+                if (this.m_pLSErrorInf->m_pErrID[0] != 0)
                 {
-                    // The show-next checkbox state goes to the owner with the text at offset 16
-                    // and the text at offset 529.
-                    Module1.SaveShowNextSetting(this.m_pLSOwner, this.chkbShowNext.Checked, (sbyte*)((byte*)this.m_pLSErrorInf + 16), (sbyte*)((byte*)this.m_pLSErrorInf + 529), 2, -2147483647);
+                    // The show-next checkbox state goes to the owner with m_pUser and m_pErrID.
+                    Module1.SaveShowNextSetting(this.m_pLSOwner, this.chkbShowNext.Checked, this.m_pLSErrorInf->m_pUser, this.m_pLSErrorInf->m_pErrID, (uint)tag_TLSEvent.EVT_DPCONFIG, -2147483647);
                 }
             }
         }
@@ -288,7 +276,6 @@ namespace SELVONOR
             this.m_bGlobalAbort = true;
             if (this.m_LSEvent == tag_TLSEvent.XLS_OkEV)
             {
-                item = null;
                 enumerator = this.lvInfo.SelectedItems.GetEnumerator();
                 // MultiSelect is off, so at most one item is selected; the first non-null one is
                 // taken.
@@ -306,7 +293,7 @@ namespace SELVONOR
                     this.m_bGlobalAbort = false;
                     // The item text is converted to ANSI because the caller's buffer takes narrow
                     // characters.
-                    p = (sbyte*) (void*) Marshal.StringToHGlobalAnsi(item.Text);
+                    p = (sbyte*)Marshal.StringToHGlobalAnsi(item.Text);
                     if ((p != null) && (this.m_pSelected != null))
                     {
                         // strcpy does no length check; m_pSelected must be large enough for any
@@ -319,7 +306,7 @@ namespace SELVONOR
                     }
 
                     // The ANSI copy is freed on both branches so it never outlives this call.
-                    Marshal.FreeHGlobal((IntPtr) ((void*)p));
+                    Marshal.FreeHGlobal((IntPtr)p);
                     p = null;
                 }
             }

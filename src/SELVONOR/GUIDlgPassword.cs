@@ -91,21 +91,21 @@ namespace SELVONOR
 			//Free handicap
 			if(m_pLSOwner != null)
 			{
-				*((HWND__**)&m_pLSOwner->hWindow) = m_hWndParent;
+				m_pLSOwner->hWindow = m_hWndParent;
 				Module1.FreeLSOwner(m_pLSOwner);
 				m_pLSOwner = null;
 			}
 			if(m_pLSUserConfig != null)
-				Module1.delete((void*)m_pLSUserConfig);
+				Module1.delete(m_pLSUserConfig);
 			m_pLSUserConfig = null;
 			if(m_pLSSkin != null)
 			{
 				Module1.DestroyGUIDesign(&m_pLSSkin->GUIDesign);
-				Module1.delete((void*)m_pLSSkin);
+				Module1.delete(m_pLSSkin);
 			}
 			m_pLSSkin = null;
 			if(components != null)
-				((IDisposable)(components)).Dispose();
+				components.Dispose();
 		}
 
 		/// <summary>
@@ -407,9 +407,8 @@ namespace SELVONOR
 			if(m_pLSOwner != null)
 			{
 				//Set default handle to this window
-				m_hWndParent = *((HWND__**)&m_pLSOwner->hWindow);
-				IntPtr tmp = this.Handle;
-				*((HWND__**)&m_pLSOwner->hWindow) = (HWND__*)tmp.ToPointer();
+				m_hWndParent = m_pLSOwner->hWindow;
+				m_pLSOwner->hWindow = (HWND__*)this.Handle.ToPointer();
 			}
 			edtPassword.Focus();
 		}
@@ -439,8 +438,6 @@ namespace SELVONOR
 		/// </summary>
 		unsafe private void btnPasswortSichtbar_Click(object sender, EventArgs e)
 		{
-			string text = null;
-			text = null;
 			switch(edtPassword.PasswordChar)
 			{
 				case '\x0000':
@@ -452,21 +449,15 @@ namespace SELVONOR
 					{
 						edtPassword.PasswordChar = '*';
 					}
-					text = new String(Module1.XLS_TXT_PW_IN_PLAIN(m_pLSOwner));
-					toolTip.SetToolTip(this.btnPasswortSichtbar, text);
-					text = null;
+					toolTip.SetToolTip(btnPasswortSichtbar, new String(Module1.XLS_TXT_PW_IN_PLAIN(m_pLSOwner)));
 					break;
 				case '*':
 					edtPassword.PasswordChar = '\x0000';
-					text = new String(Module1.XLS_TXT_PW_HIDE(m_pLSOwner));
-					toolTip.SetToolTip(this.btnPasswortSichtbar, text);
-					text = null;
+					toolTip.SetToolTip(btnPasswortSichtbar, new String(Module1.XLS_TXT_PW_HIDE(m_pLSOwner)));
 					break;
 				default:
 					edtPassword.PasswordChar = '\x0000';
-					text = new String(Module1.XLS_TXT_PW_HIDE(m_pLSOwner));
-					toolTip.SetToolTip(btnPasswortSichtbar, text);
-					text = null;
+					toolTip.SetToolTip(btnPasswortSichtbar, new String(Module1.XLS_TXT_PW_HIDE(m_pLSOwner)));
 					break;
 			}
 			edtPassword.Focus();
@@ -487,7 +478,7 @@ namespace SELVONOR
 				if(edtPassword.Focused)
 				{
 					// Generate new code for scramble
-					m_dwScrambleCode = (uint)(Module1.FLS_GetRandom(128));
+					m_dwScrambleCode = Module1.FLS_GetRandom(128);
 					// Only a random code inside one of these three ranges is posted as a decoy;
 					// any other draw posts nothing, but the count is still reset and a new delay
 					// drawn below.
@@ -506,17 +497,13 @@ namespace SELVONOR
 							&& m_bScrambler 
 							&& Module1.strlen(password) < edtPassword.MaxLength / 4)
 						{
-							IntPtr tmp;
-							IntPtr ptr;
-							ptr = this.Handle;
-							if(Module1.GetActiveWindow() == ptr.ToPointer())
+							if(Module1.GetActiveWindow() == this.Handle.ToPointer())
 							{
 								// Set before the post and cleared in edtPassword_KeyUp, so
 								// edtPassword_Leave can wait until the posted decoy keystroke has
 								// been handled; without a post no key-up would clear it.
 								m_bMemScbler = true;
-								tmp = this.edtPassword.Handle;
-								Module1.PostMessageEx((HWND__*)tmp.ToPointer(), (ushort)m_dwScrambleCode, true);
+								Module1.PostMessageEx((HWND__*)this.edtPassword.Handle.ToPointer(), (ushort)m_dwScrambleCode, true);
 								// Kept so that edtPassword_KeyDown tells the decoy from a picture key
 								m_DecoyKeys.Add(m_dwScrambleCode);
 							}
@@ -533,7 +520,7 @@ namespace SELVONOR
 					}
 					m_dwScrambleCount = 0;
 					// Generate new next code to change password
-					m_dwScrambleCode  = (uint)(Module1.FLS_GetRandom(5));
+					m_dwScrambleCode  = Module1.FLS_GetRandom(5);
 				}
 			}
 			// The counter cycles through 0 to 5, so a delay drawn from FLS_GetRandom(5) is always
@@ -573,7 +560,7 @@ namespace SELVONOR
 			if(m_bScrambler != chkUseScrambler.Checked)
 			{
 				m_bScrambler = chkUseScrambler.Checked;
-				btnExtKeybd.Visible = (bool)!m_bScrambler;
+				btnExtKeybd.Visible = !m_bScrambler;
 				edtPassword.Text = "";
 				m_bStartScrambler = true;
 				if(m_bScrambler)
@@ -581,7 +568,7 @@ namespace SELVONOR
 					// Scrambler initialize
 					m_dwScrambleCount = 0;
 					m_dwPassScramble  = 0;
-					m_dwScrambleCode  = (uint)(Module1.FLS_GetRandom(5));
+					m_dwScrambleCode  = Module1.FLS_GetRandom(5);
 					// Clears 257 bytes of the scramble buffer, so the buffer must be at least that
 					// large whenever the scrambler is switched on.
 					Module1.memset(m_pszScramblePass, 0, 257);

@@ -93,25 +93,25 @@ namespace SELVONOR
         {
             if (m_pszScramblePass1 != null)
             {
-                Module1.LSFree((void*)m_pszScramblePass1);
+                Module1.LSFree(m_pszScramblePass1);
                 m_pszScramblePass1 = null;
             }
 
             if (m_pszScramblePass2 != null)
             {
-                Module1.LSFree((void*)m_pszScramblePass2);
+                Module1.LSFree(m_pszScramblePass2);
                 m_pszScramblePass2 = null;
             }
 
             if (m_pProductID != null)
             {
-                Module1.LSFree((void*)m_pProductID);
+                Module1.LSFree(m_pProductID);
                 m_pProductID = null;
             }
 
             if (m_pUsrNam != null)
             {
-                Module1.LSFree((void*)m_pUsrNam);
+                Module1.LSFree(m_pUsrNam);
                 m_pUsrNam = null;
             }
 
@@ -126,21 +126,21 @@ namespace SELVONOR
             // it has been cleared.
             if (m_pLSOwner != null)
             {
-                *(int*)((nint)m_pLSOwner + 28) = (int)m_hWndParent;
+                *(int*)&m_pLSOwner->hWindow = (int)m_hWndParent;
                 Module1.FreeLSOwner(m_pLSOwner);
                 m_pLSOwner = null;
             }
 
             if (m_pLSUserConfig != null)
             {
-                Module1.delete((void*)m_pLSUserConfig);
+                Module1.delete(m_pLSUserConfig);
                 m_pLSUserConfig = null;
             }
 
             if (m_pLSSkin != null)
             {
                 Module1.DestroyGUIDesign(&m_pLSSkin->GUIDesign);
-                Module1.delete((void*)m_pLSSkin);
+                Module1.delete(m_pLSSkin);
                 m_pLSSkin = null;
             }
 
@@ -158,9 +158,8 @@ namespace SELVONOR
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = null;
 			this.components = new System.ComponentModel.Container();
-            resources = new System.ComponentModel.ComponentResourceManager(typeof(GUIDlgPasswordChange));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GUIDlgPasswordChange));
             this.imgPass8 = new System.Windows.Forms.PictureBox();
             this.pnlInfoHeader = new System.Windows.Forms.Panel();
             this.pbQuali = new System.Windows.Forms.ProgressBar();
@@ -470,8 +469,6 @@ namespace SELVONOR
 
         private unsafe void btnPasswortSichtbar_Click(object sender, EventArgs e)
         {
-            string str = null;
-
             // A mask of '\0' means the text is currently visible, so it is hidden again using '#'
             // in scrambler mode or '*' otherwise. Any other mask means the text is hidden, so it
             // is revealed. Each tooltip describes what the next click will do.
@@ -483,25 +480,19 @@ namespace SELVONOR
                     else
                         edtPassword1.PasswordChar = '*';
 
-                    str = new string(Module1.XLS_TXT_PW_IN_PLAIN(m_pLSOwner));
-                    toolTip.SetToolTip(btnPasswortSichtbar, str);
-                    str = null;
+                    toolTip.SetToolTip(btnPasswortSichtbar, new string(Module1.XLS_TXT_PW_IN_PLAIN(m_pLSOwner)));
                     break;
 
                 case '*':
                     edtPassword1.PasswordChar = '\0';
 
-                    str = new string(Module1.XLS_TXT_PW_HIDE(m_pLSOwner));
-                    toolTip.SetToolTip(btnPasswortSichtbar, str);
-                    str = null;
+                    toolTip.SetToolTip(btnPasswortSichtbar, new string(Module1.XLS_TXT_PW_HIDE(m_pLSOwner)));
                     break;
 
                 default:
                     edtPassword1.PasswordChar = '\0';
 
-                    str = new string(Module1.XLS_TXT_PW_HIDE(m_pLSOwner));
-                    toolTip.SetToolTip(btnPasswortSichtbar, str);
-                    str = null;
+                    toolTip.SetToolTip(btnPasswortSichtbar, new string(Module1.XLS_TXT_PW_HIDE(m_pLSOwner)));
                     break;
             }
 
@@ -608,8 +599,6 @@ namespace SELVONOR
             TextBox tbxTextBox = null;
             bool bScramblerActiv = m_bScrambler;
 
-            tbxTextBox = null;
-
             // If neither field has focus, the input goes to the first field. If focus still cannot
             // be taken, nothing is posted.
             if ((!edtPassword1.Focused) && (!edtPassword2.Focused))
@@ -698,8 +687,6 @@ namespace SELVONOR
             TextBox tbxTextBox = null;
             bool bScramblerActiv = m_bScrambler;
 
-            tbxTextBox = null;
-
             if ((!edtPassword1.Focused) && (!edtPassword2.Focused))
                 edtPassword1.Focus();
 
@@ -769,8 +756,6 @@ namespace SELVONOR
         {
             TextBox tbxTextBox = null;
             bool bScramblerActiv = m_bScrambler;
-
-            tbxTextBox = null;
 
             if ((!edtPassword1.Focused) && (!edtPassword2.Focused))
                 edtPassword1.Focus();
@@ -842,8 +827,6 @@ namespace SELVONOR
             TextBox tbxTextBox = null;
             bool bScramblerActiv = m_bScrambler;
 
-            tbxTextBox = null;
-
             if ((!edtPassword1.Focused) && (!edtPassword2.Focused))
                 edtPassword1.Focus();
 
@@ -913,8 +896,6 @@ namespace SELVONOR
         {
             TextBox tbxTextBox = null;
             bool bScramblerActiv = m_bScrambler;
-
-            tbxTextBox = null;
 
             if ((!edtPassword1.Focused) && (!edtPassword2.Focused))
                 edtPassword1.Focus();
@@ -987,8 +968,6 @@ namespace SELVONOR
             TextBox tbxTextBox = null;
             bool bScramblerActiv = m_bScrambler;
 
-            tbxTextBox = null;
-
             if ((!edtPassword1.Focused) && (!edtPassword2.Focused))
                 edtPassword1.Focus();
 
@@ -1059,8 +1038,6 @@ namespace SELVONOR
             TextBox tbxTextBox = null;
             bool bScramblerActiv = m_bScrambler;
 
-            tbxTextBox = null;
-
             if ((!edtPassword1.Focused) && (!edtPassword2.Focused))
                 edtPassword1.Focus();
 
@@ -1130,8 +1107,6 @@ namespace SELVONOR
         {
             TextBox tbxTextBox = null;
             bool bScramblerActiv = m_bScrambler;
-
-            tbxTextBox = null;
 
             if ((!edtPassword1.Focused) && (!edtPassword2.Focused))
                 edtPassword1.Focus();
@@ -1219,7 +1194,7 @@ namespace SELVONOR
                 {
                     m_dwScrambleCount = 0;
                     m_dwPassScramble = 0;
-                    m_dwScrambleCode = (uint)Module1.FLS_GetRandom(5);
+                    m_dwScrambleCode = Module1.FLS_GetRandom(5);
 
                     // Both scramble buffers are zeroed over 257 bytes, so each must have been
                     // allocated with at least that size.
@@ -1265,7 +1240,6 @@ namespace SELVONOR
         private unsafe void tmrScrambler1_Tick(object sender, EventArgs e)
         {
             TextBox tbxActivTBox = null;
-            tbxActivTBox = null;
 
             // The timer is switched off on entry and only switched back on at the end, and only
             // when m_bRestartTimer1 is set. This way a tick that is still running cannot overlap
@@ -1284,7 +1258,7 @@ namespace SELVONOR
             // FLS_GetRandom(5) and the next injection comes after a random number of 50 ms ticks.
             if (m_bScrambler && m_bScramblerActiv && m_dwScrambleCount == m_dwScrambleCode && tbxActivTBox != null)
             {
-                m_dwScrambleCode = (uint)Module1.FLS_GetRandom(128);
+                m_dwScrambleCode = Module1.FLS_GetRandom(128);
 
                 // Codes outside these three ranges are drawn but discarded. The count and code are
                 // still reset below, so a discarded draw simply postpones the next injection.
@@ -1323,7 +1297,7 @@ namespace SELVONOR
                 }
 
                 m_dwScrambleCount = 0;
-                m_dwScrambleCode = (uint)Module1.FLS_GetRandom(5);
+                m_dwScrambleCode = Module1.FLS_GetRandom(5);
             }
 
             if (m_dwScrambleCount < 5)
@@ -1341,7 +1315,6 @@ namespace SELVONOR
         private unsafe void tmrScrambler2_Tick(object sender, EventArgs e)
         {
             TextBox tbxActivTBox = null;
-            tbxActivTBox = null;
 
             tmrScrambler2.Enabled = false;
 
@@ -1356,7 +1329,7 @@ namespace SELVONOR
             // one common schedule.
             if (m_bScrambler && m_bScramblerActiv && m_dwScrambleCount == m_dwScrambleCode && tbxActivTBox != null)
             {
-                m_dwScrambleCode = (uint)Module1.FLS_GetRandom(128);
+                m_dwScrambleCode = Module1.FLS_GetRandom(128);
 
                 if ((m_dwScrambleCode >= 48 && m_dwScrambleCode <= 57)
                     || (m_dwScrambleCode >= 65 && m_dwScrambleCode <= 90)
@@ -1383,7 +1356,7 @@ namespace SELVONOR
                 }
 
                 m_dwScrambleCount = 0;
-                m_dwScrambleCode = (uint)Module1.FLS_GetRandom(5);
+                m_dwScrambleCode = Module1.FLS_GetRandom(5);
             }
 
             if (m_dwScrambleCount < 5)
@@ -1402,12 +1375,12 @@ namespace SELVONOR
         {
             if (m_pLSOwner != null)
             {
-                // The handle stored at offset 28 of the owner is kept in m_hWndParent and replaced
+                // The owner's hWindow is kept in m_hWndParent and replaced
                 // with this dialog's handle. ReleaseResources writes it back before releasing the owner, so
                 // these two steps must stay paired: if either one is removed, the owner is left
                 // holding the handle of a window that no longer exists.
-                m_hWndParent = (HWND__*)*(int*)((nint)m_pLSOwner + 28);
-                *(int*)((nint)m_pLSOwner + 28) = (int)this.Handle.ToPointer();
+                m_hWndParent = (HWND__*)*(int*)&m_pLSOwner->hWindow;
+                *(int*)&m_pLSOwner->hWindow = (int)this.Handle.ToPointer();
             }
 
             // The text-changed handler is run once with a null sender, so the display that depends

@@ -49,21 +49,20 @@ namespace SELVONOR
         /// repeated call does nothing.
         /// </summary>
         private void ReleaseResources() {
-            if (m_pProductID != null) Module1.LSFree((void*)m_pProductID);
+            if (m_pProductID != null) Module1.LSFree(m_pProductID);
             m_pProductID = null;
-            if (m_pUsrNam != null) Module1.LSFree((void*)m_pUsrNam);
+            if (m_pUsrNam != null) Module1.LSFree(m_pUsrNam);
             m_pUsrNam = null;
             if (m_pLSOwner != null) Module1.FreeLSOwner(m_pLSOwner);
             m_pLSOwner = null;
             if (m_pLSFile != null) Module1.DestroyFile(m_pLSFile);
             m_pLSFile = null;
-            if (m_pLSUserConfig != null) Module1.delete((void*)m_pLSUserConfig);
+            if (m_pLSUserConfig != null) Module1.delete(m_pLSUserConfig);
             m_pLSUserConfig = null;
-            if (m_pLSSkin != null) { Module1.DestroyGUIDesign(&m_pLSSkin->GUIDesign); Module1.delete((void*)m_pLSSkin); }
+            if (m_pLSSkin != null) { Module1.DestroyGUIDesign(&m_pLSSkin->GUIDesign); Module1.delete(m_pLSSkin); }
             m_pLSSkin = null;
-            IDisposable disposable;
-            if (components != null && (disposable = components) != null) {
-                disposable.Dispose();
+            if (components != null) {
+                components.Dispose();
             }
         }
 

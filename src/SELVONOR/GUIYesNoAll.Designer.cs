@@ -67,12 +67,12 @@ namespace SELVONOR
 		{
 			if (m_pProductID != null)
 			{
-				Module1.LSFree((void*)m_pProductID);
+				Module1.LSFree(m_pProductID);
 			}
 			m_pProductID = null;
 			if (m_pUsrNam != null)
 			{
-				Module1.LSFree((void*)m_pUsrNam);
+				Module1.LSFree(m_pUsrNam);
 			}
 			m_pUsrNam = null;
 			if (m_pLSOwner != null)
@@ -87,18 +87,18 @@ namespace SELVONOR
 			m_pLSFile = null;
 			if (m_pLSUserConfig != null)
 			{
-				Module1.delete((void*)m_pLSUserConfig);
+				Module1.delete(m_pLSUserConfig);
 			}
 			m_pLSUserConfig = null;
 			if (m_pLSSkin != null)
 			{
 				Module1.DestroyGUIDesign(&m_pLSSkin->GUIDesign);
-				Module1.delete((void*)m_pLSSkin);
+				Module1.delete(m_pLSSkin);
 			}
 			m_pLSSkin = null;
 			if (components != null)
 			{
-				((IDisposable)components).Dispose();
+				components.Dispose();
 			}
 		}
 
@@ -123,19 +123,16 @@ namespace SELVONOR
 			pnlInfoHeader.SuspendLayout();
 			((ISupportInitialize)pictureBoxError).BeginInit();
 			SuspendLayout();
-			Color transparent = Color.Transparent;
-			pnlText.BackColor = transparent;
+			pnlText.BackColor = Color.Transparent;
 			pnlText.Controls.Add(redtMsg);
 			resources.ApplyResources(pnlText, "pnlText");
 			pnlText.Name = "pnlText";
 			resources.ApplyResources(redtMsg, "redtMsg");
-			Color white = Color.White;
-			redtMsg.BackColor = white;
+			redtMsg.BackColor = Color.White;
 			redtMsg.BorderStyle = BorderStyle.None;
 			redtMsg.Name = "redtMsg";
 			redtMsg.ReadOnly = true;
-			Color transparent2 = Color.Transparent;
-			pnlInfoButton.BackColor = transparent2;
+			pnlInfoButton.BackColor = Color.Transparent;
 			resources.ApplyResources(pnlInfoButton, "pnlInfoButton");
 			pnlInfoButton.Controls.Add(btnNeinAlle);
 			pnlInfoButton.Controls.Add(chkbShowNext);
@@ -149,8 +146,7 @@ namespace SELVONOR
 			btnNeinAlle.UseVisualStyleBackColor = true;
 			btnNeinAlle.Click += new EventHandler(btnNeinAlle_Click);
 			resources.ApplyResources(chkbShowNext, "chkbShowNext");
-			Color transparent3 = Color.Transparent;
-			chkbShowNext.BackColor = transparent3;
+			chkbShowNext.BackColor = Color.Transparent;
 			chkbShowNext.Name = "chkbShowNext";
 			chkbShowNext.UseVisualStyleBackColor = false;
 			resources.ApplyResources(btnNein, "btnNein");
@@ -169,23 +165,19 @@ namespace SELVONOR
 			btnJaAlle.Name = "btnJaAlle";
 			btnJaAlle.UseVisualStyleBackColor = true;
 			btnJaAlle.Click += new EventHandler(btnJaAlle_Click);
-			Color transparent4 = Color.Transparent;
-			pnlInfoHeader.BackColor = transparent4;
+			pnlInfoHeader.BackColor = Color.Transparent;
 			resources.ApplyResources(pnlInfoHeader, "pnlInfoHeader");
 			pnlInfoHeader.Controls.Add(lblInfo);
 			pnlInfoHeader.Controls.Add(lblHeader);
 			pnlInfoHeader.Controls.Add(pictureBoxError);
 			pnlInfoHeader.Name = "pnlInfoHeader";
 			resources.ApplyResources(lblInfo, "lblInfo");
-			Color transparent5 = Color.Transparent;
-			lblInfo.BackColor = transparent5;
+			lblInfo.BackColor = Color.Transparent;
 			lblInfo.Name = "lblInfo";
 			resources.ApplyResources(lblHeader, "lblHeader");
-			Color transparent6 = Color.Transparent;
-			lblHeader.BackColor = transparent6;
+			lblHeader.BackColor = Color.Transparent;
 			lblHeader.Name = "lblHeader";
-			Color transparent7 = Color.Transparent;
-			pictureBoxError.BackColor = transparent7;
+			pictureBoxError.BackColor = Color.Transparent;
 			resources.ApplyResources(pictureBoxError, "pictureBoxError");
 			pictureBoxError.Name = "pictureBoxError";
 			pictureBoxError.TabStop = false;
@@ -213,7 +205,7 @@ namespace SELVONOR
 			m_AskYesNoAll = tag_TLSEvent.Yes;
 			if (m_pLSErrorInf != null)
 			{
-				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+				m_pLSErrorInf->iAnswer = (int)m_AskYesNoAll;
 			}
 			if (m_pbAbort != null)
 			{
@@ -227,7 +219,7 @@ namespace SELVONOR
 			m_AskYesNoAll = tag_TLSEvent.No;
 			if (m_pLSErrorInf != null)
 			{
-				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+				m_pLSErrorInf->iAnswer = (int)m_AskYesNoAll;
 			}
 			if (m_pbAbort != null)
 			{
@@ -241,7 +233,7 @@ namespace SELVONOR
 			m_AskYesNoAll = tag_TLSEvent.NoToAll;
 			if (m_pLSErrorInf != null)
 			{
-				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+				m_pLSErrorInf->iAnswer = (int)m_AskYesNoAll;
 			}
 			if (m_pbAbort != null)
 			{
@@ -255,7 +247,7 @@ namespace SELVONOR
 			m_AskYesNoAll = tag_TLSEvent.YesToAll;
 			if (m_pLSErrorInf != null)
 			{
-				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+				m_pLSErrorInf->iAnswer = (int)m_AskYesNoAll;
 			}
 			if (m_pbAbort != null)
 			{
@@ -269,7 +261,7 @@ namespace SELVONOR
 			m_AskYesNoAll = tag_TLSEvent.Cancel;
 			if (m_pLSErrorInf != null)
 			{
-				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+				m_pLSErrorInf->iAnswer = (int)m_AskYesNoAll;
 			}
 			if (m_pbAbort != null)
 			{
@@ -280,20 +272,20 @@ namespace SELVONOR
 
 		private unsafe void GUIYesNoAll_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			if (m_pLSErrorInf != null && *(sbyte*)((IntPtr)m_pLSErrorInf + 529) != 0)
+			if (m_pLSErrorInf != null && m_pLSErrorInf->m_pErrID[0] != 0)
 			{
-				if (*(byte*)((IntPtr)m_pLSErrorInf + 1556) != 0)
+				if (m_pLSErrorInf->bShowDPBead != 0)
 				{
-					Module1.SaveShowNextSetting(m_pLSOwner, chkbShowNext.Checked, (sbyte*)((IntPtr)m_pLSErrorInf + 16), (sbyte*)((IntPtr)m_pLSErrorInf + 529), 2u, -2147483647);
+					Module1.SaveShowNextSetting(m_pLSOwner, chkbShowNext.Checked, m_pLSErrorInf->m_pUser, m_pLSErrorInf->m_pErrID, (uint)tag_TLSEvent.EVT_DPCONFIG, -2147483647);
 				}
 				else
 				{
-					*(sbyte*)((IntPtr)m_pLSErrorInf + 1556) = (sbyte)(chkbShowNext.Checked ? 0 : 1);
+					m_pLSErrorInf->bShowDPBead = (byte)(chkbShowNext.Checked ? 0 : 1);
 				}
 			}
 			if (m_pLSOwner != null)
 			{
-				*(int*)((IntPtr)m_pLSOwner + 28) = (int)m_hWndParent;
+				*(int*)&m_pLSOwner->hWindow = (int)m_hWndParent;
 			}
 		}
 

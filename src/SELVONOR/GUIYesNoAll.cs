@@ -7,9 +7,9 @@ namespace SELVONOR
 	{
 		/// <summary>
 		/// Builds the question of pText with yes, no, yes to all, no to all and cancel. The answer goes
-		/// to pLSErrorInf (offset 4) and is Cancel until a button is pressed; with an error ID there
-		/// (offset 529) the "show next time" choice is offered. While open, the owner's window handle
-		/// (offset 28) is this dialog; FormClosing puts the previous one back.
+		/// to pLSErrorInf->iAnswer and is Cancel until a button is pressed; with an error ID there
+		/// (m_pErrID) the "show next time" choice is offered. While open, the owner's window handle
+		/// (hWindow) is this dialog; FormClosing puts the previous one back.
 		/// </summary>
 		public unsafe GUIYesNoAll(TLSOwner* pLSOwner, TLSErrorInf* pLSErrorInf, sbyte* pText)
 		{
@@ -24,7 +24,7 @@ namespace SELVONOR
 			m_AskYesNoAll = tag_TLSEvent.Cancel;
 			if (m_pLSErrorInf != null)
 			{
-				*(int*)((IntPtr)m_pLSErrorInf + 4) = (int)m_AskYesNoAll;
+				m_pLSErrorInf->iAnswer = (int)m_AskYesNoAll;
 			}
 			Text = Module1.LSAnsiString(m_pProductID);
 			lblHeader.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_MB_QUESTION"));
@@ -36,13 +36,13 @@ namespace SELVONOR
 			btnNeinAlle.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_NOTOALL"));
 			btnAbbruch.Text = new string(Module1.XLS_Text(m_pLSOwner, "BTN_CANCEL"));
 			chkbShowNext.Text = new string(Module1.XLS_Text(m_pLSOwner, "TXT_SHOWNEXT"));
-			chkbShowNext.Visible = m_pLSErrorInf != null && *(sbyte*)((IntPtr)m_pLSErrorInf + 529) != 0;
+			chkbShowNext.Visible = m_pLSErrorInf != null && m_pLSErrorInf->m_pErrID[0] != 0;
 			chkbShowNext.Checked = true;
 			Module1.LSApplySkin(m_pLSSkin, this);
 			if (m_pLSOwner != null)
 			{
-				m_hWndParent = (HWND__*)*(int*)((IntPtr)m_pLSOwner + 28);
-				*(int*)((IntPtr)m_pLSOwner + 28) = (int)Handle.ToPointer();
+				m_hWndParent = (HWND__*)*(int*)&m_pLSOwner->hWindow;
+				*(int*)&m_pLSOwner->hWindow = (int)Handle.ToPointer();
 			}
 		}
 	}
