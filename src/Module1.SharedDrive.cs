@@ -65,7 +65,7 @@ unsafe partial class Module1
                     }
                 }
             }
-            enumerator = (((IEnumerable)(treeNode.Nodes)).GetEnumerator());
+            enumerator = treeNode.Nodes.GetEnumerator();
             try
             {
                 // This compares the byte to 1, unlike the != 0 test in CheckLogonAccountTree. A
